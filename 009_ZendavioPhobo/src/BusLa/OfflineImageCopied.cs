@@ -1,0 +1,12 @@
+namespace Zendavio.Phobo.BusLa
+{
+    /// <summary>
+    /// Says whether, and to which kind of drive, an image was copied for offline use.
+    /// </summary>
+    public enum OfflineImageCopied
+    {
+        No = 0,
+        Removable = 1,
+        FixedDisk = 2
+    }
+}

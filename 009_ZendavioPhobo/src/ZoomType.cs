@@ -1,0 +1,11 @@
+namespace Zendavio.Phobo
+{
+	/// <summary>
+	/// The values are not consecutive: 1 and 32.
+	/// </summary>
+	public enum ZoomType
+	{
+		FixedZoom   = 1,
+		FitToPage   = 32
+	}
+}

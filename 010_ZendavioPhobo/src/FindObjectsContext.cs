@@ -1,0 +1,24 @@
+using System;
+
+namespace Zendavio.Phobo {
+  public class MissingFileInfo {
+    public Int32 PicID;
+    public String OimFileName;
+    public String PicHiResMD5;
+    /// <summary>
+    /// Raised only by the search, and read by the report.
+    /// </summary>
+    public MissingFileMatchLevel MatchLevel;
+  }
+
+  public class FindMissingContext {
+    public Int32 PubID;
+    public String Path;
+    public Boolean Recursive;
+    /// <summary>
+    /// Both pages share this array. The search updates its entries in place.
+    /// </summary>
+    public MissingFileInfo[] MissingFiles;
+  }
+
+}

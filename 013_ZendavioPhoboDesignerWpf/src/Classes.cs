@@ -1,0 +1,7 @@
+using System.Windows;
+
+using Zendavio.WPFFonts;
+
+namespace Zendavio.Phobo.DesignerWpf
+{
+}

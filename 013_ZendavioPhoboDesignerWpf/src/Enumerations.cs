@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Shapes;
+
+using Zendavio.WPFFonts;
+
+namespace Zendavio.Phobo.DesignerWpf
+{
+    /// <summary>
+    /// LineNWSE and LineNESW name the two diagonal directions a line component can run.
+    /// </summary>
+    public enum enComponentType { Box, LineNWSE, LineNESW }
+    public enum enHitTestType { Default, Line }
+    /// <summary>
+    /// ToolbarClick marks a click on the toolbar that hit none of its buttons.
+    /// </summary>
+    public enum ImageToolbarButton { ZoomIn, ZoomOut, Zoom2Fit, RotateCW, RotateCCW, Unplace, HandModeOn, HandModeOff, ToolbarClick }
+    public enum SelectionOperationType { 
+		Started, 
+		Finished, 
+		FinishedUnchanged, 
+		Canceled, 
+		Deselect, 
+		Deleted, 
+		DragPicture, 
+		EditText,
+		KeyboardStep
+	}
+}

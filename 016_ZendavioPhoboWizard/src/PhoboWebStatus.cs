@@ -1,0 +1,12 @@
+namespace Zendavio.Phobo.Wizard
+{
+	public enum PhoboWebStatus
+	{
+		/// <summary>
+		/// Offline is zero, so it is the default status until changed.
+		/// </summary>
+		Offline,
+		Online,
+		Upload
+	}
+}
