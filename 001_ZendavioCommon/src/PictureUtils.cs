@@ -9,6 +9,14 @@ namespace Zendavio.Common
 {
     public static class PictureUtils
     {
+        /// <summary>
+        /// MD5 of the picture file, as FileUtils.CalculateFileHash.
+        /// </summary>
+        public static string CalculateHash(string aFileName)
+        {
+            return FileUtils.CalculateFileHash(aFileName);
+        }
+
         private static Bitmap ChangePictureThumb(Image aImage, int aThumbSize, out int aThumbWidth, out int aThumbHeight)
         {
             if ((aImage == null) || (aImage.Width <= 0) || (aImage.Height <= 0) || (aThumbSize <= 0))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using FirebirdSql.Data.FirebirdClient;
@@ -85,6 +86,14 @@ namespace Zendavio.Common.Data
 			CreateConnection();
 		}
 
+		/// <summary>
+		/// Error numbers for CheckException: on Firebird a deadlock is an update conflict.
+		/// </summary>
+		public static class DBQueryErrorCodes
+		{
+			public const int Deadlock = (int)DBErrorType.UpdateConflict;
+		}
+
 		public bool CheckException(Exception e, int aExceptionType)
 		{
 			if (e is FbException)
@@ -96,8 +105,9 @@ namespace Zendavio.Common.Data
 						// never counts as a timeout.
 						return e.Message.IndexOf("update conflicts with concurrent update") != -1;
 					case (int)DBErrorType.UserException:
-						// A user exception counts only when the message starts with this marker.
-						return e.Message.IndexOf("ERROR\r\n") == 0;
+						// A user exception counts only when the message starts with this marker
+						// (Firebird on Linux ends the line with \n alone).
+						return e.Message.IndexOf("ERROR\r\n") == 0 || e.Message.IndexOf("ERROR\n") == 0;
 					default:
 						return false;
 				}
@@ -186,7 +196,7 @@ namespace Zendavio.Common.Data
 				// Only this specific Firebird error pair (first and fourth entries) leads to a
 				// retry with the 8.3 short path of the database file; any other error is logged
 				// and false is returned.
-				if ((ex.Errors.Count >= 4) && (ex.Errors[0].Number == 335544344) && (ex.Errors[3].Number == 335544734))
+				if ((ex.Errors.Count >= 4) && (ex.Errors.ElementAt(0).Number == 335544344) && (ex.Errors.ElementAt(3).Number == 335544734))
 				{
 					string longFileName = DatabaseName;
 					StringBuilder shortFileName = new StringBuilder(300);
@@ -212,7 +222,7 @@ namespace Zendavio.Common.Data
 					{
 						// A second failure with the same error pair is not logged; any other
 						// failure is.
-						if ((ex2.Errors.Count < 4) || (ex2.Errors[0].Number != 335544344) || (ex2.Errors[3].Number != 335544734))
+						if ((ex2.Errors.Count < 4) || (ex2.Errors.ElementAt(0).Number != 335544344) || (ex2.Errors.ElementAt(3).Number != 335544734))
 						{
 							ApplicationLog.LogException(ex2);
 						}

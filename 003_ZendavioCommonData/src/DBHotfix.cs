@@ -301,7 +301,7 @@ namespace Zendavio.Common.Data
                     // remove specific commands
                     for (int i = 0; i < fbScript.Results.Count; )
                     {
-                        string scriptstr = fbScript.Results[i].Trim().ToLower();
+                        string scriptstr = fbScript.Results[i].Text.Trim().ToLower();
 
                         if (scriptstr.StartsWith("commit"))
                             fbScript.Results.RemoveAt(i);
@@ -320,8 +320,8 @@ namespace Zendavio.Common.Data
                     }
 
                     FbBatchExecution fbbatch = new FbBatchExecution(
-                        aDBConnection.ConnectionContext.fb, 
-                        fbScript);
+                        aDBConnection.ConnectionContext.fb);
+                    fbbatch.AppendSqlStatements(fbScript);
 
                     // execute with automatic commit
                     try

@@ -245,7 +245,7 @@ namespace Zendavio.Common.Data
 				{
 					// Copy double % characters
 					string keywordName = null;
-					GetKeyword(0, true, out keywordName);
+					GetKeyword(0, true, ref keywordName);
 				}
 				else if (IsSequence('%', false))
 				{
@@ -256,7 +256,7 @@ namespace Zendavio.Common.Data
 
 					// Get format index
 					int formatIndex = -1;
-					if (!GetNumber(1, true, out formatIndex))
+					if (!GetNumber(1, true, ref formatIndex))
 					{
 						throw new ArgumentException(string.Format("Missing format index number at {0}", TextPosition()));
 					}
@@ -267,7 +267,7 @@ namespace Zendavio.Common.Data
 						throw new ArgumentException(string.Format("Missing format specifier at {0}", TextPosition()));
 					}
 					char formatType = ' ';
-					if (!GetChar(0, true, out formatType))
+					if (!GetChar(0, true, ref formatType))
 					{
 						throw new ArgumentException(string.Format("Missing format type at {0}", TextPosition()));
 					}

@@ -26,6 +26,16 @@ namespace Zendavio.Common.Data
 	}
 
 	/// <summary>
+	/// Kinds of error that DBConnection.CheckException recognises; callers pass the number.
+	/// </summary>
+	public enum DBErrorType
+	{
+		UpdateConflict = 1,
+		Timeout = 2,
+		UserException = 3
+	}
+
+	/// <summary>
 	/// Query command type
 	/// </summary>
 	public enum DBQueryCommandType

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Zendavio.Common;
@@ -521,6 +523,160 @@ namespace Zendavio.Controls
 
         private RListViewItemRenderer fListViewItemRenderer;
 
+        #region Focus and scrolling
+
+        public RListView()
+        {
+            // The list scrolls itself too (keys, EnsureVisible, new items), and then an outer scroll
+            // bar must follow.
+            foreach (ScrollBar vBar in new ScrollBar[] { NativeScrollBar(false), NativeScrollBar(true) })
+            {
+                if (vBar != null)
+                {
+                    vBar.ValueChanged += new EventHandler(NativeScrollBar_Changed);
+                    vBar.VisibleChanged += new EventHandler(NativeScrollBar_Changed);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Occurs when the list's own scroll position or range may have changed.
+        /// </summary>
+        [Category("ZendavioOptions")]
+        public event EventHandler ScrollBarThumbUpdate;
+
+        private void NativeScrollBar_Changed(object sender, EventArgs e)
+        {
+            if (ScrollBarThumbUpdate != null)
+                ScrollBarThumbUpdate(this, EventArgs.Empty);
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            NativeScrollBar_Changed(this, e);
+        }
+
+        /// <summary>
+        /// Mono's list view keeps its scroll bars in the fields h_scroll and v_scroll; null where
+        /// there are none.
+        /// </summary>
+        private ScrollBar NativeScrollBar(bool aVertical)
+        {
+            FieldInfo lField = typeof(ListView).GetField(aVertical ? "v_scroll" : "h_scroll", BindingFlags.Instance | BindingFlags.NonPublic);
+            return lField == null ? null : lField.GetValue(this) as ScrollBar;
+        }
+
+        [Browsable(false)]
+        public int FocusedItemIndex
+        {
+            get { return FocusedItem == null ? -1 : FocusedItem.Index; }
+        }
+
+        public void FocusItem(int aIndex)
+        {
+            FocusedItem = Items[aIndex];
+        }
+
+        /// <summary>
+        /// Distance between the corners of neighbouring icons. Mono lays icons out by the size of
+        /// LargeImageList instead, so there the value is only kept.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Size IconSpacing
+        {
+            get { return fIconSpacing; }
+            set { fIconSpacing = value; }
+        }
+
+        private Size fIconSpacing;
+
+        [Browsable(false)]
+        public int ScrollPosX
+        {
+            get { return GetScrollPos(NativeScrollBar(false)); }
+        }
+
+        [Browsable(false)]
+        public int ScrollPosY
+        {
+            get { return GetScrollPos(NativeScrollBar(true)); }
+        }
+
+        private static int GetScrollPos(ScrollBar aBar)
+        {
+            return (aBar == null || !aBar.Visible) ? 0 : aBar.Value;
+        }
+
+        /// <summary>
+        /// Scrolls the content by dx and dy pixels, within its range.
+        /// </summary>
+        public void Scroll(int dx, int dy)
+        {
+            ScrollBy(NativeScrollBar(false), dx);
+            ScrollBy(NativeScrollBar(true), dy);
+        }
+
+        private static void ScrollBy(ScrollBar aBar, int aDelta)
+        {
+            if (aBar == null || !aBar.Visible || aDelta == 0)
+                return;
+            int lMax = Math.Max(aBar.Minimum, aBar.Maximum - aBar.LargeChange + 1);
+            aBar.Value = Math.Max(aBar.Minimum, Math.Min(lMax, aBar.Value + aDelta));
+        }
+
+        /// <summary>
+        /// The Show and Hide methods choose the list's own scroll bars. Mono shows them by its own
+        /// layout whenever the items do not fit, so the callers keep them out of sight by widening
+        /// the list past its parent's edge and scroll with an outer bar.
+        /// </summary>
+        public void ShowVertScrollBar()
+        {
+        }
+
+        public void ShowHorzScrollBar()
+        {
+        }
+
+        public void HideScrollBars()
+        {
+        }
+
+        public void HideHorzScrollBar()
+        {
+        }
+
+        public void ArrangeItems()
+        {
+            ArrangeIcons();
+        }
+
+        /// <summary>
+        /// Gives an outer scroll bar the range, page and position of the list's own one; it is
+        /// disabled while everything fits.
+        /// </summary>
+        public void UpdateVScrollBar(DevExpress.XtraEditors.VScrollBar aScrollBar)
+        {
+            CopyScrollBar(NativeScrollBar(true), aScrollBar);
+        }
+
+        public void UpdateHScrollBar(DevExpress.XtraEditors.HScrollBar aScrollBar)
+        {
+            CopyScrollBar(NativeScrollBar(false), aScrollBar);
+        }
+
+        private static void CopyScrollBar(ScrollBar aSource, ScrollBar aTarget)
+        {
+            bool lUsed = aSource != null && aSource.Visible;
+            aTarget.Minimum = lUsed ? aSource.Minimum : 0;
+            aTarget.Maximum = lUsed ? aSource.Maximum : 0;
+            aTarget.LargeChange = lUsed ? aSource.LargeChange : 1;
+            aTarget.Value = lUsed ? aSource.Value : 0;
+            aTarget.Enabled = lUsed;
+        }
+
+        #endregion
     }
 
     #region Utility classes

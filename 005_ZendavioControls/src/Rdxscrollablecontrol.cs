@@ -98,6 +98,6 @@ namespace Zendavio.Controls
 
     public enum HotZoneHit
     {
-        None, Up, Down
+        None, Up, Down, UpDown = Up, DownDown = Down
     }
 }

@@ -1,1 +1,4 @@
 using System.Runtime.CompilerServices;
+
+[assembly: Zendavio.Common.ZendavioAssembly]
+[assembly: InternalsVisibleTo("CallaVia.Tests")]

@@ -467,6 +467,8 @@ namespace Zendavio.SQL.Module
         piftPDF    = 7,
         piftPSD    = 8,
         piftPNG    = 9,
+        piftFontIcon = 10,
+        Original   = 11,
         piftEmpty  = 255
     }
 
@@ -488,6 +490,7 @@ namespace Zendavio.SQL.Module
         picospYIZ         = 12,
         picospYPbPr       = 13,
         picospYUV         = 14,
+        Undefined         = 15,
         picospEmpty = 255
     }
 
@@ -952,7 +955,8 @@ namespace Zendavio.SQL.Module
     {
         lsLTRB = 0,
         lsLBRT = 1,
-        lsBoth = 2
+        lsBoth = 2,
+        lsBottom = 3
     }
 
     [ModuleType("ModuleCommons")]

@@ -2,7 +2,6 @@ using Zendavio.Common;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.Common.Data;
 using System.ComponentModel;
 using Zendavio.BrimeRel;

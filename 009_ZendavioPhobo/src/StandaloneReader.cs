@@ -2,13 +2,13 @@ using Zendavio.Common;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using System.Data;
 using Zendavio.Common.Data;
 using Zendavio.BrimeRel;
 
 namespace Zendavio.Phobo
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
     /// <summary>
     /// Reads publication or design data once, on first use, and caches colours and text styles per
     /// cover and inner part.

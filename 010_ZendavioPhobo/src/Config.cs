@@ -14,7 +14,7 @@ namespace Zendavio.Phobo
 	/// utility class for configuration.
 	/// provides access to central, local and identity based configurations
 	/// </summary>
-	internal static class Config
+	internal static partial class Config
     {
       /// <summary>
       /// Creates the directory if it does not exist and returns the same path so calls can be
@@ -140,10 +140,10 @@ namespace Zendavio.Phobo
         // The central folder (shared application data) holds the templates. The root folder
         // (per-user roaming data) gets copies of them.
         centralConfigutationDirectoryName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
-          String.Format(@"{0}\{1}\{2}", cCompanyName, systemName, cProductName));
+          Path.Combine(cCompanyName, systemName, cProductName));
 
         rootConfigutationDirectoryName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-          String.Format(@"{0}\{1}\{2}", cCompanyName, systemName, cProductName));
+          Path.Combine(cCompanyName, systemName, cProductName));
 
         // The root folder has to exist before the files below are copied into it.
         ForceCreateDirectory(rootConfigutationDirectoryName);

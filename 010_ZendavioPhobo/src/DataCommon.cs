@@ -248,9 +248,11 @@ namespace Zendavio.Phobo
     /// </summary>
     public static void InitCaches(int aPublicationID)
     {
-      if (EdColors.ColorsCache == null) EdColors.ColorsCache = new EdColors(DBClient);
-      if (EdFonts.FontsCache == null) EdFonts.FontsCache = new EdFonts(DBClient);
-      if (EdPictures.PicturesCache == null) EdPictures.PicturesCache = new EdPictures(DBClient, aPublicationID);
+      // The layout classes read through the thread's client; here that is the program's own.
+      Zendavio.Common.Data.DBClient.ThreadDBClient = DBClient;
+      if (EdColors.ColorsCache == null) EdColors.ColorsCache = new EdColors();
+      if (EdFonts.FontsCache == null) EdFonts.FontsCache = new EdFonts();
+      if (EdPictures.PicturesCache == null) EdPictures.PicturesCache = new EdPictures(aPublicationID);
       else EdPictures.PicturesCache.ReRead(aPublicationID);
     }
 

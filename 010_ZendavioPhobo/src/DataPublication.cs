@@ -752,7 +752,7 @@ namespace Zendavio.Phobo
 					lChangeTemplatePage = aPageL;
 					lRightTemplatePage = aPageR;
 				}
-				else if (aPos == ChangeTemplatePagePosition.cpLeftPage)
+				else if (aPos == ChangeTemplatePagePosition.Left)
 				{
 					lChangeTemplatePage = aPageL;
 				}
@@ -1116,7 +1116,7 @@ namespace Zendavio.Phobo
 		{
 			aMultiPage.CheckPageID(aPageID);
 
-			EdXMLWriter lWriter = new EdXMLWriter(aPageID);
+			EdXMLWriter lWriter = new EdXMLWriter(aPageID, 0);
 			using (MemoryStream lOutputStream = new MemoryStream())
 			{
 				lWriter.WriteXML(aMultiPage, lOutputStream);
@@ -1288,7 +1288,7 @@ namespace Zendavio.Phobo
 		private void SaveMultipagePNG(int? aPageID, EdContainerMultiPage aMultiPage, int aPixHeight, StorePNG aStorePNG)
 		{
 			EdCoordinateConvertor lCoordinateConvertor = new EdCoordinateConvertor(96f, 96f);
-			lCoordinateConvertor.DrawingMode = EdCoordinateConvertor.enDrawingMode.dmPreview;
+			lCoordinateConvertor.DrawingMode = EdCoordinateConvertor.enDrawingMode.Preview;
 			lCoordinateConvertor.PageID = aPageID;
 
 			int lPageIndex = 0;
@@ -1322,7 +1322,7 @@ namespace Zendavio.Phobo
 				using (Graphics lGraphics = Graphics.FromImage(lBmp))
 				{
 					lCoordinateConvertor.Graphics = lGraphics;
-					aMultiPage.Paint(lCoordinateConvertor);
+					aMultiPage.Paint(lCoordinateConvertor, lCoordinateConvertor.DrawingMode);
 
 					// ulozeni bitmapy do PNG
 					using (MemoryStream lOutStream = new MemoryStream())
@@ -1354,7 +1354,7 @@ namespace Zendavio.Phobo
 					if (lImage != null)
 					{
 						Rectangle lBounds = lPhoboImage.ImageRect.Bounds;
-						if (!lImage.IsValid(lBounds.Size, GPublication.PublicationResolution, lPhoboImage.SourceRotation))
+						if (lImage.IsValid(lBounds.Size, lPhoboImage.SourceRotation) == enOfflineImageQuality.Insufficient)
 						{
 							lCount++;
 						}
@@ -1385,6 +1385,26 @@ namespace Zendavio.Phobo
 
 			return lIdentity;
 		}
+		/// <summary>
+		/// The texts a template brings are the defaults of its text boxes: each text box keeps its
+		/// own as AlternateText, so a text still equal to it counts as not edited.
+		/// </summary>
+		private void ReadDefaultTexts(EdContainerMultiPage aMultiPage)
+		{
+			aMultiPage.EnumComponents(delegate(EdComponent aComponent)
+			{
+				EdPhoboText lText = aComponent as EdPhoboText;
+				if (lText != null)
+					lText.AlternateText = lText.Text;
+			});
+		}
+
 		private enum ChangeTemplateMode { Page2Page, Pages2DoublePage, DoublePage2Pages }
 	}
+
+	/// <summary>
+	/// What SavePublication will do with the stored publication: nothing, insert it, or change its
+	/// designs and rebuild its pages.
+	/// </summary>
+	public enum PublicationChangeType { None, Insert, Change }
 }

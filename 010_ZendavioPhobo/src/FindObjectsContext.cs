@@ -1,6 +1,11 @@
 using System;
 
 namespace Zendavio.Phobo {
+  /// <summary>
+  /// How well a found file matches a missing picture: not at all, by its name, or by its content.
+  /// </summary>
+  public enum MissingFileMatchLevel { None, Name, Hash }
+
   public class MissingFileInfo {
     public Int32 PicID;
     public String OimFileName;

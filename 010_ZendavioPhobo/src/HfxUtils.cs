@@ -3,8 +3,8 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 
-using DataPublication;
-using DataPicture;
+using static Zendavio.Phobo.DataPublication;
+using static Zendavio.Phobo.DataPicture;
 
 using Zendavio.Common;
 using Zendavio.Common.Data;
@@ -61,7 +61,7 @@ namespace Zendavio.Phobo
     /// </summary>
     public static void WritePageToDB(int aPpgID, EdContainerMultiPage aMultiPage)
     {
-      EdXMLWriter lWriter = new EdXMLWriter(aPpgID);
+      EdXMLWriter lWriter = new EdXMLWriter(aPpgID, 0);
 
       using (MemoryStream lMemoryStream = new MemoryStream())
       {

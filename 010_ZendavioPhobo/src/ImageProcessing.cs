@@ -393,7 +393,7 @@ namespace Zendavio.Phobo
             DataTable dataTable = new DataTable();
 
             this.dbComponents.AssignQueryCommandText("SelectImageForThumbCreation");
-            this.dbComponents.Query.ExecuteDataTable(dataTable, true);
+            this.dbComponents.Query.ExecuteDataTable(dataTable, true, false);
             if (dataTable.Rows.Count == 0)
             {
                 return null;
@@ -453,7 +453,7 @@ namespace Zendavio.Phobo
             DataTable dataTable = new DataTable();
 
             this.dbComponents.AssignQueryCommandText("SelectImageForCopyToCache");
-            this.dbComponents.Query.ExecuteDataTable(dataTable, true);
+            this.dbComponents.Query.ExecuteDataTable(dataTable, true, false);
             if (dataTable.Rows.Count == 0)
             {
                 return false;

@@ -135,7 +135,7 @@ namespace Zendavio.Phobo
       #region GUI Events
       // GUI Events prekryte (override) v triede-rodicovy
 
-      protected override void UpdateSheet()
+      protected internal override void UpdateSheet()
       {
          Sheet.WizardButtons = WizButtonType.Next;
          Sheet.TopPanel.SetReadOnlyStatusVisibility(false);
@@ -144,23 +144,23 @@ namespace Zendavio.Phobo
           Sheet.TopPanel.SetActionMenuStrip(mnuAction);
       }
 
-      protected override void UpdateData()
+      protected internal override void UpdateData()
       {
           FillPublications(true, false);
           ShowButtons();
       }
 
-      protected override bool VisibleNumList()
+      protected internal override bool VisibleNumList()
       {
          return false;
       }
 
-      protected override bool AttachToNumList()
+      protected internal override bool AttachToNumList()
       {
          return false;
       }
 
-      protected override bool OnWizardNext()
+      protected internal override bool OnWizardNext()
       {
          if (m_publicationList.IsEmpty())
             SetNewPublicationData();
@@ -173,7 +173,7 @@ namespace Zendavio.Phobo
          return true;
       }
 
-      protected override string GetWizardNext()
+      protected internal override string GetWizardNext()
       {
          if ( DataPublication.ExistPublication( DataPublication.GPublication.PublicationID ) )
             return typeof(Page5PicturePos).Name;

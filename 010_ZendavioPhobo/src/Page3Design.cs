@@ -15,6 +15,7 @@ namespace Zendavio.Phobo
   using Zendavio.Phobo.Properties;
   using Zendavio.Phobo.Replication;
   using Zendavio.Phobo.Wizard;
+  using Zendavio.SQL.Calroren;
 
   /// <summary>
   /// Page 3: design definition
@@ -63,7 +64,7 @@ namespace Zendavio.Phobo
       livThemes.IconSpacing = new Size( lImageWidth + cIconSpacing, lImageHeight + cIconSpacing );
     }
 
-    protected override void UpdateSheet()
+    protected internal override void UpdateSheet()
     {
       base.UpdateSheet();
 
@@ -71,7 +72,7 @@ namespace Zendavio.Phobo
       Sheet.TopPanel.SetActionMenuStrip( mnuAction );
     }
 
-    protected override void UpdateData()
+    protected internal override void UpdateData()
     {
       // display current themes
       FillThemes( DataPublication.GPublication.ProductID );
@@ -82,7 +83,7 @@ namespace Zendavio.Phobo
 
     #region Inner and Cover design installation/switch
 
-    protected override bool OnWizardNext()
+    protected internal override bool OnWizardNext()
     {
       // do we have a remote database
       bool lRemoteDatabase = WebAccessThread.State != WebAccessThread.ThreadState.Offline && WebAccessThread.State != WebAccessThread.ThreadState.Unknown;

@@ -79,7 +79,7 @@ namespace Zendavio.Phobo
       ProcessingThreads.ThumbCreated += new ThreadProcessingThumbsNewItemNotify(ProcessingThreads_ThumbCreated);
     }
 
-    protected override void UpdateSheet()
+    protected internal override void UpdateSheet()
     {
       base.UpdateSheet();
       // Popisné informace u logo v hlavičce
@@ -91,7 +91,7 @@ namespace Zendavio.Phobo
       Sheet.TopPanel.SetActionMenuStrip(mnuAction);
     }
 
-    protected override void UpdateData()
+    protected internal override void UpdateData()
     {
       // The list is loaded first because RefreshPicturesView and the status counts read its Count.
       PhoboSheet.PictureList.InitFromDB(DataPublication.GPublication.PublicationID);
@@ -102,7 +102,7 @@ namespace Zendavio.Phobo
       InvalidateStatusInfo();
     }
 
-    protected override bool OnWizardNext()
+    protected internal override bool OnWizardNext()
     {
       return true;
     }

@@ -149,12 +149,12 @@ namespace Zendavio.Phobo
 
       AddButtons();
       SetPagesButtonsEnabled();
-      publicationPageEditor.SetDrawingMode(EdCoordinateConvertor.enDrawingMode.Visual);
+      publicationPageEditor.SetDrawingMode(EdCoordinateConvertor.enDrawingMode.Normal);
 
       ProcessingThreads.ThumbCreated += ProcessingThreads_ThumbCreated;
     }
 
-    protected override void UpdateSheet()
+    protected internal override void UpdateSheet()
     {
       base.UpdateSheet();
       Sheet.TopPanel.SetReadOnlyStatusVisibility(DataPublication.GPublication.ReadOnly);
@@ -163,7 +163,7 @@ namespace Zendavio.Phobo
       Sheet.TopPanel.SetActionMenuStrip(mnuAction);
     }
 
-    protected override void UpdateData()
+    protected internal override void UpdateData()
     {
       int xPublicationID = DataPublication.GPublication.PublicationID;
 
@@ -1761,7 +1761,7 @@ namespace Zendavio.Phobo
         Rectangle lPictRect;
         if (aDataPicture.Picture != null)
         {
-          if (aDataPicture.OimRotation == enEdRotation.Left || aDataPicture.OimRotation == enEdRotation.Right)
+          if (aDataPicture.OimRotation == enEdRotation.ir270 || aDataPicture.OimRotation == enEdRotation.ir90)
           {
             lPictRect = new Rectangle(e.Bounds.Left + (e.Bounds.Width - aDataPicture.Picture.Size.Height) / 2,
               e.Bounds.Top + (e.Bounds.Height - aDataPicture.Picture.Size.Width) / 2,
@@ -1801,21 +1801,21 @@ namespace Zendavio.Phobo
         {
           switch (aDataPicture.OimRotation)
           {
-          case enEdRotation.None:
+          case enEdRotation.irNone:
             e.Graphics.DrawImage(aDataPicture.Picture, lPictRect);
             break;
           // The three points are the destinations of the source's upper-left, upper-right and
           // lower-left corners, which rotates the drawn image. OverTurn maps upper-left to
           // bottom-right for a half turn.
-          case enEdRotation.Left:
+          case enEdRotation.ir270:
             Point[] lPointsLeft = new Point[3] { new Point(lPictRect.Right, lPictRect.Top), new Point(lPictRect.Right, lPictRect.Bottom), new Point(lPictRect.Left, lPictRect.Top) };
             e.Graphics.DrawImage(aDataPicture.Picture, lPointsLeft);
             break;
-          case enEdRotation.Right:
+          case enEdRotation.ir90:
             Point[] lPointsRight = new Point[3] { new Point(lPictRect.Left, lPictRect.Bottom), new Point(lPictRect.Left, lPictRect.Top), new Point(lPictRect.Right, lPictRect.Bottom) };
             e.Graphics.DrawImage(aDataPicture.Picture, lPointsRight);
             break;
-          case enEdRotation.OverTurn:
+          case enEdRotation.ir180:
             Point[] lPointstOverTurn = new Point[3] { new Point(lPictRect.Right, lPictRect.Bottom), new Point(lPictRect.Left, lPictRect.Bottom), new Point(lPictRect.Right, lPictRect.Top) };
             e.Graphics.DrawImage(aDataPicture.Picture, lPointstOverTurn);
             break;

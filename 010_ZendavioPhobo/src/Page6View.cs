@@ -79,21 +79,21 @@ namespace Zendavio.Phobo
       lblLowQualityReason.Font = WizFont.Regular12;
       lblLowQualityReason.ForeColor = WizColor.TextLightGray;
 
-      publicationPageEditor.SetDrawingMode(Designer.EdCoordinateConvertor.enDrawingMode.Live);
+      publicationPageEditor.SetDrawingMode(Zendavio.BrimeRel.EdCoordinateConvertor.enDrawingMode.Preview);
 
       AddButtons();
 
       btnPlay.ToolTip = Properties.Resources.Page6View_StartPresentation;
     }
 
-    protected override void UpdateSheet()
+    protected internal override void UpdateSheet()
     {
       base.UpdateSheet();
 
       Sheet.TopPanel.SetActionMenuStrip(mnuAction);
     }
 
-    protected override void UpdateData()
+    protected internal override void UpdateData()
     {
       int aNewPublicationID = DataPublication.GPublication.PublicationID;
 

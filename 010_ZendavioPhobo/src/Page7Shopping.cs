@@ -11,6 +11,7 @@ using Zendavio.Controls;
 using Zendavio.Phobo.Wizard;
 using Zendavio.Phobo.NetTransfer;
 using Zendavio.Phobo.PhoboWebService;
+using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Phobo.Serialization;
 using CP = Zendavio.Common.ApplicationLog;
 
@@ -91,14 +92,14 @@ namespace Zendavio.Phobo
 
         #region Updating
 
-        protected override void UpdateSheet()
+        protected internal override void UpdateSheet()
         {
             // Only Prev is offered. The way forward is the page button added in AddButtons.
             Sheet.WizardButtons = WizButtonType.Prev;
             Sheet.TopPanel.SetActionMenuStrip(mnuAction);
         }
 
-        protected override void UpdateData()
+        protected internal override void UpdateData()
         {
             ShowButtons();
             UpdateLoginStatus(WebAccessThread.State);
@@ -114,7 +115,7 @@ namespace Zendavio.Phobo
             }
         }
 
-        protected override bool VisibleNumList()
+        protected internal override bool VisibleNumList()
         {
             return false;
         }
@@ -278,7 +279,7 @@ namespace Zendavio.Phobo
             {
                 PhoboWebService.PhoboWebService lWS = new PhoboWebService.PhoboWebService();
                 lWS.Url = Config.Central.WebService.Url;
-                lWS.WebUserAuthHeaderValue = new PhoboWebService.WebUserAuthHeader();
+                lWS.WebUserAuthHeaderValue = new WebUserAuthHeader();
                 // The service gets the lower-cased e-mail here and in the two calls below. The
                 // stored credentials keep the text as typed.
                 lWS.WebUserAuthHeaderValue.Email = this.edtEmail.Text.ToLower();

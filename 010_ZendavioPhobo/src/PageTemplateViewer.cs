@@ -2,9 +2,15 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo
 {
+	/// <summary>
+	/// Raised when a template is chosen by a click or by Enter.
+	/// </summary>
+	public delegate void TemplateSelectedEvent(DataPageTemplate aPageTemplate);
+
 	/// <summary>
 	/// Displays page templates
 	/// </summary>

@@ -6,12 +6,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using DevExpress.XtraEditors;
 
-using DataCommon = Zendavio.SQL.Calroren.Common;
-
-using DataPicture = Zendavio.SQL.Calroren.Picture;
-using DataPictureType = Zendavio.SQL.Calroren.PictureType;
-using DataPublication = Zendavio.SQL.Calroren.Publication;
-
 using Zendavio.Common;
 using Zendavio.Common.NetTransfer;
 
@@ -171,7 +165,7 @@ namespace Zendavio.Phobo
         if (job is PublicationImagesUpload)
         {
           lCount++;
-          lProgress += job.Progress;
+          lProgress += job.Percentage;
         }
       }
       // Plain average of the job percentages, with integer division. Jobs at 100 and 50 give 75.
@@ -241,7 +235,7 @@ namespace Zendavio.Phobo
         // The bar counts files here, not percent, so ThumbRemaining can set the position to the
         // number done.
         SetWaitingProgressMaximum(fImageProcessingCount);
-        Zendavio.Phobo.ImageProcessing.GImageProcessing.ProcessNewInsertedImages(aFiles, Zendavio.SQL.Calroren.Publication
+        Zendavio.Phobo.ImageProcessing.GImageProcessing.ProcessNewInsertedImages(aFiles, DataPublication
           .GPublication.PublicationID);
       }
     }

@@ -143,7 +143,7 @@ namespace Zendavio.Phobo
     /// Startup sequence: splash screen, configuration, wait for the database file, UI culture,
     /// database upgrade or seed, update package, then the main window.
     /// </summary>
-    static class Program
+    static partial class Program
     {
         #region Static Methods
         /// <summary>

@@ -12,6 +12,12 @@ using DevExpress.XtraEditors;
 namespace Zendavio.Phobo
 {
     /// <summary>
+    /// Raised when the user has moved, zoomed or rotated a picture in its frame; the handler stores
+    /// the change.
+    /// </summary>
+    public delegate void SaveImageChanges(EdPhoboImage aPhoboImage, DataPicture aDataPicture);
+
+    /// <summary>
     /// Page editor that shows a template page with the customer's page laid over it. In editor mode
     /// it allows text editing, image drag and drop, and a pop-up toolbar for zooming, moving,
     /// rotating and refitting the selected image. In preview mode clicks are passed on to the
@@ -97,7 +103,7 @@ namespace Zendavio.Phobo
             // twice.
             switch (aMode)
             {
-                case EdCoordinateConvertor.enDrawingMode.dmEditor:
+                case EdCoordinateConvertor.enDrawingMode.Normal:
                     fInnerPaintBox.AllowDrop = true;
                     fInnerPaintBox.MouseClick += new MouseEventHandler(OnMouseClick);
                     fInnerPaintBox.MouseDown += new MouseEventHandler(OnMouseDown);
@@ -111,7 +117,7 @@ namespace Zendavio.Phobo
                     // the cursor enters.
                     fInnerPaintBox.DragEnter += new DragEventHandler(OnDragOver);
                     break;
-                case EdCoordinateConvertor.enDrawingMode.dmPreview:
+                case EdCoordinateConvertor.enDrawingMode.Preview:
                     // Preview does not scroll and refuses drops. Clicks go to OnMouseClickPreview.
                     sbcEditor.AutoScroll = false;
                     fInnerPaintBox.AllowDrop = false;

@@ -49,7 +49,7 @@ public class frmRajceProgress : frmProgress {
 
         // Only this constructor applies the wizard colour. The parameterless one keeps the colour
         // from resources.
-        this.BackColor = Zendavio.Phobo.Config.ApplicationConfig.cWizardBackgroundColor;
+        this.BackColor = Zendavio.Phobo.Config.cWizardBackgroundColor;
     }
     /// <summary>
     /// Clean up any resources being used.

@@ -7,7 +7,8 @@ using System.IO;
 using Zendavio.Phobo.PhoboWebService;
 using Zendavio.SQL.Calroren;
 using Zendavio.Phobo.Serialization;
-using Zendavio.Phobo.PhoboWebService.ProductPrices;
+using Zendavio.LorsaVan.PhoboWebService;
+using static Zendavio.LorsaVan.PhoboWebService.ProductPrices;
 using Zendavio.Common.Data;
 using System.Diagnostics;
 using System.Threading;
@@ -19,6 +20,10 @@ using System.Xml.XPath;
 
 namespace Zendavio.Phobo
 {
+	public delegate void WebAccessThreadStateEventHandler(WebAccessThread.ThreadState aState);
+
+	public delegate void WebAccessThreadEventHandler();
+
 	/// <summary>
 	/// Singleton background worker whose Run loop is a state machine: Unknown/Offline until a ping
 	/// succeeds, then Idle, which sequences update check, price download, upload restart and
@@ -187,7 +192,7 @@ namespace Zendavio.Phobo
 		public static XmlDocument Updates = null;
 		public static XmlDocument Packages = null;
 
-		public enum ThreadState { Unknown, Offline, Idle, CheckingForUpdates, DownloadingProductPrices, CheckingForOrders, StartingUploads }
+		public enum ThreadState { Unknown, Offline, Idle, CheckingForUpdates, DownloadingProductPrices, CheckingForOrders, StartingUploads, Stopped, AuthenticationFailed }
 		/// <summary>
 		/// Raises events only on an actual change. Offline fires on entering Offline, Online only
 		/// on leaving it, and ProductPricesDownloadFinished on leaving DownloadingProductPrices.
@@ -241,7 +246,7 @@ namespace Zendavio.Phobo
 			}
 		}
 
-		private void PingCompleted(object sender, Zendavio.Phobo.PhoboWebService.PingCompletedEventArgs e) {
+		private void PingCompleted(object sender, Zendavio.LorsaVan.PhoboWebService.PingCompletedEventArgs e) {
 			lock (pingLocker) {
 				// A cancelled or failed ping counts as unreachable. The database version is
 				// updated only on success.

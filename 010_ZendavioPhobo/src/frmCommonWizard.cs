@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.Properties;
 using Zendavio.Common.BusLa;
 
@@ -29,7 +29,7 @@ namespace Zendavio.Phobo
 			{
 				dlg.Pages = aPages;
 				dlg.Context = aContext;
-				return dlg.ShowDialog(Program.MainForm);
+				return dlg.ShowDialog(Zendavio.Controls.WinFormsUtils.MainForm);
 		}
 		}
 

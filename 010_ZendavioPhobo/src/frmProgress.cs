@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Windows.Forms;
 using Zendavio.Common;
-using Zendavio.LorsaVan.Properties;
+using Zendavio.Phobo.Properties;
 using Zendavio.Controls;
 using System.ComponentModel;
 
@@ -49,7 +49,7 @@ namespace Zendavio.Phobo
                     dlg.btnBackground.Enabled = false;
                     dlg.btnBackground.Visible = false;
                 }
-                res = dlg.ShowDialog(Program.MainForm);
+                res = dlg.ShowDialog(WinFormsUtils.MainForm);
                 // Read before the dispose below, so a subclass's result is kept.
                 aCustomResult = dlg.CustomResult;
 

@@ -7,9 +7,8 @@ using System.Data.SqlTypes;
 
 using Zendavio;
 using Zendavio.Common;
-using Zendavio.Common.Media; 
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient; 
+using static Zendavio.Common.Data.DBClient; 
 using Zendavio.Phobo;
 
 namespace Zendavio.BrimeRel

@@ -3,8 +3,8 @@ using System.Windows;
 
 using Zendavio.Common;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
-using Zendavio.Common.Data.DBQuery;
+using static Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBQuery;
 using Zendavio.SQL.Module;
 
 namespace Zendavio.BrimeRel {

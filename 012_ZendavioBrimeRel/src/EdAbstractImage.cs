@@ -111,7 +111,7 @@ namespace Zendavio.BrimeRel {
 		// props
 		#region props from XML-DTD
 		
-		public enEdImageFitting Fitting = enEdImageFitting.Center;
+		public enEdImageFitting Fitting = enEdImageFitting.ifProportionalContent;
 		public int FrameWidth;
 		public int FrameColor = -1;
 		public int? FrameColor_ColorMetaID = -1;
@@ -213,12 +213,12 @@ namespace Zendavio.BrimeRel {
 		#endregion
 
 		/// <summary>
-		/// For Self fitting the component is resized to the picture's aspect ratio. Its longer side
+		/// For ifFrameAsContent fitting the component is resized to the picture's aspect ratio. Its longer side
 		/// is first raised to at least the frame's larger dimension. For every other mode, only
 		/// ImageRect is recomputed. Pictures with a zero dimension leave everything unchanged.
 		/// </summary>
 		public void PerformFitting(EdPicture aPicture, enEdRotation aPictureRotation) {
-			if (Fitting == enEdImageFitting.Self) {
+			if (Fitting == enEdImageFitting.ifFrameAsContent) {
 				if (aPicture.Width > 0 && aPicture.Height > 0) {
 					float vAspectRatio = (float)aPicture.Width / (float)aPicture.Height;
 					Size vSize = Bounds.Size;
@@ -237,7 +237,7 @@ namespace Zendavio.BrimeRel {
 					}
 					// When the component is rotated by a quarter turn, the width and height of the
 					// bounds are swapped, while ImageRect stays in the unrotated image space.
-					if (Rotation == enEdRotation.Left || Rotation == enEdRotation.Right) {
+					if (Rotation == enEdRotation.ir270 || Rotation == enEdRotation.ir90) {
 						Bounds = new System.Drawing.Rectangle(Bounds.Left, Bounds.Top, vSize.Height, vSize.Width);
 					} else {
 						Bounds = new System.Drawing.Rectangle(Bounds.Left, Bounds.Top, vSize.Width, vSize.Height);
@@ -269,31 +269,31 @@ namespace Zendavio.BrimeRel {
 			Rectangle vRect;
 			Size vFrameSize;
 			Size vImageSize;
-			if (aPictureRotation == enEdRotation.Left || aPictureRotation == enEdRotation.Right) {
+			if (aPictureRotation == enEdRotation.ir270 || aPictureRotation == enEdRotation.ir90) {
 				vImageSize = new Size(aPicture.Height, aPicture.Width);
 			} else {
 				vImageSize = new Size(aPicture.Width, aPicture.Height);
 			}
 			switch (this.Fitting) {
-				case enEdImageFitting.Clip: {
+				case enEdImageFitting.ifContentAsFrame: {
 					vRect = new Rectangle(0, 0, this.Width, this.Height);
 				} break;
-				case enEdImageFitting.Self: {
+				case enEdImageFitting.ifFrameAsContent: {
 					vRect = new Rectangle(0, 0, this.Width, this.Height);
 				} break;
-				case enEdImageFitting.Frame: {
+				case enEdImageFitting.ifFree: {
 					vRect = ImageRect.Bounds;
 				} break;
-				case enEdImageFitting.Center:
-				case enEdImageFitting.Left:
-				case enEdImageFitting.Right:
-				case enEdImageFitting.Top:
-				case enEdImageFitting.Bottom: {
+				case enEdImageFitting.ifProportionalContent:
+				case enEdImageFitting.ifProportionalLeftAligned:
+				case enEdImageFitting.ifProportionalRightAligned:
+				case enEdImageFitting.ifProportionalTopAligned:
+				case enEdImageFitting.ifProportionalBottomAligned: {
 
 					// When the component has a quarter-turn rotation, the frame's dimensions are
 					// swapped so that the fit is computed in unrotated space.
 					vFrameSize = Bounds.Size;
-					if (Rotation == enEdRotation.Left || Rotation == enEdRotation.Right) {
+					if (Rotation == enEdRotation.ir270 || Rotation == enEdRotation.ir90) {
 						vFrameSize = new Size(vFrameSize.Height, vFrameSize.Width);
 					}
 
@@ -316,22 +316,22 @@ namespace Zendavio.BrimeRel {
 					// The centred rectangle is then pushed flush against the edge that the fitting
 					// mode names.
 					switch(Fitting) {
-						case enEdImageFitting.Left: {
+						case enEdImageFitting.ifProportionalLeftAligned: {
 							if (vRect.X != 0) {
 								vRect.X = 0;
 							}
 						} break;
-						case enEdImageFitting.Top: {
+						case enEdImageFitting.ifProportionalTopAligned: {
 							if (vRect.Y != 0) {
 								vRect.Y = 0;
 							}
 						} break;
-						case enEdImageFitting.Right: {
+						case enEdImageFitting.ifProportionalRightAligned: {
 							if (vRect.Right != vFrameSize.Width) {
 								vRect.X = vFrameSize.Width - vRect.Width;
 							}
 						} break;
-						case enEdImageFitting.Bottom: {
+						case enEdImageFitting.ifProportionalBottomAligned: {
 							if (vRect.Bottom != vFrameSize.Height) {
 								vRect.Y = vFrameSize.Height - vRect.Height;
 							}
@@ -339,9 +339,9 @@ namespace Zendavio.BrimeRel {
 					}
 
 				} break;
-				case enEdImageFitting.Maximum: {
+				case enEdImageFitting.ifProportionalCrop: {
 					vFrameSize = Bounds.Size;
-					if (Rotation == enEdRotation.Left || Rotation == enEdRotation.Right) {
+					if (Rotation == enEdRotation.ir270 || Rotation == enEdRotation.ir90) {
 						vFrameSize = new Size(vFrameSize.Height, vFrameSize.Width);
 					}
 
@@ -361,10 +361,10 @@ namespace Zendavio.BrimeRel {
 
 					vRect = CenterToComponent(vIdealSize);
 				} break;
-				case enEdImageFitting.Tiled: {
+				case enEdImageFitting.ifFitContentAndFrame: {
 					vRect = ImageRect.Bounds;
 				} break;
-				case enEdImageFitting.NoResize: {
+				case enEdImageFitting.ifCenterContent: {
 					vRect = ImageRect.Bounds;
 				} break;
 				default: {
@@ -508,70 +508,70 @@ namespace Zendavio.BrimeRel {
 				// and height, and each matrix rotates or flips it and then translates it back into
 				// the aligned rectangle.
 				switch (SourceRotation) {
-					case enEdRotation.Rotate0: {
+					case enEdRotation.irNone: {
 						vImage.Width = vAlignedRect.Width;
 						vImage.Height = vAlignedRect.Height;
 						switch (Flipping) {
-							case enEdFlipping.None: {
+							case enEdFlipping.iflNone: {
 							} break;
-							case enEdFlipping.Horizontal: {
+							case enEdFlipping.iflHorizontal: {
 								vTransformGroup.Children.Add(new MatrixTransform(1, 0, 0, -1, 0, vAlignedRect.Height));
 							} break;
-							case enEdFlipping.Vertical: {
+							case enEdFlipping.iflVertical: {
 								vTransformGroup.Children.Add(new MatrixTransform(-1, 0, 0, 1, vAlignedRect.Width, 0));
 							} break;
-							case enEdFlipping.Both: {
+							case enEdFlipping.iflBoth: {
 								vTransformGroup.Children.Add(new MatrixTransform(-1, 0, 0, -1, vAlignedRect.Width, vAlignedRect.Height));
 							} break;
 						}
 					} break;
-					case enEdRotation.Rotate90: {
+					case enEdRotation.ir90: {
 						vImage.Width = vAlignedRect.Height;
 						vImage.Height = vAlignedRect.Width;
 						switch (Flipping) {
-							case enEdFlipping.None: {
+							case enEdFlipping.iflNone: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, 1, -1, 0, vAlignedRect.Width, 0));
 							} break;
-							case enEdFlipping.Horizontal: {
+							case enEdFlipping.iflHorizontal: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, -1, -1, 0, vAlignedRect.Width, vAlignedRect.Height));
 							} break;
-							case enEdFlipping.Vertical: {
+							case enEdFlipping.iflVertical: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, 1, 1, 0, 0, 0));
 							} break;
-							case enEdFlipping.Both: {
+							case enEdFlipping.iflBoth: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, -1, 1, 0, 0, vAlignedRect.Height));
 							} break;
 						}
 					} break;
-					case enEdRotation.Rotate270: {
+					case enEdRotation.ir270: {
 						vImage.Width = vAlignedRect.Height;
 						vImage.Height = vAlignedRect.Width;
 						switch (Flipping) {
-							case enEdFlipping.None: {
+							case enEdFlipping.iflNone: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, -1, 1, 0, 0, vAlignedRect.Height));
 							} break;
-							case enEdFlipping.Horizontal: {
+							case enEdFlipping.iflHorizontal: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, 1, 1, 0, 0, 0));
 							} break;
-							case enEdFlipping.Vertical: {
+							case enEdFlipping.iflVertical: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, -1, -1, 0, vAlignedRect.Width, vAlignedRect.Height));
 							} break;
-							case enEdFlipping.Both: {
+							case enEdFlipping.iflBoth: {
 								vTransformGroup.Children.Add(new MatrixTransform(0, 1, -1, 0, vAlignedRect.Width, 0));
 							} break;
 						}
 					} break;
-					case enEdRotation.Rotate180: {
+					case enEdRotation.ir180: {
 						vImage.Width = vAlignedRect.Width;
 						vImage.Height = vAlignedRect.Height;
 						switch (Flipping) {
-							case enEdFlipping.None: {
+							case enEdFlipping.iflNone: {
 								vTransformGroup.Children.Add(new MatrixTransform(-1, 0, 0, -1, vAlignedRect.Width, vAlignedRect.Height));
 							} break;
-							case enEdFlipping.Horizontal: {
+							case enEdFlipping.iflHorizontal: {
 								vTransformGroup.Children.Add(new MatrixTransform(-1, 0, 0, 1, vAlignedRect.Width, 0));
 							} break;
-							case enEdFlipping.Vertical: {
+							case enEdFlipping.iflVertical: {
 								vTransformGroup.Children.Add(new MatrixTransform(1, 0, 0, -1, 0, vAlignedRect.Height));
 							} break;
 						}
@@ -588,7 +588,7 @@ namespace Zendavio.BrimeRel {
 				}
 
 				// image warning
-				if (ImageDataID != null && ImageDataID < 0 && (ImageDataID != 0) && (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Output) && (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Output)){
+				if (ImageDataID != null && ImageDataID < 0 && (ImageDataID != 0) && (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Normal) && (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Normal)){
 					WarnImageType vWarnType = WarnImageType.None;
 					if (this.OimID != null) {
 						var vOimState = vPictureInfo.StateInfoByOimID((int) this.OimID);
@@ -739,7 +739,7 @@ namespace Zendavio.BrimeRel {
 			// flag.
 			if (ImageDragger) {
 				System.Windows.Controls.Image vRectDragger = GetDragger(vCanvas) as System.Windows.Controls.Image;
-				if (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Output && this.ImageDataID != null && this.ImageDataID < 0 && this.ImageDataID != null) {
+				if (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Normal && this.ImageDataID != null && this.ImageDataID < 0 && this.ImageDataID != null) {
 					if (vRectDragger == null) {
 						vRectDragger = new System.Windows.Controls.Image();
 						vRectDragger.Source = PictDraggerImage;
@@ -760,7 +760,7 @@ namespace Zendavio.BrimeRel {
 				}
 			} else {
 				Canvas vRectDragger = GetDragger(vCanvas) as Canvas;
-				if (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Output && this.ImageDataID != null && this.ImageDataID < 0 && this.ImageDataID != null) {
+				if (aMultipageHelper.DrawingMode == EdCoordinateConvertor.enDrawingMode.Normal && this.ImageDataID != null && this.ImageDataID < 0 && this.ImageDataID != null) {
 					if (vRectDragger == null) {
 						vRectDragger = new Canvas();
 						vRectDragger.Background = System.Windows.Media.Brushes.Transparent;

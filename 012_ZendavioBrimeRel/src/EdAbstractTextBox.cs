@@ -28,7 +28,7 @@ namespace Zendavio.BrimeRel
         /// </summary>
         public int GetVerticalOffsetMM()
         {
-            if (FirstBaseLine == Zendavio.SQL.Module.enEdFirstBaseLine.efblProportionalFont)
+            if (FirstBaseLine == Zendavio.SQL.Module.enEdFirstBaseLine.fbAscent)
             {
                 return VerticalOffsetMM;
             }

@@ -152,6 +152,11 @@ namespace Zendavio.BrimeRel
             // No action.
         }
 
+        public override void UpdateWPFControl(IMultipageContext aMultipageHelper, FrameworkElement aParent)
+        {
+            // No action.
+        }
+
         public static void GenerateBarCodeFake(
             IAddChild aContainer,
             Rectangle aBounds)

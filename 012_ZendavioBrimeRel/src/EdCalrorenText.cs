@@ -20,8 +20,14 @@ using Zendavio.SQL.Module;
 
 namespace Zendavio.BrimeRel
 {
-  public class EdCalrorenText : EdAbstractTextBox
+  public class EdPhoboText : EdAbstractTextBox
   {
+    /// <summary>
+    /// The template's default text, kept while the page is edited: a text left equal to it (or
+    /// emptied) is the default.
+    /// </summary>
+    public string AlternateText { get; set; }
+
     /// <summary>
     /// Each thread gets its own copy, since a WPF image source may be used only on the thread that
     /// created it unless it is frozen.
@@ -46,11 +52,11 @@ namespace Zendavio.BrimeRel
     public int? LineStrokeColor_ColorMetaID = -1;
     public string LineStrokeColor_ColorStyleVariants = "";
     public string LineStrokeColor_Direct = "";
-    public enEdLineStrokeDirection LineStrokeDirection = enEdLineStrokeDirection.Bottom;
+    public enEdLineStrokeDirection LineStrokeDirection = enEdLineStrokeDirection.lsBottom;
     public int LineStrokeExtent = 0;
     public int LineStrokeWidth = 0;
     public int Order = 0;
-    public enTextType TextType = enTextType.Standard;
+    public enTextType TextType = enTextType.ttyUserText;
     public string FlowDocumentXML = null;
     public bool WholeLinesOnly = true;
     public int ColumnCount = 1;
@@ -58,18 +64,18 @@ namespace Zendavio.BrimeRel
     public bool TextOverflow = false;
 
     public enEdTextBoxVerticalAlign VerticalAlign
-      = enEdTextBoxVerticalAlign.Top;
+      = enEdTextBoxVerticalAlign.vaTop;
 
     public Collection<EdTextStyleItem> TextStylesCollection;
 
     private Random fRandomIndexes = null;
 
-    public EdCalrorenText() :
+    public EdPhoboText() :
       base()
     {
     }
 
-    public EdCalrorenText(EdContainer aContainer)
+    public EdPhoboText(EdContainer aContainer)
       : base(aContainer)
     {
     }
@@ -248,7 +254,7 @@ namespace Zendavio.BrimeRel
       aWriter.WriteSimpleProperty("Flipping", this.Flipping.ToString());
       // Stored XAML is saved only for standard text; other types are always laid out from Text or
       // placeholders.
-      if (TextType == enTextType.Standard)
+      if (TextType == enTextType.ttyUserText)
       {
         aWriter.WriteSimpleProperty("FlowDocumentXML", FlowDocumentXML);
       }
@@ -331,17 +337,17 @@ namespace Zendavio.BrimeRel
     {
       switch (aTextAlignment)
       {
-        case enEdTextBoxAlign.Left:
-          return TextAlignment.Left;
-        case enEdTextBoxAlign.Center:
-          return TextAlignment.Center;
-        case enEdTextBoxAlign.Right:
-          return TextAlignment.Right;
-        case enEdTextBoxAlign.Fill:
-        case enEdTextBoxAlign.ExtraSpace:
-        case enEdTextBoxAlign.ExtraLeftSpace:
-        case enEdTextBoxAlign.DivideSpace:
-          return TextAlignment.Justify;
+        case enEdTextBoxAlign.taLeft:
+          return System.Windows.TextAlignment.Left;
+        case enEdTextBoxAlign.taCenter:
+          return System.Windows.TextAlignment.Center;
+        case enEdTextBoxAlign.taRight:
+          return System.Windows.TextAlignment.Right;
+        case enEdTextBoxAlign.taJustify:
+        case enEdTextBoxAlign.taJustifyLeft:
+        case enEdTextBoxAlign.taJustifyCenter:
+        case enEdTextBoxAlign.taJustifyRight:
+          return System.Windows.TextAlignment.Justify;
         default:
           throw new ApplicationException(
             String.Format("Unsupported TextAlignment {0}", aTextAlignment.ToString()));
@@ -357,13 +363,13 @@ namespace Zendavio.BrimeRel
     {
       switch (aVerticalAlignment)
       {
-        case enEdTextBoxVerticalAlign.Top:
+        case enEdTextBoxVerticalAlign.vaTop:
           return VerticalAlignment.Top;
-        case enEdTextBoxVerticalAlign.Bottom:
+        case enEdTextBoxVerticalAlign.vaBottom:
           return VerticalAlignment.Bottom;
-        case enEdTextBoxVerticalAlign.Middle:
+        case enEdTextBoxVerticalAlign.vaCenter:
           return VerticalAlignment.Center;
-        case enEdTextBoxVerticalAlign.Fill:
+        case enEdTextBoxVerticalAlign.vaStretch:
           return VerticalAlignment.Stretch;
         default:
           throw new ApplicationException(
@@ -515,7 +521,7 @@ namespace Zendavio.BrimeRel
       {
         SetupParagraph(vParagraph, vRun, aDocument.FontFamily, aDocument.FontStyle, aDocument.FontWeight, aDocument.FontStretch,
           aDocument.FontSize, null, null,
-          TextAlignment.Left, Double.NaN, 0,
+          System.Windows.TextAlignment.Left, Double.NaN, 0,
           new Thickness(0));
 
       }
@@ -528,7 +534,7 @@ namespace Zendavio.BrimeRel
           EdCoordinateConvertor.ConvertPoint72ToPoint96(
           EdCoordinateConvertor.GetFontSizeWPFPoint(aDesignTextStyle.FontSize)),
           null, null,
-          TextAlignment.Left, Double.NaN, 0,
+          System.Windows.TextAlignment.Left, Double.NaN, 0,
           new Thickness(0));
       }
 
@@ -747,17 +753,17 @@ namespace Zendavio.BrimeRel
       if (aDesignTextStyle.InputHelpTextMeasureLongCache == null)
       {
         aDesignTextStyle.InputHelpTextMeasureLongCache = MeasureText(
-          Properties.Resources.EdCalrorenText_InputHelpText_Long, aDesignTextStyle, aDocument);
+          Properties.Resources.EdPhoboText_InputHelpText_Long, aDesignTextStyle, aDocument);
       }
 
       if (aDesignTextStyle.InputHelpTextMeasureLongCache[
         aDesignTextStyle.InputHelpTextMeasureLongCache.Length - 1] <= aAvailableWidth)
       {
-        return Properties.Resources.EdCalrorenText_InputHelpText_Long;
+        return Properties.Resources.EdPhoboText_InputHelpText_Long;
       }
       else
       {
-        return Properties.Resources.EdCalrorenText_InputHelpText_Short;
+        return Properties.Resources.EdPhoboText_InputHelpText_Short;
       }
 
     }
@@ -774,7 +780,7 @@ namespace Zendavio.BrimeRel
       if (TextStylesCollection.Count == 0)
       {
         SetupFlowDocumentSimpleText(aDocument, aMultipageHelper,
-          Properties.Resources.EdCalrorenText_InputHelpText_Long);
+          Properties.Resources.EdPhoboText_InputHelpText_Long);
       }
       else if ((TextStylesCollection.Count == 1) &&
         (TextStylesCollection[0].RowCount <= 1))
@@ -869,7 +875,7 @@ namespace Zendavio.BrimeRel
     }
 
     /// <summary>
-    /// Counter frames create no canvas at all. The canvas is named by ID so it can be found again,
+    /// Bar-code (ttyBarCode) frames create no canvas at all. The canvas is named by ID so it can be found again,
     /// and a transparent background keeps the whole area hit-testable.
     /// </summary>
     public override void GenerateWPFControl(System.Windows.Markup.IAddChild aContainer, IMultipageContext aMultipageHelper)
@@ -883,7 +889,7 @@ namespace Zendavio.BrimeRel
         return;
       }
 
-      if (TextType == enTextType.Counter)
+      if (TextType == enTextType.ttyBarCode)
       {
         return;
       }
@@ -909,9 +915,9 @@ namespace Zendavio.BrimeRel
       get
       {
         return (ColumnCount == 1) &&
-          ((VerticalAlign == enEdTextBoxVerticalAlign.Bottom) ||
-          (VerticalAlign == enEdTextBoxVerticalAlign.Middle) ||
-          ((VerticalAlign == enEdTextBoxVerticalAlign.Top) &&
+          ((VerticalAlign == enEdTextBoxVerticalAlign.vaBottom) ||
+          (VerticalAlign == enEdTextBoxVerticalAlign.vaCenter) ||
+          ((VerticalAlign == enEdTextBoxVerticalAlign.vaTop) &&
           (!WholeLinesOnly)));
       }
     }
@@ -925,7 +931,7 @@ namespace Zendavio.BrimeRel
       get
       {
         return (ColumnCount == 1) &&
-          ((VerticalAlign == enEdTextBoxVerticalAlign.Top) &&
+          ((VerticalAlign == enEdTextBoxVerticalAlign.vaTop) &&
           (!WholeLinesOnly));
       }
     }
@@ -938,7 +944,7 @@ namespace Zendavio.BrimeRel
     public System.Windows.Size GetTextSize()
     {
       double vWidth, vHeight;
-      if ((Rotation == enEdRotation.Degree90CW) || (Rotation == enEdRotation.Degree90CCW))
+      if ((Rotation == enEdRotation.ir90) || (Rotation == enEdRotation.ir270))
       {
         vHeight = Width;
         vWidth = Height;
@@ -1015,19 +1021,19 @@ namespace Zendavio.BrimeRel
 
       switch (Rotation)
       {
-        case enEdRotation.None:
+        case enEdRotation.irNone:
           vY += GetVerticalOffsetMM();
           break;
-        case enEdRotation.Degree90CW:
+        case enEdRotation.ir90:
           if (CutBottomMode)
           {
             vX += InsetSpacing.Bottom;
           }
           break;
-        case enEdRotation.Degree90CCW:
+        case enEdRotation.ir270:
           vX += GetVerticalOffsetMM();
           break;
-        case enEdRotation.Degree180:
+        case enEdRotation.ir180:
           if (CutBottomMode)
           {
             vY += InsetSpacing.Bottom;
@@ -1044,7 +1050,7 @@ namespace Zendavio.BrimeRel
     /// </summary>
     public void UpdateOverflow(IMultipageContext aMultipageHelper)
     {
-      if ((TextType != enTextType.Standard) || String.IsNullOrEmpty(Text))
+      if ((TextType != enTextType.ttyUserText) || String.IsNullOrEmpty(Text))
       {
         if (TextOverflow)
         {
@@ -1144,10 +1150,10 @@ namespace Zendavio.BrimeRel
         string vText2;
         switch (TextType)
         {
-          case enTextType.Standard:
+          case enTextType.ttyUserText:
             vText2 = Text;
             break;
-          case enTextType.Counter:
+          case enTextType.ttyBarCode:
             vText2 = "901234501012010012";
             break;
           default:
@@ -1282,13 +1288,13 @@ namespace Zendavio.BrimeRel
               // at (Height, 0).
               switch (Rotation)
               {
-                case enEdRotation.Degree90CW:
+                case enEdRotation.ir90:
                   vTransformGroup.Children.Add(new MatrixTransform(0, 1, -1, 0, vViewer.Height, 0));
                   break;
-                case enEdRotation.Degree90CCW:
+                case enEdRotation.ir270:
                   vTransformGroup.Children.Add(new MatrixTransform(0, -1, 1, 0, 0, vViewer.Width));
                   break;
-                case enEdRotation.Degree180:
+                case enEdRotation.ir180:
                   vTransformGroup.Children.Add(new MatrixTransform(-1, 0, 0, -1, vViewer.Width, vViewer.Height));
                   break;
               }

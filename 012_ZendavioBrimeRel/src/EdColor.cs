@@ -6,15 +6,11 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Data;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
-using Zendavio.Common.Data.DBQuery;
+using static Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBQuery;
 using Zendavio.SQL.Module;
-using Zendavio.Common.Tools;
 using Zendavio.SQL.Calroren;
 using Zendavio.Common;
-using Zendavio.Phobo.Proxy;
-using Zendavio.SQL.Module.Params;
-using Zendavio.Common.DataObjects;
 using Zendavio.Common.WPF;
 using System.Windows.Media;
 using Image = System.Drawing.Image;
@@ -135,11 +131,11 @@ namespace Zendavio.BrimeRel
                     }
                     switch (fSpace)
                     {
-                        case enColorsSpace.RGB:
+                        case enColorsSpace.cosRGB:
                             // Integer division truncates the scaled value, so 127999 gives 127.
                             return System.Drawing.Color.FromArgb((int)fAlpha, (int)(fColorValue0 / CColorPrecision), (int)(fColorValue1 / CColorPrecision), (int)(fColorValue2 / CColorPrecision));
 
-                        case enColorsSpace.CMYK:
+                        case enColorsSpace.cosCMYK:
                             return FromCMYK(fAlpha, fColorValue0, fColorValue1, fColorValue2, fColorValue3);
 
 
@@ -168,10 +164,10 @@ namespace Zendavio.BrimeRel
                     }
                     switch (fSpace)
                     {
-                        case enColorsSpace.RGB:
+                        case enColorsSpace.cosRGB:
                             return System.Windows.Media.Color.FromArgb(fAlpha, (Byte)(fColorValue0 / CColorPrecision), (Byte)(fColorValue1 / CColorPrecision), (Byte)(fColorValue2 / CColorPrecision));
 
-                        case enColorsSpace.CMYK:
+                        case enColorsSpace.cosCMYK:
                             return FromCMYKWPF(fAlpha, fColorValue0, fColorValue1, fColorValue2, fColorValue3);
 
 

@@ -3,9 +3,8 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Media;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
-using Zendavio.Common.Data.DBQuery;
-using Zendavio.Common.XmlClient;
+using static Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBQuery;
 
 namespace Zendavio.BrimeRel
 {

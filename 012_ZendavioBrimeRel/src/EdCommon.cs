@@ -4,10 +4,6 @@ using System.Drawing;
 using Zendavio.Common.Data;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
-///-------------------------------------------------------------------------------------------------
-/// <summary>   Definuje alias pro Zendavio.SQL.Module.Params </summary>
-///-------------------------------------------------------------------------------------------------
-using _ES = Zendavio.SQL.Module.Params;
 
 namespace Zendavio.BrimeRel
 {
@@ -55,10 +51,10 @@ namespace Zendavio.BrimeRel
 
         public static enEdRotation MirroredRotation(enEdRotation aRotation)
         {
-            if (aRotation == enEdRotation.CW90DEG)
-                return enEdRotation.CCW90DEG;
-            else if (aRotation == enEdRotation.CCW90DEG)
-                return enEdRotation.CW90DEG;
+            if (aRotation == enEdRotation.ir90)
+                return enEdRotation.ir270;
+            else if (aRotation == enEdRotation.ir270)
+                return enEdRotation.ir90;
             return aRotation;
         }
 
@@ -66,24 +62,24 @@ namespace Zendavio.BrimeRel
         {
             switch (aRotation)
             {
-                case enEdRotation.Nordeg: return enEdRotation.CW90DEG;
-                case enEdRotation.CW90DEG: return enEdRotation.CW180DEG;
-                case enEdRotation.CW180DEG: return enEdRotation.CCW90DEG;
-                case enEdRotation.CCW90DEG: return enEdRotation.Nordeg;
+                case enEdRotation.irNone: return enEdRotation.ir90;
+                case enEdRotation.ir90: return enEdRotation.ir180;
+                case enEdRotation.ir180: return enEdRotation.ir270;
+                case enEdRotation.ir270: return enEdRotation.irNone;
             }
-            return enEdRotation.Nordeg;
+            return enEdRotation.irNone;
         }
 
         public static enEdRotation RotateCCW(enEdRotation aRotation)
         {
             switch (aRotation)
             {
-                case enEdRotation.Nordeg: return enEdRotation.CCW90DEG;
-                case enEdRotation.CW90DEG: return enEdRotation.Nordeg;
-                case enEdRotation.CW180DEG: return enEdRotation.CW90DEG;
-                case enEdRotation.CCW90DEG: return enEdRotation.CW180DEG;
+                case enEdRotation.irNone: return enEdRotation.ir270;
+                case enEdRotation.ir90: return enEdRotation.irNone;
+                case enEdRotation.ir180: return enEdRotation.ir90;
+                case enEdRotation.ir270: return enEdRotation.ir180;
             }
-            return enEdRotation.Nordeg;
+            return enEdRotation.irNone;
         }
 
         public static void DrawImage(System.Drawing.Image aImage, enEdRotation aRotation, System.Drawing.RectangleF aImageRect, Graphics aGraphics)
@@ -94,10 +90,10 @@ namespace Zendavio.BrimeRel
             switch (aRotation)
             {
                 
-                case enEdRotation.Nordeg:
+                case enEdRotation.irNone:
                     aGraphics.DrawImage(aImage, aImageRect);
                     break;
-                case enEdRotation.CW90DEG:
+                case enEdRotation.ir90:
                     aImageRect.X -= 1;
                     aImageRect.Width = aImageRect.Width + 0.9999f;
                     // The three destination points are upper-left, upper-right and lower-left.
@@ -110,7 +106,7 @@ namespace Zendavio.BrimeRel
                     aGraphics.DrawImage(aImage, vDestPointsR);
                     break;
 
-                case enEdRotation.CCW90DEG:
+                case enEdRotation.ir270:
                     aImageRect.Y -= 1;
                     aImageRect.Height = aImageRect.Height + 0.9999f;
                     PointF[] vDestPointsL = new PointF[3] { 
@@ -120,7 +116,7 @@ namespace Zendavio.BrimeRel
                     aGraphics.DrawImage(aImage, vDestPointsL);
                     break;
 
-                case enEdRotation.CW180DEG:
+                case enEdRotation.ir180:
                     aImageRect.X -= 1;
                     aImageRect.Width += 1;
                     aImageRect.Y -= 1;

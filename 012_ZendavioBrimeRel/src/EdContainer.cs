@@ -162,7 +162,7 @@ namespace Zendavio.BrimeRel
                             // leaves Left unchanged.
                             if ((lRefData.fAlignSide == enAlignSide.Left) || 
                                 ((lRefData.fAlignSide == enAlignSide.Right) && 
-                                 (lRefData.fComponent.Align.TempLeft == enEdAlign.NotUsed)))
+                                 (lRefData.fComponent.Align.TempLeft == enEdAlign.alNone)))
                             {
                                 if (DoAlignComponentSticks(lRefData))
                                 {
@@ -173,7 +173,7 @@ namespace Zendavio.BrimeRel
                         case enAlignSide.Right:
                             if ((lRefData.fAlignSide == enAlignSide.Right) || 
                                 ((lRefData.fAlignSide == enAlignSide.Left) && 
-                                 (lRefData.fComponent.Align.TempRight == enEdAlign.NotUsed)))
+                                 (lRefData.fComponent.Align.TempRight == enEdAlign.alNone)))
                             {
                                 if (DoAlignComponentSticks(lRefData))
                                 {
@@ -184,7 +184,7 @@ namespace Zendavio.BrimeRel
                         case enAlignSide.Top:
                             if ((lRefData.fAlignSide == enAlignSide.Top) || 
                                 ((lRefData.fAlignSide == enAlignSide.Bottom) && 
-                                 (lRefData.fComponent.Align.TempTop == enEdAlign.NotUsed)))
+                                 (lRefData.fComponent.Align.TempTop == enEdAlign.alNone)))
                             {
                                 if (DoAlignComponentSticks(lRefData))
                                 {
@@ -195,7 +195,7 @@ namespace Zendavio.BrimeRel
                         case enAlignSide.Bottom:
                             if ((lRefData.fAlignSide == enAlignSide.Bottom) || 
                                 ((lRefData.fAlignSide == enAlignSide.Top) && 
-                                 (lRefData.fComponent.Align.TempBottom == enEdAlign.NotUsed)))
+                                 (lRefData.fComponent.Align.TempBottom == enEdAlign.alNone)))
                             {
                                 if (DoAlignComponentSticks(lRefData))
                                 {
@@ -234,7 +234,7 @@ namespace Zendavio.BrimeRel
                         // A free opposite edge makes the component shift and keep its width.
                         // Otherwise the right edge stays put and the width absorbs the change. For
                         // example, Left 50 and width 100 moved to 70 gives width 80.
-                        if (aData.fComponent.Align.TempRight == enEdAlign.NotUsed)
+                        if (aData.fComponent.Align.TempRight == enEdAlign.alNone)
                         {
                             lBounds.Offset(lData - lBounds.Left, 0);
                         }
@@ -253,7 +253,7 @@ namespace Zendavio.BrimeRel
                             lData = aData.fRefComponent.Bounds.Right;
                         }
                         lData += aData.fOffset;
-                        if (aData.fComponent.Align.TempLeft == enEdAlign.NotUsed)
+                        if (aData.fComponent.Align.TempLeft == enEdAlign.alNone)
                         {
                             lBounds.Offset(lData - lBounds.Right, 0);
                         }
@@ -275,7 +275,7 @@ namespace Zendavio.BrimeRel
                             lData = aData.fRefComponent.Bounds.Bottom;
                         }
                         lData += aData.fOffset;
-                        if (aData.fComponent.Align.TempBottom == enEdAlign.NotUsed)
+                        if (aData.fComponent.Align.TempBottom == enEdAlign.alNone)
                         {
                             lBounds.Offset(0, lData - lBounds.Top);
                         }
@@ -294,7 +294,7 @@ namespace Zendavio.BrimeRel
                             lData = aData.fRefComponent.Bounds.Bottom;
                         }
                         lData += aData.fOffset;
-                        if (aData.fComponent.Align.TempTop == enEdAlign.NotUsed)
+                        if (aData.fComponent.Align.TempTop == enEdAlign.alNone)
                         {
                             lBounds.Offset(0, lData - lBounds.Bottom);
                         }
@@ -335,15 +335,15 @@ namespace Zendavio.BrimeRel
 
             private enAlignSide RefAlignSide(enEdAlign aAlign, enAlignSide aSide)
             {
-                // FromOtherComponent sticks an edge to the same edge of the reference.
-                // ToOtherComponent sticks it to the opposite edge, for example Left to the
+                // alStickSame sticks an edge to the same edge of the reference.
+                // alStickOpposite sticks it to the opposite edge, for example Left to the
                 // reference's Right. Any other value yields None, which matches no case in the
                 // later switches.
                 switch (aAlign)
                 {
-                    case enEdAlign.FromOtherComponent:
+                    case enEdAlign.alStickSame:
                         return aSide;
-                    case enEdAlign.ToOtherComponent:
+                    case enEdAlign.alStickOpposite:
                         switch (aSide)
                         {
                             case enAlignSide.Left:
@@ -384,15 +384,15 @@ namespace Zendavio.BrimeRel
                 foreach (EdComponent lComponent in fContainer.Components)
                 {
                     // A stick whose reference ID is no longer in this container falls back to an
-                    // anchor. Left and Top fall back to Used, while Right and Bottom fall back to
-                    // NotUsed. This is the container's default anchoring, which the check below
+                    // anchor. Left and Top fall back to alAnchor, while Right and Bottom fall back to
+                    // alNone. This is the container's default anchoring, which the check below
                     // also treats as needing no alignment.
-                    if ((lComponent.Align.Left == enEdAlign.ToOtherComponent) || (lComponent.Align.Left == enEdAlign.FromOtherComponent))
+                    if ((lComponent.Align.Left == enEdAlign.alStickOpposite) || (lComponent.Align.Left == enEdAlign.alStickSame))
                     {
                         lRefLeft = fContainer.ComponentByID(lComponent.Align.LeftRef);
                         if (lRefLeft == null)
                         {
-                            lComponent.Align.Left = enEdAlign.Used;
+                            lComponent.Align.Left = enEdAlign.alAnchor;
                             lComponent.Align.LeftOffset = 0;
                             lComponent.Align.LeftRef = "";
                         }
@@ -402,12 +402,12 @@ namespace Zendavio.BrimeRel
                         }
                     }
 
-                    if ((lComponent.Align.Top == enEdAlign.ToOtherComponent) || (lComponent.Align.Top == enEdAlign.FromOtherComponent))
+                    if ((lComponent.Align.Top == enEdAlign.alStickOpposite) || (lComponent.Align.Top == enEdAlign.alStickSame))
                     {
                         lRefTop = fContainer.ComponentByID(lComponent.Align.TopRef);
                         if (lRefTop == null)
                         {
-                            lComponent.Align.Top = enEdAlign.Used;
+                            lComponent.Align.Top = enEdAlign.alAnchor;
                             lComponent.Align.TopOffset = 0;
                             lComponent.Align.TopRef = "";
                         }
@@ -417,12 +417,12 @@ namespace Zendavio.BrimeRel
                         }
                     }
 
-                    if ((lComponent.Align.Right == enEdAlign.ToOtherComponent) || (lComponent.Align.Right == enEdAlign.FromOtherComponent))
+                    if ((lComponent.Align.Right == enEdAlign.alStickOpposite) || (lComponent.Align.Right == enEdAlign.alStickSame))
                     {
                         lRefRight = fContainer.ComponentByID(lComponent.Align.RightRef);
                         if (lRefRight == null)
                         {
-                            lComponent.Align.Right = enEdAlign.NotUsed;
+                            lComponent.Align.Right = enEdAlign.alNone;
                             lComponent.Align.RightOffset = 0;
                             lComponent.Align.RightRef = "";
                         }
@@ -432,12 +432,12 @@ namespace Zendavio.BrimeRel
                         }
                     }
 
-                    if ((lComponent.Align.Bottom == enEdAlign.ToOtherComponent) || (lComponent.Align.Bottom == enEdAlign.FromOtherComponent))
+                    if ((lComponent.Align.Bottom == enEdAlign.alStickOpposite) || (lComponent.Align.Bottom == enEdAlign.alStickSame))
                     {
                         lRefBottom = fContainer.ComponentByID(lComponent.Align.BottomRef);
                         if (lRefBottom == null)
                         {
-                            lComponent.Align.Bottom = enEdAlign.NotUsed;
+                            lComponent.Align.Bottom = enEdAlign.alNone;
                             lComponent.Align.BottomOffset = 0;
                             lComponent.Align.BottomRef = "";
                         }
@@ -451,7 +451,7 @@ namespace Zendavio.BrimeRel
                     // passes read the corrected state.
                     lComponent.Align.SetupTempAlign();
 
-                    if (lComponent.Align.Left != enEdAlign.Used || lComponent.Align.Top != enEdAlign.Used || lComponent.Align.Right != enEdAlign.NotUsed || lComponent.Align.Bottom != enEdAlign.NotUsed)
+                    if (lComponent.Align.Left != enEdAlign.alAnchor || lComponent.Align.Top != enEdAlign.alAnchor || lComponent.Align.Right != enEdAlign.alNone || lComponent.Align.Bottom != enEdAlign.alNone)
                     {
                         lNeedsDoAlign = true;
                     }
@@ -510,33 +510,33 @@ namespace Zendavio.BrimeRel
                         // A side dock is recognised by the Temp edge being None while the opposite
                         // edge is not None. When both are None the component fills the centre and
                         // is added only in the center passes.
-                        if ((aComponent.Align.TempLeft == enEdAlign.None) && (aComponent.Align.TempRight != enEdAlign.None))
+                        if ((aComponent.Align.TempLeft == enEdAlign.alAlign) && (aComponent.Align.TempRight != enEdAlign.alAlign))
                         {
                             AddControlData(aComponent, aSide);
                         }
                         break;
                     case enAlignSide.Right:
-                        if ((aComponent.Align.TempRight == enEdAlign.None) && (aComponent.Align.TempLeft != enEdAlign.None))
+                        if ((aComponent.Align.TempRight == enEdAlign.alAlign) && (aComponent.Align.TempLeft != enEdAlign.alAlign))
                         {
                             AddControlData(aComponent, aSide);
                         }
                         break;
                     case enAlignSide.Top:
-                        if ((aComponent.Align.TempTop == enEdAlign.None) && (aComponent.Align.TempBottom != enEdAlign.None))
+                        if ((aComponent.Align.TempTop == enEdAlign.alAlign) && (aComponent.Align.TempBottom != enEdAlign.alAlign))
                         {
                             AddControlData(aComponent, aSide);
                         }
                         break;
                     case enAlignSide.Bottom:
-                        if ((aComponent.Align.TempBottom == enEdAlign.None) && (aComponent.Align.TempTop != enEdAlign.None))
+                        if ((aComponent.Align.TempBottom == enEdAlign.alAlign) && (aComponent.Align.TempTop != enEdAlign.alAlign))
                         {
                             AddControlData(aComponent, aSide);
                         }
                         break;
                     case enAlignSide.HorizontalCenter:
                         {
-                            bool lLeftNone = (aComponent.Align.TempLeft == enEdAlign.None);
-                            bool lRightNone = (aComponent.Align.TempRight == enEdAlign.None);
+                            bool lLeftNone = (aComponent.Align.TempLeft == enEdAlign.alAlign);
+                            bool lRightNone = (aComponent.Align.TempRight == enEdAlign.alAlign);
                             if (lLeftNone && lRightNone)
                             {
                                 // A component filling both directions gets position 0 and is
@@ -560,8 +560,8 @@ namespace Zendavio.BrimeRel
                         break;
                     case enAlignSide.VerticalCenter:
                         {
-                            bool lTopNone = (aComponent.Align.TempTop == enEdAlign.None);
-                            bool lBottomNone = (aComponent.Align.TempBottom == enEdAlign.None);
+                            bool lTopNone = (aComponent.Align.TempTop == enEdAlign.alAlign);
+                            bool lBottomNone = (aComponent.Align.TempBottom == enEdAlign.alAlign);
                             if (lTopNone && lBottomNone)
                             {
                                 AddData(aComponent, 0, enAlignSide.VerticalCenter);
@@ -693,32 +693,32 @@ namespace Zendavio.BrimeRel
                         {
                             case enAlignSide.Left:
                                 // The docked edge snaps to the parent's edge, pushed in past
-                                // earlier docks. When the opposite anchor is Used, the component
+                                // earlier docks. When the opposite anchor is alAnchor, the component
                                 // also grows by the parent's size change since the anchor data was
                                 // recorded.
                                 lBounds.Offset(-lBounds.Left + CollisionOffset(lComponent, aSide, false), 0);
-                                if (lComponent.Align.TempRight == enEdAlign.Used)
+                                if (lComponent.Align.TempRight == enEdAlign.alAnchor)
                                 {
                                     lBounds.Width += lParentSize.Width - lComponent.OriginalParentSize.Width;
                                 }
                                 break;
                             case enAlignSide.Right:
                                 lBounds.Offset(fContainer.Bounds.Width - lBounds.Right - CollisionOffset(lComponent, aSide, false), 0);
-                                if (lComponent.Align.TempLeft == enEdAlign.Used)
+                                if (lComponent.Align.TempLeft == enEdAlign.alAnchor)
                                 {
                                     lBounds.Offset(-lParentSize.Width + lComponent.OriginalParentSize.Width, 0);
                                 }
                                 break;
                             case enAlignSide.Top:
                                 lBounds.Offset(0, -lBounds.Top + CollisionOffset(lComponent, aSide, false));
-                                if (lComponent.Align.TempBottom == enEdAlign.Used)
+                                if (lComponent.Align.TempBottom == enEdAlign.alAnchor)
                                 {
                                     lBounds.Height += lParentSize.Height - lComponent.OriginalParentSize.Height;
                                 }
                                 break;
                             case enAlignSide.Bottom:
                                 lBounds.Offset(0, fContainer.Bounds.Height - lBounds.Bottom - CollisionOffset(lComponent, aSide, false));
-                                if (lComponent.Align.TempTop == enEdAlign.Used)
+                                if (lComponent.Align.TempTop == enEdAlign.alAnchor)
                                 {
                                     lBounds.Offset(0, -lParentSize.Height + lComponent.OriginalParentSize.Height);
                                 }
@@ -789,17 +789,17 @@ namespace Zendavio.BrimeRel
 
                 switch (aComponent.Align.TempRight)
                 {
-                    case enEdAlign.Used:
+                    case enEdAlign.alAnchor:
                         switch (aComponent.Align.TempLeft)
                         {
-                            case enEdAlign.Used:
+                            case enEdAlign.alAnchor:
                                 // With both horizontal edges anchored, the original right margin
                                 // is kept and the width stretches. For example, an original parent
                                 // 400 wide with a child spanning 10 to 310 leaves a margin of 90.
                                 // A new parent 500 wide then gives a width of 410.
                                 lBounds.Size = new Size(lParentSize.Width - (aComponent.OriginalParentSize.Width - (aComponent.OriginalBoundsRect.Right - aComponent.OriginalBoundsRect.Left)), lBounds.Height);
                                 break;
-                            case enEdAlign.NotUsed:
+                            case enEdAlign.alNone:
                                 // With only the right edge anchored, the original distance from
                                 // the right edge is kept and the child moves. For example, a
                                 // parent widened from 400 to 500 moves a child whose original left
@@ -808,11 +808,11 @@ namespace Zendavio.BrimeRel
                                 break;
                         }
                         break;
-                    case enEdAlign.NotUsed:
+                    case enEdAlign.alNone:
                         // A child anchored on neither side stays fixed on screen when the parent
                         // is dragged by its left edge, which both moves and resizes the parent.
                         // The parent's change in location is undone to achieve this.
-                        if ((aComponent.Align.TempLeft == enEdAlign.NotUsed) && 
+                        if ((aComponent.Align.TempLeft == enEdAlign.alNone) && 
                             ((aComponent.Parent.LastBoundsChange & (EdComponent.enBoundsChange.LeftMove | EdComponent.enBoundsChange.WidthResize)) == 
                              (EdComponent.enBoundsChange.LeftMove | EdComponent.enBoundsChange.WidthResize)))
                         {
@@ -823,19 +823,19 @@ namespace Zendavio.BrimeRel
 
                 switch (aComponent.Align.TempBottom)
                 {
-                    case enEdAlign.Used:
+                    case enEdAlign.alAnchor:
                         switch (aComponent.Align.TempTop)
                         {
-                            case enEdAlign.Used:
+                            case enEdAlign.alAnchor:
                                 lBounds.Size = new Size(lBounds.Width, lParentSize.Height - (aComponent.OriginalParentSize.Height - (aComponent.OriginalBoundsRect.Bottom - aComponent.OriginalBoundsRect.Top)));
                                 break;
-                            case enEdAlign.NotUsed:
+                            case enEdAlign.alNone:
                                 lBounds.Offset(0, lParentSize.Height - (aComponent.OriginalParentSize.Height - aComponent.OriginalBoundsRect.Top) - lBounds.Top);
                                 break;
                         }
                         break;
-                    case enEdAlign.NotUsed:
-                        if ((aComponent.Align.TempTop == enEdAlign.NotUsed) && 
+                    case enEdAlign.alNone:
+                        if ((aComponent.Align.TempTop == enEdAlign.alNone) && 
                             ((aComponent.Parent.LastBoundsChange & (EdComponent.enBoundsChange.TopMove | EdComponent.enBoundsChange.HeightResize)) == 
                              (EdComponent.enBoundsChange.TopMove | EdComponent.enBoundsChange.HeightResize)))
                         {

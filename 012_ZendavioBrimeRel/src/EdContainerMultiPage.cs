@@ -235,6 +235,10 @@ namespace Zendavio.BrimeRel
             aContainer.AddChild(c);
         }
 
+        public override void UpdateWPFControl(IMultipageContext aMultipageHelper, FrameworkElement aParent)
+        {
+        }
+
         public void UpdateWPFPagesColor(Canvas aParent)
         {
             for (int i = 0; i < Pages.Count; i++)
@@ -347,7 +351,7 @@ namespace Zendavio.BrimeRel
                     if (aComponent is EdPhoboText)
                     {
                         EdPhoboText lText = aComponent as EdPhoboText;
-                        if (lText.TextType == enTextType.None)
+                        if (lText.TextType == enTextType.ttyUserText)
                         {
                             lList.Add(lText);
                         }
@@ -368,10 +372,10 @@ namespace Zendavio.BrimeRel
             ComponentsAtPoint(aWhereMM, lComponents);
 
             // The list is scanned from the end, so the last match that ComponentsAtPoint added is
-            // chosen. Only images and plain texts (TextType None) can be edited this way.
+            // chosen. Only images and plain texts (TextType ttyUserText) can be edited this way.
             for (int j = lComponents.Count - 1; j >= 0; j--)
             {
-                if (lComponents[j] is EdPhoboImage || (lComponents[j] is EdPhoboText && (lComponents[j] as EdPhoboText).TextType == enTextType.None))
+                if (lComponents[j] is EdPhoboImage || (lComponents[j] is EdPhoboText && (lComponents[j] as EdPhoboText).TextType == enTextType.ttyUserText))
                 {
                     return lComponents[j];
                 }
@@ -492,17 +496,17 @@ namespace Zendavio.BrimeRel
             // Only layouts that were not read with ZZone set get zones assigned here.
             if (!ZZone)
             {
-                enZZoneType lZZoneType = enZZoneType.None;
+                enZZoneType lZZoneType = enZZoneType.zztBackground;
                 for (int i = 0; i < Components.Count; i++)
                 {
                     EdComponent lComponent = Components[i];
-                    // All components before the first image or text stay at ZZone None. That
-                    // component and every one after it become ClassicZone.
-                    if (lZZoneType == enZZoneType.None)
+                    // All components before the first image or text stay at zztBackground. That
+                    // component and every one after it become zztBody.
+                    if (lZZoneType == enZZoneType.zztBackground)
                     {
                         if ((lComponent is EdPhoboImage) || (lComponent is EdPhoboText))
                         {
-                            lZZoneType = enZZoneType.ClassicZone;
+                            lZZoneType = enZZoneType.zztBody;
                         }
                     }
                     lComponent.ZZoneType = lZZoneType;
@@ -515,7 +519,7 @@ namespace Zendavio.BrimeRel
             int lNextZOrder = 0;
             for (int i = 0; i < Components.Count; i++)
             {
-                if (Components[i].ZZoneType == enZZoneType.None)
+                if (Components[i].ZZoneType == enZZoneType.zztBackground)
                 {
                     // Each pass moves components of one zone into order, first None, then Classic,
                     // then Overlay. ZOrder is then renumbered from 1 to match the list positions.
@@ -524,14 +528,14 @@ namespace Zendavio.BrimeRel
             }
             for (int i = 0; i < Components.Count; i++)
             {
-                if (Components[i].ZZoneType == enZZoneType.ClassicZone)
+                if (Components[i].ZZoneType == enZZoneType.zztBody)
                 {
                     SetIndex(Components[i], lNextZOrder++);
                 }
             }
             for (int i = 0; i < Components.Count; i++)
             {
-                if (Components[i].ZZoneType == enZZoneType.OverlayZone)
+                if (Components[i].ZZoneType == enZZoneType.zztOverlay)
                 {
                     SetIndex(Components[i], lNextZOrder++);
                 }
@@ -561,7 +565,7 @@ namespace Zendavio.BrimeRel
 
             for (int i = 0; i < Components.Count; i++)
             {
-                // The comparison relies on the enum order None < ClassicZone < OverlayZone. The
+                // The comparison relies on the enum order zztBackground < zztBody < zztOverlay. The
                 // result is the index just after the last component in aZZone or any lower zone.
                 if (Components[i].ZZoneType > aZZone)
                 {
@@ -589,7 +593,7 @@ namespace Zendavio.BrimeRel
             {
                 if (Components[i] is EdBarCode)
                 {
-                    Components[i].ZZoneType = enZZoneType.OverlayZone;
+                    Components[i].ZZoneType = enZZoneType.zztOverlay;
                     continue;
                 }
                 if (Components[i] is EdPhoboFixedImage)
@@ -599,16 +603,16 @@ namespace Zendavio.BrimeRel
                     // moved to the overlay zone.
                     if (lImage.ImageDataID == 4041)
                     {
-                        lImage.ZZoneType = enZZoneType.OverlayZone;                        
+                        lImage.ZZoneType = enZZoneType.zztOverlay;                        
                     }
                     continue;
                 }
                 if (Components[i] is EdPhoboText)
                 {
                     EdPhoboText lText = (EdPhoboText)Components[i];
-                    if (lText.TextType == enTextType.Overlay)
+                    if (lText.TextType == enTextType.ttyBarCode)
                     {
-                        lText.ZZoneType = enZZoneType.OverlayZone;
+                        lText.ZZoneType = enZZoneType.zztOverlay;
                     }
                 }
             }
@@ -618,7 +622,7 @@ namespace Zendavio.BrimeRel
         {
             for (int i = 0; i < Components.Count; i++)
             {
-                if (Components[i].ZZoneType == enZZoneType.OverlayZone)
+                if (Components[i].ZZoneType == enZZoneType.zztOverlay)
                 {
                     var lImage = Components[i] as EdPhoboOverlayImage;
                     if (lImage != null)
@@ -738,24 +742,24 @@ namespace Zendavio.BrimeRel
                     var lText = aComponent as EdPhoboText;
                     switch (lText.TextAlignment)
                     {
-                        case enEdTextBoxAlign.Left:
+                        case enEdTextBoxAlign.taLeft:
                             {
-                                lText.TextAlignment = enEdTextBoxAlign.Right;
+                                lText.TextAlignment = enEdTextBoxAlign.taRight;
                                 break;
                             }
-                        case enEdTextBoxAlign.Right:
+                        case enEdTextBoxAlign.taRight:
                             {
-                                lText.TextAlignment = enEdTextBoxAlign.Left;
+                                lText.TextAlignment = enEdTextBoxAlign.taLeft;
                                 break;
                             }
-                        case enEdTextBoxAlign.LeftJustifyLastRest:
+                        case enEdTextBoxAlign.taJustifyLeft:
                             {
-                                lText.TextAlignment = enEdTextBoxAlign.RightJustifyLastRest;
+                                lText.TextAlignment = enEdTextBoxAlign.taJustifyRight;
                                 break;
                             }
-                        case enEdTextBoxAlign.RightJustifyLastRest:
+                        case enEdTextBoxAlign.taJustifyRight:
                             {
-                                lText.TextAlignment = enEdTextBoxAlign.LeftJustifyLastRest;
+                                lText.TextAlignment = enEdTextBoxAlign.taJustifyLeft;
                                 break;
                             }
                     }
@@ -770,38 +774,38 @@ namespace Zendavio.BrimeRel
                     {
                         switch (lImage.Flipping)
                         {
-                            case enEdFlipping.None:
+                            case enEdFlipping.iflNone:
                                 {
-                                    lImage.Flipping = enEdFlipping.Horizontal;
+                                    lImage.Flipping = enEdFlipping.iflHorizontal;
                                     break;
                                 }
-                            case enEdFlipping.Horizontal:
+                            case enEdFlipping.iflHorizontal:
                                 {
-                                    lImage.Flipping = enEdFlipping.None;
+                                    lImage.Flipping = enEdFlipping.iflNone;
                                     break;
                                 }
-                            case enEdFlipping.Vertical:
+                            case enEdFlipping.iflVertical:
                                 {
-                                    lImage.Flipping = enEdFlipping.HorizontalAndVertical;
+                                    lImage.Flipping = enEdFlipping.iflBoth;
                                     break;
                                 }
-                            case enEdFlipping.HorizontalAndVertical:
+                            case enEdFlipping.iflBoth:
                                 {
-                                    lImage.Flipping = enEdFlipping.Vertical;
+                                    lImage.Flipping = enEdFlipping.iflVertical;
                                     break;
                                 }
                         }
                     }
 
-                    if (lImage.Fitting == enEdImageFitting.fitLeft)
+                    if (lImage.Fitting == enEdImageFitting.ifProportionalLeftAligned)
                     {
-                        lImage.Fitting = enEdImageFitting.fitRight;
+                        lImage.Fitting = enEdImageFitting.ifProportionalRightAligned;
                     }
-                    else if (lImage.Fitting == enEdImageFitting.fitRight)
+                    else if (lImage.Fitting == enEdImageFitting.ifProportionalRightAligned)
                     {
-                        lImage.Fitting = enEdImageFitting.fitLeft;
+                        lImage.Fitting = enEdImageFitting.ifProportionalLeftAligned;
                     }
-                    else if (lImage.Fitting == enEdImageFitting.Free)
+                    else if (lImage.Fitting == enEdImageFitting.ifFree)
                     {
                         // Mirroring image area
                         var rect = lImage.ImageRect.Bounds;
@@ -828,16 +832,16 @@ namespace Zendavio.BrimeRel
                 else if (aComponent is EdLine)
                 {
                     var lLine = aComponent as EdLine;
-                    if (lLine.LineDirection == enEdLineDirection.LeftTop)
+                    if (lLine.LineDirection == enEdLineDirection.ldLTRB)
                     {
-                        lLine.LineDirection = enEdLineDirection.RightTop;
+                        lLine.LineDirection = enEdLineDirection.ldLBRT;
                         // Returning inside the delegate only ends the handling of this component.
                         // The enumeration goes on to the next one.
                         return;
                     }
-                    if (lLine.LineDirection == enEdLineDirection.RightTop)
+                    if (lLine.LineDirection == enEdLineDirection.ldLBRT)
                     {
-                        lLine.LineDirection = enEdLineDirection.LeftTop;
+                        lLine.LineDirection = enEdLineDirection.ldLTRB;
                         return;
                     }
                 }
@@ -1010,7 +1014,7 @@ namespace Zendavio.BrimeRel
                             var picture = EdPictures.PicturesCache.GetPicture(lImage.ImageDataID.Value);
                             if (picture != null)
                             {
-                                lImage.PerformFitting(picture, enEdRotation.deg0);
+                                lImage.PerformFitting(picture, enEdRotation.irNone);
                             }
                         }
                     }

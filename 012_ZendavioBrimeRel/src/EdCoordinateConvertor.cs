@@ -22,6 +22,11 @@ namespace Zendavio.BrimeRel
         }
 
         public Graphics Graphics;
+        public enDrawingMode DrawingMode;
+        /// <summary>
+        /// Resolution of the publication the page belongs to, set by the page's editor.
+        /// </summary>
+        public int PublicationDPI;
 
         /// <summary>
         /// Pocet pixelu na palec (inch) v horizontalnim a vertikalnim smeru

@@ -6,8 +6,8 @@ namespace Zendavio.BrimeRel {
 
   using Zendavio.Common;
   using Zendavio.Common.Data;
-  using Zendavio.Common.Data.DBClient;
-  using Zendavio.Common.Data.DBQuery;
+  using static Zendavio.Common.Data.DBClient;
+  using static Zendavio.Common.Data.DBQuery;
 
   /// <summary>
   /// De kleuren voor een ontwerp.

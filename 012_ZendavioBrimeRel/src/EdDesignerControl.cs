@@ -67,7 +67,7 @@ namespace Zendavio.BrimeRel {
       fCoordinateConvertor.Graphics = aEvent.Graphics;
 
       try {
-        fMultiPage.Paint(fCoordinateConvertor);
+        fMultiPage.Paint(fCoordinateConvertor, fCoordinateConvertor.DrawingMode);
       } finally {
         fCoordinateConvertor.Graphics = null;
       }

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Data;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBClient;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 using Zendavio.BrimeRel;
@@ -48,9 +48,9 @@ namespace Zendavio.BrimeRel
             {
                 if (!string.IsNullOrEmpty(fWPFFamily))
                 {
-                    // Fonts of the _original pack are looked up among the installed system fonts
+                    // Fonts of no pack (fonpNone) are looked up among the installed system fonts
                     // first. Otherwise a FontFamily is built from the name.
-                    if (fFontPack == enFontPack._original)
+                    if (fFontPack == enFontPack.fonpNone)
                     {
                         var xFontFamily = RFontFamily.FindFontFamily(RFontFamily.SystemFonts, fWPFFamily);
                         if (xFontFamily != null)

@@ -1,9 +1,8 @@
 using System.Data;
 using System.Linq;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
-using Zendavio.Common.Data.DBQuery;
-using Zendavio.Common.XmlClient;
+using static Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBQuery;
 
 namespace Zendavio.BrimeRel
 {

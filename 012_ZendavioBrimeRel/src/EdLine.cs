@@ -119,11 +119,11 @@ namespace Zendavio.BrimeRel
 	{
       switch (EndCaps) 
       {
-			  case enEdLineEndCap.elecFlat:
+			  case enEdLineEndCap.lecButtEndCap:
 			    return PenLineCap.Flat;
-			  case enEdLineEndCap.elecRound:
+			  case enEdLineEndCap.lecRoundEndCap:
 			    return PenLineCap.Round;
-			  case enEdLineEndCap.elecSquare:
+			  case enEdLineEndCap.lecSquareEndCap:
 			    return PenLineCap.Square;
 			  default:
 			    throw new ApplicationException("Unknown Line.EndCap");
@@ -150,9 +150,9 @@ namespace Zendavio.BrimeRel
 		// Test line
 	    Point xStartPoint, xEndPoint;
 		Rectangle xBounds = Bounds;
-		// eldTo runs from top-left to bottom-right. Any other direction runs from bottom-left to
+		// ldLTRB runs from top-left to bottom-right. Any other direction runs from bottom-left to
 		// top-right.
-		if (LineDirection == enEdLineDirection.eldTo)
+		if (LineDirection == enEdLineDirection.ldLTRB)
 		{
          xStartPoint = new Point(xBounds.Left, xBounds.Top);
          xEndPoint = new Point(xBounds.Right, xBounds.Bottom);
@@ -227,7 +227,7 @@ namespace Zendavio.BrimeRel
 	  Canvas.SetTop(xCanvas, xBounds.Top - 1000);
       xCanvas.Width = Width + 2*1000;
       xCanvas.Height = Height + 2*1000;
-	  if (LineDirection == enEdLineDirection.eldTo)
+	  if (LineDirection == enEdLineDirection.ldLTRB)
 		{
 		  xLine.X1 = 1000;
 		  xLine.Y1 = 1000;

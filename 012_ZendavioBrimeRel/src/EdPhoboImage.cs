@@ -2,7 +2,7 @@ using System;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 using System.Drawing;
-using Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBClient;
 using System.Xml;
 using Zendavio.Common.WPF;
 using System.Collections.ObjectModel;

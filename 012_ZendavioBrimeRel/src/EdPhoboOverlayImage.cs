@@ -1,6 +1,5 @@
 using System.Xml;
-using Zendavio.Common.Data.DBType;
-using Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBClient;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 

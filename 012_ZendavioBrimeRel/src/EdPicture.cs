@@ -2,14 +2,13 @@ using System;
 using System.Drawing;
 using System.Data.SqlClient;
 using System.Data;
-using Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBClient;
 using System.Collections.Generic;
-using Zendavio.Common.Data.DBType;
 using System.Collections.ObjectModel;
 using Zendavio.Common.WPF;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
-using Zendavio.Common.Data.DBQuery;
+using static Zendavio.Common.Data.DBQuery;
 using System.Windows.Media.Imaging;
 
 namespace Zendavio.BrimeRel
@@ -146,7 +145,7 @@ namespace Zendavio.BrimeRel
         {
             // For 90 or 270 degrees the stored width and height swap, so checks compare against
             // the rotated size.
-            if (aRotation == enEdRotation.edRotation90 || aRotation == enEdRotation.edRotation270)
+            if (aRotation == enEdRotation.ir90 || aRotation == enEdRotation.ir270)
                 return new Size(Height, Width);
             return new Size(Width, Height);
         }
@@ -155,7 +154,7 @@ namespace Zendavio.BrimeRel
         {
             Size lImageSize = GetProperSize(aRotation);
             // Font icons scale freely and are always rated sufficient before any division.
-            if (fFileType == enPicFileType.FontIcon)
+            if (fFileType == enPicFileType.piftFontIcon)
             {
                 return enOfflineImageQuality.Sufficient;
             }
@@ -215,7 +214,7 @@ namespace Zendavio.BrimeRel
             Width = (int)aReader["picWidth"];
             fThumbHeight = (int)aReader["picThumbHeight"];
             fThumbWidth = (int)aReader["picThumbWidth"];           
-            ImageWPF = WPFUtils.DBObjectToImageWPF(aReader["thuThumb"]);
+            ImageWPF = Zendavio.Common.WPF.WPFUtils.DBObjectToImageWPF(aReader["thuThumb"]);
         }
 
         private void ReadPictureStates()
@@ -278,7 +277,7 @@ namespace Zendavio.BrimeRel
 
             // Aspect ratio is taken from the thumbnail pixels and inverted for quarter-turn
             // rotations so the fitted rectangle matches the drawn orientation.
-            if (aRotation == enEdRotation.edRotation90 || aRotation == enEdRotation.edRotation270)
+            if (aRotation == enEdRotation.ir90 || aRotation == enEdRotation.ir270)
                 lPictureAspectRatio = (double)ImageWPF.PixelHeight / (double)ImageWPF.PixelWidth;
             else
                 lPictureAspectRatio = (double)ImageWPF.PixelWidth / (double)ImageWPF.PixelHeight;
@@ -288,7 +287,7 @@ namespace Zendavio.BrimeRel
             Bitmap lDragImage = new Bitmap(lDestPicRect.Width, lDestPicRect.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             using (Graphics lGraphics = Graphics.FromImage(lDragImage))
             {
-                EdCommon.DrawImage(WPFUtils.ConvertToImage(ImageWPF, WPFUtils.enTargetType.Display), aRotation, lDestPicRect, lGraphics);
+                EdCommon.DrawImage(Zendavio.Common.WPF.WPFUtils.ConvertToImage(ImageWPF, Zendavio.Common.WPF.WPFUtils.enTargetType.Png), aRotation, lDestPicRect, lGraphics);
             }
             return lDragImage;
         }

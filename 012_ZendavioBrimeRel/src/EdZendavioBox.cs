@@ -96,6 +96,14 @@ namespace Zendavio.BrimeRel
     }
     
 
+    public override void GenerateWPFControl(System.Windows.Markup.IAddChild aCointainer, IMultipageContext aMultipageHelper)
+    {
+    }
+
+    public override void UpdateWPFControl(IMultipageContext aMultipageHelper, System.Windows.FrameworkElement aParent)
+    {
+    }
+
     public override void Paint(EdCoordinateConvertor aConvertor, EdCoordinateConvertor.enDrawingMode aDrawingMode)
     {
       Rectangle xBounds = aConvertor.OffsetBounds(Bounds);

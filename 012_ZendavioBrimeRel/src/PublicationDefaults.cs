@@ -9,9 +9,8 @@ using System.Data.SqlTypes;
 
 using Zendavio;
 using Zendavio.Common;
-using Zendavio.Common.Media; 
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient; 
+using static Zendavio.Common.Data.DBClient; 
 using Zendavio.Phobo;
 
 // Publication default properties for new pages

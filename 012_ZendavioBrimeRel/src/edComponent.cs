@@ -96,16 +96,16 @@ namespace Zendavio.BrimeRel
     }
     public class EdAlign
     {
-      public enEdAlign Left = enEdAlign.Parent;
+      public enEdAlign Left = enEdAlign.alAnchor;
       public int LeftOffset = 0;
       public string LeftRef;
-      public enEdAlign Top = enEdAlign.Parent;
+      public enEdAlign Top = enEdAlign.alAnchor;
       public int TopOffset = 0;
       public string TopRef;
-      public enEdAlign Right = enEdAlign.Right;
+      public enEdAlign Right = enEdAlign.alNone;
       public int RightOffset = 0;
       public string RightRef;
-      public enEdAlign Bottom = enEdAlign.Right;
+      public enEdAlign Bottom = enEdAlign.alNone;
       public int BottomOffset = 0;
       public string BottomRef;
 
@@ -179,7 +179,7 @@ namespace Zendavio.BrimeRel
     public int? Color_ColorMetaID = -1;
     public string Color_ColorStyleVariants = "";
     public bool Visible = true;
-    public enZZoneType ZZoneType = enZZoneType.Normal;
+    public enZZoneType ZZoneType = enZZoneType.zztBody;
     public enAdvVisible AdvVisible;      
     public EdAlign Align;
     public enEdFlipping Flipping;
@@ -639,9 +639,9 @@ namespace Zendavio.BrimeRel
       {
         switch (Rotation)
         {
-          case enEdRotation.Rotate90: aResult = 90.0f; break;
-          case enEdRotation.Rotate180: aResult = 180.0f; break;
-          case enEdRotation.Rotate270: aResult = 270.0f; break;
+          case enEdRotation.ir90: aResult = 90.0f; break;
+          case enEdRotation.ir180: aResult = 180.0f; break;
+          case enEdRotation.ir270: aResult = 270.0f; break;
         }
       }
       return aResult;
@@ -650,15 +650,15 @@ namespace Zendavio.BrimeRel
     #endregion Align  and Anchor
 
     /// <summary>
-    /// A component is hidden when it is not Visible or when it is Deleted. PreviewOnly components
+    /// A component is hidden when it is not Visible or when it is Deleted. adviClientPreview components
     /// show only in Preview and Thumb modes, and any other AdvVisible value hides the component.
     /// </summary>
     public bool IsVisible(EdCoordinateConvertor.enDrawingMode aMode) 
     {
       return Visible && !Deleted && 
-             (AdvVisible == enAdvVisible.Both ||
-             AdvVisible == enAdvVisible.FlowOnly ||
-             (AdvVisible == enAdvVisible.PreviewOnly && (aMode == EdCoordinateConvertor.enDrawingMode.Preview || aMode == EdCoordinateConvertor.enDrawingMode.Thumb)));
+             (AdvVisible == enAdvVisible.adviVisible ||
+             AdvVisible == enAdvVisible.adviClient ||
+             (AdvVisible == enAdvVisible.adviClientPreview && (aMode == EdCoordinateConvertor.enDrawingMode.Preview || aMode == EdCoordinateConvertor.enDrawingMode.Thumb)));
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace Zendavio.Phobo.DesignerWpf
     /// LineNWSE and LineNESW name the two diagonal directions a line component can run.
     /// </summary>
     public enum enComponentType { Box, LineNWSE, LineNESW }
-    public enum enHitTestType { Default, Line }
+    public enum enHitTestType { Rect, Line }
     /// <summary>
     /// ToolbarClick marks a click on the toolbar that hit none of its buttons.
     /// </summary>

@@ -10,7 +10,6 @@ using System.Windows.Shapes;
 using System.Windows.Input;
 using Zendavio.Phobo.DesignerWpf.Properties;
 using System.IO;
-using Zendavio.Phobo.PhoboBl;
 using System.Windows.Ink;
 
 namespace Zendavio.Phobo.DesignerWpf

@@ -7,7 +7,7 @@ namespace Zendavio.Phobo.Wizard
     /// </summary>
     public static class EnumExt
     {
-        public static Color GetColor(PageColor value)
+        public static Color GetColor(this PageColor value)
         {
             switch (value)
             {
@@ -27,6 +27,14 @@ namespace Zendavio.Phobo.Wizard
                     return Color.FromArgb(255, 0, 170);
                 case PageColor.Blue:
                     return Color.FromArgb(21, 90, 173);
+                case PageColor.None:
+                    return WizColor.TextLightGray;
+                case PageColor.WEB:
+                    return Color.FromArgb(0, 174, 239);
+                case PageColor.RegistrationOrange:
+                    return WizColor.TextOrange;
+                case PageColor.Color6:
+                    return Color.FromArgb(170, 85, 255);
             }
             // Any value not listed above, including a cast integer outside the enum, falls back to
             // a white background.
@@ -55,6 +63,11 @@ namespace Zendavio.Phobo.Wizard
                 case PageColor.Pink:
                     return Color.Black;
                 case PageColor.Blue:
+                    return Color.Black;
+                case PageColor.None:
+                case PageColor.WEB:
+                case PageColor.RegistrationOrange:
+                case PageColor.Color6:
                     return Color.Black;
             }
             return Color.Black;

@@ -5,6 +5,6 @@ namespace Zendavio.Phobo.Wizard
 		/// <summary>
 		/// Starter is zero, so it is the default theme when none is set.
 		/// </summary>
-		Starter, LightBlue, Green, Yellow, Orange, Red, Pink, Blue
+		Starter, LightBlue, Green, Yellow, Orange, Red, Pink, Blue, None, WEB, RegistrationOrange, Color6
 	}
 }

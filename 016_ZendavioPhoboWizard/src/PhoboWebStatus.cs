@@ -7,6 +7,10 @@ namespace Zendavio.Phobo.Wizard
 		/// </summary>
 		Offline,
 		Online,
-		Upload
+		Upload,
+		/// <summary>
+		/// The name newer callers use for Upload.
+		/// </summary>
+		Uploading = Upload
 	}
 }

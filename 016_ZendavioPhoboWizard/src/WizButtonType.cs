@@ -13,6 +13,14 @@ namespace Zendavio.Phobo.Wizard
 		/// </summary>
 		Back    = 0x0001,
 		Next    = 0x0002,
-		Finish	= 0x0004
+		Finish	= 0x0004,
+		/// <summary>
+		/// The name newer callers use for Back.
+		/// </summary>
+		Prev    = Back,
+		/// <summary>
+		/// The page buttons placed right of Next.
+		/// </summary>
+		Right   = 0x0008
 	}
 }

@@ -234,13 +234,26 @@ namespace Zendavio.Phobo.Wizard
         //---------------------------------------
         public RDXButton AddPageButton(System.String aGUID, System.String aLabel, WizSheetButtonsPos aPrevPositon)
         {
-            // An unlisted position returns null, and nothing is added.
+            // An unlisted position returns null, and nothing is added. Right places the button
+            // after Next.
             switch (aPrevPositon)
             {
                 case WizSheetButtonsPos.BtnNone: return AddPageButton(aGUID, aLabel, "");
                 case WizSheetButtonsPos.BtnBack: return AddPageButton(aGUID, aLabel, "btnBack");
                 case WizSheetButtonsPos.BtnNext: return AddPageButton(aGUID, aLabel, "btnNext");
                 case WizSheetButtonsPos.BtnFinish: return AddPageButton(aGUID, aLabel, "btnFinish");
+                case WizSheetButtonsPos.Right: return AddPageButton(aGUID, aLabel, "btnNext");
+                case WizSheetButtonsPos.Center:
+                case WizSheetButtonsPos.Top:
+                    {
+                        // Center puts the button in the middle of the bar, Top 14 px left of the
+                        // logo, where it stays when the bar resizes.
+                        RDXButton button = AddPageButton(aGUID, aLabel, "");
+                        bool lCenter = aPrevPositon == WizSheetButtonsPos.Center;
+                        button.Left = lCenter ? (this.Width - button.Width) / 2 : this.pictureLogo.Location.X - button.Width - 14;
+                        button.Anchor = lCenter ? AnchorStyles.None : AnchorStyles.Right;
+                        return button;
+                    }
                 default: return null;
             }
         }

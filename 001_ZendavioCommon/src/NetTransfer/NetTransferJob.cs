@@ -59,46 +59,4 @@ namespace Zendavio.Common.NetTransfer
             task = aTask;
         }
     }
-    /// <summary>
-    /// Carries a failed task and its exception, or only an exception with no task.
-    /// </summary>
-    public class JobErrorArgs : EventArgs
-    {
-        private NetTransferTask task;
-        private Exception error;
-
-        public NetTransferTask Task
-        {
-            get
-            {
-                return task;
-            }
-        }
-
-        public Exception Error
-        {
-            get
-            {
-                return this.error;
-            }
-        }
-
-
-        /// <summary>
-        /// aTask must not be null; its Error is copied at construction and later changes are not
-        /// seen.
-        /// </summary>
-        public JobErrorArgs(NetTransferTask aTask)
-        {
-            task = aTask;
-            error = aTask.Error;
-        }
-
-        public JobErrorArgs(Exception aError)
-        {
-            task = null;
-            error = aError;
-        }
-
-    }
 }

@@ -7,7 +7,9 @@ namespace Zendavio.Common.NetTransfer
 	/// </summary>
 	public interface IProgressTrackable
 	{
-		int Progress { get; }
+		int Percentage { get; }
+		long Progress { get; }
+		long Total { get; }
         event EventHandler<TransferProgressChangedArgs> ProgressChanged;
 	}
 	public interface IProgressTrackableEx : IProgressTrackable

@@ -1,14 +1,15 @@
 namespace Zendavio.Common.NetTransfer
 {
     /// <summary>
-    /// Larger values mean higher priority, from Lowest 0 to Highest 4.
+    /// Larger values mean higher priority, from Lowest 0 to Highest 5.
     /// </summary>
     public enum TransferJobPriority {
         Lowest = 0,
         Low = 1,
         Normal = 2,
-        High = 3,
-        Highest = 4
+        AboveNormal = 3,
+        High = 4,
+        Highest = 5
     }
     /// <summary>
     /// Waiting and Suspended come before the end states, Finished for success and Error for
@@ -16,10 +17,15 @@ namespace Zendavio.Common.NetTransfer
     /// </summary>
     public enum TransferTaskState {
         Waiting = 0,			//in queue
-        Runnig = 1,
+        Running = 1,
         Suspended = 2,
         Finished = 3,			//success
         Error = 4,
+        Canceled = 5,
+        Runnig = Running,
+        Started = Running,
+        Pending = Waiting,
+        Completed = Finished,
     }
     public enum TransferTaskPriority {
         Lowest = 0,

@@ -14,6 +14,7 @@ using Zendavio.SQL.Calroren;
 using Zendavio.Common.Data;
 using System.Windows.Media.Imaging;
 using Zendavio.BrimeRel;
+using WPFUtils = Zendavio.Common.WPF.WPFUtils;
 using System.Windows.Media;
 
 namespace Zendavio.Phobo.BusLa
@@ -400,11 +401,11 @@ namespace Zendavio.Phobo.BusLa
 		{
 			switch (aRotation)
 			{
-				case enEdRotation.Rotate90:
+				case enEdRotation.ir90:
 					return 90;
-				case enEdRotation.Rotate180:
+				case enEdRotation.ir180:
 					return 180;
-				case enEdRotation.Rotate270:
+				case enEdRotation.ir270:
 					return 270;
 				// Any other rotation value draws unrotated.
 				default:
@@ -418,7 +419,7 @@ namespace Zendavio.Phobo.BusLa
 			double AspectRatio;
 			// For a quarter turn the ratio is inverted. A 200x100 thumbnail gives 0.5 with
 			// Rotate90 and 2.0 with no rotation. A thumbnail must exist here.
-			if (Rotation == enEdRotation.Rotate90 || Rotation == enEdRotation.Rotate270)
+			if (Rotation == enEdRotation.ir90 || Rotation == enEdRotation.ir270)
 			{
 				AspectRatio = (double)ThumbnailWPF.PixelHeight / ThumbnailWPF.PixelWidth;
 			}
@@ -430,7 +431,7 @@ namespace Zendavio.Phobo.BusLa
 			System.Drawing.Bitmap bm = new System.Drawing.Bitmap(AreaFitted.Width, AreaFitted.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 			using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bm))
 			{
-				EdCommon.DrawImage(WPFUtils.ConvertToImage(ThumbnailWPF, WPFUtils.enTargetType.RGB), Rotation, AreaFitted, gr);
+				EdCommon.DrawImage(WPFUtils.ConvertToImage(ThumbnailWPF, WPFUtils.enTargetType.Png), Rotation, AreaFitted, gr);
 			}
 			return bm;
 		}

@@ -1,6 +1,6 @@
 namespace Zendavio.Phobo.BusLa
 {
-    using DatabaseAccess;
+    using static DatabaseAccess;
     using System;
     using System.Collections.Generic;
     using System.Data;

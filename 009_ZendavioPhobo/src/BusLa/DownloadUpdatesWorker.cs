@@ -1,6 +1,6 @@
 using Zendavio.Common;
 using Zendavio.Phobo.BusLa.BackgroundWorkers;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System;
 using System.ComponentModel;
 using System.IO;

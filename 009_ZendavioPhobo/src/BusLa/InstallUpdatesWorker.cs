@@ -1,7 +1,7 @@
 using Zendavio.Common;
 using Zendavio.Common.Data;
 using Zendavio.Phobo.BusLa.BackgroundWorkers;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.Replication;
 using ICSharpCode.SharpZipLib.Zip;
 using System;

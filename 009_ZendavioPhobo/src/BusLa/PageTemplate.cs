@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using Zendavio.SQL.Calroren;
 using System.Data;
 using Zendavio.Common.BusLa;
-using Zendavio.SQL.Calroren.DBObjects;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.CommandBatch;
 using System.Windows;
 using Zendavio.BrimeRel;
 using Zendavio.Common.ZLib;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Common.WPF.Converters;
 using Zendavio.Phobo;
 
 namespace Zendavio.Phobo.BusLa

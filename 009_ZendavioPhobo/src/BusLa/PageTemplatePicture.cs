@@ -121,8 +121,8 @@ namespace Zendavio.Phobo.BusLa
 
     public static DBThreadDatabaseConnection GetConnectionParams( string aDisplayName )
     {
-      DBThreadDatabaseConnection aDatabaseConnection = new DBThreadDatabaseConnection(Config.ApplicationConfig.Local.Database.ConnectionString, Config.ApplicationConfig.UserDatabaseFileName,
-             Config.ApplicationConfig.Local.Database.DatabaseType, aDisplayName, "Phobo");
+      DBThreadDatabaseConnection aDatabaseConnection = new DBThreadDatabaseConnection(Config.Local.Database.ConnectionString, Config.UserDatabaseFileName,
+             Config.Local.Database.DatabaseType, aDisplayName, "Phobo");
       return aDatabaseConnection;
     }
     public static void CreateDBClient()

@@ -3,14 +3,9 @@ using Zendavio.SQL.Calroren;
 using Zendavio.Common.BusLa;
 using System.Data;
 using System.Drawing;
-using Zendavio.SQL.Calroren.DBObjects;
 using System.IO;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.CommandBatch;
 using System.Windows.Controls;
-using Zendavio.Common.Data.Manager;
-using Zendavio.Common.DataAccess;
-using Zendavio.Common.WPF.Converters;
 using Zendavio.Common;
 using System.Windows;
 

@@ -2,8 +2,6 @@ using System.Data;
 using Zendavio.SQL.Calroren;
 using Zendavio.Common.BusLa;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.CommandBatch;
-using Zendavio.Phobo.Translate;
 using System;
 
 using System.Windows.Controls;
@@ -11,7 +9,7 @@ using System.Windows.Controls;
 using Zendavio.Controls;
 using Zendavio.Common;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 
 namespace Zendavio.Phobo.BusLa

@@ -1,14 +1,14 @@
+using Zendavio.Common.Data;
 namespace Zendavio.Phobo.BusLa
 {
     using Zendavio.Common.BusLa;
-    using Zendavio.Common.Data;
-    using Zendavio.Phobo.Config;
+    using ApplicationConfig = Zendavio.Phobo.Config;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Drawing;
     using System.IO;
-    using DatabaseAccess;
+    using static DatabaseAccess;
 
     /// <summary>
     /// A product theme read from the database, with its inner design, an optional cover design and
@@ -206,6 +206,13 @@ namespace Zendavio.Phobo.BusLa
             this.currentRelease = Convert.ToInt32(aDataReader["relIDWWW"]);
             this.coverLocalRelease = (aDataReader["relIDLocalCover"] == DBNull.Value) ? null : new int?(Convert.ToInt32(aDataReader["relIDLocalCover"]));
             this.coverCurrentRelease = (aDataReader["relIDWWWCover"] == DBNull.Value) ? null : new int?(Convert.ToInt32(aDataReader["relIDWWWCover"]));
+        }
+
+        public static ProductTheme Load(IDataReader aDataReader)
+        {
+            ProductTheme lTheme = new ProductTheme();
+            lTheme.Read(aDataReader);
+            return lTheme;
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Zendavio.Phobo.BusLa
             ProductThemeList lInstance = new ProductThemeList();
             DatabaseAccess.DBClient.AssignQueryCommandText("SelectThemes", new object[] { "" });
             DatabaseAccess.DBClient.Query.Parameters.Add("proID", aProductID);
-            DatabaseAccess.DBClient.Query.Parameters.Add("lngID", Convert.ToInt32(enLanguageID.Undefined));
+            DatabaseAccess.DBClient.Query.Parameters.Add("lngID", Convert.ToInt32(enLanguageID.lngidSystem));
 
             // The whole read runs inside the client's Execute callback, and the reader is disposed
             // before Execute returns.

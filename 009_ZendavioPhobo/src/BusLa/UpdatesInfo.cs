@@ -1,7 +1,6 @@
 using Zendavio.Common;
 using Zendavio.Controls;
 using Zendavio.Phobo.BusLa.BackgroundWorkers;
-using Zendavio.Phobo.Config;
 using Zendavio.LorsaVan.PhoboWebService;
 using System;
 using System.Windows;

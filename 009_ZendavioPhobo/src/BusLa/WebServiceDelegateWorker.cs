@@ -8,6 +8,7 @@ using Zendavio.Common.Data;
 using Zendavio.Common.NetTransfer;
 
 using Zendavio.LorsaVan;
+using Remote = Zendavio.LorsaVan;
 
 
 

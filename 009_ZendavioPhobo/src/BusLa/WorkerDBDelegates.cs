@@ -9,6 +9,7 @@ using Zendavio.Common.NetTransfer;
 using Zendavio.Windows.Forms.Data;
 
 using Zendavio.LorsaVan;
+using Remote = Zendavio.LorsaVan;
 
 
 namespace Zendavio.Phobo.BusLa

@@ -4,7 +4,6 @@ using System.Windows.Interop;
 
 using Zendavio.SQL.Calroren;
 using Zendavio.Common.Data;
-using Zendavio.Controls.Mdi;
 using Zendavio.Common.WPF;
 using Zendavio.Phobo.BusLa;
 using Zendavio.Phobo.Properties;

@@ -2,13 +2,11 @@ using System;
 using System.Windows.Data;
 using System.Windows;
 
-using Zendavio.Controls.Mdi;
 using System.Windows.Media;
 using Zendavio.Phobo.BusLa;
 using Zendavio.SQL.Calroren;
 using Zendavio.Phobo.Properties;
 using Zendavio.Common.Data;
-using Zendavio.Phobo.AlbumHarvester;
 using Zendavio.Common.WPF;
 
 namespace Zendavio.Phobo.AlbumBrowserControls

@@ -121,7 +121,7 @@ namespace Zendavio.Phobo.NetTransfer
 			}
 			catch (Exception e)
 			{
-				error = e;
+				Error = e;
 				ChangeState(TransferTaskState.Error);
 			}
 		}
@@ -165,11 +165,11 @@ namespace Zendavio.Phobo.NetTransfer
 			uploadThread = null;
 			// The decrement happens after the test, so retryCount 2 gives two Pending retries
 			// before the task ends in Error.
-			if (retryCount-- > 0)
+			if (RetryCount-- > 0)
 				ChangeState(TransferTaskState.Pending);
 			else
 			{
-				error = e;
+				Error = e;
 				ChangeState(TransferTaskState.Error);
 			}
 		}
@@ -177,7 +177,7 @@ namespace Zendavio.Phobo.NetTransfer
 		#endregion
 		#region IUploadTask interface
 
-		public override void Stop()
+		public override bool Stop()
 		{
 			if (uploadThread != null)
 			{
@@ -188,6 +188,7 @@ namespace Zendavio.Phobo.NetTransfer
 				uploadThread = null;
 			}
 			ChangeState(TransferTaskState.Pending);
+			return true;
 		}
 
 		public override void Resume()
@@ -197,13 +198,27 @@ namespace Zendavio.Phobo.NetTransfer
 
 		public event EventHandler<TransferProgressChangedArgs> ProgressChanged;
 
-		public int Progress
+		public int Percentage
 		{
 			get { return progress; }
 		}
 
+		public long Progress
+		{
+			get { return offset; }
+		}
+
+		public long Total
+		{
+			get { return fileSize; }
+		}
+
 		#endregion
 	}
+
+	public delegate void WebSvcFileUploadThreadFinishedEventHandler();
+
+	public delegate void WebSvcFileUploadThreadErrorEventHandler(Exception e);
 
 	/// <summary>
 	/// The <see cref="WebSvcFileUploadThread"/> class uploads a file to the server Web Service

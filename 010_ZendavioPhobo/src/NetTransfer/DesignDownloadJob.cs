@@ -3,11 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Windows.Forms;
 
-using Zendavio.Common.Common.Log;
-
-using Data = DataCommon.DBClient;
 using Zendavio.Common.NetTransfer;
-using Zendavio.Phobo.Common;
 using Zendavio.SQL.Module;
 
 namespace Zendavio.Phobo.NetTransfer
@@ -15,7 +11,7 @@ namespace Zendavio.Phobo.NetTransfer
     /// <summary>
     /// Represents a download job with multiple designs.
     /// </summary>
-    internal class DesignDownloadJob : NetTransferJob
+    internal class DesignDownloadJob : WebDownloadJob
     {
         /// <summary>
         /// Creates one download task per design ID. Each package is saved as "designdata{ID}.zip"
@@ -36,11 +32,11 @@ namespace Zendavio.Phobo.NetTransfer
                 // release -1.
                 int lRelIDWWW = -1;
                 // query release
-                Data.AssignQueryCommandText("GetDesignRelease");
-                Data.Query.Parameters.Add("degID", lDesignID);
-                Data.Query.Execute(delegate
+                DataCommon.DBClient.AssignQueryCommandText("GetDesignRelease");
+                DataCommon.DBClient.Query.Parameters.Add("degID", lDesignID);
+                DataCommon.DBClient.Query.Execute(delegate
                 {
-                    using (IDataReader lReader = Data.Query.ExecuteReader())
+                    using (IDataReader lReader = DataCommon.DBClient.Query.ExecuteReader())
                     {
                         if (lReader.Read())
                             lRelIDWWW = (int)lReader["relIDWWW"];
@@ -50,7 +46,7 @@ namespace Zendavio.Phobo.NetTransfer
                 string lDownloadUrl = service.GetDesignDataPackageUrl(lDesignID, lRelIDWWW);
                 // For example, design 42 with aPath "C:\dl" gives "C:\dl\designdata42.zip".
                 string lTargetFile = Path.Combine(aPath, string.Format("designdata{0}.zip", lDesignID));
-                WebClientDownloadTask lTask = new WebClientDownloadTask(lDownloadUrl, lTargetFile);
+                WebClientDownloadTask lTask = new WebClientDownloadTask(1, lDownloadUrl, lTargetFile, null, 0);
                 // The design ID is kept on the task so each finished file can be matched to its
                 // design.
                 lTask.Tag = lDesignID;

@@ -2,7 +2,7 @@ using System.IO;
 
 using Zendavio.Common.Data;
 using Zendavio.Common.NetTransfer;
-using Zendavio.Phobo.PhoboWebService;
+using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Phobo.Replication;
 using Zendavio.SQL.Calroren;
 
@@ -66,9 +66,9 @@ namespace Zendavio.Phobo.NetTransfer
 
                 // Final uploads send the full data package, others the short one.
                 if (this.final)
-                { ReplicationPackage.Create("PublicationDataFull", fileName, DataCommon.DBClient.Connection, parameters); }
+                { ReplicationPackage.Create("PublicationDataFull", "Zendavio.Phobo.BusLa.Resources", fileName, DataCommon.DBClient.Connection, parameters, System.Reflection.Assembly.GetExecutingAssembly()); }
                 else
-                { ReplicationPackage.Create("PublicationDataShort", fileName, DataCommon.DBClient.Connection, parameters); }
+                { ReplicationPackage.Create("PublicationDataShort", "Zendavio.Phobo.BusLa.Resources", fileName, DataCommon.DBClient.Connection, parameters, System.Reflection.Assembly.GetExecutingAssembly()); }
 
                 // create task from file
                 WebSvcUploadTask uploadTask = new WebSvcUploadTask(webSvc.Url, fileName);

@@ -67,12 +67,13 @@ namespace Zendavio.Phobo.NetTransfer
                             // The last argument is the byte count already sent, so an interrupted
                             // upload resumes from there.
                             WebSvcUploadTask uploadTask = new WebSvcUploadTask(this.webSvc.Url, fileName, remoteFileName, (int)dataReader["oimUploadedSize"]);
-                            // Tasks start suspended; this job does not resume them.
-                            uploadTask.Suspended = true;
                             uploadTask.RetryCount = + 10; // 10 times retry
                             uploadTask.Tag = new ImageInfo(oimID, picID + Path.GetExtension(fileName), checkSum);
                             uploadTask.ProgressChanged += new EventHandler<TransferProgressChangedArgs>(this.ImageUploadProgressChanged);
                             this.Tasks.Add(uploadTask);
+                            // Tasks start suspended; this job does not resume them. A task signals
+                            // its job when suspended, so it is suspended once it is in the job.
+                            uploadTask.Suspended = true;
                         }
                     }
                 }); // query.Execute

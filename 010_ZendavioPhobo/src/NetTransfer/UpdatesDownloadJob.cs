@@ -2,16 +2,13 @@ using System;
 using System.IO;
 using System.Xml;
 using Zendavio.SQL;
-using Data = DataCommon.DBClient;
-using Zendavio.Common.Common.Log;
 using Zendavio.SQL.Module;
-using Zendavio.Phobo.Common;
 using Zendavio.Common.ZLib;
 using Zendavio.Common.NetTransfer;
 
 namespace Zendavio.Phobo.NetTransfer
 {
-    internal class UpdatesDownloadJob : NetTransferJob
+    internal class UpdatesDownloadJob : WebDownloadJob
     {
         private string targetPath;
 
@@ -31,8 +28,8 @@ namespace Zendavio.Phobo.NetTransfer
             // A Package node without a DownloadURL or Name attribute makes the constructor fail.
             foreach (XmlNode lNode in aUpdatesXml.SelectNodes("//Package"))
             {
-                lTask = new WebClientDownloadTask(
-                    lNode.Attributes["DownloadURL"].Value, GetPackageFile(lNode.Attributes["Name"].Value));
+                lTask = new WebClientDownloadTask(1,
+                    lNode.Attributes["DownloadURL"].Value, GetPackageFile(lNode.Attributes["Name"].Value), null, 0);
                 lTask.Tag = lNode;
                 Tasks.Add(lTask);
             }

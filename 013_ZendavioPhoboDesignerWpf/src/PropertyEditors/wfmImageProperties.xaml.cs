@@ -127,7 +127,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
       // events are raised.
       switch (aFlipping)
       {
-        case enEdFlipping.Normal:
+        case enEdFlipping.iflNone:
           bool? isChecked1 = this.rbtFlippingNone.IsChecked;
           if ((!(isChecked1.GetValueOrDefault()) || !isChecked1.HasValue))
           {
@@ -135,7 +135,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdFlipping.Horizontal:
+        case enEdFlipping.iflHorizontal:
           bool? isChecked2 = this.rbtFlippingHorizontal.IsChecked;
           if ((!(isChecked2.GetValueOrDefault()) || !isChecked2.HasValue))
           {
@@ -143,7 +143,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdFlipping.Vertical:
+        case enEdFlipping.iflVertical:
           bool? isChecked3 = this.rbtFlippingVertical.IsChecked;
           if ((!(isChecked3.GetValueOrDefault()) || !isChecked3.HasValue))
           {
@@ -151,7 +151,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdFlipping.Both:
+        case enEdFlipping.iflBoth:
           bool? isChecked4 = this.rbtFlippingBoth.IsChecked;
           if ((!(isChecked4.GetValueOrDefault()) || !isChecked4.HasValue))
           {
@@ -162,7 +162,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
       }
       switch (aRotation)
       {
-        case enEdRotation.Normal:
+        case enEdRotation.irNone:
           bool? isChecked5 = this.rbtRotateNone.IsChecked;
           if ((!(isChecked5.GetValueOrDefault()) || !isChecked5.HasValue))
           {
@@ -170,7 +170,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdRotation.Degree90:
+        case enEdRotation.ir90:
           bool? isChecked6 = this.rbtRotate90.IsChecked;
           if ((!(isChecked6.GetValueOrDefault()) || !isChecked6.HasValue))
           {
@@ -178,7 +178,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdRotation.Degree180:
+        case enEdRotation.ir180:
           bool? isChecked7 = this.rbtRotate180.IsChecked;
           if ((!(isChecked7.GetValueOrDefault()) || !isChecked7.HasValue))
           {
@@ -186,7 +186,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             break;
           }
           break;
-        case enEdRotation.Degree270:
+        case enEdRotation.ir270:
           bool? isChecked8 = this.rbtRotate270.IsChecked;
           if ((!(isChecked8.GetValueOrDefault()) || !isChecked8.HasValue))
           {
@@ -197,63 +197,63 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
       }
       switch (aFitting)
       {
-        case enEdImageFitting.ContentAsFrame:
+        case enEdImageFitting.ifContentAsFrame:
           if (this.cbxFitting.SelectedItem != this.cbxiContentAsFrame)
           {
             this.cbxFitting.SelectedItem = this.cbxiContentAsFrame;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalCrop:
+        case enEdImageFitting.ifProportionalCrop:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalCrop)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalCrop;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalContent:
+        case enEdImageFitting.ifProportionalContent:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalContent)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalContent;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalLeftAligned:
+        case enEdImageFitting.ifProportionalLeftAligned:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalLeftAligned)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalLeftAligned;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalTopAligned:
+        case enEdImageFitting.ifProportionalTopAligned:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalTopAligned)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalTopAligned;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalRightAligned:
+        case enEdImageFitting.ifProportionalRightAligned:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalRightAligned)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalRightAligned;
             break;
           }
           break;
-        case enEdImageFitting.ProportionalBottomAligned:
+        case enEdImageFitting.ifProportionalBottomAligned:
           if (this.cbxFitting.SelectedItem != this.cbxiProportionalBottomAligned)
           {
             this.cbxFitting.SelectedItem = this.cbxiProportionalBottomAligned;
             break;
           }
           break;
-        case enEdImageFitting.Free:
+        case enEdImageFitting.ifFree:
           if (this.cbxFitting.SelectedItem != this.cbxiFree)
           {
             this.cbxFitting.SelectedItem = this.cbxiFree;
             break;
           }
           break;
-        case enEdImageFitting.FitContentAndFrame:
+        case enEdImageFitting.ifFitContentAndFrame:
           if (this.cbxFitting.SelectedItem != this.cbxiFitContentAndFrame)
           {
             this.cbxFitting.SelectedItem = this.cbxiFitContentAndFrame;
@@ -318,56 +318,56 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
       enEdFlipping enEdFlipping = this.fLastFlipping;
       if (this.rbtFlippingNone.IsChecked.Value)
       {
-        enEdFlipping = enEdFlipping.Normal;
+        enEdFlipping = enEdFlipping.iflNone;
       }
       else if (this.rbtFlippingHorizontal.IsChecked.Value)
       {
-        enEdFlipping = enEdFlipping.Horizontal;
+        enEdFlipping = enEdFlipping.iflHorizontal;
       }
       else if (this.rbtFlippingVertical.IsChecked.Value)
       {
-        enEdFlipping = enEdFlipping.Vertical;
+        enEdFlipping = enEdFlipping.iflVertical;
       }
       else if (this.rbtFlippingBoth.IsChecked.Value)
       {
-        enEdFlipping = enEdFlipping.Both;
+        enEdFlipping = enEdFlipping.iflBoth;
       }
       enEdRotation aRotation = fLastRotation;
       if (this.rbtRotateNone.IsChecked.Value)
       {
-        aRotation = enEdRotation.Normal;
+        aRotation = enEdRotation.irNone;
       }
       else if (this.rbtRotate90.IsChecked.Value)
       {
-        aRotation = enEdRotation.Degree90;
+        aRotation = enEdRotation.ir90;
       }
       else if (this.rbtRotate180.IsChecked.Value)
       {
-        aRotation = enEdRotation.Degree180;
+        aRotation = enEdRotation.ir180;
       }
       else if (this.rbtRotate270.IsChecked.Value)
       {
-        aRotation = enEdRotation.Degree270;
+        aRotation = enEdRotation.ir270;
       }
       enEdImageFitting aFitting = fLastFitting;
       if (cbxFitting.SelectedItem == cbxiContentAsFrame)
-        aFitting = enEdImageFitting.ContentAsFrame;
+        aFitting = enEdImageFitting.ifContentAsFrame;
       else if (cbxFitting.SelectedItem == cbxiProportionalCrop)
-        aFitting = enEdImageFitting.ProportionalCrop;
+        aFitting = enEdImageFitting.ifProportionalCrop;
       else if (cbxFitting.SelectedItem == cbxiProportionalContent)
-        aFitting = enEdImageFitting.ProportionalContent;
+        aFitting = enEdImageFitting.ifProportionalContent;
       else if (cbxFitting.SelectedItem == cbxiProportionalLeftAligned)
-        aFitting = enEdImageFitting.ProportionalLeftAligned;
+        aFitting = enEdImageFitting.ifProportionalLeftAligned;
       else if (cbxFitting.SelectedItem == cbxiProportionalTopAligned)
-        aFitting = enEdImageFitting.ProportionalTopAligned;
+        aFitting = enEdImageFitting.ifProportionalTopAligned;
       else if (cbxFitting.SelectedItem == cbxiProportionalRightAligned)
-        aFitting = enEdImageFitting.ProportionalRightAligned;
+        aFitting = enEdImageFitting.ifProportionalRightAligned;
       else if (cbxFitting.SelectedItem == cbxiProportionalBottomAligned)
-        aFitting = enEdImageFitting.ProportionalBottomAligned;
+        aFitting = enEdImageFitting.ifProportionalBottomAligned;
       else if (cbxFitting.SelectedItem == cbxiFree)
-        aFitting = enEdImageFitting.Free;
+        aFitting = enEdImageFitting.ifFree;
       else if (cbxFitting.SelectedItem == cbxiFitContentAndFrame)
-        aFitting = enEdImageFitting.FitContentAndFrame;
+        aFitting = enEdImageFitting.ifFitContentAndFrame;
 
 
       // Free rotation is accepted only between 0 and 360 degrees inclusive. For example, 45.5 is

@@ -6,8 +6,7 @@ using System.Windows.Markup;
 using Zendavio.Common.WPF;
 namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 {
-	[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-	public class wfmLineProperties : RWindow, IComponentConnector
+	public partial class wfmLineProperties : RWindow, IComponentConnector
 	{
 		private bool fLockChanged;
 
@@ -65,58 +64,6 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 
 		public System.Windows.Media.Color LineColorValue;
 
-		internal wfmLineProperties wfrmLineProperties;
-
-		internal System.Windows.Controls.Button btnOK;
-
-		internal System.Windows.Controls.Button btnCancel;
-
-		internal System.Windows.Controls.GroupBox grpColorAndStroke;
-
-		internal System.Windows.Controls.Label lblLineColor;
-
-		internal System.Windows.Controls.Primitives.ToggleButton btnLineColor;
-
-		internal System.Windows.Shapes.Rectangle rctLineColor;
-
-		internal System.Windows.Controls.Label lblLineWidth;
-
-		internal SpinEdit edtLineWidth;
-
-		internal System.Windows.Controls.GroupBox grpLocation1;
-
-		internal System.Windows.Controls.Label lblLeft1;
-
-		internal System.Windows.Controls.TextBox edtLeft1;
-
-		internal System.Windows.Controls.Label lblTop1;
-
-		internal System.Windows.Controls.TextBox edtTop1;
-
-		internal System.Windows.Controls.GroupBox grpLocation2;
-
-		internal System.Windows.Controls.Label lblLeft2;
-
-		internal System.Windows.Controls.TextBox edtLeft2;
-
-		internal System.Windows.Controls.Label lblTop2;
-
-		internal System.Windows.Controls.TextBox edtTop2;
-
-		internal System.Windows.Controls.Border grpLineEndCap;
-
-		internal System.Windows.Controls.Label lblEndCap;
-
-		internal System.Windows.Controls.ComboBox cbxEndCap;
-
-		internal System.Windows.Controls.ComboBoxItem cbxiEndCapFlat;
-
-		internal System.Windows.Controls.ComboBoxItem cbxiEndCapRound;
-
-		internal System.Windows.Controls.ComboBoxItem cbxiEndCapSquare;
-
-		private bool _contentLoaded;
-
 		public wfmLineProperties()
 		{
 			this.InitializeComponent();
@@ -144,7 +91,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 			this.fLastDirection = aDirection;
 			this.fLastSwap = aSwap;
 			this.fLastEndCap = aEndCap;
-			if (aDirection == Zendavio.SQL.Module.enEdLineDirection.ledDefault)
+			if (aDirection == Zendavio.SQL.Module.enEdLineDirection.ldLTRB)
 			{
 				if (!aSwap)
 				{
@@ -184,19 +131,19 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 			Zendavio.SQL.Module.enEdLineEndCap enEdLineEndCap = aEndCap;
 			switch (enEdLineEndCap)
 			{
-			case Zendavio.SQL.Module.enEdLineEndCap.leecFlat:
+			case Zendavio.SQL.Module.enEdLineEndCap.lecButtEndCap:
 				if (this.cbxEndCap.SelectedItem != this.cbxiEndCapFlat)
 				{
 					this.cbxEndCap.SelectedItem = this.cbxiEndCapFlat;
 				}
 				break;
-			case Zendavio.SQL.Module.enEdLineEndCap.leecRound:
+			case Zendavio.SQL.Module.enEdLineEndCap.lecRoundEndCap:
 				if (this.cbxEndCap.SelectedItem != this.cbxiEndCapRound)
 				{
 					this.cbxEndCap.SelectedItem = this.cbxiEndCapRound;
 				}
 				break;
-			case Zendavio.SQL.Module.enEdLineEndCap.leecSquare:
+			case Zendavio.SQL.Module.enEdLineEndCap.lecSquareEndCap:
 				if (this.cbxEndCap.SelectedItem != this.cbxiEndCapSquare)
 				{
 					this.cbxEndCap.SelectedItem = this.cbxiEndCapSquare;
@@ -239,7 +186,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 					lWidth = (int)Math.Round((x2mm - x1mm) * 1000.0);
 					lTop = (int)Math.Round(y1mm * 1000.0);
 					lHeight = (int)Math.Round((y2mm - y1mm) * 1000.0);
-					lDirection = Zendavio.SQL.Module.enEdLineDirection.ledDefault;
+					lDirection = Zendavio.SQL.Module.enEdLineDirection.ldLTRB;
 					lSwap = false;
 				}
 				else if (x1mm <= x2mm && y1mm > y2mm)
@@ -248,7 +195,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 					lWidth = (int)Math.Round((x2mm - x1mm) * 1000.0);
 					lTop = (int)Math.Round(y2mm * 1000.0);
 					lHeight = (int)Math.Round((y1mm - y2mm) * 1000.0);
-					lDirection = Zendavio.SQL.Module.enEdLineDirection.ledDown;
+					lDirection = Zendavio.SQL.Module.enEdLineDirection.ldLBRT;
 					lSwap = false;
 				}
 				else if (x1mm > x2mm && y1mm <= y2mm)
@@ -257,7 +204,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 					lWidth = (int)Math.Round((x1mm - x2mm) * 1000.0);
 					lTop = (int)Math.Round(y1mm * 1000.0);
 					lHeight = (int)Math.Round((y2mm - y1mm) * 1000.0);
-					lDirection = Zendavio.SQL.Module.enEdLineDirection.ledDown;
+					lDirection = Zendavio.SQL.Module.enEdLineDirection.ldLBRT;
 					lSwap = true;
 				}
 				else
@@ -266,22 +213,22 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 					lWidth = (int)Math.Round((x1mm - x2mm) * 1000.0);
 					lTop = (int)Math.Round(y2mm * 1000.0);
 					lHeight = (int)Math.Round((y1mm - y2mm) * 1000.0);
-					lDirection = Zendavio.SQL.Module.enEdLineDirection.ledDefault;
+					lDirection = Zendavio.SQL.Module.enEdLineDirection.ldLTRB;
 					lSwap = true;
 				}
 			}
 			Zendavio.SQL.Module.enEdLineEndCap lEndCap = this.fLastEndCap;
 			if (this.cbxEndCap.SelectedItem == this.cbxiEndCapFlat)
 			{
-				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.leecFlat;
+				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.lecButtEndCap;
 			}
 			else if (this.cbxEndCap.SelectedItem == this.cbxiEndCapRound)
 			{
-				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.leecRound;
+				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.lecRoundEndCap;
 			}
 			else if (this.cbxEndCap.SelectedItem == this.cbxiEndCapSquare)
 			{
-				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.leecSquare;
+				lEndCap = Zendavio.SQL.Module.enEdLineEndCap.lecSquareEndCap;
 			}
 			this.Setup(lLeft, lTop, lHeight, lWidth, aPenWidth, this.LineColorDirect, lDirection, lSwap, lEndCap);
 		}
@@ -507,119 +454,6 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
 		private void btnLineColor_ContextMenuClosed(object sender, System.Windows.RoutedEventArgs e)
 		{
 			this.btnLineColor.IsChecked = new System.Nullable<bool>(false);
-		}
-
-		[DebuggerNonUserCode]
-		public void InitializeComponent()
-		{
-			if (this._contentLoaded)
-			{
-				return;
-			}
-			this._contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri("/BrimeRelWpf;component/propertyeditors/wfmlineproperties.xaml", System.UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
-
-		[DebuggerNonUserCode]
-		internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-		{
-			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				this.wfrmLineProperties = (wfmLineProperties)target;
-				this.wfrmLineProperties.Loaded += new System.Windows.RoutedEventHandler(this.Window_Loaded);
-				break;
-			case 2:
-				this.btnOK = (System.Windows.Controls.Button)target;
-				this.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
-				break;
-			case 3:
-				this.btnCancel = (System.Windows.Controls.Button)target;
-				this.btnCancel.Click += new System.Windows.RoutedEventHandler(this.btnCancel_Click);
-				break;
-			case 4:
-				this.grpColorAndStroke = (System.Windows.Controls.GroupBox)target;
-				break;
-			case 5:
-				this.lblLineColor = (System.Windows.Controls.Label)target;
-				break;
-			case 6:
-				this.btnLineColor = (System.Windows.Controls.Primitives.ToggleButton)target;
-				this.btnLineColor.Checked += new System.Windows.RoutedEventHandler(this.btnLineColor_Checked);
-				break;
-			case 7:
-				this.rctLineColor = (System.Windows.Shapes.Rectangle)target;
-				break;
-			case 8:
-				this.lblLineWidth = (System.Windows.Controls.Label)target;
-				break;
-			case 9:
-				this.edtLineWidth = (SpinEdit)target;
-				break;
-			case 10:
-				this.grpLocation1 = (System.Windows.Controls.GroupBox)target;
-				break;
-			case 11:
-				this.lblLeft1 = (System.Windows.Controls.Label)target;
-				break;
-			case 12:
-				this.edtLeft1 = (System.Windows.Controls.TextBox)target;
-				this.edtLeft1.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.common_TextChanged);
-				break;
-			case 13:
-				this.lblTop1 = (System.Windows.Controls.Label)target;
-				break;
-			case 14:
-				this.edtTop1 = (System.Windows.Controls.TextBox)target;
-				this.edtTop1.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.common_TextChanged);
-				break;
-			case 15:
-				this.grpLocation2 = (System.Windows.Controls.GroupBox)target;
-				break;
-			case 16:
-				this.lblLeft2 = (System.Windows.Controls.Label)target;
-				break;
-			case 17:
-				this.edtLeft2 = (System.Windows.Controls.TextBox)target;
-				this.edtLeft2.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.common_TextChanged);
-				break;
-			case 18:
-				this.lblTop2 = (System.Windows.Controls.Label)target;
-				break;
-			case 19:
-				this.edtTop2 = (System.Windows.Controls.TextBox)target;
-				this.edtTop2.TextChanged += new System.Windows.Controls.TextChangedEventHandler(this.common_TextChanged);
-				break;
-			case 20:
-				this.grpLineEndCap = (System.Windows.Controls.Border)target;
-				break;
-			case 21:
-				this.lblEndCap = (System.Windows.Controls.Label)target;
-				break;
-			case 22:
-				this.cbxEndCap = (System.Windows.Controls.ComboBox)target;
-				this.cbxEndCap.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(this.common_SelectionChanged);
-				break;
-			case 23:
-				this.cbxiEndCapFlat = (System.Windows.Controls.ComboBoxItem)target;
-				break;
-			case 24:
-				this.cbxiEndCapRound = (System.Windows.Controls.ComboBoxItem)target;
-				break;
-			case 25:
-				this.cbxiEndCapSquare = (System.Windows.Controls.ComboBoxItem)target;
-				break;
-			default:
-				this._contentLoaded = true;
-				break;
-			}
 		}
 	}
 }

@@ -142,6 +142,94 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
         }
 
         /// <summary>
+        /// Stores the values as the last applied ones and shows them. Once the dialog is loaded it
+        /// also writes them to the text box and redraws it. The top padding shown includes the
+        /// text box's vertical offset, so the offset is taken off again when it is written back.
+        /// </summary>
+        public void Setup(int aLeft, int aTop, int aHeight, int aWidth,
+            int aPaddingLeft, int aPaddingTop, int aPaddingRight, int aPaddingBottom,
+            int aColumnCount, int aColumnGap, enEdTextBoxVerticalAlign aVerticalAlign,
+            int aFreeRotation, enEdRotation aRotation,
+            int aFrameWidth, Color? aFrameColorDirect, Color? aColorDirect, bool aWholeLinesOnly)
+        {
+            fLastLeft = aLeft;
+            fLastTop = aTop;
+            fLastHeight = aHeight;
+            fLastWidth = aWidth;
+            fLastPaddingLeft = aPaddingLeft;
+            fLastPaddingTop = aPaddingTop;
+            fLastPaddingRight = aPaddingRight;
+            fLastPaddingBottom = aPaddingBottom;
+            fLastColumnCount = aColumnCount;
+            fLastColumnGap = aColumnGap;
+            fLastVerticalAlign = aVerticalAlign;
+            fLastFreeRotation = aFreeRotation;
+            fLastRotation = aRotation;
+            fLastFrameWidth = aFrameWidth;
+            fLastFrameColorDirect = aFrameColorDirect;
+            fLastColorDirect = aColorDirect;
+            fLastWholeLinesOnly = aWholeLinesOnly;
+
+            SetValue(edtLeft, aLeft / 1000.0);
+            SetValue(edtTop, aTop / 1000.0);
+            SetValue(edtWidth, aWidth / 1000.0);
+            SetValue(edtHeight, aHeight / 1000.0);
+            SetValue(edtFreeRotation, aFreeRotation / 1000.0);
+            edtPaddingLeft.Value = aPaddingLeft / 1000.0;
+            edtPaddingTop.Value = aPaddingTop / 1000.0;
+            edtPaddingRight.Value = aPaddingRight / 1000.0;
+            edtPaddingBottom.Value = aPaddingBottom / 1000.0;
+            edtColumnGap.Value = aColumnGap / 1000.0;
+            edtFrameWidth.Value = aFrameWidth / 1000.0;
+            rbtCol1.IsChecked = aColumnCount == 1;
+            rbtCol2.IsChecked = aColumnCount == 2;
+            rbtCol3.IsChecked = aColumnCount == 3;
+            chkWholeLinesOnly.IsChecked = aWholeLinesOnly;
+            switch (aVerticalAlign)
+            {
+                case enEdTextBoxVerticalAlign.vaTop: cbxVerticalAlign.SelectedItem = cbxiAlignTop; break;
+                case enEdTextBoxVerticalAlign.vaCenter: cbxVerticalAlign.SelectedItem = cbxiAlignCenter; break;
+                case enEdTextBoxVerticalAlign.vaBottom: cbxVerticalAlign.SelectedItem = cbxiAlignBottom; break;
+            }
+            switch (aRotation)
+            {
+                case enEdRotation.irNone: cbxTextFlow.SelectedItem = cbxiTextFlowNormal; break;
+                case enEdRotation.ir90: cbxTextFlow.SelectedItem = cbxiTextFlow90; break;
+                case enEdRotation.ir180: cbxTextFlow.SelectedItem = cbxiTextFlow180; break;
+                case enEdRotation.ir270: cbxTextFlow.SelectedItem = cbxiTextFlow270; break;
+            }
+            FrameColorDirect = aFrameColorDirect;
+            rctFrameColor.Fill = new SolidColorBrush(FrameColor);
+            BackgroundColorDirect = aColorDirect;
+            rctBackColor.Fill = new SolidColorBrush(BackgroundColor);
+            // Before Loaded this only fills the controls; the text box is changed once the dialog
+            // is shown.
+            if (!fLockLoaded)
+            {
+                TextBox.Left = aLeft;
+                TextBox.Top = aTop;
+                TextBox.Width = aWidth;
+                TextBox.Height = aHeight;
+                TextBox.InsetSpacing.Left = aPaddingLeft;
+                TextBox.InsetSpacing.Top = aPaddingTop - TextBox.VerticalOffsetMM;
+                TextBox.InsetSpacing.Right = aPaddingRight;
+                TextBox.InsetSpacing.Bottom = aPaddingBottom;
+                TextBox.ColumnCount = aColumnCount;
+                TextBox.ColumnGap = aColumnGap;
+                TextBox.VerticalAlign = aVerticalAlign;
+                TextBox.FreeRotation = aFreeRotation;
+                TextBox.Rotation = aRotation;
+                TextBox.FrameWidth = aFrameWidth;
+                TextBox.FrameColor_Direct = aFrameColorDirect != null ? Zendavio.BrimeRel.DesignerWPFUtils.WPFColorToDirectColor(aFrameColorDirect.Value) : "";
+                TextBox.Color_Direct = aColorDirect != null ? Zendavio.BrimeRel.DesignerWPFUtils.WPFColorToDirectColor(aColorDirect.Value) : "";
+                TextBox.WholeLinesOnly = aWholeLinesOnly;
+                TextBox.UpdateOverflow(MultipageContext);
+                TextBox.UpdateWPFControl(MultipageContext, TextBoxParent);
+                SpreadEditor.ShowSelection(false, true);
+            }
+        }
+
+        /// <summary>
         /// Convert the input into a centimeter value and then move to setter function
         /// which will correct-and-update the local UI if the entered values are not allowed.
         /// </summary>
@@ -170,19 +258,19 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             //
             if (cbxTextFlow.SelectedItem == cbxiTextFlowNormal)
             {
-                tRotation = enEdRotation.rot0;
+                tRotation = enEdRotation.irNone;
             }
             else if (cbxTextFlow.SelectedItem == cbxiTextFlow90)
             {
-                tRotation = enEdRotation.rot90;
+                tRotation = enEdRotation.ir90;
             }
             else if (cbxTextFlow.SelectedItem == cbxiTextFlow180)
             {
-                tRotation = enEdRotation.rot180;
+                tRotation = enEdRotation.ir180;
             }
             else if (cbxTextFlow.SelectedItem == cbxiTextFlow270)
             {
-                tRotation = enEdRotation.rot270;
+                tRotation = enEdRotation.ir270;
             }
             // 
             int tFreeRotation = fLastFreeRotation;

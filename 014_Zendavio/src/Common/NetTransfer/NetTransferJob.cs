@@ -61,6 +61,19 @@ namespace Zendavio.Common.NetTransfer
       get { return ( fLastError ); }
     }
 
+    private TransferJobPriority fPriority = TransferJobPriority.Normal;
+
+    public TransferJobPriority Priority
+    {
+      get { return ( fPriority ); }
+      set { fPriority = value; }
+    }
+
+    public object Tag;
+
+    public event EventHandler Finished;
+    public event EventHandler<JobErrorArgs> Error;
+
     /// <summary>
     /// True for an empty task list, since no task then fails the check.
     /// </summary>
@@ -150,6 +163,41 @@ namespace Zendavio.Common.NetTransfer
     protected void Task_StateChanged( object sender, TaskStateChangedArgs e )
     {
       CalculateProgress( true );
+      if( e.State == TransferTaskState.Finished )
+      {
+        OnTaskFinished( (NetTransferTask) sender );
+      }
+      else if( e.State == TransferTaskState.Error )
+      {
+        OnError( new JobErrorArgs( (NetTransferTask) sender ) );
+      }
+    }
+
+    /// <summary>
+    /// Called when a task has finished; once every task has finished, the job finishes.
+    /// </summary>
+    protected virtual void OnTaskFinished( NetTransferTask aTask )
+    {
+      if( IsSuccessfull )
+      {
+        OnFinished();
+      }
+    }
+
+    protected virtual void OnError( JobErrorArgs aArgs )
+    {
+      if( Error != null )
+      {
+        Error( this, aArgs );
+      }
+    }
+
+    protected virtual void OnFinished()
+    {
+      if( Finished != null )
+      {
+        Finished( this, EventArgs.Empty );
+      }
     }
 
     /// <summary>

@@ -57,6 +57,10 @@ namespace Zendavio.Common.NetTransfer
       RetryCount = aRetryCount;
     }
 
+    protected NetTransferTask()
+    {
+    }
+
     /// <summary>
     /// The TransferTaskPriority the task has been assigned to.
     /// </summary>
@@ -86,6 +90,14 @@ namespace Zendavio.Common.NetTransfer
       // Every stop request uses up one retry, even when no transfer is running.
       RetryCount--;
       return ( true );
+    }
+
+    /// <summary>
+    /// Resumes the transfer from where it ended last time.
+    /// </summary>
+    public virtual void Resume()
+    {
+      Start();
     }
 
     /// <summary>
@@ -177,6 +189,38 @@ namespace Zendavio.Common.NetTransfer
         lock( fStateLocker )
         {
           return ( fState );
+        }
+      }
+    }
+
+    /// <summary>
+    /// Returns/sets the task's suspend state. Finished and Error are final, so suspending or
+    /// resuming a task in those states does nothing; resuming only returns the task to Waiting.
+    /// </summary>
+    public bool Suspended
+    {
+      get { return ( State == TransferTaskState.Suspended ); }
+      set
+      {
+        if( State == TransferTaskState.Finished || State == TransferTaskState.Error )
+        {
+          return;
+        }
+        if( value )
+        {
+          if( State == TransferTaskState.Suspended )
+          {
+            return;
+          }
+          if( State == TransferTaskState.Running )
+          {
+            Stop();
+          }
+          ChangeState( TransferTaskState.Suspended );
+        }
+        else if( State == TransferTaskState.Suspended )
+        {
+          ChangeState( TransferTaskState.Waiting );
         }
       }
     }

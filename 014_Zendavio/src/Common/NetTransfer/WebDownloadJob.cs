@@ -181,6 +181,11 @@ namespace Zendavio.Common.NetTransfer
       }
     }
 
+    public void AddDownloadTask(string aUrl, string aFileName)
+    {
+      AddDownloadTask(aUrl, aFileName, null, 0);
+    }
+
     public void AddDownloadTask(string aUrl, string aFileName, string aHash, long aSize)
     {
       // Every download task is allowed 5 retries.
@@ -225,6 +230,21 @@ namespace Zendavio.Common.NetTransfer
   }
 
   #region Public classes
+
+  public enum DownloadState
+  {
+    Downloading,
+    StoppingStalledDownload,
+    ResumingDownload,
+    StoppingDownload,
+    WaitingForStop,
+    AbortingDownload,
+    Stalled = StoppingStalledDownload,
+    Resuming = ResumingDownload,
+    Stopping = StoppingDownload,
+    WaitingToStop = WaitingForStop,
+    AbortCausedByDownloadError = AbortingDownload
+  }
 
   public class DownloadStatusChangedArgs : EventArgs
   {

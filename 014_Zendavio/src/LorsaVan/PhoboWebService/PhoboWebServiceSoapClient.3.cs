@@ -14,41 +14,6 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     public partial class PhoboWebServiceSoapClient : System.ServiceModel.ClientBase<PhoboWebServiceSoap>, PhoboWebServiceSoap {
         
         /// <summary>
-        /// Occurs when the CalcBasket operation completes.
-        /// </summary>
-        public event System.EventHandler<CalcBasketCompletedEventArgs> CalcBasketCompleted;
-        
-        /// <summary>
-        /// Occurs when the CreateBasket2 operation completes.
-        /// </summary>
-        public event System.EventHandler<CreateBasket2CompletedEventArgs> CreateBasket2Completed;
-        
-        /// <summary>
-        /// Occurs when the CalcBasket2 operation completes.
-        /// </summary>
-        public event System.EventHandler<CalcBasket2CompletedEventArgs> CalcBasket2Completed;
-        
-        /// <summary>
-        /// Occurs when the OrderBasket operation completes.
-        /// </summary>
-        public event System.EventHandler<OrderBasketCompletedEventArgs> OrderBasketCompleted;
-        
-        /// <summary>
-        /// Occurs when the GetFullPriceSet operation completes.
-        /// </summary>
-        public event System.EventHandler<GetFullPriceSetCompletedEventArgs> GetFullPriceSetCompleted;
-        
-        /// <summary>
-        /// Occurs when the ReportException operation completes.
-        /// </summary>
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ReportExceptionCompleted;
-        
-        /// <summary>
-        /// Occurs when the Ping operation completes.
-        /// </summary>
-        public event System.EventHandler<PingCompletedEventArgs> PingCompleted;
-        
-        /// <summary>
         /// Invokes the GetPublicationFiles operation.
         /// </summary>
         public string[] GetPublicationFiles(int aPubID) {

@@ -1,6 +1,4 @@
 namespace Zendavio.LorsaVan.PhoboWebService {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     public partial class PhoboWebServiceSoapClient : System.ServiceModel.ClientBase<PhoboWebServiceSoap>, PhoboWebServiceSoap {
         
         private System.IAsyncResult OnBeginClearMergeReleaseResult(object[] inValues, System.AsyncCallback callback, object asyncState) {

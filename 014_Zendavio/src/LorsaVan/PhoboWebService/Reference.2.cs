@@ -1,5 +1,5 @@
 namespace Zendavio.LorsaVan.PhoboWebService {
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://vendor.example/Phobo")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -250,7 +250,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
         }
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://vendor.example/Phobo")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -579,7 +579,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
         }
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://vendor.example/Phobo")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -830,7 +830,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
         }
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://vendor.example/Phobo")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]

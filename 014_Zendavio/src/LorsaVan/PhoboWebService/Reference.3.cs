@@ -5,7 +5,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://phobo.example/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class DesignVersion : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int degIDField;
@@ -71,7 +71,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://phobo.example/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class WebUserAuthHeader : object, System.ComponentModel.INotifyPropertyChanged {
         
         private string emailField;
@@ -150,7 +150,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://phobo.example/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class OrderInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private bool registrationCompleteField;
@@ -229,7 +229,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://phobo.example/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class DownloadURLInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private string uRLField;
@@ -307,10 +307,10 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOrderInfo", WrapperNamespace="http://phobo.example/Phobo", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOrderInfo", WrapperNamespace="http://vendor.example/Phobo", IsWrapped=true)]
     public class GetOrderInfoRequest {
         
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://phobo.example/Phobo")]
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://vendor.example/Phobo")]
         public WebUserAuthHeader WebUserAuthHeader;
         
         public GetOrderInfoRequest() {
@@ -324,10 +324,10 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOrderInfoResponse", WrapperNamespace="http://phobo.example/Phobo", IsWrapped=true)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOrderInfoResponse", WrapperNamespace="http://vendor.example/Phobo", IsWrapped=true)]
     public class GetOrderInfoResponse {
         
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://phobo.example/Phobo", Order=0)]
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://vendor.example/Phobo", Order=0)]
         public OrderInfo GetOrderInfoResult;
         
         public GetOrderInfoResponse() {

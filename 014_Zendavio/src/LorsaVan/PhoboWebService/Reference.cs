@@ -4,7 +4,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class FullPriceSetInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int prsIDField;
@@ -218,7 +218,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class OrderBasketInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int resultField;
@@ -264,7 +264,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class OrderVoucherCreatedInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int vorIDField;
@@ -338,7 +338,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class SurchargesetCreatedInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int sseIDField;
@@ -524,7 +524,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class OrderLineCreatedInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int orlIDField;
@@ -766,7 +766,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://zendavio.cz/Phobo")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/Phobo")]
     public class OrderCreatedInfo : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int ordIDField;

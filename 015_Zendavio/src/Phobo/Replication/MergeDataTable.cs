@@ -34,7 +34,7 @@ namespace Zendavio.Phobo.Replication
 			String tWhereClause = String.Empty;
 
 			// Add filter
-			if (aDBConnection.Platform == DBPlatform.Firebird)
+			if (aDBConnection.Platform == DBPlatform.FB)
 			{
 				for (int i = 0; i < aPrimaryKey.Length; i++)
 				{
@@ -127,7 +127,7 @@ namespace Zendavio.Phobo.Replication
 				if (!tFound)
 				{
 					tDBQuery.CommandText = String.Format("SELECT COUNT(*) FROM %%dbo.{0} WHERE {1}", aTableName, aWhereClause);
-					tFound = ((int)tDBQuery.ExecuteScalar() == 0);
+					tFound = (Convert.ToInt32(tDBQuery.ExecuteScalar()) == 0);
 				}
 
 				foreach (DataColumn tDataColumn in aDataRow.Table.Columns)
@@ -236,7 +236,7 @@ namespace Zendavio.Phobo.Replication
 						tDBQuery.CommandText = "esp_Delete" + aTableName;
 						tDBQuery.CommandType = DBQueryCommandType.StoredProcedure;
 						for (int i = 0; i < aPrimaryKey.Length; i++)
-							tDBQuery.Parameters.Add("A" + aPrimaryKey[i], DBTypes.Identity, tDataRow[aPrimaryKey[i]]);
+							tDBQuery.Parameters.Add("A" + aPrimaryKey[i], DBTypes.FK, tDataRow[aPrimaryKey[i]]);
 						tDBQuery.Execute();
 					}
 				}
@@ -259,7 +259,7 @@ namespace Zendavio.Phobo.Replication
 					{
 						switch (aDBConnection.Platform)
 						{
-							case DBPlatform.SQLServer:
+							case DBPlatform.MSSQL:
 								tTempTableName = '#' + tTempTableName;
 
 								StringBuilder tScript = new StringBuilder();
@@ -272,7 +272,7 @@ namespace Zendavio.Phobo.Replication
 								tDBQuery2.Execute();
 								break;
 
-							case DBPlatform.Firebird:
+							case DBPlatform.FB:
 								// Local table defined in database script
 								tDBQuery2.CommandText = string.Format("DELETE FROM {0}", tTempTableName);
 								tDBQuery2.Execute();

@@ -7,6 +7,7 @@ using System.Collections;
 using Zendavio.Common;
 using Zendavio.Common.Data;
 using ICSharpCode.SharpZipLib.Zip;
+using Zendavio.ZenleNor;
 
 
 namespace Zendavio.Phobo.Replication

@@ -5,7 +5,7 @@ using Zendavio.Common.Data;
 namespace Zendavio.SQL.Calroren
 {
 	[ModuleType("CalrorenCommons")]
-	public sealed class CalrorenCommons
+	public sealed class PhoboCommons
 	{
 		public const string 		cs_sqlVersion = "Calroren";
 		public const string 		cs_hdbHeliosDB = "Helios001";

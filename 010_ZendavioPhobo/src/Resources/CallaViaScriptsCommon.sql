@@ -1,0 +1,501 @@
+// Named SQL scripts of the Phobo database (DBScriptList, resource
+// Zendavio.Phobo.Resources.CallaViaScriptsCommon.sql). "#Name" in column 0 starts a script, "//"
+// starts a comment, ":name" is a parameter, "%%_Member" the number of an enum member
+// (Zendavio.SQL.Calroren.PhoboEnums, Zendavio.SQL.Module) and "%0:s" a GetFormatted argument.
+// Firebird-only scripts are in CallaViaScriptsFB.sql.
+
+// ---- Releases and designs ----------------------------------------------------------------
+
+#GetDesignRelease
+SELECT relIDLocal, relIDWWW FROM Design WHERE degID = :degID
+
+#UpdateLocalDesignRelease
+UPDATE Design SET relIDLocal = relIDWWW WHERE degID = :degID
+
+// ---- Identities -----------------------------------------------------------------------------
+
+#SelectUserIdentities
+SELECT gurID, gurGUID, gurName FROM GUIDUser ORDER BY gurName
+
+#InsertUserIdentity
+INSERT INTO GUIDUser (gurID, gurGUID, gurName) VALUES (:gurID, :gurGUID, :gurName)
+
+// ---- Products, themes, publication types --------------------------------------------------
+// :lngID -1 means the default language.
+
+#Select lngID by lngISOCode
+SELECT lngID FROM Language WHERE lngISOCode = :lngISOCode
+
+#SelectPublicationTypes
+SELECT DISTINCT proPublicationType FROM Product
+WHERE proState = %%_Visible
+ORDER BY proPublicationType
+
+#SelectProducts
+SELECT p.proID, p.proNote, p.picID,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = p.lorIDName AND l.lngID = lng.lngID) AS ProductName,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = p.lorIDDescription AND l.lngID = lng.lngID) AS ProductDescription
+FROM Product p, Language lng
+WHERE p.proPublicationType = :proPublicationType AND p.proState = %%_Visible
+  AND (lng.lngID = :lngID OR (:lngID = -1 AND lng.lngDefault = 1))
+ORDER BY p.proOrder, p.proID
+
+#Select ProductVariant
+SELECT pvaID, pvaPageCount FROM ProductVariant WHERE proID = :proID ORDER BY pvaPageCount
+
+#SelectProductVariants
+SELECT pvaID, pvaPageCount FROM ProductVariant WHERE proID = :proID ORDER BY pvaPageCount
+
+// One row per theme and inner layout of the product; DataThemes keeps the row whose page count
+// matches a product variant.
+#SelectThemes
+SELECT t.theID, t.picID, t.degIDInner, t.degIDCover, lay.layPageCount, d.degResolution, d.degPublicationType,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = t.lorIDName AND l.lngID = lng.lngID) AS lorValue
+FROM Theme t
+  JOIN Design d ON d.degID = t.degIDInner
+  JOIN Layout lay ON lay.degID = t.degIDInner AND lay.proID = :proID AND lay.layCover = 0,
+  Language lng
+WHERE lng.lngID = :lngID OR (:lngID = -1 AND lng.lngDefault = 1)
+ORDER BY t.theOrder, t.theID, lay.layPageCount
+
+#SelectThemePictures
+SELECT tpiID, picID FROM ThemePictures WHERE theID = :theID ORDER BY tpiOrder, tpiID
+
+// ---- Publications ---------------------------------------------------------------------------
+
+#SelectPublications
+SELECT pub.pubID, pub.pubName, pub.pubCreated, pub.pubState,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = p.lorIDName AND l.lngID = lng.lngID) AS ProductName
+FROM Publication pub
+  JOIN Product p ON p.proID = pub.proID,
+  Language lng
+WHERE pub.pubHidden = 0 AND (lng.lngID = :lngID OR (:lngID = -1 AND lng.lngDefault = 1))
+ORDER BY pub.pubCreated DESC, pub.pubID
+
+#SelectPublication
+SELECT pub.pubID, pub.pubName, pub.pubPublicationType, pub.pubResolution, pub.pubState,
+  pub.proID, pub.pvaID, pub.theID, pub.degIDInner, pub.degIDCover,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = p.lorIDName AND l.lngID = lng.lngID) AS ProductName,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = t.lorIDName AND l.lngID = lng.lngID) AS ThemeName
+FROM Publication pub
+  JOIN Product p ON p.proID = pub.proID
+  JOIN Theme t ON t.theID = pub.theID,
+  Language lng
+WHERE pub.pubID = :pubID AND (lng.lngID = :lngID OR (:lngID = -1 AND lng.lngDefault = 1))
+
+#Select Publication.pubID
+SELECT pubID FROM Publication WHERE pubID = :pubID
+
+#Select Publication.pubID.degIDInner.degIDCover
+SELECT pubID, degIDInner, degIDCover FROM Publication WHERE pubID = :pubID
+
+#InsertPublication
+INSERT INTO Publication (pubID, pubName, pubState, pubPublicationType, pubResolution, pubCreated,
+  proID, pvaID, theID, degIDInner, degIDCover, lngID)
+VALUES (:pubID, :pubName, %%_psInProgress, :pubPublicationType, :pubResolution, CURRENT_TIMESTAMP,
+  :proID, :pvaID, :theID, :degIDInner, :degIDCover, :lngID)
+
+#UpdatePublication
+UPDATE Publication SET pubName = :pubName, pubPublicationType = :pubPublicationType,
+  pubResolution = :pubResolution, proID = :proID, pvaID = :pvaID, theID = :theID,
+  degIDInner = :degIDInner, degIDCover = :degIDCover, lngID = :lngID
+WHERE pubID = :pubID
+
+#UpdatePublicationName
+UPDATE Publication SET pubName = :pubName WHERE pubID = :pubID
+
+#Set Publication.pubHidden
+UPDATE Publication SET pubHidden = :pubHidden WHERE pubID = :pubID
+
+#Change Publication variant
+UPDATE Publication SET pvaID = :pvaID WHERE pubID = :pubID
+
+#UpdatePublicationState
+UPDATE Publication SET pubState = :pubState WHERE pubID = :pubID
+
+#Write Publication defaults
+UPDATE Publication SET pubDefaults = :pubDefaults WHERE pubID = :pubID
+
+// Publications being made here (not yet ordered); their ids go to the web service.
+#SelectPublicationsForUpload
+SELECT pubID FROM Publication
+WHERE pubHidden = 0 AND pubState = %%_psInProgress
+ORDER BY pubID
+
+#SelectOrderedPublications
+SELECT pubID FROM Publication WHERE pubState = %%_Ordered ORDER BY pubID
+
+#SelectPublicationForValidation
+SELECT pubID, proID, COALESCE(pvaID, 0) AS pvaID, pubState, pubName FROM Publication WHERE pubID = :pubID
+
+#ReOpen Publication.OfflineImages
+UPDATE OfflineImages SET oimDeleted = 0 WHERE pubID = :pubID
+
+// ---- Layouts and page templates -------------------------------------------------------------
+
+#Get Inner LayoutID
+SELECT layID FROM Layout WHERE degID = :degID AND proID = :proID AND layCover = 0
+ORDER BY layPageCount
+
+#Get Inner LayoutID variant
+SELECT layID FROM Layout WHERE degID = :degID AND proID = :proID AND pvaID = :pvaID AND layCover = 0
+
+#Get Cover LayoutID
+SELECT layID FROM Layout WHERE degID = :degID AND proID = :proID AND layCover = 1
+
+#Select PublicationPages info from
+SELECT lpg.lpgPositionOrder, lpg.lpgLeftRight, lpg.pgtID,
+  pgt.pgtPictureCount, pgt.pgtSuitable, pgt.pgtInteligence, pgt.ptxXML
+FROM LayoutPages lpg
+  LEFT JOIN PageTemplate pgt ON pgt.pgtID = lpg.pgtID
+WHERE lpg.layID = :layID AND lpg.lpgPositionOrder >= :lpgPositionOrder
+ORDER BY lpg.lpgPositionOrder
+
+#SelectPageTemplateInfo
+SELECT pgtID, pgtPictureCount, pgtSuitable, pgtInteligence FROM PageTemplate WHERE pgtID = :pgtID
+
+#Select PagetTemplateXML by pgtID
+SELECT pgtID, ptxXML FROM PageTemplate WHERE pgtID = :pgtID
+
+#Select PageTemplateXML&Suitable by pgtID
+SELECT pgtID, ptxXML, pgtSuitable, picID, picIDMirror FROM PageTemplate WHERE pgtID = :pgtID
+
+// Templates of the designs in this database that still lack their thumbnails.
+#Select PageTemplate without PNG
+SELECT pgt.pgtID FROM PageTemplate pgt
+  JOIN Design d ON d.degID = pgt.degID
+WHERE d.relIDLocal <> -1
+  AND (pgt.picID IS NULL OR (pgt.picIDMirror IS NULL AND pgt.pgtSuitable IN (%%_psLeft, %%_psRight)))
+ORDER BY pgt.pgtID
+
+// The thumbnail a template shows on the page side: one-side templates of the other side show
+// their mirrored thumbnail.
+#Select PageTemplates for left page
+SELECT pgtID, CASE WHEN pgtSuitable = %%_psRight THEN picIDMirror ELSE picID END AS picID
+FROM PageTemplate
+WHERE degID = :degID AND pgtSuitable IN (%%_psLeft, %%_psRight, %%_Both)
+  AND (CASE WHEN pgtSuitable = %%_psRight THEN picIDMirror ELSE picID END) IS NOT NULL
+ORDER BY pgtOrder, pgtPictureCount, pgtID
+
+#Select PageTemplates for right page
+SELECT pgtID, CASE WHEN pgtSuitable = %%_psLeft THEN picIDMirror ELSE picID END AS picID
+FROM PageTemplate
+WHERE degID = :degID AND pgtSuitable IN (%%_psLeft, %%_psRight, %%_Both)
+  AND (CASE WHEN pgtSuitable = %%_psLeft THEN picIDMirror ELSE picID END) IS NOT NULL
+ORDER BY pgtOrder, pgtPictureCount, pgtID
+
+#Select PageTemplates for double page
+SELECT pgtID, picID FROM PageTemplate
+WHERE degID = :degID AND pgtSuitable = %%_psDoubleLeft AND picID IS NOT NULL
+ORDER BY pgtOrder, pgtPictureCount, pgtID
+
+#UPDATE PageTemplate.picID
+UPDATE PageTemplate SET picID = :picID WHERE pgtID = :pgtID
+
+#UPDATE PageTemplate.picIDMirror
+UPDATE PageTemplate SET picIDMirror = :picIDMirror WHERE pgtID = :pgtID
+
+#Update PageTemplate Picture
+UPDATE Picture SET picThumbWidth = :picThumbWidth, picThumbHeight = :picThumbHeight
+WHERE picID = :picID
+
+#Update PageTemplate PicThumbs
+UPDATE PicThumbs SET thuThumb = :thuThumb WHERE picID = :picID
+
+// ---- Publication pages ----------------------------------------------------------------------
+
+#SelectPublicationPages
+SELECT ppgID, ppgPositionOrder, ppgLeftRight, ppgCover, ppgPictureCount, ppgLowQualityPictCount,
+  ppgInteligence, ppgSuitable, ppgXML, pgtID, picID
+FROM PublicationPage WHERE pubID = :pubID
+ORDER BY ppgPositionOrder
+
+#Select PublicationPage by ppgID
+SELECT ppgID, ppgPositionOrder, ppgLeftRight, ppgCover, ppgPictureCount, ppgLowQualityPictCount,
+  ppgInteligence, ppgSuitable, ppgXML, pgtID, picID
+FROM PublicationPage WHERE ppgID = :ppgID
+
+#INSERT PublicationPage
+INSERT INTO PublicationPage (ppgID, pubID, ppgPositionOrder, ppgLeftRight, ppgCover, ppgSuitable,
+  ppgInteligence, ppgPictureCount, pgtID, picID)
+VALUES (:ppgID, :pubID, :ppgPositionOrder, :ppgLeftRight, :ppgCover, :ppgSuitable,
+  :ppgInteligence, :ppgPictureCount, :pgtID, :picID)
+
+#UpdatePublicationPage
+UPDATE PublicationPage SET ppgPictureCount = :ppgPictureCount, ppgSuitable = :ppgSuitable,
+  ppgInteligence = :ppgInteligence, pgtID = :pgtID
+WHERE ppgID = :ppgID
+
+// The right page of a spread whose left page now carries a double-page template.
+#UpdatePublicationPage to NotUsed
+UPDATE PublicationPage SET ppgSuitable = %%_psNotUsed, ppgInteligence = %%_piNotInteligence,
+  ppgPictureCount = 0, ppgLowQualityPictCount = 0, pgtID = NULL, ppgXML = NULL
+WHERE ppgID = :ppgID
+
+#Reorder PublicationPage
+UPDATE PublicationPage SET ppgPositionOrder = :ppgPositionOrder WHERE ppgID = :ppgID
+
+#Update PublicationPage.ppgXML
+UPDATE PublicationPage SET ppgXML = :ppgXML WHERE ppgID = :ppgID
+
+#Update PublicationPage ppgLowQualityPictCount
+UPDATE PublicationPage SET ppgLowQualityPictCount = :ppgLowQualityPictCount WHERE ppgID = :ppgID
+
+#Clean PublicationPages ppgLowQualityPictCount
+UPDATE PublicationPage SET ppgLowQualityPictCount = 0 WHERE pubID = :pubID
+
+#INSERT PublicationPage Picture
+INSERT INTO Picture (picID, picParentID, picFileType, picThumbFileType, relIDWWW)
+VALUES (:picID, :picParentID, %%_piftPNG, %%_piftPNG, 1)
+
+#INSERT PageTemplate Picture
+INSERT INTO Picture (picID, picParentID, picFileType, picThumbFileType, relIDWWW)
+VALUES (:picID, :picParentID, %%_piftPNG, %%_piftPNG, 1)
+
+#INSERT Empty PicThumbs
+INSERT INTO PicThumbs (picID, relIDLocal) VALUES (:picID, %%_None)
+
+#Update PublicationPage Picture
+UPDATE Picture SET picThumbWidth = :picThumbWidth, picThumbHeight = :picThumbHeight
+WHERE picID = (SELECT picID FROM PublicationPage WHERE ppgID = :ppgID)
+
+#Update PublicationPage PicThumbs
+UPDATE PicThumbs SET thuThumb = :thuThumb
+WHERE picID = (SELECT picID FROM PublicationPage WHERE ppgID = :ppgID)
+
+#Select Required pictures count
+SELECT COALESCE(SUM(ppgPictureCount), 0) AS PictureCount FROM PublicationPage WHERE pubID = :pubID
+
+// ---- Pictures and thumbnails ----------------------------------------------------------------
+
+#PictureThumb
+SELECT thuThumb FROM PicThumbs WHERE picID = :picID
+
+#PictureThumbFixed
+SELECT thuThumbFixed FROM PicThumbs WHERE picID = :picID
+
+#InsertPicture
+INSERT INTO Picture (picID, picFileType, picColorType, picHiResFileSize, picHiResFileDate, relIDWWW)
+VALUES (:picID, :picFileType, :picColorType, :picHiResFileSize, :picHiResFileDate, 1)
+
+#DeletePicture
+DELETE FROM Picture WHERE picID = :picID
+
+#CheckDuplicateHash
+SELECT picID FROM Picture WHERE picHiResMD5 = :picHiResMD5
+
+#UpdatePictureProcessed
+UPDATE Picture SET picWidth = :picWidth, picHeight = :picHeight,
+  picResolutionX = :picResolutionX, picResolutionY = :picResolutionY,
+  picThumbWidth = :picThumbWidth, picThumbHeight = :picThumbHeight,
+  picThumbFixedWidth = :picThumbFixedWidth, picThumbFixedHeight = :picThumbFixedHeight,
+  picHiResMD5 = :picHiResMD5
+WHERE picID = :picID
+
+#InsertThumb
+INSERT INTO PicThumbs (picID, thuThumb, thuThumbFixed, relIDLocal)
+VALUES (:picID, :thuThumb, :thuThumbFixed, :relIDLocal)
+
+// ---- Offline images (the pictures of a publication) -----------------------------------------
+
+#InsertImageForProcessing
+INSERT INTO OfflineImages (oimID, oimGUID, pubID, picID, oimFileName, oimOriginFileName, oimState, oimOrder)
+VALUES (:oimID, :oimGUID, :pubID, :picID, :oimFileName, :oimOriginFileName, :oimState,
+  (SELECT COALESCE(MAX(oimOrder), 0) + 1 FROM OfflineImages WHERE pubID = :pubID AND ppgID IS NULL))
+
+// Pictures still in the import pipeline of a publication.
+#Cancel ImageProcessing
+DELETE FROM OfflineImages
+WHERE pubID = :pubID AND oimState IN (%%_Import, %%_Copying, %%_Checking, %%_Copied)
+
+#UpdateImageState
+UPDATE OfflineImages SET oimState = :oimState WHERE oimID = :oimID
+
+#UpdateImageUploadedSize
+UPDATE OfflineImages SET oimUploadedSize = :oimUploadedSize WHERE oimID = :oimID
+
+#ConfirmCopyToCache
+UPDATE OfflineImages SET oimFileName = :oimFileName, oimCached = 1, oimState = %%_Copied
+WHERE oimID = :oimID
+
+#DeleteImage
+DELETE FROM OfflineImages WHERE oimID = :oimID
+
+#SelectImagesForCopyToCache
+SELECT oim.oimID, oim.picID, oim.oimFileName, oim.oimOriginFileName, pic.picHiResFileSize, pic.picHiResFileDate
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimState = %%_Import
+ORDER BY oim.oimID
+
+// Pictures waiting for a copy (NoCachedCopy) or for thumbnails (NoThumbs), or in the given state.
+#StateRemainingCount
+SELECT COUNT(*) FROM OfflineImages
+WHERE oimState = :oimState
+  OR (:oimState = %%_NoCachedCopy AND oimState = %%_Copying)
+  OR (:oimState = %%_NoThumbs AND oimState IN (%%_Checking, %%_Copied))
+
+// The pictures of a publication that have left the import pipeline (the others are added one
+// by one when their thumbnails are made).
+#SelectImagesByPubID
+SELECT oim.oimID, oim.oimOriginFileName, oim.oimFileName, oim.picID, oim.ppgID, oim.oimOrder,
+  oim.oimRotation, oim.oimCached, pic.picWidth, pic.picHeight, pic.picHiResFileDate
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.pubID = :pubID AND oim.oimDeleted = 0
+  AND oim.oimState NOT IN (%%_Import, %%_Copying, %%_Checking, %%_Copied)
+ORDER BY oim.oimOrder, oim.oimID
+
+#SelectImagesByOimID
+SELECT oim.oimID, oim.oimOriginFileName, oim.oimFileName, oim.picID, oim.ppgID, oim.oimOrder,
+  oim.oimRotation, oim.oimCached, pic.picWidth, pic.picHeight, pic.picHiResFileDate
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimID = :oimID
+
+#Update OfflineImage.oimOrder
+UPDATE OfflineImages SET oimOrder = :oimOrder WHERE oimID = :oimID
+
+#Update OfflineImage.oimRotation
+UPDATE OfflineImages SET oimRotation = :oimRotation WHERE oimID = :oimID
+
+#Update OfflineImage.ppgID.oimOrder
+UPDATE OfflineImages SET ppgID = :ppgID, oimOrder = :oimOrder WHERE oimID = :oimID
+
+#Update OfflineImage.oimOrder.ppgID
+UPDATE OfflineImages SET ppgID = :ppgID, oimOrder = :oimOrder WHERE oimID = :oimID
+
+#Unplace OfflineImage
+UPDATE OfflineImages SET ppgID = NULL, oimOrder = :oimOrder WHERE oimID = :oimID
+
+#CLEAR OfflineImages.ppgID
+UPDATE OfflineImages SET ppgID = NULL WHERE pubID = :pubID
+
+#Delete OfflineImage
+DELETE FROM OfflineImages WHERE oimID = :oimID
+
+// A picture is shared by an image and its duplicates; it goes with the last of them.
+#Delete OfflineImage.PicThumbs
+DELETE FROM PicThumbs WHERE picID = :picID
+  AND NOT EXISTS (SELECT 1 FROM OfflineImages WHERE picID = :picID)
+
+#Delete OfflineImage.Picture
+DELETE FROM Picture WHERE picID = :picID
+  AND NOT EXISTS (SELECT 1 FROM OfflineImages WHERE picID = :picID)
+
+#Delete OfflineImage.Reorder
+UPDATE OfflineImages SET oimOrder = oimOrder - 1
+WHERE pubID = :pubID AND ppgID IS NULL AND oimOrder > :oimOrder
+
+#Get OfflineImage by oimFileName
+SELECT oimID FROM OfflineImages WHERE oimFileName = :oimFileName
+
+#Duplicate OfflineImage
+INSERT INTO OfflineImages (oimID, oimGUID, pubID, picID, ppgID, oimIDSrc, oimFileName, oimOriginFileName,
+  oimOrder, oimRotation, oimState, oimQuality, oimCached, oimDeleted, oimUploadedSize)
+SELECT :oimID, :oimGUID, src.pubID, src.picID, NULL, src.oimID, src.oimFileName, src.oimOriginFileName,
+  (SELECT COALESCE(MAX(o.oimOrder), 0) + 1 FROM OfflineImages o WHERE o.pubID = src.pubID AND o.ppgID IS NULL),
+  src.oimRotation, src.oimState, src.oimQuality, src.oimCached, 0, 0
+FROM OfflineImages src WHERE src.oimID = :oimIDSrc
+
+// Unplaced pictures at or after the drop position move one place on.
+#Reorder OfflineImages after remove
+UPDATE OfflineImages SET oimOrder = oimOrder + 1
+WHERE pubID = :pubID AND ppgID IS NULL AND oimOrder >= :oimOrder
+
+// Unplaced pictures after the one just placed close its gap.
+#Reorder OfflineImages after place
+UPDATE OfflineImages SET oimOrder = oimOrder - 1
+WHERE pubID = :pubID AND ppgID IS NULL AND oimOrder > :oimOrder
+
+// Make room for :oimOrder pictures at the start of the unplaced ones.
+#Reorder unplaced OfflineImages
+UPDATE OfflineImages SET oimOrder = oimOrder + :oimOrder
+WHERE pubID = :pubID AND ppgID IS NULL
+
+#Prepare for UnplaceToBegin
+UPDATE OfflineImages SET oimOrder = oimOrder + :oimOrder
+WHERE pubID = :pubID AND ppgID IS NULL AND oimOrder > 0
+
+#Reorder PublicationPage Images
+UPDATE OfflineImages SET oimOrder = oimOrder + :oimOrder WHERE ppgID = :ppgID
+
+#Select placed OfflineImages by pubID,Order
+SELECT oim.oimID FROM OfflineImages oim
+  JOIN PublicationPage ppg ON ppg.ppgID = oim.ppgID
+WHERE oim.pubID = :pubID AND ppg.ppgPositionOrder >= :ppgPositionOrder
+ORDER BY oim.oimOrder
+
+// Placed pictures of a publication not yet sent to the web service.
+#SelectImagesToUpload
+SELECT oim.oimID, oim.picID, pic.picHiResMD5, oim.oimFileName, oim.oimUploadedSize
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.pubID = :pubID AND oim.ppgID IS NOT NULL AND oim.oimDeleted = 0
+  AND oim.oimState <> %%_Uploaded
+ORDER BY oim.oimID
+
+// ---- Hotfixes 2031, 2037, 2040 (HfxUtils) ---------------------------------------------------
+
+#HF2031 - Select all PageTemplate
+SELECT pgtID FROM PageTemplate ORDER BY pgtID
+
+#HF2037 - Select all Publication
+SELECT pubID FROM Publication ORDER BY pubID
+
+#HF2037 - Select all PublicationPage
+SELECT ppgID FROM PublicationPage WHERE pubID = :pubID ORDER BY ppgPositionOrder
+
+#HF2037 - Select PublicationPage.ppgXML
+SELECT ppgXML FROM PublicationPage WHERE ppgID = :ppgID
+
+#HF2037 - Clear OfflineImage.ppgID
+UPDATE OfflineImages SET ppgID = NULL, oimOrder = :oimOrder WHERE oimID = :oimID
+
+#HF2037 - Update OfflineImage.oimRotation
+UPDATE OfflineImages SET oimRotation = :oimRotation WHERE oimID = :oimID
+
+#HF2040 - Select all Publication
+SELECT pubID FROM Publication ORDER BY pubID
+
+#HF2040 - Select all PublicationPage
+SELECT ppgID FROM PublicationPage WHERE pubID = :pubID ORDER BY ppgPositionOrder
+
+// ---- Colours, fonts and design styles (Zendavio.BrimeRel) -----------------------------------
+
+#Read Colors
+SELECT colID, colName, colModel, colSpace, colAlpha, colColorValue0, colColorValue1, colColorValue2,
+  colColorValue3, colRGBPreview
+FROM Colors ORDER BY colID
+
+#Read Fonts
+SELECT fonID, fonFamilyName, fonStyleName, fonDisplayName, fonFontPack, fonWPFFamily, fonWPFStyle,
+  fonWPFWeight, fonWPFStretch
+FROM Fonts ORDER BY fonID
+
+#Read Picture
+SELECT pic.picID, pic.picFileType, pic.picThumbFileType, COALESCE(pic.picHeight, 0) AS picHeight,
+  COALESCE(pic.picWidth, 0) AS picWidth, COALESCE(pic.picThumbHeight, 0) AS picThumbHeight,
+  COALESCE(pic.picThumbWidth, 0) AS picThumbWidth, thu.thuThumb
+FROM Picture pic LEFT JOIN PicThumbs thu ON thu.picID = pic.picID
+WHERE pic.picID = :picID
+
+#Read Picture States
+SELECT oimID, ppgID, oimState, oimQuality, picID FROM OfflineImages
+WHERE oimDeleted = 0 AND %0:s
+
+#Read DesignColors
+SELECT dclID, colID FROM DesignColors WHERE degID = :degID ORDER BY dclID
+
+#Read DesignColorVariants
+SELECT dcv.dclID, dcv.dstID, dcv.colID FROM DesignColorVariants dcv
+  JOIN DesignColors dcl ON dcl.dclID = dcv.dclID
+WHERE dcl.degID = :degID
+ORDER BY dcv.dclID, dcv.dstID
+
+#Read DesignTextStyles
+SELECT dtsID, dtsXID, fonID, fonIDFallback, dtsFontSize, dclID, dclIDBack, dtsUsage, dtsResizable,
+  dtsAlign, dtsIndent, dtsLeftMargin, dtsRightMargin, dtsTopMargin, dtsBottomMargin, dtsLineSpacing
+FROM DesignTextStyles WHERE degID = :degID ORDER BY dtsID
+
+#Read DesignDefaults
+SELECT degLineStrokeWidth, degLineStrokeColor, degRectStrokeWidth, degRectStrokeColor, degRectColor,
+  degPictStrokeWidth, degPictStrokeColor, degTextStrokeWidth, degTextStrokeColor, degTextColor,
+  degTextStyle
+FROM Design WHERE degID = :degID
