@@ -13,7 +13,7 @@ if [ ! -f "$C/callavia.fdb" ]; then
   mkdir -p "$C/Log"
   printf "CREATE DATABASE '%s' DEFAULT CHARACTER SET UTF8;\nINPUT '%s';\n" \
     "$C/callavia.fdb" "$ROOT/010_ZendavioPhobo/src/sql/Database.sql" | isql-fb -user SYSDBA -q
-  cp 010_ZendavioPhobo/src/Install/Central.cfg 010_ZendavioPhobo/src/Install/Local.cfg "$C/"
+  cp 010_ZendavioPhobo/src/Install/Central.cfg 010_ZendavioPhobo/src/Install/Local.cfg 010_ZendavioPhobo/src/Install/PackageVersion.xml "$C/"
   cp 010_ZendavioPhobo/src/Install/Log/exception.xsl "$C/Log/"
   cp "$BIN/basedata.zip" "$C/"
 fi

@@ -39,6 +39,7 @@ namespace CallaVia.Tests
             DataCommon.Initialize();
             NeededUpgrade = DataCommon.DBClient.Connection.NeedsUpgrade;
             DataCommon.DBClient.Connection.Connect();
+            DataCommon.DBClientForImages.Connection.Connect();
             ReleaseBefore = DataCommon.CurrentRelease;
 
             string lZip = Path.Combine(Folder, "basedata.zip");

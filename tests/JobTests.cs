@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 using Zendavio.Phobo;
 using Zendavio.Phobo.Wizard;
+using Zendavio.SQL.Calroren;
 
 namespace CallaVia.Tests
 {
@@ -17,8 +24,55 @@ namespace CallaVia.Tests
     [Collection("Database")]
     public class JobTests
     {
+        private readonly DatabaseFixture fixture;
+
         public JobTests(DatabaseFixture aFixture)
         {
+            fixture = aFixture;
+        }
+
+        /// <summary>
+        /// The publication row as DataPublication.InsertPublication writes it (its pages need EdXMLReader).
+        /// </summary>
+        private static int InsertPublication(string aName)
+        {
+            int lPubID = DataPublication.GetNewPubID();
+            DataCommon.DBClient.AssignQueryCommandText("InsertPublication");
+            object[] lValues = { "pubID", lPubID, "pubName", aName, "pubPublicationType", enPublicationType.Normal, "proID", 1, "pvaID", 1,
+                "theID", 1, "degIDInner", 1, "degIDCover", null, "pubResolution", 300, "lngID", -1 };
+            for (int i = 0; i < lValues.Length; i += 2)
+                DataCommon.DBClient.Query.Parameters.Add((string)lValues[i], lValues[i + 1]);
+            DataCommon.DBClient.Query.Execute();
+            return lPubID;
+        }
+
+        private static object Scalar(string aSql, string aField, int aID)
+        {
+            DataCommon.DBClient.Query.Clear();
+            DataCommon.DBClient.Query.CommandText = aSql;
+            DataCommon.DBClient.Query.Parameters.Add(aField, aID);
+            return DataCommon.DBClient.Query.ExecuteScalar();
+        }
+
+        /// <summary>
+        /// Answers the next message box (Mono's MessageBoxForm) with aAnswer and returns its text.
+        /// </summary>
+        private static string AnswerMessageBox(DialogResult aAnswer, Action aShow)
+        {
+            string lText = null;
+            System.Windows.Forms.Timer lTimer = new System.Windows.Forms.Timer { Interval = 200 };
+            lTimer.Tick += delegate
+            {
+                Form lBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (lBox == null) return;
+                lTimer.Stop();
+                lText = (string)lBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lBox);
+                lBox.DialogResult = aAnswer;
+            };
+            lTimer.Start();
+            aShow();
+            lTimer.Stop();
+            return lText;
         }
 
         private static WizPage ActivePage(PhoboSheet aSheet)
@@ -36,7 +90,7 @@ namespace CallaVia.Tests
         /// </summary>
         private static void WithDialog<T>(Action aShow, Action<T> aAct) where T : Form
         {
-            Timer lTimer = new Timer { Interval = 200 };
+            System.Windows.Forms.Timer lTimer = new System.Windows.Forms.Timer { Interval = 200 };
             lTimer.Tick += delegate
             {
                 T lDialog = Application.OpenForms.OfType<T>().FirstOrDefault();
@@ -96,6 +150,223 @@ namespace CallaVia.Tests
             Assert.Equal("user@example.com", lDoc.SelectSingleNode("LocalConfig/WebCredentials/@Email").Value);
             Assert.Equal("64", lDoc.SelectSingleNode("LocalConfig/WebConnection/@TrasferBlockSize").Value);
             Assert.Equal(64, Config.GetTransferBlockSize());
+        }
+
+        [Fact]
+        public void RegistrationListsRenamesAndDeletesPublications()
+        {
+            int lFirst = InsertPublication("Summer"), lSecond = InsertPublication("Winter");
+            using (PhoboSheet lSheet = new PhoboSheet())
+            {
+                lSheet.Show();
+                Page0Registration lPage = PhoboSheet.Page0;
+                DevExpress.XtraGrid.GridControl lGrid = Find<DevExpress.XtraGrid.GridControl>(lPage, "gridControl");
+                Func<DataPublications> lList = () => (DataPublications)lGrid.DataSource;
+                Assert.Contains("Summer", lList().Select(p => p.Name));
+                Assert.Contains("Winter", lList().Select(p => p.Name));
+
+                // The name box of the top panel, as on Enter or leaving it.
+                ((DevExpress.XtraGrid.Views.Base.ColumnView)lGrid.MainView).FocusedRowHandle = lList().FindID(lSecond);
+                Assert.Equal(lSecond, DataPublication.GPublication.PublicationID);
+                lSheet.TopPanel.PublicationNameControl.EditValue = "  Winter 2026 ";
+                lPage.ProcessPublicationNameChanged();
+                Assert.Equal("Winter 2026", lList()[lList().FindID(lSecond)].Name);
+                Assert.Equal("Winter 2026", Scalar("SELECT pubName FROM Publication WHERE pubID = @pubID", "pubID", lSecond));
+
+                lSheet.TopPanel.PublicationNameControl.EditValue = " ";
+                string lMessage = AnswerMessageBox(DialogResult.OK, lPage.ProcessPublicationNameChanged);
+                Assert.Equal(string.Format(Zendavio.Phobo.Properties.Resources.Page0Registration_InvalidName,
+                    DataCommon.DBClient.Connection.DatabaseDescription["pubName"].FieldSize), lMessage);
+                Assert.Equal("Winter 2026", Scalar("SELECT pubName FROM Publication WHERE pubID = @pubID", "pubID", lSecond));
+
+                // Delete hides the publication (Set Publication.pubHidden); its rows stay.
+                ToolStripMenuItem lDelete = (ToolStripMenuItem)typeof(Page0Registration)
+                    .GetField("mniDeletePublication", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lPage);
+                AnswerMessageBox(DialogResult.Yes, lDelete.PerformClick);
+                Assert.Equal(-1, lList().FindID(lSecond));
+                Assert.NotEqual(-1, lList().FindID(lFirst));
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT pubHidden FROM Publication WHERE pubID = @pubID", "pubID", lSecond)));
+                lSheet.Close();
+            }
+        }
+
+        [Fact]
+        public void InsertedPicturesGetCacheCopiesSizesAndThumbnails()
+        {
+            int lPubID = InsertPublication("Pictures");
+            string[] lFiles = { Path.Combine(fixture.Folder, "red.jpg"), Path.Combine(fixture.Folder, "blue.png"), Path.Combine(fixture.Folder, "note.jpg") };
+            using (Bitmap lBitmap = new Bitmap(640, 480)) { lBitmap.Save(lFiles[0], ImageFormat.Jpeg); }
+            using (Bitmap lBitmap = new Bitmap(200, 300)) { lBitmap.Save(lFiles[1], ImageFormat.Png); }
+            File.WriteAllText(lFiles[2], "not an image");
+
+            List<int> lCreated = new List<int>();
+            ThreadProcessingThumbsNewItemNotify lHandler = (s, aOimID) => { lock (lCreated) lCreated.Add(aOimID); };
+            ImageProcessing.Init();
+            // Started on the UI thread as RunSheet does: the threads post their news to its loop.
+            SynchronizationContext lContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            ProcessingThreads.StartThreads(Config.UserIdentity);
+            ProcessingThreads.ThumbCreated += lHandler;
+            try
+            {
+                Assert.True(ImageProcessing.GImageProcessing.ProcessNewInsertedImages(lFiles, lPubID));
+                for (int i = 0; i < 300 && lCreated.Count < 3; i++) { Thread.Sleep(100); Application.DoEvents(); }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(lContext);
+                ProcessingThreads.ThumbCreated -= lHandler;
+                ProcessingThreads.StopThreads();
+            }
+            Assert.Equal(3, lCreated.Count);
+
+            DataPicture.DataPictures lPictures = new DataPicture.DataPictures();
+            lPictures.InitFromDB(lPubID);
+            DataPicture lJpeg = lPictures.Single(p => p.Name == lFiles[0]), lPng = lPictures.Single(p => p.Name == lFiles[1]);
+            Assert.Equal(new int?[] { 640, 480, 200, 300 }, new[] { lJpeg.PicWidth, lJpeg.PicHeight, lPng.PicWidth, lPng.PicHeight });
+            Assert.All(new[] { lJpeg, lPng }, p => Assert.True(p.OimCached && p.OimFileName.StartsWith(Config.UserCacheDirectory) && File.Exists(p.OimFileName)));
+            Assert.All(new[] { lJpeg, lPng }, p => Assert.Equal(108, Math.Max(p.Picture.Width, p.Picture.Height)));
+            // The file that is no image is marked ProcessingError and gets no size.
+            DataPicture lNote = lPictures.Single(p => p.Name == lFiles[2]);
+            Assert.Null(lNote.PicWidth);
+            Assert.Equal((int)enOfflineImageState.ProcessingError, Convert.ToInt32(Scalar("SELECT oimState FROM OfflineImages WHERE oimID = @oimID", "oimID", lNote.ID)));
+        }
+
+        /// <summary>
+        /// The web access thread's statics as a new process has them, without handlers of closed sheets.
+        /// </summary>
+        private static void ResetWebAccessThread()
+        {
+            object[] lValues = { "state", WebAccessThread.ThreadState.Unknown, "productPrices", null, "checkForUpdates", true,
+                "restartUploads", true, "isUpdateAvailable", false, "UpdateAvailable", null };
+            for (int i = 0; i < lValues.Length; i += 2)
+                typeof(WebAccessThread).GetField((string)lValues[i], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, lValues[i + 1]);
+        }
+
+        [Fact]
+        public void NewerDataPackageIsOfferedDownloadedAndInstalled()
+        {
+            using (WebServiceTests.StandInServer lServer = new WebServiceTests.StandInServer())
+            {
+                // The server's basedata.zip of release 2: the RELEASE table alone.
+                string lPackage = Path.Combine(lServer.Folder, "release2");
+                Directory.CreateDirectory(Path.Combine(lPackage, "DataTables"));
+                string lBase = Path.Combine(DatabaseFixture.RepoFolder, "010_ZendavioPhobo/src/basedata");
+                XmlDocument lConfig = new XmlDocument();
+                lConfig.Load(Path.Combine(lBase, "ReplicationPackage.xml"));
+                foreach (XmlNode lTable in lConfig.SelectNodes("//DataTable[@Name!='RELEASE']")) lTable.ParentNode.RemoveChild(lTable);
+                lConfig.Save(Path.Combine(lPackage, "ReplicationPackage.xml"));
+                File.WriteAllText(Path.Combine(lPackage, "DataTables/RELEASE.xml"), File.ReadAllText(Path.Combine(lBase, "DataTables/RELEASE.xml"))
+                    .Replace("<relID>1</relID>", "<relID>2</relID>").Replace("Base data 1", "Base data 2"));
+                new FastZip().CreateZip(lServer.DataFile("packages", "basedata.zip"), lPackage, true, "");
+                File.WriteAllText(lServer.DataFile("packages", "packages.xml"), "<Packages><Package Name=\"basedata.zip\" Version=\"2\" RequiresRestart=\"false\" NeedsAdminRights=\"false\" /></Packages>");
+
+                // Central.cfg and PackageVersion.xml of the central folder, as the installer leaves them.
+                FieldInfo lCentralDir = typeof(Config).GetField("centralConfigutationDirectoryName", BindingFlags.NonPublic | BindingFlags.Static);
+                string lCentralBefore = (string)lCentralDir.GetValue(null);
+                lCentralDir.SetValue(null, lServer.Folder);
+                File.WriteAllText(Config.PackagesFileName, "<Packages><Package Name=\"basedata.zip\" Version=\"1\" /></Packages>");
+                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
+                ResetWebAccessThread();
+
+                SynchronizationContext lContext = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                using (PhoboSheet lSheet = new PhoboSheet())
+                {
+                    lSheet.Show();
+                    Control lUpdate = (Control)typeof(Page0Registration).GetField("updateButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PhoboSheet.Page0);
+                    lUpdate.Enabled = false;
+                    WebAccessThread.StartInstance();
+                    try
+                    {
+                        for (int i = 0; i < 300 && !WebAccessThread.IsUpdateAvailable; i++) { Thread.Sleep(100); Application.DoEvents(); }
+                        Application.DoEvents();
+                        Assert.True(WebAccessThread.IsUpdateAvailable, "no update offered");
+                        Assert.True(lUpdate.Enabled, "no update button");
+                        typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lUpdate, new object[] { EventArgs.Empty });
+                        for (int i = 0; i < 300 && (DataCommon.CurrentRelease != 2 || Directory.Exists(Config.UpdaterPath)); i++) { Thread.Sleep(100); Application.DoEvents(); }
+                    }
+                    finally
+                    {
+                        // Stop waits for the thread, which may wait for the UI loop (StateChanged).
+                        Thread lStop = new Thread(WebAccessThread.Stop);
+                        lStop.Start();
+                        while (!lStop.Join(50)) Application.DoEvents();
+                        ResetWebAccessThread();
+                        lCentralDir.SetValue(null, lCentralBefore);
+                        SynchronizationContext.SetSynchronizationContext(lContext);
+                    }
+                    Assert.Equal(2, DataCommon.CurrentRelease);
+                    Assert.False(Directory.Exists(Config.UpdaterPath));
+                    lSheet.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void OrderInfoNeedsTheRightPasswordAndPublicationsGetPublicIDs()
+        {
+            using (WebServiceTests.StandInServer lServer = new WebServiceTests.StandInServer())
+            {
+                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
+                // As Page7Shopping's basket button: sign in, then public IDs for the created publications.
+                Zendavio.Phobo.PhoboWebService.PhoboWebService lWS = new Zendavio.Phobo.PhoboWebService.PhoboWebService { Url = Config.Central.WebService.Url };
+                lWS.WebUserAuthHeaderValue = new Zendavio.LorsaVan.PhoboWebService.WebUserAuthHeader { Email = "jan@example.org", Password = "wrong" };
+                Assert.Null(lWS.GetOrderInfo());
+                lWS.WebUserAuthHeaderValue.Password = "secret";
+                var lOrderInfo = lWS.GetOrderInfo();
+                Assert.Equal("shop.example", lOrderInfo.Domain);
+                Assert.Equal("jan@example.org", File.ReadAllText(lServer.DataFile("tickets", lOrderInfo.OrderTicket)));
+
+                int lLocalID = InsertPublication("Ordered book");
+                int lPubID = DataCommon.AllocatePublicPubIDs(lWS, "jan@example.org", "secret")[lLocalID];
+                Assert.Contains(lPubID, DataCommon.GetCreatedPublications());
+                // The upload job (PublicationDataUpload) stops here: its package scripts are looked for
+                // under Zendavio.Phobo.BusLa.Resources, which the build does not name them.
+            }
+        }
+
+        [Fact]
+        public void DesignOnlyTheServerHoldsIsDownloadedAndInstalled()
+        {
+            using (WebServiceTests.StandInServer lServer = new WebServiceTests.StandInServer())
+            {
+                // Design 2 as only the server holds it: its package is the Design table of the base data.
+                string lPackage = Path.Combine(lServer.Folder, "design2"), lBase = Path.Combine(DatabaseFixture.RepoFolder, "010_ZendavioPhobo/src/basedata");
+                Directory.CreateDirectory(Path.Combine(lPackage, "DataTables"));
+                XmlDocument lConfig = new XmlDocument();
+                lConfig.Load(Path.Combine(lBase, "ReplicationPackage.xml"));
+                foreach (XmlNode lTable in lConfig.SelectNodes("//DataTable[@Name!='Design']")) lTable.ParentNode.RemoveChild(lTable);
+                lConfig.Save(Path.Combine(lPackage, "ReplicationPackage.xml"));
+                File.Copy(Path.Combine(lBase, "DataTables/Design.xml"), Path.Combine(lPackage, "DataTables/Design.xml"));
+                new FastZip().CreateZip(lServer.DataFile("designs", "2.zip"), lPackage, true, "");
+                DataCommon.DBClient.Query.Clear();
+                DataCommon.DBClient.Query.CommandText = "UPDATE Design SET relIDLocal = -1 WHERE degID = 2";
+                DataCommon.DBClient.Query.Execute();
+                Assert.Equal(DesignAvailability.NotAvailable, DataCommon.GetDesignAvailability(2));
+                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
+
+                // As Page3Design's Next: a download job into a temporary folder, then its install worker.
+                string lPath = Path.Combine(lServer.Folder, "download") + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(lPath);
+                Exception lMissing = Record.Exception(() => new Zendavio.Phobo.NetTransfer.DesignDownloadJob(new[] { 1 }, lPath));
+                Assert.Contains("Design 1 is not available", lMissing.Message);
+                Zendavio.Phobo.NetTransfer.DesignDownloadJob lJob = new Zendavio.Phobo.NetTransfer.DesignDownloadJob(new[] { 2 }, lPath);
+                ManualResetEvent lDone = new ManualResetEvent(false);
+                lJob.Finished += delegate { lDone.Set(); };
+                lJob.Error += delegate { lDone.Set(); };
+                WebAccessThread.TransferManager.Jobs.Add(lJob);
+                Assert.True(lDone.WaitOne(60000), "the download did not end");
+                WebAccessThread.TransferManager.Jobs.Remove(lJob);
+                using (PhoboSheet lSheet = new PhoboSheet())
+                    typeof(Page3Design).GetMethod("backgroundWorkerInstallDesign_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(lSheet.MainPanel.Controls.OfType<Page3Design>().Single(), new object[] { null, new System.ComponentModel.DoWorkEventArgs(lJob) });
+                Assert.Equal(DesignAvailability.Available, DataCommon.GetDesignAvailability(2));
+                Assert.False(Directory.Exists(lPath));
+            }
         }
     }
 }

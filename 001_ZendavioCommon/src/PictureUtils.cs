@@ -46,7 +46,9 @@ namespace Zendavio.Common
                 result = new Bitmap(aThumbWidth, aThumbHeight, PixelFormat.Format32bppArgb);
             else
                 result = new Bitmap(aThumbWidth, aThumbHeight, PixelFormat.Format24bppRgb);
-            result.SetResolution(aImage.HorizontalResolution, aImage.VerticalResolution);
+            // Mono reports 0 dpi for a JPEG that stores no density, and SetResolution refuses 0.
+            if (aImage.HorizontalResolution > 0 && aImage.VerticalResolution > 0)
+                result.SetResolution(aImage.HorizontalResolution, aImage.VerticalResolution);
             using (Graphics g = Graphics.FromImage(result))
             {
                 g.InterpolationMode = Drawing.InterpolationMode.HighQualityBicubic;

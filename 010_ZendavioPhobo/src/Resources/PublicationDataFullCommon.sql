@@ -1,5 +1,5 @@
 // Data package of an ordered publication: its header, pages and the pictures placed on them
-// (ReplicationPackage.Create "PublicationDataFull" from Zendavio.Phobo.Resources, parameter :pubID).
+// (ReplicationPackage.Create "PublicationDataFull" from Zendavio.Phobo.BusLa.Resources, parameter :pubID).
 // The picture files themselves go up one by one (PublicationImagesUpload).
 
 #ReplicationPackageConfig

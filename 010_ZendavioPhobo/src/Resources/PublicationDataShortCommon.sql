@@ -1,5 +1,5 @@
 // Data package of a publication's header, sent to the web service before ordering
-// (ReplicationPackage.Create "PublicationDataShort" from Zendavio.Phobo.Resources, parameter :pubID).
+// (ReplicationPackage.Create "PublicationDataShort" from Zendavio.Phobo.BusLa.Resources, parameter :pubID).
 
 #ReplicationPackageConfig
 <?xml version="1.0" encoding="utf-8"?>
