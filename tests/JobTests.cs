@@ -10,6 +10,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
+using Zendavio.Common.NetTransfer;
+using Zendavio.Phobo.NetTransfer;
 using Xunit;
 using Zendavio.Phobo;
 using Zendavio.Phobo.Wizard;
@@ -323,8 +325,18 @@ namespace CallaVia.Tests
                 int lLocalID = InsertPublication("Ordered book");
                 int lPubID = DataCommon.AllocatePublicPubIDs(lWS, "jan@example.org", "secret")[lLocalID];
                 Assert.Contains(lPubID, DataCommon.GetCreatedPublications());
-                // The upload job (PublicationDataUpload) stops here: its package scripts are looked for
-                // under Zendavio.Phobo.BusLa.Resources, which the build does not name them.
+
+                // Then the publication's data package goes up in the transfer manager, as the basket does.
+                PublicationDataUpload lJob = new PublicationDataUpload(new[] { lPubID }, "jan@example.org", "secret", false);
+                ManualResetEvent lDone = new ManualResetEvent(false);
+                JobErrorArgs lError = null;
+                lJob.Finished += (s, e) => lDone.Set();
+                lJob.Error += (s, e) => { lError = e; lDone.Set(); };
+                new NetTransferManager().Jobs.Add(lJob);
+                Assert.True(lDone.WaitOne(60000), "the upload did not end");
+                Assert.Null(lError);
+                using (ZipFile lZip = new ZipFile(lServer.DataFile("pubs", lPubID.ToString(), "data.zip")))
+                    Assert.NotNull(lZip.GetEntry("ReplicationPackage.xml"));
             }
         }
 
