@@ -141,6 +141,30 @@ namespace DevExpress.XtraEditors
             Invalidate();
         }
 
+        /// <summary>
+        /// The chrome-less "EmptyPhobo" skin draws the image and the text side by side without the
+        /// button's margins, so a button sized to its text (RDXButton.AutoSize) shows all of it.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (LookAndFeel.SkinName != "EmptyPhobo")
+            {
+                base.OnPaint(e);
+                return;
+            }
+            OnPaintBackground(e);
+            Rectangle lText = ClientRectangle;
+            if (Image != null)
+            {
+                bool lRight = TextImageRelation == TextImageRelation.TextBeforeImage;
+                int lX = lRight ? Width - Image.Width : 0;
+                e.Graphics.DrawImage(Image, lX, (Height - Image.Height) / 2, Image.Width, Image.Height);
+                lText = new Rectangle(lRight ? 0 : Image.Width, 0, Width - Image.Width, Height);
+            }
+            TextRenderer.DrawText(e.Graphics, Text, Font, lText, Enabled ? ForeColor : SystemColors.GrayText,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.NoPadding | TextFormatFlags.SingleLine);
+        }
+
         protected override void OnMouseEnter(EventArgs e) { SetState(ObjectState.Hot, true); base.OnMouseEnter(e); }
         protected override void OnMouseLeave(EventArgs e) { SetState(ObjectState.Hot, false); base.OnMouseLeave(e); }
         protected override void OnMouseDown(MouseEventArgs e) { SetState(ObjectState.Pressed, e.Button == MouseButtons.Left); base.OnMouseDown(e); }
