@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 
@@ -26,20 +25,6 @@ namespace Zendavio.Common
             if (!Directory.Exists(aDirectoryName))
                 Directory.CreateDirectory(aDirectoryName);
             return aDirectoryName;
-        }
-
-        public static bool SafeCopyFile(string aSourceFileName, string aDestFileName)
-        {
-            try
-            {
-                File.Copy(aSourceFileName, aDestFileName, true);
-                return true;
-            }
-            catch (Exception e)
-            {
-                ApplicationLog.LogException(e);
-                return false;
-            }
         }
 
         public static bool SafeDeleteFile(string aFileName)
@@ -110,30 +95,6 @@ namespace Zendavio.Common
             {
             }
             return FileSourceType.Link;
-        }
-
-        public static long GetDirectoryFreeSpace(string aDirectoryName)
-        {
-            return new DriveInfo(Path.GetPathRoot(Path.GetFullPath(aDirectoryName))).AvailableFreeSpace;
-        }
-
-        /// <summary>
-        /// Files of aDirectoryName matching any of the '|'-separated patterns.
-        /// </summary>
-        public static string[] GetMultipleFiles(string aDirectoryName, string aPatterns, SearchOption aSearchOption)
-        {
-            System.Collections.Generic.List<string> result = new System.Collections.Generic.List<string>();
-            foreach (string pattern in aPatterns.Split('|'))
-                result.AddRange(Directory.GetFiles(aDirectoryName, pattern, aSearchOption));
-            return result.ToArray();
-        }
-
-        /// <summary>
-        /// Opens the folder that holds the file.
-        /// </summary>
-        public static void ShowFileInfo(string aFileName)
-        {
-            Process.Start(Path.GetDirectoryName(Path.GetFullPath(aFileName)));
         }
     }
 }

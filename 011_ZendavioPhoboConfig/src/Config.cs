@@ -14,17 +14,10 @@ namespace Zendavio.Phobo
 {
     internal static partial class Config
     {
-        public enum DisplayThumbQuality { Low, Medium, Optimized }
-
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
 
         // defaults
-
-        private const bool cDef_AllwaysCopyImages = true;
-
-        private const bool cDef_DontShowImageCopyWarning = false;
-        private const bool cDef_DontShowImageCopyWarningRemovable = false;
 
         private const bool cDef_DefaultSnappingOn = true;
         private const bool cDef_SnappingInSelectionSpace = true;
@@ -47,71 +40,6 @@ namespace Zendavio.Phobo
                 }
                 return Convert.ToInt32(reader["lngID"]);
             }
-        }
-
-        /// <summary>
-        /// Returns true when anything changed, so the caller knows to save. Turning StorePassword
-        /// off always clears a stored password, and a password is written only while StorePassword
-        /// is true.
-        /// </summary>
-        public static bool StoreWebCredentials(string aEmail, bool aStorePassword, string aPassword)
-        {
-            bool changed = false;
-
-            // email
-            if (Local.WebCredentials == null)
-            {
-                Local.WebCredentials = new LocalConfigWebCredentials();
-                
-            }
-            if (aEmail != Local.WebCredentials.Email)
-            {
-                Local.WebCredentials.Email = aEmail;
-                changed = true;
-            }
-
-            // store password
-            if (Local.WebCredentials.StorePassword != aStorePassword) 
-            { 
-                Local.WebCredentials.StorePassword = aStorePassword;
-                // The XML serializer writes StorePassword only when the Specified flag is set, so
-                // false is written by omitting the element, which reads back as the default.
-                Local.WebCredentials.StorePasswordSpecified = aStorePassword;
-                changed = true;
-            }
-
-            // password
-            if (aStorePassword)
-            {
-                if (Local.WebCredentials.Password != aPassword)
-                {
-                    Local.WebCredentials.Password = aPassword;
-                    changed = true;
-                }
-            }
-            else
-            {
-                if (!string.IsNullOrEmpty(Local.WebCredentials.Password))
-                {
-                    Local.WebCredentials.Password = null;
-                    changed = true;
-                }
-            }
-
-            return changed;
-        }
-
-        public static DisplayThumbQuality GetDisplayThumbQuality()
-        {
-            // A value that is not a DisplayThumbQuality name makes Enum.Parse throw, and a missing
-            // value means Optimized. Bool.Parse in the next getter also throws on text other than
-            // true or false.
-            return (Local.Display == null || string.IsNullOrEmpty(Local.Display.ThumbQuality)) ? DisplayThumbQuality.Optimized : (DisplayThumbQuality)Enum.Parse(typeof(DisplayThumbQuality), Local.Display.ThumbQuality);
-        }
-
-        public static bool GetDisplayAnimateWindows()
-        {
-            return (Local.Display == null || string.IsNullOrEmpty(Local.Display.AnimateWindows)) ? false : bool.Parse(Local.Display.AnimateWindows);
         }
 
         #region Generic form configuration settings save/restore
@@ -358,45 +286,6 @@ namespace Zendavio.Phobo
             // Bools are stored as "1" and "0". Any non-empty value other than "1" reads as false;
             // only a missing value returns the caller's default.
             return sVal == "" ? aCurrValue : sVal == "1";
-        }
-
-        #endregion
-
-        #region LocalConfig
-
-        // Image
-
-        public static bool AllwaysCopyImages
-        {
-            get { return (Local.Image == null || !Local.Image.AllwaysCopySpecified)? cDef_AllwaysCopyImages : Local.Image.AllwaysCopy; }
-        }
-
-        public static bool DontShowImageCopyWarning
-        {
-            get { return (Local.DontShow == null || !Local.DontShow.ImageCopyWarningSpecified) ? cDef_DontShowImageCopyWarning : Local.DontShow.ImageCopyWarning; }
-            set
-            {
-                if (Local.DontShow == null)
-                {
-                    Local.DontShow = new LocalConfigDontShow();
-                }
-                Local.DontShow.ImageCopyWarning = value;
-                Local.DontShow.ImageCopyWarningSpecified = true;
-            }
-        }
-
-        public static bool DontShowImageCopyWarningRemovable
-        {
-            get { return (Local.DontShow == null || !Local.DontShow.ImageCopyWarningRemovableSpecified) ? cDef_DontShowImageCopyWarningRemovable : Local.DontShow.ImageCopyWarningRemovable; }
-            set
-            {
-                if (Local.DontShow == null)
-                {
-                    Local.DontShow = new LocalConfigDontShow();
-                }
-                Local.DontShow.ImageCopyWarningRemovable = value;
-                Local.DontShow.ImageCopyWarningRemovableSpecified = true;
-            }
         }
 
         #endregion
