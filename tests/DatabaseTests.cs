@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using FirebirdSql.Data.FirebirdClient;
 using FirebirdSql.Data.Isql;
 using ICSharpCode.SharpZipLib.Zip;
@@ -36,6 +37,12 @@ namespace CallaVia.Tests
             CreateDatabase(Path.Combine(lRoot, "callavia.fdb"));
 
             Config.Initialize();
+            // The central folder of the test's own, with the shipped Central.cfg, not the machine's.
+            string lCentral = Path.Combine(Folder, "central");
+            Directory.CreateDirectory(lCentral);
+            File.Copy(Path.Combine(RepoFolder, "010_ZendavioPhobo/src/Install/Central.cfg"), Path.Combine(lCentral, "Central.cfg"));
+            typeof(Config).GetField("centralConfigutationDirectoryName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, lCentral);
+            typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             DataCommon.Initialize();
             NeededUpgrade = DataCommon.DBClient.Connection.NeedsUpgrade;
             DataCommon.DBClient.Connection.Connect();

@@ -122,6 +122,12 @@ namespace CallaVia.Tests
 
                 lSheet.PressButton(WizButtonType.Next);
                 Assert.IsType<Page3Design>(ActivePage(lSheet));
+                // The designs of the strip stand side by side, and a click on the second chooses it.
+                Zendavio.Controls.RListView lThemes = Find<Zendavio.Controls.RListView>(lSheet, "livThemes");
+                Rectangle lFirst = lThemes.GetItemRect(0), lSecond = lThemes.GetItemRect(1);
+                Assert.True(lSecond.Y == lFirst.Y && lSecond.X >= lFirst.Right, lFirst + " " + lSecond);
+                lThemes.GetItemAt(lSecond.X + 5, lSecond.Y + 5).Selected = true;
+                Assert.Equal(DataCommon.ThemeList[1].ID, DataPublication.GPublication.ThemeID);
                 // Next on Page3Design stores the publication and makes its pages from the layout's
                 // page templates (EdXMLReader), which name WPF types that Mono does not have.
                 lSheet.Close();
@@ -166,6 +172,9 @@ namespace CallaVia.Tests
                 Func<DataPublications> lList = () => (DataPublications)lGrid.DataSource;
                 Assert.Contains("Summer", lList().Select(p => p.Name));
                 Assert.Contains("Winter", lList().Select(p => p.Name));
+                // Each column of a row shows its value: product, name, date and state.
+                DataGridViewRow lRow = lGrid.Controls.OfType<DataGridView>().Single().Rows[lList().FindID(lFirst)];
+                Assert.All(lRow.Cells.Cast<DataGridViewCell>(), c => Assert.False(string.IsNullOrEmpty((string)c.FormattedValue), c.OwningColumn.Name));
 
                 // The name box of the top panel, as on Enter or leaving it.
                 ((DevExpress.XtraGrid.Views.Base.ColumnView)lGrid.MainView).FocusedRowHandle = lList().FindID(lSecond);
@@ -264,12 +273,11 @@ namespace CallaVia.Tests
                 File.WriteAllText(lServer.DataFile("packages", "packages.xml"), "<Packages><Package Name=\"basedata.zip\" Version=\"2\" RequiresRestart=\"false\" NeedsAdminRights=\"false\" /></Packages>");
 
                 // Central.cfg and PackageVersion.xml of the central folder, as the installer leaves them.
+                Config.Central.WebService.Url = lServer.Url;
                 FieldInfo lCentralDir = typeof(Config).GetField("centralConfigutationDirectoryName", BindingFlags.NonPublic | BindingFlags.Static);
                 string lCentralBefore = (string)lCentralDir.GetValue(null);
                 lCentralDir.SetValue(null, lServer.Folder);
                 File.WriteAllText(Config.PackagesFileName, "<Packages><Package Name=\"basedata.zip\" Version=\"1\" /></Packages>");
-                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
                 ResetWebAccessThread();
 
                 SynchronizationContext lContext = SynchronizationContext.Current;
@@ -311,8 +319,7 @@ namespace CallaVia.Tests
         {
             using (WebServiceTests.StandInServer lServer = new WebServiceTests.StandInServer())
             {
-                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
+                Config.Central.WebService.Url = lServer.Url;
                 // As Page7Shopping's basket button: sign in, then public IDs for the created publications.
                 Zendavio.Phobo.PhoboWebService.PhoboWebService lWS = new Zendavio.Phobo.PhoboWebService.PhoboWebService { Url = Config.Central.WebService.Url };
                 lWS.WebUserAuthHeaderValue = new Zendavio.LorsaVan.PhoboWebService.WebUserAuthHeader { Email = "jan@example.org", Password = "wrong" };
@@ -358,8 +365,7 @@ namespace CallaVia.Tests
                 DataCommon.DBClient.Query.CommandText = "UPDATE Design SET relIDLocal = -1 WHERE degID = 2";
                 DataCommon.DBClient.Query.Execute();
                 Assert.Equal(DesignAvailability.NotAvailable, DataCommon.GetDesignAvailability(2));
-                typeof(Config).GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                    new Zendavio.Phobo.Serialization.CentralConfig { WebService = new Zendavio.Phobo.Serialization.CentralConfigWebService { Url = lServer.Url } });
+                Config.Central.WebService.Url = lServer.Url;
 
                 // As Page3Design's Next: a download job into a temporary folder, then its install worker.
                 string lPath = Path.Combine(lServer.Folder, "download") + Path.DirectorySeparatorChar;

@@ -77,10 +77,7 @@ namespace CallaVia.Tests
             {
                 // What Program sets up before it starts the thread (DatabaseFixture), with Central.cfg
                 // pointing at the stand-in.
-                Assembly program = typeof(WebAccessThread).Assembly;
-                Type config = program.GetType("Zendavio.Phobo.Config");
-                config.GetField("central", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                    new CentralConfig { WebService = new CentralConfigWebService { Url = server.Url } });
+                Zendavio.Phobo.Config.Central.WebService.Url = server.Url;
                 ManualResetEvent prices = new ManualResetEvent(false);
                 WebAccessThreadEventHandler handler = () => prices.Set();
                 WebAccessThread.ProductPricesDownloadFinished += handler;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
@@ -550,6 +551,28 @@ namespace Zendavio.Controls
             if (ScrollBarThumbUpdate != null)
                 ScrollBarThumbUpdate(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// The pages hand out one owner-drawn item for every index of a virtual list. Mono takes
+        /// an item's index and focus from the item object itself, so each index gets an item of
+        /// its own with the page's name, tooltip and text; and it sizes the icon cells by the first
+        /// item's text, the whole width when it has none, so an empty text becomes a blank.
+        /// </summary>
+        protected override void OnRetrieveVirtualItem(RetrieveVirtualItemEventArgs e)
+        {
+            base.OnRetrieveVirtualItem(e);
+            if (e.Item == null)
+                return;
+            ListViewItem lItem;
+            if (!fVirtualItems.TryGetValue(e.ItemIndex, out lItem))
+                fVirtualItems[e.ItemIndex] = lItem = (ListViewItem)e.Item.Clone();
+            lItem.Name = e.Item.Name;
+            lItem.ToolTipText = e.Item.ToolTipText;
+            lItem.Text = e.Item.Text.Length == 0 ? " " : e.Item.Text;
+            e.Item = lItem;
+        }
+
+        private readonly Dictionary<int, ListViewItem> fVirtualItems = new Dictionary<int, ListViewItem>();
 
         protected override void OnResize(EventArgs e)
         {

@@ -261,6 +261,18 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (!fBinding)
                     SetFocusedRow(aGrid.CurrentCell == null ? -1 : aGrid.CurrentCell.RowIndex);
             };
+            // A cell shows its column's FieldName property of the row, browsable or not (the
+            // DataGridView's own binding skips properties that are not browsable).
+            aGrid.CellFormatting += delegate(object sender, DataGridViewCellFormattingEventArgs e)
+            {
+                string lFieldName = e.RowIndex < 0 || e.ColumnIndex < 0 ? null : aGrid.Columns[e.ColumnIndex].Tag as string;
+                object lRow = lFieldName == null ? null : aGrid.Rows[e.RowIndex].DataBoundItem;
+                PropertyDescriptor lProperty = lRow == null ? null : TypeDescriptor.GetProperties(lRow).Find(lFieldName, false);
+                if (lProperty == null)
+                    return;
+                e.Value = Convert.ToString(lProperty.GetValue(lRow));
+                e.FormattingApplied = true;
+            };
         }
 
         protected internal override void Bind(object aDataSource)
@@ -290,7 +302,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             DataGridViewTextBoxColumn lResult = new DataGridViewTextBoxColumn();
             lResult.Name = aColumn.Name;
-            lResult.DataPropertyName = aColumn.FieldName;
+            lResult.Tag = aColumn.FieldName;
             lResult.HeaderText = aColumn.Caption;
             lResult.ReadOnly = aColumn.OptionsColumn.ReadOnly;
             lResult.MinimumWidth = Math.Max(2, aColumn.MinWidth);
