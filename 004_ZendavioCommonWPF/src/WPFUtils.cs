@@ -310,7 +310,9 @@ public static class WPFUtils
     public enum enTargetType
     {
         Png,
-        Jpeg
+        Jpeg,
+        // 32-bit RGB pixels, as the lossless Png gives them back.
+        RGB_32 = Png
     }
 
     /// <summary>

@@ -14,21 +14,26 @@ using Zendavio.Common;
 using Zendavio.Common.Data;
 using Zendavio.Common.ZLib;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.BrimeRel;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo
 {
+	using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
 	public partial class DataPublication
 	{
 		#region Static members
 		
 		public const int cDefaultShelfBackWidth = 5000;
 		
-		public static DataPublication GPublication = new DataPublication();
+		private static DataPublicationMultiPageList fGPublicationMultiPageList;
 		
-		public static DataPublicationMultiPageList GPublicationMultiPageList = new DataPublicationMultiPageList();
+		// Made on first use, as its view is WPF's.
+		public static DataPublicationMultiPageList GPublicationMultiPageList
+		{
+			get { return fGPublicationMultiPageList ?? (fGPublicationMultiPageList = new DataPublicationMultiPageList()); }
+		}
 		
 		// Initialize the caches.
 		public static void InitCaches(int? aPublicationID)
@@ -50,8 +55,6 @@ namespace Zendavio.Phobo
 		
 		// Fields
 		private Publication fPublication = null;
-		public int DegIDInner = 0;
-		public int? DegIDCover = null;
 		private int? fShelfBackWidth = null;
 		
 		// Publication defaults
@@ -69,24 +72,11 @@ namespace Zendavio.Phobo
 		private DesignTextStyles fCoverDesignTextStyles = null;
 		private DesignTextStyles fInnerDesignTextStyles = null;
 		
-		// Zoomtype of last zoom done
-		public ZoomType LastZoomType = ZoomType.FitToPage;
-		
 		#endregion Static members
 		
 		#region Properties
 		
 		// Properties
-		public int PublicationID
-		{
-			get	{ return (fPublication == null ? 0 : fPublication.ID); }
-		}
-		
-		public enPublicationType PublicationType
-		{
-			get	{ return (fPublication == null ? enPublicationType.Album : fPublication.PublicationType); }
-		}
-		
 		public Product Product
 		{
 			get { return fPublication == null ? null : fPublication.Product; }
@@ -298,6 +288,8 @@ namespace Zendavio.Phobo
 			ClearDesignDependentCaches();
 			
 			fPublication = aPublication;
+			PublicationID = (aPublication == null ? 0 : aPublication.ID);
+			PublicationType = (aPublication == null ? enPublicationType.Album : aPublication.PublicationType);
 			if(aPublication != null)
 			{
 				DBClient.AssignQueryCommandText("Read Publication");
@@ -592,7 +584,7 @@ namespace Zendavio.Phobo
 		}
 		
 		// Change page position order
-		public static void RehookPage(DataPublicationPage aPage, int aNewPositionOrder)
+		public static void RehookPageOrder(DataPublicationPage aPage, int aNewPositionOrder)
 		{
 			DBClient.AssignQueryCommandText("Reorder PublicationPage");
 			DBClient.Query.Parameters.Add("ppgID", aPage.PageID);
@@ -995,6 +987,40 @@ namespace Zendavio.Phobo
 			}
 		}
 				
+		// Update OfflineImages.oimQuality of the pictures placed on the page, for their placed size
+		// and rotation, and the page's count of insufficient ones; true when a quality changed
+		public static bool UpdateOfflineImagesEx(int aPageID, EdContainerMultiPage aMultiPage)
+		{
+			bool lChanged = false;
+			int lLowQualityCount = 0;
+			foreach(EdPhoboImage lPhoboImage in aMultiPage.GetPhoboImageListByPageID(aPageID)) {
+				EdPicture lPicture = (lPhoboImage.OimID == null || lPhoboImage.ImageDataID == null) ? null : EdPictures.PicturesCache.GetPicture(lPhoboImage.ImageDataID.Value);
+				if(lPicture == null) {
+					continue;
+				}
+				enOfflineImageQuality lQuality = lPicture.IsValid(lPhoboImage.ImageRect.Bounds.Size, lPhoboImage.SourceRotation);
+				if(lQuality == enOfflineImageQuality.Insufficient) {
+					lLowQualityCount++;
+				}
+				DBClient.AssignQueryCommandText("Select OfflineImage oimQuality");
+				DBClient.Query.Parameters.Add("oimID", lPhoboImage.OimID.Value);
+				if(ConvertUtils.DBObjectToInt32Nullable(DBClient.Query.ExecuteScalar()) != (int)lQuality) {
+					DBClient.AssignQueryCommandText("Update OfflineImage oimQuality");
+					DBClient.Query.Parameters.Add("oimID", lPhoboImage.OimID.Value);
+					DBClient.Query.Parameters.Add("oimQuality", (int)lQuality);
+					DBClient.Query.Execute();
+					lChanged = true;
+				}
+			}
+			
+			DBClient.AssignQueryCommandText("Update PublicationPage ppgLowQualityPictCount");
+			DBClient.Query.Parameters.Add("ppgID", aPageID);
+			DBClient.Query.Parameters.Add("ppgLowQualityPictCount", lLowQualityCount);
+			DBClient.Query.Execute();
+			
+			return lChanged;
+		}
+		
 		public static bool UpdateOverflowTextCount(int aPageID, EdContainerMultiPage aMultiPage, IMultipageContext aMultipageHelper)
 		{
 			return UpdateOverflowTextCount(aPageID, aMultiPage, aMultipageHelper, false);

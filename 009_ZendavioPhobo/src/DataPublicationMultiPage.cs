@@ -1,13 +1,14 @@
 using Zendavio.Common;
 using System.Windows;
 using System.Collections.ObjectModel;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.Common.Data;
 using System.ComponentModel;
 using Zendavio.BrimeRel;
 
 namespace Zendavio.Phobo
 {
+	using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     /// <summary>
     /// Container of one or two pages (last multipage can have only one page)
     /// </summary>

@@ -27,7 +27,8 @@ namespace Zendavio.Phobo
         /// <summary>
         /// CollectionViewSource pro rozpati
         /// </summary>
-        private CollectionViewSource fMultiPages;
+        // A CollectionViewSource; the field is an object so that the list loads where WPF does not.
+        private object fMultiPages;
 
         #endregion
 
@@ -38,7 +39,7 @@ namespace Zendavio.Phobo
         /// </summary>
         public ICollectionView MultiPagesView
         {
-            get { return fMultiPages.View; }
+            get { return ((CollectionViewSource)fMultiPages).View; }
         }
 
        

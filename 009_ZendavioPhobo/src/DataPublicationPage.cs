@@ -10,16 +10,22 @@ using Zendavio.Common.ZLib;
 using System.Windows.Media.Imaging;
 using System.Drawing;
 using System.Collections.ObjectModel;
+using WPFUtils = Zendavio.Common.WPF.WPFUtils;
 
 namespace Zendavio.Phobo
 {
 	/// <summary>
 	/// Pages are data-bound, so changes to PageNumber, PictureWPF, PlacedPictures and PageWarning
-	/// raise PropertyChanged.
+	/// raise PropertyChanged. The later version's part of the program's page object: its PageID
+	/// is the ID.
 	/// </summary>
-	public class DataPublicationPage : INotifyPropertyChanged
+	public partial class DataPublicationPage : INotifyPropertyChanged
 	{
-		public int PageID;
+		public int PageID
+		{
+			get { return ID; }
+			set { ID = value; }
+		}
 		private PropertyChangedEventHandler _propertyChanged;
 		public event PropertyChangedEventHandler PropertyChanged
 		{
@@ -55,24 +61,7 @@ namespace Zendavio.Phobo
 			}
 		}
 
-		private int fPositionOrder;
-		public int PositionOrder
-		{
-			get { return fPositionOrder; }
-			// Keeps PositionOrder_NewValue equal to the loaded order, so a page starts with no
-			// pending move.
-			set
-			{
-				fPositionOrder = value;
-				PositionOrder_NewValue = fPositionOrder;
-			}
-		}
-		public enPageTemplateSuitable LeftRight;
-		public int PictureCount;
-		public int LowQualityPictureCount;
 		public int TextOverflowCount;
-		public enPageTemplateSuitable Suitable;
-		public enPageTemplateInteligence Inteligence;
 		private string fPageNumber;
 		public string PageNumber
 		{
@@ -80,19 +69,16 @@ namespace Zendavio.Phobo
 			set { fPageNumber = value; NotifyPropertyChanged("PageNumber"); }
 		}
 		public int MultipageIndex;
-		public byte[] Xml;
 		public int PictureID;
-		public bool CoverPage;
-		public int PageTemplateID;
 		public int? DesignStyleID;
 		public bool AutoVariants;
-		private BitmapImage fPictureWPF;
+		// A BitmapImage; the field is an object so that the page loads where WPF does not.
+		private object fPictureWPF;
 		public BitmapImage PictureWPF
 		{
-			get { return fPictureWPF; }
+			get { return (BitmapImage)fPictureWPF; }
 			set { fPictureWPF = value; NotifyPropertyChanged("PictureWPF"); }
 		}
-		public int PositionOrder_NewValue;
 		/// <summary>
 		/// -1 means "not yet measured". ColorSum computes the value lazily on first read.
 		/// </summary>
@@ -210,23 +196,6 @@ namespace Zendavio.Phobo
 					PictureWPF = null;
 				}
 			}
-		}
-
-		public void ReRead()
-		{
-			DatabaseAccess.DBClient.AssignQueryCommandText("Read PublicationPage by ppgID");
-			DatabaseAccess.DBClient.Query.Parameters.Add("ppgID", this.PageID);
-			DatabaseAccess.DBClient.Query.Execute(delegate
-			{
-				using (var reader = DatabaseAccess.DBClient.Query.ExecuteReader())
-				{
-					// If the page row is missing, the fields keep their old values. The thumbnail
-					// is still reloaded.
-					if (reader.Read())
-						ReadFromDataReader(reader);
-				}
-			});
-			ReadPagePicture();
 		}
 
 		private enPlacedPictures fPlacedPictures;

@@ -2,13 +2,14 @@ using Zendavio.Common;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.Common.Data;
 using System.ComponentModel;
 using Zendavio.BrimeRel;
 
 namespace Zendavio.Phobo
 {
+	using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     /// <summary>
     /// Page context read from an already open publication; colours, text styles and scale factors
     /// follow the cover or inner part chosen by CoverPage.

@@ -59,6 +59,9 @@ namespace Zendavio.Phobo
       dbClient = new DBClient(lThreadDatabaseConnection, DBDatabaseDescription.DescriptionForDatabase("Phobo"));
       dbClientForImages = new DBClient(lThreadDatabaseConnection, DBDatabaseDescription.DescriptionForDatabase("Phobo"));
       threadSafeDBClient = new DBClient(lThreadDatabaseConnection, DBDatabaseDescription.DescriptionForDatabase("Phobo"));
+      // The later version's classes reach the database through their thread's client; on the
+      // program's thread that is the program's own.
+      DBClient.ThreadDBClient = dbClient;
 
       imageList = new Dictionary<int, Image>();
       imageListFixed = new Dictionary<int, Image>();

@@ -318,7 +318,7 @@ namespace Zendavio.Phobo
 
 			// This throws if no inner layout matches, which rolls back the surrounding
 			// transaction.
-			lLayID = GetInnerLayoutID(GPublication.DegIDInner, GPublication.ProductID, GPublication.ProductVariantID);
+			lLayID = GetInnerLayoutID(GPublication.DegIDInner, GPublication.ProductID, GPublication.ProductVariantID) ?? throw new ApplicationException("Source inner layout not found");
 
 			DataCommon.DBClient.AssignQueryCommandText("Select PublicationPages info from");
 			DataCommon.DBClient.Query.Parameters.Add("layID", lLayID);
@@ -507,83 +507,13 @@ namespace Zendavio.Phobo
 		}
 
 		/// <summary>
-		/// Looks up the inner layout for a design and product, narrowed by variant when one is
-		/// given. It throws ApplicationException when nothing matches and never returns a made-up
-		/// ID.
-		/// </summary>
-		private int GetInnerLayoutID(int aDegID, int aProID, int? aPvaID)
-		{
-			int? lLayID = null;
-
-			if (aPvaID == null)
-			{
-				DataCommon.DBClient.AssignQueryCommandText("Get Inner LayoutID");
-			}
-			else
-			{
-				DataCommon.DBClient.AssignQueryCommandText("Get Inner LayoutID variant");
-				DataCommon.DBClient.Query.Parameters.Add("pvaID", aPvaID.Value);
-			}
-
-			DataCommon.DBClient.Query.Parameters.Add("degID", aDegID);
-			DataCommon.DBClient.Query.Parameters.Add("proID", aProID);
-			
-			DataCommon.DBClient.Query.Execute(delegate()
-			{
-				using (IDataReader lReader = DataCommon.DBClient.Query.ExecuteReader())
-				{
-					if (lReader.Read())
-					{
-						lLayID = Convert.ToInt32(lReader["layID"]);
-					}
-				}
-			});
-
-			if (lLayID == null)
-				throw new ApplicationException("Source inner layout not found");
-
-			return lLayID.Value;
-		}
-
-		/// <summary>
-		/// Looks up the cover layout for a design and product. It throws ApplicationException when
-		/// nothing matches.
-		/// </summary>
-		private int GetCoverLayoutID(int aDegID, int aProID)
-		{
-			int? lLayID = null;
-
-			DataCommon.DBClient.AssignQueryCommandText("Get Cover LayoutID");
-
-			DataCommon.DBClient.Query.Parameters.Add("degID", aDegID);
-			DataCommon.DBClient.Query.Parameters.Add("proID", aProID);
-
-            DataCommon.DBClient.Query.Execute(delegate()
-            {
-                using (IDataReader lReader = DataCommon.DBClient.Query.ExecuteReader())
-                {
-                    if (lReader.Read())
-                    {
-                        lLayID = Convert.ToInt32(lReader["layID"]);
-                    }
-                }
-            });
-
-			if (lLayID == null)
-				throw new ApplicationException("Source cover layout not found");
-
-			return lLayID.Value;
-		}
-
-
-		/// <summary>
 		/// Switches the product variant by adding or removing inner pages while keeping the last
 		/// page, the back page, last. It expects GPublicationPageList to be loaded and not empty.
 		/// An equal page count changes nothing, not even ProductVariantID.
 		/// </summary>
 		public void SetPublicationVariant(DataProductVariant aProductVariant)
 		{
-			int lLayIDSource = GetInnerLayoutID(GPublication.DegIDInner, GPublication.ProductID, aProductVariant.PvaID);
+			int lLayIDSource = GetInnerLayoutID(GPublication.DegIDInner, GPublication.ProductID, aProductVariant.PvaID) ?? throw new ApplicationException("Source inner layout not found");
 
 			DataPublicationPage lLastPage = GPublicationPageList[GPublicationPageList.Count - 1];
 

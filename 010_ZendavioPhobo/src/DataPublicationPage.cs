@@ -10,7 +10,7 @@ namespace Zendavio.Phobo
     /// <summary>
     /// One page of a publication, with its template data and a page thumbnail.
     /// </summary>
-    public class DataPublicationPage : WizDataCommonObject
+    public partial class DataPublicationPage : WizDataCommonObject
     {
         private enPageTemplateSuitable leftRight;
         public int PositionOrder_NewValue;
@@ -81,8 +81,6 @@ namespace Zendavio.Phobo
 
         public Boolean IsRightPage()
         { return leftRight == enPageTemplateSuitable.RightPage ; }
-
-        public String PageNumber;
 
         public String PageNumber2;
 

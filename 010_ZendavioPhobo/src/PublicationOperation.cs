@@ -1033,7 +1033,7 @@ namespace Zendavio.Phobo
                         lUndoStep.AddPages(lPublPageIDList[i], lPublPageIDList[i + 1]);
                     }
                     lUndoStep.RehookPage(lLastPage.PageID, aProductVariant.PvaPageCount - 1 + lCurrentPositionOrder, lLastPage.PositionOrder);
-                    DataPublication.RehookPage(lLastPage, aProductVariant.PvaPageCount - 1 + lCurrentPositionOrder);
+                    DataPublication.RehookPageOrder(lLastPage, aProductVariant.PvaPageCount - 1 + lCurrentPositionOrder);
                     
                 });
             }
@@ -1100,7 +1100,7 @@ namespace Zendavio.Phobo
                         DataPublication.DBClient.Query.Execute();
                     }
                     lUndoStep.RehookPage(lLastPage.PageID, lFirstPositionOrder, lLastPage.PositionOrder);
-                    DataPublication.RehookPage(lLastPage, lFirstPositionOrder);
+                    DataPublication.RehookPageOrder(lLastPage, lFirstPositionOrder);
                 });
             }
             aUndoStep = lUndoStep;

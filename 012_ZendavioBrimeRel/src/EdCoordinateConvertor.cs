@@ -18,7 +18,13 @@ namespace Zendavio.BrimeRel
             Preview = 1,
             Thumb = 2,
             CoverThumb = 3,
-            EditorHelper = 4
+            EditorHelper = 4,
+            // The later version's names: the editor's own drawing, the page picture of a
+            // publication page, and the printed album.
+            Editor = Normal,
+            EditorFull = Normal,
+            PublicationPage = Thumb,
+            EditorPrint = 5
         }
 
         public Graphics Graphics;

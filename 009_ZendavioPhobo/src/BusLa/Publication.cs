@@ -1,13 +1,11 @@
+using Zendavio.Common.Data;
 namespace Zendavio.Phobo.BusLa
 {
     using Zendavio.Common;
     using Zendavio.Common.BusLa;
-    using Zendavio.Common.Data;
-    using Zendavio.Common.IO;
     using Zendavio.Common.WPF;
-    using Zendavio.Phobo.Config;
+    using ApplicationConfig = Zendavio.Phobo.Config;
     using Zendavio.SQL.Calroren;
-    using Zendavio.SQL.Calroren.Tables;
     using System;
     using System.Collections.ObjectModel;
     using System.Data;
@@ -16,7 +14,7 @@ namespace Zendavio.Phobo.BusLa
     using System.Windows;
     using System.Windows.Forms;
     using System.Windows.Media.Imaging;
-    using DatabaseAccess;
+    using static DatabaseAccess;
 
     /// <summary>
     /// A user's publication. It can be edited only while in the Opened state, and its thumbnails
@@ -43,7 +41,8 @@ namespace Zendavio.Phobo.BusLa
         [NonSerialized, NoUndo]
         private Image thumbnail;
         [NonSerialized, NoUndo]
-        private BitmapSource fThumbnailWPF;
+        // A BitmapSource; the field is an object so that the publication loads where WPF does not.
+        private object fThumbnailWPF;
         private bool thumbnailReaded = false;
 
         public int ID
@@ -225,7 +224,7 @@ namespace Zendavio.Phobo.BusLa
                     this.LoadThumbnail();
                     this.thumbnailReaded = true;
                 }
-                return this.fThumbnailWPF;
+                return (BitmapSource)this.fThumbnailWPF;
             }
             set
             {
