@@ -8,15 +8,16 @@ using System.Windows.Forms;
 using Zendavio.Common.Data;
 using Zendavio.Controls;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.BrimeRel;
 using Zendavio.Phobo.Properties;
-using Zendavio.Phobo.Structs;
+using Designer = Zendavio.BrimeRel;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     public partial class frmSelectPageTemplate : frmCommon
     {
         /// <summary>
@@ -88,7 +89,7 @@ namespace Zendavio.Phobo
                 lWindow.InitSelectorData(aPage, aVariantIndex, aImages, aDegID, aNoDoublePage);
                 // Result is OK only after FillTemplateChange has filled the change. Otherwise the
                 // other fields of the change are not touched.
-                lWindow.fTemplateChange.Result = lWindow.ShowDialog(Program.MainForm);
+                lWindow.fTemplateChange.Result = lWindow.ShowDialog(WinFormsUtils.MainForm);
             }
         }
 

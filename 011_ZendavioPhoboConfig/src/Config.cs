@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Threading;
 using System.Windows;
 
@@ -16,6 +17,7 @@ namespace Zendavio.Phobo
     {
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
+        public static bool gShowDebugInfo = false;
 
         // defaults
 
@@ -286,6 +288,91 @@ namespace Zendavio.Phobo
             // Bools are stored as "1" and "0". Any non-empty value other than "1" reads as false;
             // only a missing value returns the caller's default.
             return sVal == "" ? aCurrValue : sVal == "1";
+        }
+
+        public static void SetFormConfig(System.Windows.Forms.Control aControl, string aValueName, string aValue)
+        {
+            string formName;
+            string valueName = "";
+            if (GetValueName(aControl, aValueName, out formName, out valueName))
+            {
+                LocalConfigForms lcf = GetOrCreateLocalConfigForms(formName);
+                LocalConfigFormsValues lcfv = GetOrCreateLocalConfigFormsValues(lcf, valueName);
+                lcfv.Value = aValue;
+            }
+        }
+
+        public static void SetFormConfig(System.Windows.Forms.Control aControl, string aValueName, int aValue)
+        {
+            SetFormConfig(aControl, aValueName, aValue.ToString());
+        }
+
+        public static void SetFormConfig(System.Windows.Forms.Control aControl, string aValueName, bool aValue)
+        {
+            string sVal = "0";
+            if (aValue)
+            {
+                sVal = "1";
+            }
+            SetFormConfig(aControl, aValueName, sVal);
+        }
+
+        public static void SetFormConfig(System.Windows.Forms.Control aControl, string aValueName, System.Drawing.Point aValue)
+        {
+            SetFormConfig(aControl, aValueName, aValue.X.ToString() + "," + aValue.Y.ToString());
+        }
+
+        public static string GetFormConfig(System.Windows.Forms.Control aControl, string aValueName, string aCurrValue)
+        {
+            string formName;
+            string valueName = "";
+            if (!GetValueName(aControl, aValueName, out formName, out valueName))
+            {
+                return aCurrValue;
+            }
+            LocalConfigForms lcf = GetLocalConfigForms(formName);
+            if (lcf == null)
+            {
+                return aCurrValue;
+            }
+            LocalConfigFormsValues lcfv = GetLocalConfigFormsValues(lcf, valueName);
+            if (lcfv == null)
+            {
+                return aCurrValue;
+            }
+            return lcfv.Value;
+        }
+
+        public static int GetFormConfig(System.Windows.Forms.Control aControl, string aValueName, int aCurrValue)
+        {
+            string sVal = GetFormConfig(aControl, aValueName, "");
+            int val;
+            return int.TryParse(sVal, out val) ? val : aCurrValue;
+        }
+
+        public static bool GetFormConfig(System.Windows.Forms.Control aControl, string aValueName, bool aCurrValue)
+        {
+            string sVal = GetFormConfig(aControl, aValueName, "");
+            return sVal == "" ? aCurrValue : sVal == "1";
+        }
+
+        public static System.Drawing.Point GetFormConfig(System.Windows.Forms.Control aControl, string aValueName, System.Drawing.Point aCurrValue)
+        {
+            string sVal = GetFormConfig(aControl, aValueName, "");
+            // Stored as "X,Y" by the Point overload of SetFormConfig; anything other than exactly
+            // two integer parts gives aCurrValue.
+            string[] aVals = sVal.Split(new char[] { ',' });
+            int x, y;
+            if (aVals.Length == 2 && int.TryParse(aVals[0], out x) && int.TryParse(aVals[1], out y))
+            {
+                return new System.Drawing.Point(x, y);
+            }
+            return aCurrValue;
+        }
+
+        public static string CustomFontsDir
+        {
+            get { return Path.Combine(rootConfigutationDirectoryName, "Fonts"); }
         }
 
         #endregion

@@ -24,7 +24,10 @@ namespace Zendavio.BrimeRel
             Editor = Normal,
             EditorFull = Normal,
             PublicationPage = Thumb,
-            EditorPrint = 5
+            EditorPrint = 5,
+            enOutput = EditorPrint,
+            Business = EditorPrint,
+            Designer = Normal
         }
 
         public Graphics Graphics;

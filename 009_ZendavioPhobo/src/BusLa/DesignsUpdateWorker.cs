@@ -4,6 +4,7 @@ using Zendavio.BrimeRel;
 using Zendavio.LorsaVan;
 using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Phobo.Replication;
+using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Media;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo.BusLa
 {

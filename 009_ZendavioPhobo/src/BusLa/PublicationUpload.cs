@@ -13,13 +13,14 @@ using System.Xml;
 
 using Zendavio.Common;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
+using static Zendavio.Common.Data.DBClient;
 using Zendavio.Common.NetTransfer;
 using Zendavio.Common.WPF;
 using Zendavio.Common.ZLib;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 using Zendavio.BrimeRel;
+using WPFUtils = Zendavio.Common.WPF.WPFUtils;
 using Zendavio.LorsaVan;
 using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Phobo.Replication;
@@ -237,7 +238,7 @@ namespace Zendavio.Phobo.BusLa
             lMultiPages.GetBothPages(0, out lFirstPage, out lSecondPage);
             // The zoom factors come from spread 0 and half the cover width, so every page and
             // thumbnail is rendered at the same scale.
-            lMultiPage = DataPublication.LoadMultiPage(lFirstPage, lSecondPage);
+            lMultiPage = DataPublication.LoadMultiPage(lFirstPage, lSecondPage, EdCoordinateConvertor.enDrawingMode.Business);
             // Высоту и ширину
             lMultiPage.CalcZoom((double)(lPublication.CoverSizeX / 2), lPublication.CoverSizeY, lConstSize, 0, out lBitmapZoom, out lBitmapPixWidth, out lBitmapPixHeight);
             // Тумбнела для facebook
@@ -248,7 +249,7 @@ namespace Zendavio.Phobo.BusLa
                 lMultiPages.GetBothPages(i, out lFirstPage, out lSecondPage);
                 DataPublication.GetFirstSecondPage(lFirstPage, lSecondPage, out FirstPublicationPage, out SecondPublicationPage);
 
-                lMultiPage = DataPublication.LoadMultiPage(lFirstPage, lSecondPage);
+                lMultiPage = DataPublication.LoadMultiPage(lFirstPage, lSecondPage, EdCoordinateConvertor.enDrawingMode.Business);
                 
                 int? lLastPageFromID = null;
                 int? lLastPageFromDesignStyleID = null;
@@ -493,7 +494,7 @@ namespace Zendavio.Phobo.BusLa
                     // реплицируем в файл
                     string lOutPath = Path.Combine(lTempDir, String.Format("pub{0}data.zip", lPubID));
                     DBParameterCollection lParams = new DBParameterCollection(DatabaseAccess.DBClient.Connection.DatabaseDescription);
-                    lParams.Add("pubID", DBTypes.Integer, lPubID);
+                    lParams.Add("pubID", DBTypes.Int, lPubID);
                     ReplicationPackage.Create(
                         "PublicationDataShort",
                         "Zendavio.Phobo.BusLa.Resources",
@@ -583,7 +584,7 @@ namespace Zendavio.Phobo.BusLa
                 finally
                 {
                     if (lWebSvc != null)
-                        lWebSvc.Dispose();
+                        ((IDisposable)lWebSvc).Dispose();
                 }
                 
             }
@@ -621,7 +622,7 @@ namespace Zendavio.Phobo.BusLa
                 // With font subsetting set to None, the package holds whole font files, which
                 // ExtractXPSFonts later hashes and stores.
                 x.SetFontSubsettingPolicy(System.Windows.Xps.Serialization.FontSubsetterCommitPolicies.None);
-                System.Windows.Xps.Packaging.XpsDocumentWriter xpsdw = System.Windows.Xps.Packaging.XpsDocument.CreateXpsDocumentWriter(doc);
+                System.Windows.Xps.XpsDocumentWriter xpsdw = System.Windows.Xps.Packaging.XpsDocument.CreateXpsDocumentWriter(doc);
                 // The control is serialized directly through the serialization manager. The
                 // XpsDocumentWriter created just above is never used.
                 x.SaveAsXaml(aControl);
@@ -649,7 +650,7 @@ namespace Zendavio.Phobo.BusLa
                     EdPhoboText lTextBox = lComponent as EdPhoboText;
                     // Only non-empty boxes of the Text type produce XPS; all other text types are
                     // skipped.
-                    if (!String.IsNullOrEmpty(lTextBox.Text) && lTextBox.TextType == enTextType.Text)
+                    if (!String.IsNullOrEmpty(lTextBox.Text) && lTextBox.TextType == enTextType.ttyUserText)
                     {
                         lTextBox.GenerateFlowDocument(aFlowDocument, aMultipageContext);
                         Control lViewer = lTextBox.GenerateViewer(aFlowDocument, false);
@@ -732,7 +733,7 @@ namespace Zendavio.Phobo.BusLa
                 // tied to their page.
                 lMultiPage.TagComponents(lPageID);
 
-                lMultipageHelper.SetPage(lCoverPage, lPageID, lDesignStyleID);
+                lMultipageHelper.SetPage(lCoverPage, lPageID, lDesignStyleID, null, null);
 
                 DoGenerateXPS(aPubID, lPageID, lFlowDocument, lMultiPage, lMultipageHelper);
 
@@ -760,7 +761,7 @@ namespace Zendavio.Phobo.BusLa
                 // реплицируем в файл
                 string lOutPath = Path.Combine(lTempDir, String.Format("pub{0}data.zip", aPubID));
                 DBParameterCollection lParams = new DBParameterCollection(DatabaseAccess.DBClient.Connection.DatabaseDescription);
-                lParams.Add("pubID", DBTypes.Integer, aPubID);
+                lParams.Add("pubID", DBTypes.Int, aPubID);
                 ReplicationPackage.Create(
                     "PublicationDataFull",
                     "Zendavio.Phobo.BusLa.Resources",

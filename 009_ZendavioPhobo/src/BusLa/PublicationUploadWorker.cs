@@ -12,6 +12,7 @@ using Zendavio.Common.NetTransfer;
 using Zendavio.Windows.Forms.Data;
 
 using Zendavio.LorsaVan;
+using Remote = Zendavio.LorsaVan;
 using Zendavio.Phobo.BusLa.Properties;
 
 
@@ -210,7 +211,7 @@ namespace Zendavio.Phobo.BusLa
                 {
                     // The server-side save comes first; if that call throws, the local state stays
                     // unchanged and the counter is not advanced.
-                    DatabaseAccess.UpdateImageState(((UploadTaskInfo)lTask.Tag).OimID, SQL.Phobo.enOfflineImageState.Uploaded);
+                    DatabaseAccess.UpdateImageState(((UploadTaskInfo)lTask.Tag).OimID, SQL.Calroren.enOfflineImageState.Uploaded);
                 }
                 finally
                 {
