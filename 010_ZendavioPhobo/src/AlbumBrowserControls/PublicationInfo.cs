@@ -6,11 +6,12 @@ using Zendavio.Common;
 using Zendavio.Common.Data;
 using Zendavio.Phobo.BusLa;
 using Zendavio.LorsaVan.PhoboWebService;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.BrimeRel;
 
 namespace Zendavio.Phobo.AlbumBrowserControls
 {
+  using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
   /// <summary>
   /// Display model for one publication, filled by LoadData; counts and dates are stored as
   /// ready-made strings.
@@ -71,7 +72,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         if (fState == -1)
           return string.Empty;
         else
-          return ModuleResources.ResourceString((SQL.Phobo.enPublicationState)fState);
+          return ModuleResources.ResourceString((SQL.Calroren.enPublicationState)fState);
       }
     }
     public System.Windows.Visibility StateImageVisible
@@ -80,7 +81,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
       {
         // The indicator is collapsed only for the SUPPORT state. With no publication (-1) it stays
         // visible.
-        if (fState == -1 || fState != (int)SQL.Phobo.enPublicationState.SUPPORT)
+        if (fState == -1 || fState != (int)SQL.Calroren.enPublicationState.SUPPORT)
           return System.Windows.Visibility.Visible;
         else
           return System.Windows.Visibility.Collapsed;
@@ -109,17 +110,17 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         if (fState == -1)
           return string.Empty;
         else
-          switch ((SQL.Phobo.enPublicationState)fState)
+          switch ((SQL.Calroren.enPublicationState)fState)
           {
             // Only SUPPORT gets the "created" text. ORDERED, ORDERCOVER and HANDLED share the
             // "ordered" text, and any other state gives an empty string.
-            case SQL.Phobo.enPublicationState.SUPPORT:
+            case SQL.Calroren.enPublicationState.SUPPORT:
               return Properties.Resources.wcInfoPanelDescrCreated;
-            case SQL.Phobo.enPublicationState.ORDERED:
+            case SQL.Calroren.enPublicationState.ORDERED:
               return Properties.Resources.wcInfoPanelDescrOrdered;
-            case SQL.Phobo.enPublicationState.ORDERCOVER:
+            case SQL.Calroren.enPublicationState.ORDERCOVER:
               return Properties.Resources.wcInfoPanelDescrOrdered;
-            case SQL.Phobo.enPublicationState.HANDLED:
+            case SQL.Calroren.enPublicationState.HANDLED:
               return Properties.Resources.wcInfoPanelDescrOrdered;
             default:
               return string.Empty;
@@ -134,15 +135,15 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         if (fState == -1)
           return string.Empty;
         else
-          switch ((SQL.Phobo.enPublicationState)fState)
+          switch ((SQL.Calroren.enPublicationState)fState)
           {
-            case SQL.Phobo.enPublicationState.SUPPORT:
+            case SQL.Calroren.enPublicationState.SUPPORT:
               return Properties.Resources.wcInfoPanelDescrLongCreated;
-            case SQL.Phobo.enPublicationState.ORDERED:
+            case SQL.Calroren.enPublicationState.ORDERED:
               return Properties.Resources.wcInfoPanelDescrLongOrdered;
-            case SQL.Phobo.enPublicationState.ORDERCOVER:
+            case SQL.Calroren.enPublicationState.ORDERCOVER:
               return Properties.Resources.wcInfoPanelDescrLongOrdered;
-            case SQL.Phobo.enPublicationState.HANDLED:
+            case SQL.Calroren.enPublicationState.HANDLED:
               return Properties.Resources.wcInfoPanelDescrLongOrdered;
             default:
               return string.Empty;

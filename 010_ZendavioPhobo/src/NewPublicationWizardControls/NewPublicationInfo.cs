@@ -2,12 +2,9 @@ using System.Collections;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using Zendavio.Db;
-using Zendavio.Dynamic;
 using Zendavio.Phobo.BusLa;
 using Zendavio.SQL.Calroren;
 using Zendavio.Controls;
-using Zendavio.Utilities;
 using Zendavio.Common;
 
 namespace Zendavio.Phobo.NewPublicationWizardControls

@@ -60,7 +60,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
             // refocused for retyping.
             if (string.IsNullOrEmpty(edtPublicationName.Text))
             {
-                MessageBox.Show(Program.MainForm, Resources.msgMustNamePublication, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(Zendavio.Controls.WinFormsUtils.MainForm, Resources.msgMustNamePublication, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 edtPublicationName.Focus();
                 return false;
             }

@@ -60,13 +60,13 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 			// Only showing the dialog is guarded. Cancel returns without changing the collection.
 			try
 			{
-				if(dlgSelectPictures.ShowDialog(Program.MainForm) != DialogResult.OK)
+				if(dlgSelectPictures.ShowDialog(Zendavio.Controls.WinFormsUtils.MainForm) != DialogResult.OK)
 					return;
 			}
 			catch(Exception ex)
 			{
 				ApplicationLog.Log(ex.Message);
-				MessageBox.Show(Program.MainForm,
+				MessageBox.Show(Zendavio.Controls.WinFormsUtils.MainForm,
 					String.Format(Resources.ucSelectPictures_CannotInsertFiles,ex.Message),
 					Zendavio.Controls.Properties.Resources.rsMessageBoxError,
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -81,7 +81,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 		/// </summary>
 		private void InsertFolder()
 		{
-			if(dlgSelectFolder.ShowDialog(Program.MainForm) != DialogResult.OK)
+			if(dlgSelectFolder.ShowDialog(Zendavio.Controls.WinFormsUtils.MainForm) != DialogResult.OK)
 				return;
 
 			string[] allFiles = null;
@@ -93,7 +93,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 			catch(Exception ex)
 			{
 				ApplicationLog.Log(ex.Message);
-				MessageBox.Show(Program.MainForm,
+				MessageBox.Show(Zendavio.Controls.WinFormsUtils.MainForm,
 					String.Format(Resources.ucSelectPictures_CannotOpenDir, ex.Message),
 					Zendavio.Controls.Properties.Resources.rsMessageBoxError,
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -104,7 +104,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 			if(allFiles == null || allFiles.Length == 0)
 			{
 				// An empty folder adds nothing and only informs the user.
-				MessageBox.Show(Program.MainForm, Resources.ucSelectPictures_NoPictures, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(Zendavio.Controls.WinFormsUtils.MainForm, Resources.ucSelectPictures_NoPictures, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			AddPictures(allFiles);

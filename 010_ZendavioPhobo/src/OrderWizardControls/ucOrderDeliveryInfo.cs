@@ -5,17 +5,17 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.LorsaVan.PhoboWebService;
-using Zendavio.LorsaVan.PhoboWebService.Countries;
-using Zendavio.LorsaVan.PhoboWebService.Subjects;
+using static Zendavio.LorsaVan.PhoboWebService.Countries;
+using static Zendavio.LorsaVan.PhoboWebService.Subjects;
 using Zendavio.Controls;
 using Zendavio.Phobo.Properties;
 using ControlsResources = Zendavio.Controls.Properties.Resources;
 
 namespace Zendavio.Phobo.OrderWizardControls
 {
-  public partial class ucOrderDeliveryInfo : Zendavio.Phobo.OrderWizardControls.ucWizardPage
+  public partial class ucOrderDeliveryInfo : Zendavio.Phobo.ucWizardPage
   {
     private OrderInfoType fOrderInfo;
 
@@ -217,7 +217,7 @@ namespace Zendavio.Phobo.OrderWizardControls
       if ((aFieldName.Length > 0) && (aFieldName[aFieldName.Length - 1] == ':'))
         aFieldName = aFieldName.Remove(aFieldName.Length - 1);
 
-      MessageBox.Show(Program.MainForm, String.Format(Resources.ucOrderDeliveryInfo_EmptyWarn, aFieldName), ControlsResources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      MessageBox.Show(WinFormsUtils.MainForm, String.Format(Resources.ucOrderDeliveryInfo_EmptyWarn, aFieldName), ControlsResources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
     }
 
     /// <summary>
@@ -287,7 +287,7 @@ namespace Zendavio.Phobo.OrderWizardControls
         // With no transport for this address, the user must change it before moving on.
         if (fOrderInfo.TransportsData.Count == 0)
         {
-          MessageBox.Show(Program.MainForm, Resources.ucOrderDeliveryInfo_NoTransport, ControlsResources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          MessageBox.Show(WinFormsUtils.MainForm, Resources.ucOrderDeliveryInfo_NoTransport, ControlsResources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
           return false;
         }
       }

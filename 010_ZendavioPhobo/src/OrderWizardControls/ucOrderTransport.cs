@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Zendavio.Common;
-using Zendavio.Common.Commands;
-using Zendavio.Common.Controls;
 using Zendavio.Common.ZLib;
 using Zendavio.LorsaVan.PhoboWebService;
 

@@ -8,9 +8,7 @@ using Zendavio.Common;
 using Zendavio.Controls;
 using Zendavio.LorsaVan;
 using Zendavio.LorsaVan.PhoboWebService;
-using Zendavio.Phobo.Config.UserConfig;
-using Zendavio.Phobo.Forms;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.BusLa;
 using Zendavio.Phobo.Properties;
 

@@ -131,6 +131,22 @@ SELECT pubID, proID, COALESCE(pvaID, 0) AS pvaID, pubState, pubName FROM Publica
 #ReOpen Publication.OfflineImages
 UPDATE OfflineImages SET oimDeleted = 0 WHERE pubID = :pubID
 
+// The info panel's figures of one publication (AlbumBrowserControls/PublicationInfo).
+#Read Publication info
+SELECT pub.degIDInner, pub.degIDCover, pub.pubState, pva.pvaPageCount, pub.pubCreated, pub.pubUploaded,
+  (SELECT SUM(ppg.ppgOverflowTextCount) FROM PublicationPage ppg WHERE ppg.pubID = pub.pubID) AS ppgOverflowTextCount
+FROM Publication pub
+  LEFT JOIN ProductVariant pva ON pva.pvaID = pub.pvaID
+WHERE pub.pubID = :pubID
+
+#Read Publication image info
+SELECT COUNT(*) AS ImageCount,
+  SUM(CASE WHEN oimQuality = %%_Insufficient THEN 1 ELSE 0 END) AS LowQualityCount,
+  SUM(CASE WHEN oimState = %%_Changed THEN 1 ELSE 0 END) AS ChangedCount,
+  SUM(CASE WHEN oimState = %%_Missing THEN 1 ELSE 0 END) AS MissingCount
+FROM OfflineImages
+WHERE pubID = :pubID AND oimDeleted = 0
+
 // ---- Layouts and page templates -------------------------------------------------------------
 
 #Get Inner LayoutID

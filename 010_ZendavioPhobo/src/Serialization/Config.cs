@@ -28,6 +28,12 @@ namespace Zendavio.Phobo.Serialization {
 		
 		[System.Xml.Serialization.XmlElementAttribute("RecoveryPasswdUrl")]
 		public CentralConfigRecoveryPasswdUrl[] RecoveryPasswdUrl;
+		
+		public string PaymentUrl;
+		
+		public string PaymuzoUrl;
+		
+		public string PaypalUrl;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
