@@ -90,11 +90,18 @@ namespace Zendavio.Common
                 DriveType type = new DriveInfo(Path.GetPathRoot(fullName)).DriveType;
                 if (type == DriveType.Removable || type == DriveType.CDRom)
                     return FileSourceType.RemovableMedia;
+                if (type == DriveType.Network)
+                    return FileSourceType.Network;
             }
             catch (ArgumentException)
             {
             }
             return FileSourceType.Link;
+        }
+
+        public static ulong GetDirectoryFreeSpace(string aDirectoryName)
+        {
+            return (ulong)new DriveInfo(Path.GetPathRoot(Path.GetFullPath(aDirectoryName))).AvailableFreeSpace;
         }
     }
 }

@@ -173,8 +173,11 @@ namespace Zendavio.Common
 	{
 		Link = 0,
 		RemovableMedia = 1,
+		Removable = 1,
 		TemporaryFolder = 2,
-		Unknown = 3
+		Unknown = 3,
+		CdRom = 4,
+		Network = 5
 	}
 
 }

@@ -86,7 +86,9 @@ namespace Zendavio.Common.Data
 		Image,
 		NText,
 		NVarchar,
-		TimeStamp
+		TimeStamp,
+		LargeInt = BigInt,
+		dbtInt = Int
 	}
 
 	/// <summary>

@@ -467,8 +467,10 @@ namespace Zendavio.SQL.Module
         piftPDF    = 7,
         piftPSD    = 8,
         piftPNG    = 9,
+        PNG        = 9,
         piftFontIcon = 10,
         Original   = 11,
+        Unknown    = 11,
         piftEmpty  = 255
     }
 
@@ -482,6 +484,7 @@ namespace Zendavio.SQL.Module
         picospLAB         =  4,
         picospOHTA        =  5,
         picospRGB         =  6,
+        RGB               =  6,
         picospsRGB        =  7,
         picospTransparent =  8,
         picospXYZ         =  9,

@@ -14,10 +14,21 @@ namespace Zendavio.Phobo
 {
     internal static partial class Config
     {
+        public enum DisplayThumbQuality { Low, Medium, Optimized }
+
+        public const int cThumbnailsSizeLow = 300;
+        public const int cThumbnailsSizeFixedLow = 110;
+        public const int cThumbnailsSizeMedium = 600;
+        public const int cThumbnailsSizeFixedMedium = 300;
+        public const int cThumbnailsSizeOptimized = 0;
+        public const int cThumbnailsSizeFixedOptimized = 300;
+
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
 
         // defaults
+
+        private const bool cDef_AllwaysCopyImages = true;
 
         private const bool cDef_DefaultSnappingOn = true;
         private const bool cDef_SnappingInSelectionSpace = true;
@@ -39,6 +50,48 @@ namespace Zendavio.Phobo
                     return -1;
                 }
                 return Convert.ToInt32(reader["lngID"]);
+            }
+        }
+
+        public static DisplayThumbQuality GetDisplayThumbQuality()
+        {
+            // A value that is not a DisplayThumbQuality name makes Enum.Parse throw, and a missing
+            // value means Optimized. Bool.Parse in the next getter also throws on text other than
+            // true or false.
+            return (Local.Display == null || string.IsNullOrEmpty(Local.Display.ThumbQuality)) ? DisplayThumbQuality.Optimized : (DisplayThumbQuality)Enum.Parse(typeof(DisplayThumbQuality), Local.Display.ThumbQuality);
+        }
+
+        public static bool GetUseColorProfiles()
+        {
+            return (Local.Display == null || string.IsNullOrEmpty(Local.Display.UseColorProfiles)) ? true : bool.Parse(Local.Display.UseColorProfiles);
+        }
+
+        public static int GetThumbSize()
+        {
+            DisplayThumbQuality quality = GetDisplayThumbQuality(); 
+            switch (quality)
+            {
+                case DisplayThumbQuality.Low:
+                    return cThumbnailsSizeLow;
+                case DisplayThumbQuality.Medium:
+                    return cThumbnailsSizeMedium;
+                default: // DisplayThumbQuality.Optimized
+                    // Optimized maps to size 0, while the fixed size for Optimized is 300.
+                    return cThumbnailsSizeOptimized;
+            }
+        }
+
+        public static int GetThumbSizeFixed()
+        {
+            DisplayThumbQuality quality = GetDisplayThumbQuality();
+            switch (quality)
+            {
+                case DisplayThumbQuality.Low:
+                    return cThumbnailsSizeFixedLow;
+                case DisplayThumbQuality.Medium:
+                    return cThumbnailsSizeFixedMedium;
+                default: // DisplayThumbQuality.Optimized
+                    return cThumbnailsSizeFixedOptimized;
             }
         }
 
@@ -286,6 +339,17 @@ namespace Zendavio.Phobo
             // Bools are stored as "1" and "0". Any non-empty value other than "1" reads as false;
             // only a missing value returns the caller's default.
             return sVal == "" ? aCurrValue : sVal == "1";
+        }
+
+        #endregion
+
+        #region LocalConfig
+
+        // Image
+
+        public static bool AllwaysCopyImages
+        {
+            get { return (Local.Image == null || !Local.Image.AllwaysCopySpecified)? cDef_AllwaysCopyImages : Local.Image.AllwaysCopy; }
         }
 
         #endregion

@@ -12,7 +12,7 @@ using Zendavio.Common.NetTransfer;
 using Zendavio.Common.Data;
 using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -805,16 +805,16 @@ namespace Zendavio.Phobo.BusLa
 			switch (aOrientation)
 			{
 				case ExifOrientation.TopLeft:
-					return enEdRotation.Rotate0;
+					return enEdRotation.irNone;
 				case ExifOrientation.BottomRight:
-					return enEdRotation.Rotate180;
+					return enEdRotation.ir180;
 				case ExifOrientation.RightTop:
-					return enEdRotation.Rotate90;
+					return enEdRotation.ir90;
 				case ExifOrientation.LeftBottom:
-					return enEdRotation.Rotate270;
+					return enEdRotation.ir270;
 				// Mirrored orientations map to no rotation, since only pure rotations are handled.
 				default:
-					return enEdRotation.Rotate0;
+					return enEdRotation.irNone;
 			}
 		}
 	}

@@ -61,7 +61,7 @@ namespace Zendavio.Phobo.BusLa
 
                     // Soubor souhlasí, kopírujeme, jinak se obrázek nastaví k uploadu
                     if (!System.IO.File.Exists(fFileName))
-                        DatabaseAccess.UpdateImageState(fOimID, SQL.Phobo.enOfflineImageState.FileNotFound);
+                        DatabaseAccess.UpdateImageState(fOimID, SQL.Calroren.enOfflineImageState.FileNotFound);
                     else if (FileUtils.VerifyFile(fFileName, lFileDate, lFileSize))
                     {
                         try
@@ -82,11 +82,11 @@ namespace Zendavio.Phobo.BusLa
                         {
                             // Any system error during the copy (path, access, disk) sends the
                             // image to upload instead of failing the task.
-                            DatabaseAccess.UpdateImageState(fOimID, SQL.Phobo.enOfflineImageState.SetToUpload);
+                            DatabaseAccess.UpdateImageState(fOimID, SQL.Calroren.enOfflineImageState.SetToUpload);
                         }
                     }
                     else
-                        DatabaseAccess.UpdateImageState(fOimID, SQL.Phobo.enOfflineImageState.SetToUpload);
+                        DatabaseAccess.UpdateImageState(fOimID, SQL.Calroren.enOfflineImageState.SetToUpload);
                 }
 
                 this.ChangeState(TransferTaskState.Finished);

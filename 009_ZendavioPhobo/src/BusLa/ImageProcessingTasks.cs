@@ -1,6 +1,6 @@
 using Zendavio.Common.Data;
 using Zendavio.Common.NetTransfer;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System;
 using System.Drawing.Drawing2D;
 using Zendavio.Common;

@@ -63,13 +63,13 @@ namespace Zendavio.Phobo.BusLa
                     Int64 lFileSize = Convert.ToInt64(lRow["picHiResFileSize"]);
 
                     if (!System.IO.File.Exists(fFileName))
-                        DatabaseAccess.UpdateImageState(fOimID, SQL.Phobo.enOfflineImageState.FileNotFound);
+                        DatabaseAccess.UpdateImageState(fOimID, SQL.Calroren.enOfflineImageState.FileNotFound);
                     else if (lRow["ppgID"] != DBNull.Value && !FileUtils.VerifyFile(fFileName, lFileDate, lFileSize))
                         ImageProcessing.CreatePictureInformation(
-                            fOimID, lPicID, fFileName, SQL.Phobo.enOfflineImageState.Changed);
+                            fOimID, lPicID, fFileName, SQL.Calroren.enOfflineImageState.Changed);
                     else
                         ImageProcessing.CreatePictureInformation(
-                            fOimID, lPicID, fFileName, SQL.Phobo.enOfflineImageState.Ready);
+                            fOimID, lPicID, fFileName, SQL.Calroren.enOfflineImageState.Ready);
                 }
 
                 // Errors go into Error and the Error state instead of being thrown, so the job can

@@ -83,14 +83,14 @@ namespace Zendavio.Phobo.BusLa
                 if (lRow["ppgID"] != DBNull.Value)
                 {
                     // Je přidělený k objektu - zkontrolujeme příslušné vlastnosti vlastního obrázku
-                    if ((short)lRow["oimState"] != (short)SQL.Phobo.enOfflineImageState.Ready && (short)lRow["oimState"] != (short)SQL.Phobo.enOfflineImageState.Uploaded)
+                    if ((short)lRow["oimState"] != (short)SQL.Calroren.enOfflineImageState.Ready && (short)lRow["oimState"] != (short)SQL.Calroren.enOfflineImageState.Uploaded)
                         InvalidImages.Add(new KeyValuePair<int, string>(lPublication, lFileName));
 
                     else if (!File.Exists(lFileName))
                     {
                         // Není soubor na disku, nastavíme stav chyby a přidáme do invalidní seznamu
                         InvalidImages.Add(new KeyValuePair<int, string>(lPublication, lFileName));
-                        DatabaseAccess.UpdateImageState((int)lRow["oimID"], SQL.Phobo.enOfflineImageState.FileNotFound);
+                        DatabaseAccess.UpdateImageState((int)lRow["oimID"], SQL.Calroren.enOfflineImageState.FileNotFound);
                     }
 
                     else
@@ -108,7 +108,7 @@ namespace Zendavio.Phobo.BusLa
                             InvalidImages.Add(new KeyValuePair<int, string>(lPublication, lFileName));
 
                             // Nastavíme, aby se nám v rámci vlastního frontu spustil tento task - nezávisle na ostatních publikacích
-                            ImageProcessing.CreatePictureInformation((int)lRow["oimID"], (int)lRow["picID"], lFileName, SQL.Phobo.enOfflineImageState.Changed);
+                            ImageProcessing.CreatePictureInformation((int)lRow["oimID"], (int)lRow["picID"], lFileName, SQL.Calroren.enOfflineImageState.Changed);
                             // Progress 0 here carries only the ID of the created task;
                             // OnProgressChanged forwards it on the UI thread.
                             ReportProgress(0, new ImageProcessingTaskFinishedArgs((int)lRow["oimID"]));

@@ -2,7 +2,7 @@ using System;
 using Zendavio.Common.Data;
 using Zendavio.Common.NetTransfer;
 using Zendavio.Common;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System.Threading;
 using System.Printing;
 using System.Data;

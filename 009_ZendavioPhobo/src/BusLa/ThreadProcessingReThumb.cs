@@ -4,7 +4,7 @@ using Zendavio.Common.Data;
 using System.Threading;
 using Zendavio.Common.NetTransfer;
 using Zendavio.SQL.Calroren;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo.BusLa
 {

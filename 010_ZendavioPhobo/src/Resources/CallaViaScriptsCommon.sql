@@ -499,3 +499,102 @@ SELECT degLineStrokeWidth, degLineStrokeColor, degRectStrokeWidth, degRectStroke
   degPictStrokeWidth, degPictStrokeColor, degTextStrokeWidth, degTextStrokeColor, degTextColor,
   degTextStyle
 FROM Design WHERE degID = :degID
+
+// ---- Image processing of the later version (009 BusLa.ImageProcessing and its threads) --------
+// A new picture waits as ReadyToProcess for its thumbnails, or as Copied with oimCached 0 (only its
+// file name stored) for the copy into the cache, after which ConfirmCopyToCache sets oimCached.
+
+#SelectOldPictureWidth
+SELECT picWidth FROM Picture WHERE picID = :picID
+
+#SelectOldPictureHeight
+SELECT picHeight FROM Picture WHERE picID = :picID
+
+#SelectOldPictureHash
+SELECT picHiResMD5 FROM Picture WHERE picID = :picID
+
+#UpdatePictureFileInfo
+UPDATE Picture SET picHiResFileDate = :picHiResFileDate, picHiResFileSize = :picHiResFileSize
+WHERE picID = :picID
+
+#UpdatePictureWidthHeight
+UPDATE Picture SET picWidth = :picWidth, picHeight = :picHeight WHERE picID = :picID
+
+// The rotation the picture's file asks for, on every image of the picture.
+#ResetOfflineImageRotation
+UPDATE OfflineImages SET oimRotation = :oimRotation WHERE picID = :picID
+
+#ExistsThumb
+SELECT picID FROM PicThumbs WHERE picID = :picID
+
+#UpdateThumb
+UPDATE PicThumbs SET thuThumb = :thuThumb, thuThumbFixed = :thuThumbFixed WHERE picID = :picID
+
+#SelectAllImagesToCopy
+SELECT oimID, oimOriginFileName FROM OfflineImages
+WHERE oimState = %%_Copied AND oimCached = 0 AND oimDeleted = 0
+ORDER BY oimID
+
+#SelectImageToCopy
+SELECT oim.oimFileName, oim.pubID, pic.picHiResFileDate, pic.picHiResFileSize
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimID = :oimID
+
+#SelectAllImagesToThumbCreate
+SELECT oimID, oimFileName FROM OfflineImages
+WHERE oimDeleted = 0 AND (oimState = %%_ReadyToProcess OR (oimState = %%_Copied AND oimCached <> 0))
+ORDER BY oimID
+
+// Processed pictures whose thumbnails were made for other sizes than :ThumbSize (0: the size
+// comes from the screens, not checked) and :ThumbSizeFixed; the size is that of the longer side.
+#SelectAllImagesToThumbReCreate
+SELECT oim.oimID, oim.oimFileName FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimDeleted = 0 AND oim.oimState IN (%%_Ready, %%_Changed) AND pic.picThumbFixedWidth IS NOT NULL
+  AND ((CASE WHEN pic.picWidth > pic.picHeight THEN pic.picThumbFixedWidth ELSE pic.picThumbFixedHeight END) <> :ThumbSizeFixed
+    OR (:ThumbSize > 0 AND (CASE WHEN pic.picWidth > pic.picHeight THEN pic.picThumbWidth ELSE pic.picThumbHeight END) <> :ThumbSize))
+ORDER BY oim.oimID
+
+#SelectImageToThumbCreate
+SELECT oim.picID, oim.ppgID, pic.picHiResFileDate, pic.picHiResFileSize
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimID = :oimID
+
+#SelectImagesToCheck
+SELECT oim.oimID, oim.pubID, oim.picID, oim.ppgID, oim.oimFileName, oim.oimState,
+  pic.picHiResFileDate, pic.picHiResFileSize, pic.picHiResMD5
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.pubID = :pubID AND oim.oimDeleted = 0
+ORDER BY oim.oimID
+
+// Pictures still to copy, to make thumbnails of and to make again (see the three scripts above),
+// a row each.
+#SelectRemainingCount
+SELECT CAST(COUNT(*) AS INTEGER) AS CNT FROM OfflineImages
+WHERE oimState = %%_Copied AND oimCached = 0 AND oimDeleted = 0
+UNION ALL
+SELECT CAST(COUNT(*) AS INTEGER) AS CNT FROM OfflineImages
+WHERE oimDeleted = 0 AND (oimState = %%_ReadyToProcess OR (oimState = %%_Copied AND oimCached <> 0))
+UNION ALL
+SELECT CAST(COUNT(*) AS INTEGER) AS CNT FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.oimDeleted = 0 AND oim.oimState IN (%%_Ready, %%_Changed) AND pic.picThumbFixedWidth IS NOT NULL
+  AND ((CASE WHEN pic.picWidth > pic.picHeight THEN pic.picThumbFixedWidth ELSE pic.picThumbFixedHeight END) <> :ThumbSizeFixed
+    OR (:ThumbSize > 0 AND (CASE WHEN pic.picWidth > pic.picHeight THEN pic.picThumbWidth ELSE pic.picThumbHeight END) <> :ThumbSize))
+
+#Select Hidden Publications
+SELECT pubID FROM Publication WHERE pubHidden <> 0 ORDER BY pubID
+
+// The copies in the cache (never the user's own files); a file another publication's image
+// also names stays.
+#Select Cached Publication Images
+SELECT oim.oimFileName FROM OfflineImages oim
+WHERE oim.pubID = :pubID AND oim.oimCached <> 0
+  AND NOT EXISTS (SELECT 1 FROM OfflineImages o WHERE o.oimFileName = oim.oimFileName AND o.pubID <> oim.pubID)
+
+#Select Deleted OfflineImages
+SELECT oimID, picID FROM OfflineImages WHERE oimDeleted <> 0 ORDER BY oimID
+
+// The image's copy in the cache (never the user's own file), unless another image names it too.
+#Select FileName to delete
+SELECT oim.oimFileName FROM OfflineImages oim
+WHERE oim.oimID = :oimID AND oim.oimCached <> 0
+  AND NOT EXISTS (SELECT 1 FROM OfflineImages o WHERE o.oimFileName = oim.oimFileName AND o.oimID <> oim.oimID)

@@ -62,3 +62,36 @@ SELECT FIRST 1 pgtID FROM PageTemplate
 WHERE degID = :degID AND pgtSuitable IN (%%_psRight, %%_Both)
 ORDER BY CASE WHEN pgtPictureCount >= :pgtPictureCount THEN 0 ELSE 1 END,
   ABS(pgtPictureCount - :pgtPictureCount), pgtOrder, pgtID
+
+// ---- Image processing of the later version (009 BusLa); see CallaViaScriptsCommon.sql ----------
+
+// Locks the image's row until the transaction ends.
+#Lock OfflineImage
+SELECT oimID FROM OfflineImages WHERE oimID = :oimID WITH LOCK
+
+// The thumbnail size for the largest screen (Monitors), at most the picture's longer side and at
+// least :ThumbSizeFixed; :ThumbSizeFixed while no screen is stored.
+#SelectOptimizedOfflineImageThumbSize
+SELECT CAST(MAXVALUE(CAST(:ThumbSizeFixed AS INTEGER),
+  MINVALUE(COALESCE((SELECT MAX(MAXVALUE(monWidth, monHeight)) FROM Monitors), CAST(:ThumbSizeFixed AS INTEGER)),
+    MAXVALUE(pic.picWidth, pic.picHeight))) AS INTEGER) AS ThumbSize
+FROM Picture pic WHERE pic.picID = :picID
+
+// A publication with its pages, images and their pictures; a picture another publication's image
+// also uses stays.
+#Delete Publication
+EXECUTE BLOCK (pubID INTEGER = :pubID) AS
+BEGIN
+  DELETE FROM PicThumbs WHERE picID IN (SELECT picID FROM PublicationPage WHERE pubID = ::pubID);
+  DELETE FROM Picture WHERE picID IN (SELECT picID FROM PublicationPage WHERE pubID = ::pubID);
+  DELETE FROM PublicationPage WHERE pubID = ::pubID;
+  DELETE FROM PicThumbs WHERE picID IN (SELECT picID FROM OfflineImages WHERE pubID = ::pubID)
+    AND NOT EXISTS (SELECT 1 FROM OfflineImages o WHERE o.picID = PicThumbs.picID AND o.pubID <> ::pubID);
+  DELETE FROM Picture WHERE picID IN (SELECT picID FROM OfflineImages WHERE pubID = ::pubID)
+    AND NOT EXISTS (SELECT 1 FROM OfflineImages o WHERE o.picID = Picture.picID AND o.pubID <> ::pubID);
+  DELETE FROM OfflineImages WHERE pubID = ::pubID;
+  DELETE FROM UnplacedTexts WHERE pubID = ::pubID;
+  DELETE FROM PublicationXPS WHERE pubID = ::pubID;
+  DELETE FROM PublishedPublication WHERE pubID = ::pubID;
+  DELETE FROM Publication WHERE pubID = ::pubID;
+END

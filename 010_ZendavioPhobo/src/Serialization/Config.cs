@@ -271,6 +271,9 @@ namespace Zendavio.Phobo.Serialization {
 		
 		[System.Xml.Serialization.XmlAttributeAttribute()]
 		public string AnimateWindows;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public string UseColorProfiles;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
