@@ -47,7 +47,7 @@ namespace Zendavio.Phobo {
       });
       
       if (lMissingFiles.Count == 0) {
-        MessageBox.Show(Program.MainForm, Zendavio.Phobo.Properties.Resources.frmFindMissingFiles_NoMissingFiles, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        MessageBox.Show(WinFormsUtils.MainForm, Zendavio.Phobo.Properties.Resources.frmFindMissingFiles_NoMissingFiles, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
         return;
       }
 

@@ -159,12 +159,12 @@ namespace Zendavio.Phobo.FindWizardControls {
     /// </summary>
     public override Boolean ValidatePage() {
       if (String.IsNullOrEmpty(edtPath.Text)) {
-        MessageBox.Show(Program.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_MustEnterPath, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        MessageBox.Show(WinFormsUtils.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_MustEnterPath, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
         edtPath.Focus();
         return false;
       }
       if (!Directory.Exists(edtPath.Text)) {
-        MessageBox.Show(Program.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_PathNotExists, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        MessageBox.Show(WinFormsUtils.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_PathNotExists, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
         edtPath.Focus();
         return false;
       }
@@ -212,7 +212,7 @@ namespace Zendavio.Phobo.FindWizardControls {
       if (fHasMatch) {
         Zendavio.Phobo.BusLa.ImageProcessing.AddPublicationToCheck(fContext.PubID);
       } else {
-        MessageBox.Show(Program.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_NoImagesFound, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        MessageBox.Show(WinFormsUtils.MainForm, Zendavio.Phobo.Properties.Resources.ucFindMissingFiles_NoImagesFound, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
       return fHasMatch;
     }
@@ -229,12 +229,12 @@ namespace Zendavio.Phobo.FindWizardControls {
           lDialog.SelectedPath = edtPath.Text;
         }
         try {
-          if (lDialog.ShowDialog(Program.MainForm) != DialogResult.OK) {
+          if (lDialog.ShowDialog(WinFormsUtils.MainForm) != DialogResult.OK) {
             return;
           }
         } catch (Exception ex) {
           ApplicationLog.Log(ex.Message);
-          MessageBox.Show(Program.MainForm, String.Format(Zendavio.Phobo.Properties.Resources.ucSelectPictures_CannotOpenDir, ex.Message), Zendavio.Controls.Properties.Resources.rsMessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+          MessageBox.Show(WinFormsUtils.MainForm, String.Format(Zendavio.Phobo.Properties.Resources.ucSelectPictures_CannotOpenDir, ex.Message), Zendavio.Controls.Properties.Resources.rsMessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
           return;
         }
         
