@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using FirebirdSql.Data.FirebirdClient;
 using FirebirdSql.Data.Isql;
 using ICSharpCode.SharpZipLib.Zip;
@@ -202,6 +204,74 @@ namespace CallaVia.Tests
             Assert.Equal(new object[] { 1, 1, enPublicationState.Ordered, "Holidays" }, new object[] { lProID, lPvaID, lState, lName });
             Assert.Equal(1, Rows("SelectPublicationPages", "pubID", 5001).Rows.Count);
             Assert.Equal(0, Rows("SelectImagesToUpload", "pubID", 5001).Rows.Count);
+        }
+
+        /// <summary>
+        /// The later version's scripts (the blocks that end CallaViaScriptsCommon.sql and
+        /// CallaViaScriptsFB.sql) run on the schema, each parameter given a stand-in value of its
+        /// column's type, in a transaction that is rolled back: a column the schema lacks fails.
+        /// </summary>
+        [Fact]
+        public void LaterVersionScriptsRunOnTheSchema()
+        {
+            DBClient lClient = DataCommon.DBClient;
+            const string cPts = "PTS Select PageTemplatePictures";
+            List<KeyValuePair<string, object[]>> lRuns = new List<KeyValuePair<string, object[]>>();
+            foreach (string lFile in new[] { "Common", "FB" })
+                using (Stream lStream = typeof(DataCommon).Assembly.GetManifestResourceStream("Zendavio.Phobo.Resources.CallaViaScripts" + lFile + ".sql"))
+                {
+                    string lText = new StreamReader(lStream).ReadToEnd();
+                    foreach (Match lName in Regex.Matches(lText.Substring(lText.IndexOf("// ---- Scripts of the later program version")), @"^#(.+?)\r?$", RegexOptions.Multiline))
+                        // condition fragments and the script taking them run below
+                        if (!lName.Groups[1].Value.EndsWith(" condition") && lName.Groups[1].Value != cPts)
+                            lRuns.Add(new KeyValuePair<string, object[]>(lName.Groups[1].Value, null));
+                }
+            lRuns.Add(new KeyValuePair<string, object[]>(cPts, new object[] { lClient.ScriptList.GetScript(cPts + " no doublepage page condition"), lClient.ScriptList.GetScript(cPts + " left page condition") }));
+            lRuns.Add(new KeyValuePair<string, object[]>(cPts, new object[] { "", lClient.ScriptList.GetScript(cPts + " right page condition") }));
+            lRuns.Add(new KeyValuePair<string, object[]>("SelectThemes + Select theme condition", null));
+            Assert.True(lRuns.Count > 60, lRuns.Count.ToString());
+
+            Dictionary<string, string> lPrototypes = new Dictionary<string, string> { { "newPicParentID", "picParentID" }, { "pxfGUID", "pxpGUID" }, { "xfoFile", "pxpFile" } };
+            List<string> lFailed = new List<string>();
+            lClient.Connection.BeginTransation();
+            try
+            {
+                foreach (KeyValuePair<string, object[]> lRun in lRuns)
+                    try
+                    {
+                        if (lRun.Value != null)
+                            lClient.AssignQueryCommandText(lRun.Key, lRun.Value);
+                        else if (lRun.Key.EndsWith("Select theme condition"))
+                        {
+                            lClient.Query.Clear();
+                            lClient.Query.CommandText = "SELECT t.theID FROM Theme t WHERE 1 = 1 " + lClient.ScriptList.GetFormatted("Select theme condition", 1);
+                        }
+                        else
+                            lClient.AssignQueryCommandText(lRun.Key);
+                        HashSet<string> lParameters = new HashSet<string>();
+                        foreach (Match lParameter in Regex.Matches(lClient.Query.CommandText, @"(?<!:):(\w+)"))
+                            if (lParameters.Add(lParameter.Groups[1].Value))
+                            {
+                                // a parameter named after no column takes the type of the column it stands for
+                                string lColumn;
+                                if (!lPrototypes.TryGetValue(lParameter.Groups[1].Value, out lColumn)) lColumn = lParameter.Groups[1].Value;
+                                DBTypes lType = lClient.Connection.DatabaseDescription[lColumn].FieldType;
+                                object lValue = lType == DBTypes.Guid ? Guid.NewGuid() : lType == DBTypes.Image ? new byte[] { 1 }
+                                    : lType == DBTypes.VarChar || lType == DBTypes.Char ? "-9999" : lType == DBTypes.DateTime ? DateTime.Now : (object)(-9999);
+                                lClient.Query.Parameters.Add(lParameter.Groups[1].Value, lType, lValue);
+                            }
+                        lClient.Query.Execute();
+                    }
+                    catch (Exception e)
+                    {
+                        lFailed.Add(lRun.Key + ": " + e.Message);
+                    }
+            }
+            finally
+            {
+                lClient.Connection.RollbackTransaction();
+            }
+            Assert.Empty(lFailed);
         }
 
         /// <summary>

@@ -499,3 +499,309 @@ SELECT degLineStrokeWidth, degLineStrokeColor, degRectStrokeWidth, degRectStroke
   degPictStrokeWidth, degPictStrokeColor, degTextStrokeWidth, degTextStrokeColor, degTextColor,
   degTextStyle
 FROM Design WHERE degID = :degID
+
+// ---- Scripts of the later program version (009 BusLa, DataPublication, DesignStyles) --------
+// A publication's own picture (its cover thumbnails, rendered as JPEG) is the Picture whose
+// picParentID is the publication and whose picFileType is JPEG; page and template pictures are PNG.
+
+#Read Publication defaults
+SELECT pubDefaults FROM Publication WHERE pubID = :pubID
+
+// Sizes of the product (mm) and of the inner and cover design pages. Without a cover size of its
+// own a product's cover is its page size, and without a cover design the inner design's pages count.
+#Read Publication
+SELECT pub.pubID, pub.degIDInner, pub.degIDCover, pva.pvaBackSize,
+  p.proPaperSizeX, p.proPaperSizeY,
+  COALESCE(p.proCoverSizeX, p.proPaperSizeX) AS proCoverSizeX,
+  COALESCE(p.proCoverSizeY, p.proPaperSizeY) AS proCoverSizeY,
+  d.degPageWidth, d.degPageHeight,
+  COALESCE(dc.degPageWidth, d.degPageWidth) AS degcPageWidth,
+  COALESCE(dc.degPageHeight, d.degPageHeight) AS degcPageHeight
+FROM Publication pub
+  JOIN Product p ON p.proID = pub.proID
+  JOIN Design d ON d.degID = pub.degIDInner
+  LEFT JOIN Design dc ON dc.degID = pub.degIDCover
+  LEFT JOIN ProductVariant pva ON pva.pvaID = pub.pvaID
+WHERE pub.pubID = :pubID
+
+#INSERT Publication Picture
+INSERT INTO Picture (picID, picParentID, picFileType, picThumbFileType, relIDWWW)
+VALUES (:picID, :picParentID, %%_piftJPEG, %%_piftJPEG, 1)
+
+#Get Publication PicID
+SELECT pic.picID FROM PublicationPage ppg
+  JOIN Picture pic ON pic.picParentID = ppg.pubID AND pic.picFileType = %%_piftJPEG
+WHERE ppg.ppgID = :ppgID
+
+#Update Publication PicThumbs
+UPDATE PicThumbs SET thuThumb = :thuThumb WHERE picID = :picID
+
+#Update Publication PicThumbs fixed
+UPDATE PicThumbs SET thuThumbFixed = :thuThumbFixed WHERE picID = :picID
+
+#Update Publication Picture
+UPDATE Picture SET picThumbWidth = :picThumbWidth, picThumbHeight = :picThumbHeight,
+  picThumbFixedWidth = :picThumbFixedWidth, picThumbFixedHeight = :picThumbFixedHeight
+WHERE picID = :picID
+
+#GetPublicationThumbnail
+SELECT thu.thuThumbFixed FROM Picture pic
+  JOIN PicThumbs thu ON thu.picID = pic.picID
+WHERE pic.picParentID = :pubID AND pic.picFileType = %%_piftJPEG AND thu.thuThumbFixed IS NOT NULL
+
+#SelectPublicationsWithoutPublicationPicture
+SELECT pub.pubID FROM Publication pub
+WHERE NOT EXISTS (SELECT 1 FROM Picture pic WHERE pic.picParentID = pub.pubID AND pic.picFileType = %%_piftJPEG)
+ORDER BY pub.pubID
+
+// The publication's picture follows it to its new id.
+#UpdatePublicationPictureID
+UPDATE Picture SET picParentID = :newPicParentID
+WHERE picParentID = :picParentID AND picFileType = %%_piftJPEG
+
+// Layout pages with their templates; a page takes the first colour style of its template's design.
+#Select LayoutPages info from
+SELECT lpg.lpgPositionOrder, lpg.lpgLeftRight, lpg.pgtID,
+  pgt.pgtPictureCount, pgt.pgtSuitable, pgt.pgtInteligence, pgt.ptxXML, dst.dstID, dst.dstXID
+FROM LayoutPages lpg
+  LEFT JOIN PageTemplate pgt ON pgt.pgtID = lpg.pgtID
+  LEFT JOIN DesignStyle dst ON dst.dstID = (SELECT MIN(d.dstID) FROM DesignStyle d WHERE d.degID = pgt.degID)
+WHERE lpg.layID = :layID AND lpg.lpgPositionOrder >= :lpgPositionOrder
+ORDER BY lpg.lpgPositionOrder
+
+#Read PublicationPages
+SELECT ppgID, ppgPositionOrder, ppgLeftRight, ppgCover, ppgPictureCount, ppgLowQualityPictCount,
+  ppgOverflowTextCount, ppgSuitable, ppgInteligence, ppgAutoVariants, ppgXML, pgtID, picID, dstID
+FROM PublicationPage WHERE pubID = :pubID
+ORDER BY ppgPositionOrder
+
+// Pages with content, for their text boxes.
+#Read PublicationPages XML plus
+SELECT ppgID, ppgPositionOrder, ppgCover, dstID, ppgXML
+FROM PublicationPage WHERE pubID = :pubID AND ppgXML IS NOT NULL
+ORDER BY ppgPositionOrder
+
+#Update PublicationPage AutoVariants
+UPDATE PublicationPage SET ppgAutoVariants = :ppgAutoVariants WHERE ppgID = :ppgID
+
+#Update PublicationPage ppgOverflowTextCount
+UPDATE PublicationPage SET ppgOverflowTextCount = :ppgOverflowTextCount WHERE ppgID = :ppgID
+
+#Read PictureThumb
+SELECT thuThumb FROM PicThumbs WHERE picID = :picID
+
+#SelectProductThumbnailByPicID
+SELECT thuThumb FROM PicThumbs WHERE picID = :picID AND thuThumb IS NOT NULL
+
+#SelectThemeThumbnailByPicID
+SELECT thuThumb FROM PicThumbs WHERE picID = :picID AND thuThumb IS NOT NULL
+
+// No prices are kept here: the variant with the fewest pages, NULL when the product has none.
+#SelectCheapestProductVariant
+SELECT MIN(pvaID) FROM ProductVariant
+WHERE proID = :proID
+  AND pvaPageCount = (SELECT MIN(pvaPageCount) FROM ProductVariant WHERE proID = :proID)
+
+// Text fragment for SelectThemes (GetFormatted with the theme id).
+#Select theme condition
+AND t.theID = %0:s
+
+// ---- Page templates and their thumbnails (one per variant, colour style and mirroring) ----
+
+#Select PageTemplates
+SELECT pgtID, pgtName, pgtPictureCount, pgtSuitable, pgtInteligence, ptxXML
+FROM PageTemplate WHERE degID = :degID AND ptxXML IS NOT NULL
+ORDER BY pgtOrder, pgtID
+
+#Select design PageTemplate
+SELECT pgtID FROM PageTemplate WHERE degID = :degID ORDER BY pgtOrder, pgtID
+
+#Select PageTemplate info
+SELECT pgtID, degID, pgtPictureCount, pgtSuitable, pgtInteligence, ptxXML
+FROM PageTemplate WHERE pgtID = :pgtID
+
+// Right page templates, fewest pictures first.
+#Select right page PageTemplates
+SELECT pgtID, pgtPictureCount FROM PageTemplate
+WHERE degID = :degID AND pgtSuitable IN (%%_psRight, %%_Both)
+ORDER BY pgtPictureCount, pgtOrder, pgtID
+
+#GET PageTemplatePictures
+SELECT picID FROM PageTemplatePictures WHERE pgtID = :pgtID
+
+#DELETE PageTemplatePictures
+DELETE FROM PageTemplatePictures WHERE pgtID = :pgtID
+
+#DELETE PicThumbs
+DELETE FROM PicThumbs WHERE picID = :picID
+
+#DELETE Picture
+DELETE FROM Picture WHERE picID = :picID
+
+#INSERT PageTemplate PicThumbs
+INSERT INTO PicThumbs (picID, thuThumb, relIDLocal) VALUES (:picID, :thuThumb, %%_None)
+
+#INSERT PageTemplatePictures
+INSERT INTO PageTemplatePictures (pgtID, dstID, ptpVariant, ptpMirror, picID)
+VALUES (:pgtID, :dstID, :ptpVariant, :ptpMirror, :picID)
+
+// The thumbnails of a design's templates; %0:s and %1:s are the condition scripts below.
+#PTS Select PageTemplatePictures
+SELECT pgt.pgtID, pgt.pgtName, pgt.pgtPictureCount, pgt.pgtSuitable, pgt.pgtInteligence,
+  ptp.dstID, ptp.ptpVariant, ptp.ptpMirror, ptp.picID
+FROM PageTemplatePictures ptp
+  JOIN PageTemplate pgt ON pgt.pgtID = ptp.pgtID
+WHERE pgt.degID = :degID %0:s %1:s
+ORDER BY pgt.pgtOrder, pgt.pgtPictureCount, pgt.pgtID, ptp.dstID, ptp.ptpVariant, ptp.ptpMirror
+
+#PTS Select PageTemplatePictures no doublepage page condition
+AND pgt.pgtSuitable <> %%_psDoubleLeft
+
+// One-side templates of the other side show their mirrored thumbnails.
+#PTS Select PageTemplatePictures left page condition
+AND ((ptp.ptpMirror = 0 AND pgt.pgtSuitable IN (%%_psLeft, %%_Both, %%_psDoubleLeft, %%_ForeLeftBackRight))
+  OR (ptp.ptpMirror = 1 AND pgt.pgtSuitable = %%_ForeRightBackLeft))
+
+#PTS Select PageTemplatePictures right page condition
+AND ((ptp.ptpMirror = 0 AND pgt.pgtSuitable IN (%%_psRight, %%_Both, %%_ForeRightBackLeft))
+  OR (ptp.ptpMirror = 1 AND pgt.pgtSuitable = %%_ForeLeftBackRight))
+
+// colID: the style's variant of the design's first colour, shown as its swatch.
+#Read DesignStyles
+SELECT dst.dstID, dst.dstXID,
+  (SELECT dcv.colID FROM DesignColorVariants dcv
+   WHERE dcv.dstID = dst.dstID
+     AND dcv.dclID = (SELECT MIN(v.dclID) FROM DesignColorVariants v WHERE v.dstID = dst.dstID)) AS colID
+FROM DesignStyle dst WHERE dst.degID = :degID
+ORDER BY dst.dstID
+
+#Read DesignStyle.dstXID by dstID
+SELECT dstXID FROM DesignStyle WHERE dstID = :dstID
+
+#CommitDesignUpdate
+UPDATE Design SET relIDLocal = relIDWWW WHERE degID = :degID
+
+// ---- Publications (DatabaseAccess, Publication) ---------------------------------------------
+
+#SelectPublication by ID
+SELECT pub.pubID, pub.pubName, pub.pubCreated, pub.pubState, pub.proID, COALESCE(pub.pvaID, 0) AS pvaID,
+  pub.theID, ppu.ppuPublicGUID, ppu.ppuAuthorGUID,
+  (SELECT lorValue FROM Localization l WHERE l.lorID = t.lorIDName AND l.lngID = lng.lngID) AS ThemeName
+FROM Publication pub
+  JOIN Theme t ON t.theID = pub.theID
+  LEFT JOIN PublishedPublication ppu ON ppu.pubID = pub.pubID,
+  Language lng
+WHERE pub.pubID = :pubID AND (lng.lngID = :lngID OR (:lngID = -1 AND lng.lngDefault = 1))
+
+#SelectPublicationName
+SELECT pubName FROM Publication WHERE pubID = :pubID
+
+#SelectAllPublications
+SELECT pubID FROM Publication ORDER BY pubID
+
+#SelectUnhiddenPublications
+SELECT pubID FROM Publication WHERE pubHidden = 0 ORDER BY pubID
+
+// Publications being made here (not yet ordered), as SelectPublicationsForUpload.
+#SelectCreatedPublications
+SELECT pubID FROM Publication
+WHERE pubHidden = 0 AND pubState = %%_psInProgress
+ORDER BY pubID
+
+// Publications made here that have no public id yet (local ids are negative), oldest first.
+#Select Publications with local pubID
+SELECT pubID FROM Publication WHERE pubID < 0 ORDER BY pubID DESC
+
+#Reopen Publication Images
+UPDATE OfflineImages SET oimDeleted = 0 WHERE pubID = :pubID
+
+// ---- Offline images (AlbumPicture, AlbumPictureList, PublicationUploadWorker) ---------------
+
+#Select OfflineImage by ID
+SELECT oim.oimID, oim.picID, oim.ppgID, oim.oimFileName, oim.oimCached, oim.oimRotation, oim.oimState,
+  pic.picWidth, pic.picHeight, pic.picHiResFileDate, pic.picHiResFileSize, thu.thuThumbFixed
+FROM OfflineImages oim
+  JOIN Picture pic ON pic.picID = oim.picID
+  LEFT JOIN PicThumbs thu ON thu.picID = oim.picID
+WHERE oim.oimID = :oimID
+
+#SelectImagesStatesByPubID
+SELECT oimID, oimState, ppgID FROM OfflineImages WHERE pubID = :pubID AND oimDeleted = 0
+
+#Set OfflineImage.oimDeleted
+UPDATE OfflineImages SET oimDeleted = :oimDeleted WHERE oimID = :oimID
+
+#Select OfflineImage oimQuality
+SELECT oimQuality FROM OfflineImages WHERE oimID = :oimID
+
+#Update OfflineImage oimQuality
+UPDATE OfflineImages SET oimQuality = :oimQuality WHERE oimID = :oimID
+
+// A copy, unplaced at the end, in another publication; an upload is per publication, so an
+// uploaded picture is ready to be uploaded again there.
+#Duplicate OfflineImage from
+INSERT INTO OfflineImages (oimID, oimGUID, pubID, picID, ppgID, oimIDSrc, oimFileName, oimOriginFileName,
+  oimOrder, oimRotation, oimState, oimQuality, oimCached, oimDeleted, oimUploadedSize)
+SELECT :oimID, :oimGUID, :pubID, src.picID, NULL, src.oimID, src.oimFileName, src.oimOriginFileName,
+  (SELECT COALESCE(MAX(o.oimOrder), 0) + 1 FROM OfflineImages o WHERE o.pubID = :pubID AND o.ppgID IS NULL),
+  src.oimRotation, CASE WHEN src.oimState = %%_Uploaded THEN %%_Processed ELSE src.oimState END,
+  src.oimQuality, src.oimCached, 0, 0
+FROM OfflineImages src WHERE src.oimID = :oimIDSrc
+
+// The placed pictures of a publication sent already (the others are SelectImagesToUpload).
+#SelectAlreadyUploadedImages
+SELECT CAST(COUNT(*) AS INTEGER) AS ImagesCount, SUM(pic.picHiResFileSize) AS ImagesSize
+FROM OfflineImages oim JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.pubID = :pubID AND oim.ppgID IS NOT NULL AND oim.oimDeleted = 0
+  AND oim.oimState = %%_Uploaded
+
+// ---- Texts, XPS text boxes and their fonts --------------------------------------------------
+
+#Select UnplacedTexts
+SELECT utxID, utxText FROM UnplacedTexts WHERE pubID = :pubID ORDER BY utxID
+
+#Insert UnplacedTexts
+INSERT INTO UnplacedTexts (utxID, pubID, utxText) VALUES (:utxID, :pubID, :utxText)
+
+#Delete UnplacedTexts
+DELETE FROM UnplacedTexts WHERE utxID = :utxID
+
+#Delete All PublicationXPS
+DELETE FROM PublicationXPS WHERE pubID = :pubID
+
+#Delete All PublicationXPSFonts
+DELETE FROM PublicationXPSFonts WHERE pubID = :pubID
+
+#Select PublicationXPS
+SELECT pxpGUID FROM PublicationXPS WHERE pubID = :pubID AND ppgID = :ppgID AND pxpGUID = :pxpGUID
+
+#Insert PublicationXPS
+INSERT INTO PublicationXPS (pubID, ppgID, pxpGUID, pxpFile) VALUES (:pubID, :ppgID, :pxpGUID, :pxpFile)
+
+#Update PublicationXPS
+UPDATE PublicationXPS SET pxpFile = :pxpFile WHERE pubID = :pubID AND ppgID = :ppgID AND pxpGUID = :pxpGUID
+
+#Insert Publication XPSFont
+INSERT INTO PublicationXPSFonts (pubID, ppgID, pxfGUID, xfoHash) VALUES (:pubID, :ppgID, :pxfGUID, :xfoHash)
+
+#Delete Publication XPSFonts
+DELETE FROM PublicationXPSFonts WHERE pubID = :pubID AND ppgID = :ppgID AND pxfGUID = :pxfGUID
+
+#Select XPSFont
+SELECT xfoHash FROM XPSFonts WHERE xfoHash = :xfoHash
+
+#Insert XPSFont
+INSERT INTO XPSFonts (xfoHash, xfoFile) VALUES (:xfoHash, :xfoFile)
+
+#Delete Unused XPSFonts
+DELETE FROM XPSFonts
+WHERE NOT EXISTS (SELECT 1 FROM PublicationXPSFonts pxf WHERE pxf.xfoHash = XPSFonts.xfoHash)
+
+#Select XPSFonts
+SELECT xfoHash FROM XPSFonts ORDER BY xfoHash
+
+#Set All XPSFont Installed
+UPDATE XPSFonts SET xfoInstalled = 1
+
+#Set XPSFont NotInstalled
+UPDATE XPSFonts SET xfoInstalled = 0 WHERE xfoHash = :xfoHash

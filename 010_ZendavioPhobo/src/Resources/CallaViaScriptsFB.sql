@@ -62,3 +62,11 @@ SELECT FIRST 1 pgtID FROM PageTemplate
 WHERE degID = :degID AND pgtSuitable IN (%%_psRight, %%_Both)
 ORDER BY CASE WHEN pgtPictureCount >= :pgtPictureCount THEN 0 ELSE 1 END,
   ABS(pgtPictureCount - :pgtPictureCount), pgtOrder, pgtID
+
+// ---- Scripts of the later program version -----------------------------------------------------
+
+// The links to a publication published on the web site, made or replaced.
+#Update Published Publication
+UPDATE OR INSERT INTO PublishedPublication (pubID, ppuPublicGUID, ppuAuthorGUID)
+VALUES (:pubID, :ppuPublicGUID, :ppuAuthorGUID)
+MATCHING (pubID)

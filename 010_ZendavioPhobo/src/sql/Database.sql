@@ -48,6 +48,8 @@ CREATE TABLE Product (
   proSizeType SMALLINT DEFAULT 0 NOT NULL,
   proPaperSizeX INTEGER,
   proPaperSizeY INTEGER,
+  proCoverSizeX INTEGER,
+  proCoverSizeY INTEGER,
   proNote VARCHAR(250),
   proOrder INTEGER DEFAULT 0 NOT NULL,
   picID INTEGER,
@@ -58,7 +60,8 @@ CREATE TABLE Product (
 CREATE TABLE ProductVariant (
   pvaID INTEGER NOT NULL PRIMARY KEY,
   proID INTEGER NOT NULL,
-  pvaPageCount INTEGER NOT NULL
+  pvaPageCount INTEGER NOT NULL,
+  pvaBackSize INTEGER
 );
 
 /* relIDLocal: release of the design's templates in this database, -1 = not downloaded;
@@ -242,8 +245,8 @@ CREATE TABLE PublicationPage (
   picID INTEGER
 );
 
-/* picParentID: the page or template a generated picture belongs to; relIDWWW: release the
-   picture came with (1 for pictures made here) */
+/* picParentID: the page or template a generated picture belongs to, or the publication its
+   JPEG cover picture belongs to; relIDWWW: release the picture came with (1 for pictures made here) */
 CREATE TABLE Picture (
   picID INTEGER NOT NULL PRIMARY KEY,
   picParentID INTEGER,
@@ -292,12 +295,14 @@ CREATE TABLE OfflineImages (
 );
 
 /* Tables the later program version (009 BusLa, CallaViaUtilities) uses */
+/* One thumbnail of a template per variant, colour style (dstID, NULL when the design has none)
+   and mirroring */
 CREATE TABLE PageTemplatePictures (
   pgtID INTEGER NOT NULL,
+  dstID INTEGER,
   ptpVariant INTEGER NOT NULL,
   ptpMirror SMALLINT DEFAULT 0 NOT NULL,
-  picID INTEGER NOT NULL,
-  PRIMARY KEY (pgtID, ptpVariant, ptpMirror)
+  picID INTEGER NOT NULL PRIMARY KEY
 );
 
 CREATE TABLE UnplacedTexts (
@@ -306,14 +311,28 @@ CREATE TABLE UnplacedTexts (
   utxText VARCHAR(4000)
 );
 
+/* One XPS file per text box (pxpGUID) of a publication page */
 CREATE TABLE PublicationXPS (
-  pubID INTEGER NOT NULL PRIMARY KEY,
-  pxpGUID VARCHAR(40),
-  pxpFile BLOB SUB_TYPE 0
+  pubID INTEGER NOT NULL,
+  ppgID INTEGER NOT NULL,
+  pxpGUID VARCHAR(40) NOT NULL,
+  pxpFile BLOB SUB_TYPE 0,
+  PRIMARY KEY (pubID, ppgID, pxpGUID)
 );
 
+/* xfoInstalled: the web site has the font */
 CREATE TABLE XPSFonts (
-  xfoHash VARCHAR(32) NOT NULL PRIMARY KEY
+  xfoHash VARCHAR(32) NOT NULL PRIMARY KEY,
+  xfoFile BLOB SUB_TYPE 0,
+  xfoInstalled SMALLINT DEFAULT 0 NOT NULL
+);
+
+/* The fonts each text box's XPS file uses */
+CREATE TABLE PublicationXPSFonts (
+  pubID INTEGER NOT NULL,
+  ppgID INTEGER NOT NULL,
+  pxfGUID VARCHAR(40) NOT NULL,
+  xfoHash VARCHAR(32) NOT NULL
 );
 
 CREATE TABLE PublishedPublication (
