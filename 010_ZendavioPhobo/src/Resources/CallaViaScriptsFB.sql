@@ -95,3 +95,11 @@ BEGIN
   DELETE FROM PublishedPublication WHERE pubID = ::pubID;
   DELETE FROM Publication WHERE pubID = ::pubID;
 END
+
+// ---- Scripts of the later program version -----------------------------------------------------
+
+// The links to a publication published on the web site, made or replaced.
+#Update Published Publication
+UPDATE OR INSERT INTO PublishedPublication (pubID, ppuPublicGUID, ppuAuthorGUID)
+VALUES (:pubID, :ppuPublicGUID, :ppuAuthorGUID)
+MATCHING (pubID)
