@@ -920,3 +920,11 @@ UPDATE XPSFonts SET xfoInstalled = 1
 
 #Set XPSFont NotInstalled
 UPDATE XPSFonts SET xfoInstalled = 0 WHERE xfoHash = :xfoHash
+
+#Select Missing Files
+SELECT oim.picID, oim.oimFileName, pic.picHiResMD5 FROM OfflineImages oim
+  JOIN Picture pic ON pic.picID = oim.picID
+WHERE oim.pubID = :pubID AND oim.oimDeleted = 0 AND oim.oimState = %%_FileNotFound
+
+#UpdateOfflineImageFilename
+UPDATE OfflineImages SET oimFileName = :oimFileName WHERE picID = :picID
