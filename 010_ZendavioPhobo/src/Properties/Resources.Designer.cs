@@ -1462,6 +1462,12 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmWebGallery_Caption {
+            get {
+                return ResourceManager.GetString("frmWebGallery_Caption", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Bitmap HeySmileTransparent {
             get {
                 object obj = ResourceManager.GetObject("HeySmileTransparent", resourceCulture);
@@ -2881,6 +2887,72 @@ namespace Zendavio.Phobo.Properties {
         internal static string ucPaymentCOD_wbrNote2 {
             get {
                 return ResourceManager.GetString("ucPaymentCOD_wbrNote2", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_Login {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_Login", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_PageDescription {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_PageDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_PageName {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_PageName", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_Password {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_Password", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_SigningIn {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_SigningIn", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceLogin_WrongLogin {
+            get {
+                return ResourceManager.GetString("ucRajceLogin_WrongLogin", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceSelectAlbum_PageDescription {
+            get {
+                return ResourceManager.GetString("ucRajceSelectAlbum_PageDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceSelectAlbum_PageName {
+            get {
+                return ResourceManager.GetString("ucRajceSelectAlbum_PageName", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceSelectAlbum_ReadingPictures {
+            get {
+                return ResourceManager.GetString("ucRajceSelectAlbum_ReadingPictures", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceSelectPictures_PageDescription {
+            get {
+                return ResourceManager.GetString("ucRajceSelectPictures_PageDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ucRajceSelectPictures_PageName {
+            get {
+                return ResourceManager.GetString("ucRajceSelectPictures_PageName", resourceCulture);
             }
         }
         
