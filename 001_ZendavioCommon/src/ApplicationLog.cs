@@ -9,13 +9,14 @@ namespace Zendavio.Common
 {
     /// <summary>
     /// The application's log: lines and exceptions go to Application.log in LogFolder; the last
-    /// SQL statements are kept for the exception report.
+    /// SQL statements and the system context are kept for the exception report.
     /// </summary>
     public static class ApplicationLog
     {
         private const int cSqlHistoryLength = 10;
         private static readonly object fLock = new object();
         private static readonly Queue<string> fSqlHistory = new Queue<string>();
+        private static readonly Dictionary<string, string> fSystemContext = new Dictionary<string, string>();
         private static string fLogFolder;
 
         /// <summary>
@@ -107,11 +108,30 @@ namespace Zendavio.Common
             }
         }
 
+        public static void InitializeSystemContextInfo()
+        {
+            lock (fLock)
+            {
+                fSystemContext.Clear();
+                fSystemContext["OS"] = Environment.OSVersion.ToString();
+                fSystemContext["CLR"] = Environment.Version.ToString();
+                fSystemContext["Application"] = Application.ProductVersion;
+            }
+        }
+
+        public static void AddSystemContextInfo(string aName, string aValue)
+        {
+            lock (fLock)
+                fSystemContext[aName] = aValue;
+        }
+
         private static string GetReport(Exception aException)
         {
             StringBuilder result = new StringBuilder(GetExceptionStack(aException));
             lock (fLock)
             {
+                foreach (KeyValuePair<string, string> info in fSystemContext)
+                    result.AppendFormat("{0}: {1}", info.Key, info.Value).AppendLine();
                 foreach (string sql in fSqlHistory)
                     result.AppendLine(sql);
             }

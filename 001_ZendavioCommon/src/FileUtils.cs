@@ -27,6 +27,28 @@ namespace Zendavio.Common
             return aDirectoryName;
         }
 
+        public static bool SafeCopyFile(string aSourceFileName, string aDestFileName)
+        {
+            try
+            {
+                File.Copy(aSourceFileName, aDestFileName, true);
+                return true;
+            }
+            catch (Exception e)
+            {
+                ApplicationLog.LogException(e);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Opens the folder that holds the file.
+        /// </summary>
+        public static void ShowFileInfo(string aFileName)
+        {
+            System.Diagnostics.Process.Start(Path.GetDirectoryName(Path.GetFullPath(aFileName)));
+        }
+
         public static bool SafeDeleteFile(string aFileName)
         {
             try

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Threading;
+using System.Windows.Forms;
 
 namespace Zendavio.Common
 {
@@ -34,6 +36,27 @@ namespace Zendavio.Common
                 fError = e.Error;
             fResult = fError == null && !e.Cancelled && e.Result is bool && (bool)e.Result;
             base.OnRunWorkerCompleted(e);
+        }
+
+        /// <summary>
+        /// Runs the worker and waits for it at most aTimeout ms, pumping messages so that its
+        /// completion can arrive; a worker still busy after that is cancelled and false returned.
+        /// </summary>
+        public static bool ExecuteWithTimeout(RBackgroundWorker aWorker, int aTimeout)
+        {
+            aWorker.RunWorkerAsync();
+            DateTime lEnd = DateTime.Now.AddMilliseconds(aTimeout);
+            while (aWorker.IsBusy && DateTime.Now < lEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            if (aWorker.IsBusy)
+            {
+                aWorker.CancelAsync();
+                return false;
+            }
+            return aWorker.Result;
         }
     }
 }

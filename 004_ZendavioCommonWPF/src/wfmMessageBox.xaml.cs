@@ -66,7 +66,9 @@ namespace Zendavio.Common.WPF
 	{
 		Button1,
 		Button2,
-		Button3
+		Button3,
+		// The only button of an OK box.
+		OK = Button1
 	}
 	
 	public partial class wfmMessageBox : RWindow 

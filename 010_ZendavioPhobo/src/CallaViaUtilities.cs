@@ -121,7 +121,7 @@ namespace Zendavio.Phobo
 				}
 			}
 			));
-			string lOnlineUrl = Zendavio.Phobo.Config.ApplicationConfig.Central_PublishedBooksUrl;
+			string lOnlineUrl = Zendavio.Phobo.Config.Central_PublishedBooksUrl;
 			// The same URL pattern takes either GUID as its {0} argument.
 			string lAuthorUrl = System.String.Format(lOnlineUrl, lAuthorGUID);
 			string lPublicUrl = System.String.Format(lOnlineUrl, lPublicGUID);
@@ -157,7 +157,7 @@ namespace Zendavio.Phobo
 			using (Zendavio.Phobo.BusLa.WebServiceDelegateWorker lCheckForUpdatesWorker = new Zendavio.Phobo.BusLa.WebServiceDelegateWorker(delegate(Zendavio.Phobo.BusLa.WebServiceDelegateWorker aWorker, Zendavio.LorsaVan.PhoboWebService.PhoboWebServiceSoapClient aWebService)
 			{
 				string currentConfiguration = System.String.Empty;
-				using (System.IO.StreamReader reader = System.IO.File.OpenText(Zendavio.Phobo.Config.ApplicationConfig.PackagesFileName))
+				using (System.IO.StreamReader reader = System.IO.File.OpenText(Zendavio.Phobo.Config.PackagesFileName))
 				{
 					currentConfiguration = reader.ReadToEnd();
 				}
@@ -550,7 +550,7 @@ namespace Zendavio.Phobo
 			{
 				// Updater arguments: the current process ID, then the quoted executable path and
 				// the quoted packages file.
-				System.Diagnostics.ProcessStartInfo lStartInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Zendavio.Phobo.Config.ApplicationConfig.UpdaterPath, "updater.exe"), System.String.Format("{0} \"{1}\"  \"{2}\"", System.Diagnostics.Process.GetCurrentProcess().Id, System.Windows.Forms.Application.ExecutablePath, Zendavio.Phobo.Config.ApplicationConfig.PackagesFileName));
+				System.Diagnostics.ProcessStartInfo lStartInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Zendavio.Phobo.Config.UpdaterPath, "updater.exe"), System.String.Format("{0} \"{1}\"  \"{2}\"", System.Diagnostics.Process.GetCurrentProcess().Id, System.Windows.Forms.Application.ExecutablePath, Zendavio.Phobo.Config.PackagesFileName));
 				if (aUpdates.AdminRightsRequired)
 				{
 					// "runas" makes the shell ask for elevation. If the user declines,
@@ -584,7 +584,7 @@ namespace Zendavio.Phobo
 		/// </summary>
 		public static void OpenDatabase(System.Threading.SynchronizationContext aSyncContext, Zendavio.Windows.Forms.Data.RSTADBBackgroundWorker aWorker)
 		{
-			string lFileName = Zendavio.Phobo.Config.ApplicationConfig.UserDatabaseFileName;
+			string lFileName = Zendavio.Phobo.Config.UserDatabaseFileName;
 			if (!System.IO.File.Exists(lFileName))
 			{
 				throw new System.ApplicationException(System.String.Format(Zendavio.Phobo.Properties.Resources.CallaViaUtilities_MissingDatabaseFile, lFileName));
@@ -823,7 +823,7 @@ namespace Zendavio.Phobo
 			if (!Zendavio.Phobo.BusLa.DatabaseAccess.GetCurrentRelease().HasValue)
 			{
 				aWorker.ReportProgress(0, System.String.Format(Zendavio.Phobo.Properties.Resources.frmMain_PerformingFirstTimeInit, 0));
-				string lBasedataSA = System.IO.Path.Combine(Zendavio.Phobo.Config.ApplicationConfig.CentralConfigDirectory, "basedata.zip");
+				string lBasedataSA = System.IO.Path.Combine(Zendavio.Phobo.Config.CentralConfigDirectory, "basedata.zip");
 				if (System.IO.File.Exists(lBasedataSA))
 				{
 					Zendavio.Phobo.Replication.ReplicationPackage.Install(lBasedataSA, Zendavio.Phobo.BusLa.DatabaseAccess.DBClient.Connection, delegate(int aProgress)
@@ -840,7 +840,7 @@ namespace Zendavio.Phobo
 				{
 					throw new System.Exception(System.String.Format(Zendavio.Phobo.Properties.Resources.CallaViaUtilities_FirstTimeInitializationFailed, lBasedataSA));
 				}
-				string lDesignsSA = System.IO.Path.Combine(Zendavio.Phobo.Config.ApplicationConfig.CentralConfigDirectory, "designdata.zip");
+				string lDesignsSA = System.IO.Path.Combine(Zendavio.Phobo.Config.CentralConfigDirectory, "designdata.zip");
 				if (System.IO.File.Exists(lDesignsSA))
 				{
 					Zendavio.Phobo.CallaViaUtilities.PreinstallDesigns(aWorker, lDesignsSA);
@@ -915,7 +915,7 @@ namespace Zendavio.Phobo
 		/// </summary>
 		public static void FinishUpgrade(System.Threading.SynchronizationContext aSyncContext, Zendavio.Windows.Forms.Data.RSTADBBackgroundWorker aWorker)
 		{
-			string lUpdaterPath = Zendavio.Phobo.Config.ApplicationConfig.UpdaterPath;
+			string lUpdaterPath = Zendavio.Phobo.Config.UpdaterPath;
 			string lBasedataPkgUpdater = System.IO.Path.Combine(lUpdaterPath, "basedata_updater.zip");
 			string lDataPkgUpdater = System.IO.Path.Combine(lUpdaterPath, "datapkg");
 			System.Collections.Generic.List<string> lFinishPackages = new System.Collections.Generic.List<string>();
@@ -1033,24 +1033,24 @@ namespace Zendavio.Phobo
 		/// </summary>
 		public static void ShowCopiedInfo(Zendavio.Phobo.BusLa.OfflineImageCopied aCopied)
 		{
-			if (aCopied == Zendavio.Phobo.BusLa.OfflineImageCopied.IsCopied && !Zendavio.Phobo.Config.ApplicationConfig.DontShowImageCopyWarning)
+			if (aCopied == Zendavio.Phobo.BusLa.OfflineImageCopied.IsCopied && !Zendavio.Phobo.Config.DontShowImageCopyWarning)
 			{
 				bool lChecked = false;
 				Zendavio.Common.WPF.WPFMessageBox.Show(Zendavio.Phobo.Program.MainForm, Zendavio.Phobo.Properties.Resources.frmMain_msgPicturesCachedAllways, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, Zendavio.Common.WPF.WPFMessageBoxDefaultButton.OK, true, ref lChecked);
 				if (lChecked)
 				{
-					Zendavio.Phobo.Config.ApplicationConfig.DontShowImageCopyWarning = true;
-					Zendavio.Phobo.Config.ApplicationConfig.UpdateConfiguration();
+					Zendavio.Phobo.Config.DontShowImageCopyWarning = true;
+					Zendavio.Phobo.Config.UpdateConfiguration();
 				}
 			}
-			else if (aCopied == Zendavio.Phobo.BusLa.OfflineImageCopied.IsCopiedRemovable && !Zendavio.Phobo.Config.ApplicationConfig.DontShowImageCopyWarningRemovable)
+			else if (aCopied == Zendavio.Phobo.BusLa.OfflineImageCopied.IsCopiedRemovable && !Zendavio.Phobo.Config.DontShowImageCopyWarningRemovable)
 			{
 				bool lChecked = false;
 				Zendavio.Common.WPF.WPFMessageBox.Show(Zendavio.Phobo.Program.MainForm, Zendavio.Phobo.Properties.Resources.frmMain_msgPicturesChachedRemovable, Zendavio.Controls.Properties.Resources.rsMessageBoxInformation, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk, Zendavio.Common.WPF.WPFMessageBoxDefaultButton.OK, true, ref lChecked);
 				if (lChecked)
 				{
-					Zendavio.Phobo.Config.ApplicationConfig.DontShowImageCopyWarningRemovable = true;
-					Zendavio.Phobo.Config.ApplicationConfig.UpdateConfiguration();
+					Zendavio.Phobo.Config.DontShowImageCopyWarningRemovable = true;
+					Zendavio.Phobo.Config.UpdateConfiguration();
 				}
 			}
 		}
@@ -1307,7 +1307,7 @@ namespace Zendavio.Phobo
 				Zendavio.LorsaVan.PhoboWebService.OrderInfo lLoginInfo = aWebService.GetOrderInfo(lAuth);
 				// The order info fields are used without a null check. The URL pattern takes the
 				// domain as {0} and the ticket as {1}.
-				lOrderUrl = System.String.Format(Zendavio.Phobo.Config.ApplicationConfig.Central.OrderUrl, lLoginInfo.Domain, lLoginInfo.OrderTicket);
+				lOrderUrl = System.String.Format(Zendavio.Phobo.Config.Central.OrderUrl, lLoginInfo.Domain, lLoginInfo.OrderTicket);
 				return true;
 			}
 			))
@@ -1426,9 +1426,9 @@ namespace Zendavio.Phobo
 				}
 				lForm.ReportSuccessfullySent();
 				string lLastUsedEmail = null;
-				if (Zendavio.Phobo.Config.ApplicationConfig.Local != null && Zendavio.Phobo.Config.ApplicationConfig.Local.WebCredentials != null)
+				if (Zendavio.Phobo.Config.Local != null && Zendavio.Phobo.Config.Local.WebCredentials != null)
 				{
-					lLastUsedEmail = Zendavio.Phobo.Config.ApplicationConfig.Local.WebCredentials.Email;
+					lLastUsedEmail = Zendavio.Phobo.Config.Local.WebCredentials.Email;
 				}
 				using (Zendavio.Phobo.frmSendExceptionInfo lSendInfoForm = new Zendavio.Phobo.frmSendExceptionInfo(lLastUsedEmail))
 				{

@@ -6,6 +6,14 @@ using Zendavio.LorsaVan.PhoboWebService;
 
 namespace Zendavio.Phobo {
     /// <summary>
+    /// Whether a hot key may be used now.
+    /// </summary>
+    delegate bool CanHotKey();
+    /// <summary>
+    /// What a hot key does.
+    /// </summary>
+    delegate void HotKeyAction();
+    /// <summary>
     /// Zkratka, nastaveni zda se stridaval stav prepinace a prerizeni akce
     /// </summary>
     class HotKeyItem {

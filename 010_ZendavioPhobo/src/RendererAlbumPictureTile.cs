@@ -4,9 +4,8 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
 using Zendavio.Controls;
-using Zendavio.Utilities;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo
@@ -154,7 +153,7 @@ namespace Zendavio.Phobo
 				pic.DrawThumbnail(ir, gr);
 				// The normal frame is drawn only for valid pictures. Invalid ones get a status
 				// overlay on top of the drawn thumbnail.
-				if (pic.IsValid())
+				if (pic.IsValid)
 				{
 					CallaViaUtilities.DrawPictureFrame(gr, ir);
 				}

@@ -154,7 +154,7 @@ namespace Zendavio.Phobo
       {
         vImageRect = aAlbumPicture.GetImageRect(vImageRect, false);
 
-        if (aAlbumPicture.IsValid() == false)
+        if (aAlbumPicture.IsValid == false)
             vImageRect.Height += ErrorDescrHeight(aTipErrType, aTipErrInfo) + cTextTopBorder;
       }
 

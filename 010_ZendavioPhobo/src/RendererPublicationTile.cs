@@ -4,10 +4,9 @@ using System.Windows.Forms;
 using System.ServiceModel;
 using Zendavio.Phobo.BusLa;
 using Zendavio.LorsaVan;
-using Zendavio.Phobo.Classes;
 using Zendavio.Common.Data;
 using Zendavio.Controls;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo
 { 

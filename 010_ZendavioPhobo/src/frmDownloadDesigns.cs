@@ -7,18 +7,11 @@ using System.Windows.Forms;
 
 using Zendavio;
 using Zendavio.Common;
-using Zendavio.Common.Commands;
-using Zendavio.Common.Controls;
 using Zendavio.Common.Data;
-using Zendavio.Common.DataBinding;
-using Zendavio.Common.Forms;
-using Zendavio.Common.ReportWriter;
 using Zendavio.Common.WPF;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.RemoteHelpers;
 using Zendavio.Phobo.NewPublicationWizardControls;
 using Zendavio.Phobo.Properties;
-using Zendavio.Phobo.RemoteAdapter;
 using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.LorsaVan;
 using System.Dynamic;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zendavio.Controls;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo
 {

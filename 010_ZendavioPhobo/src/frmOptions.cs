@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo
 {
@@ -306,7 +306,7 @@ namespace Zendavio.Phobo
 
         public int TransferBlockSize; //Veličina bloka za transferisanje podataka
 
-        public DisplayThumbQuality ThumbQuality; //Svojstavo predstave slika
+        internal ApplicationConfig.DisplayThumbQuality ThumbQuality; //Svojstavo predstave slika
         public bool AnimateWindows; //Da li se animiraju prozori
         
         public bool SnappingDefaultOn;

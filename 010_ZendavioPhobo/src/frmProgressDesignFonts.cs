@@ -8,7 +8,7 @@ using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Common;
 using Zendavio.Controls;
 using Zendavio.Phobo.NewPublicationWizardControls;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 
 namespace Zendavio.Phobo

@@ -10,18 +10,15 @@ using System.Windows.Forms.Integration;
 
 using Zendavio.Common;
 using Zendavio.Common.BusLa;
-using Zendavio.Common.BusLa.Presentation;
 using Zendavio.Common.Data;
 using Zendavio.Controls;
-using Zendavio.Controls.SwfDragDropLib;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.AlbumBrowserControls;
-using Zendavio.Phobo.Config.Central;
 using Zendavio.Phobo.Properties;
 
 namespace Zendavio.Phobo {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
 	/// <summary>
 	/// Tile list of one publication's pictures, split into an "available" group (not on any page)
 	/// and a "used" group. It handles tooltips, hover highlight, drop import with auto-scroll, sort
@@ -125,7 +122,7 @@ namespace Zendavio.Phobo {
 					// The flag is set after queueing, so each publication is queued for image
 					// checking once.
 					if (publication.ImagesChecked == false) {
-						ImageProcessing.AddPublicationToCheck(publication.ID);
+						BusLa.ImageProcessing.AddPublicationToCheck(publication.ID);
 						publication.ImagesChecked = true;
 					}
 					
@@ -284,7 +281,7 @@ namespace Zendavio.Phobo {
 			if (selectedPicture != null) {
 				fLastImageID = selectedPicture.ID;
 				
-				if (selectedPicture.IsValid()) {
+				if (selectedPicture.IsValid) {
 					fLastIDSubType = RendererAlbumPictureTooltip.TipErrType.None;
 					fLastIDSubTypeInfo = null;
 				}

@@ -9,11 +9,10 @@ using System.ServiceModel;
 using Zendavio;
 using Zendavio.Controls;
 using Zendavio.Phobo;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.BusLa;
 using Zendavio.Common.BusLa;
 using Zendavio.Common.Data;
-using Zendavio.Data.RemintfProxy;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo

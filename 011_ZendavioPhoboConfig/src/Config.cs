@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Globalization;
 using System.Threading;
 using System.Windows;
 
@@ -27,6 +28,13 @@ namespace Zendavio.Phobo
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
         public static bool gShowDebugInfo = false;
+
+        private const bool cDef_DontShowImageCopyWarning = false;
+        private const bool cDef_DontShowImageCopyWarningRemovable = false;
+        private const bool cDef_DontShowDontShowPublishWizard = false;
+        private const string cITColor = "Color:";
+        private const string cITName = "Name:";
+        private static bool fBackgroundLocked = true;
 
         // defaults
 
@@ -95,6 +103,63 @@ namespace Zendavio.Phobo
                 default: // DisplayThumbQuality.Optimized
                     return cThumbnailsSizeFixedOptimized;
             }
+        }
+
+        /// <summary>
+        /// Returns true when anything changed, so the caller knows to save. Turning StorePassword
+        /// off always clears a stored password, and a password is written only while StorePassword
+        /// is true.
+        /// </summary>
+        public static bool StoreWebCredentials(string aEmail, bool aStorePassword, string aPassword)
+        {
+            bool changed = false;
+
+            // email
+            if (Local.WebCredentials == null)
+            {
+                Local.WebCredentials = new LocalConfigWebCredentials();
+                
+            }
+            if (aEmail != Local.WebCredentials.Email)
+            {
+                Local.WebCredentials.Email = aEmail;
+                changed = true;
+            }
+
+            // store password
+            if (Local.WebCredentials.StorePassword != aStorePassword) 
+            { 
+                Local.WebCredentials.StorePassword = aStorePassword;
+                // The XML serializer writes StorePassword only when the Specified flag is set, so
+                // false is written by omitting the element, which reads back as the default.
+                Local.WebCredentials.StorePasswordSpecified = aStorePassword;
+                changed = true;
+            }
+
+            // password
+            if (aStorePassword)
+            {
+                if (Local.WebCredentials.Password != aPassword)
+                {
+                    Local.WebCredentials.Password = aPassword;
+                    changed = true;
+                }
+            }
+            else
+            {
+                if (!string.IsNullOrEmpty(Local.WebCredentials.Password))
+                {
+                    Local.WebCredentials.Password = null;
+                    changed = true;
+                }
+            }
+
+            return changed;
+        }
+
+        public static bool GetDisplayAnimateWindows()
+        {
+            return (Local.Display == null || string.IsNullOrEmpty(Local.Display.AnimateWindows)) ? false : bool.Parse(Local.Display.AnimateWindows);
         }
 
         #region Generic form configuration settings save/restore
@@ -437,6 +502,131 @@ namespace Zendavio.Phobo
         public static bool AllwaysCopyImages
         {
             get { return (Local.Image == null || !Local.Image.AllwaysCopySpecified)? cDef_AllwaysCopyImages : Local.Image.AllwaysCopy; }
+        }
+
+        public static string Central_PublishedBooksUrl
+        {
+            get
+            {
+                // The first entry is the fallback, so an empty list throws even when a matching
+                // culture would otherwise be found.
+                string defaultUrl = Central.PublishedBooksUrl[0].Value;
+                foreach (CentralConfigPublishedBooksUrl url in Central.PublishedBooksUrl)
+                {
+                    if (url.Culture == CultureInfo.CurrentUICulture.Name)
+                    {
+                        return url.Value;
+                    }
+                    else if (url.Culture == Central.ClientConfig.DefaultLanguage)
+                    {
+                        defaultUrl = url.Value;
+                    }
+                }
+                return defaultUrl;
+            }
+
+        }
+
+        public static bool RajceVisible
+        {
+            get { return false; }
+        }
+
+        public static bool DontShowPublishWizard
+        {
+            // The stored element is ShowPublishWizard even though the property means "don't show";
+            // the value is passed through unchanged.
+            get { return (Local.DontShow == null || !Local.DontShow.ShowPublishWizardSpecified) ? cDef_DontShowDontShowPublishWizard : Local.DontShow.ShowPublishWizard; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.ShowPublishWizard = value;
+                Local.DontShow.ShowPublishWizardSpecified = true;
+            }
+        }
+
+        public static string CentralDatabaseFilename
+        {
+            get { return Path.Combine(centralConfigutationDirectoryName, Path.GetFileName(Local.Database.DatabaseName)); }
+        }
+
+        public static bool BackgroundLocked
+        {
+            get { return fBackgroundLocked; }
+            set { fBackgroundLocked = value; }
+        }
+
+        public static System.Drawing.Color InstallType_Color(System.Drawing.Color aColor)
+        {
+            // InstallType is assumed non-null; a Central.cfg without it throws here and in the
+            // other InstallType_ methods.
+            string[] items = Central.InstallType.Split(new char[] { ';' });
+            foreach (string item in items)
+            {
+                // Items must start exactly with the prefix; the comparison is case-sensitive and
+                // leading spaces after a ';' prevent a match.
+                if (item.IndexOf(cITColor) == 0)
+                {
+                    string colorRGB = item.Remove(0, cITColor.Length);
+                    int colord;
+                    if (!int.TryParse(colorRGB, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out colord))
+                    {
+                        return aColor;
+                    }
+                    else
+                    {
+                        // FromArgb(int) reads the top byte as alpha, so a six-digit value such as
+                        // "FF8000" gives alpha 0, a fully transparent colour; only an eight-digit
+                        // value sets a visible alpha.
+                        return System.Drawing.Color.FromArgb(colord);
+                    }
+                }
+            }
+            return aColor;
+        }
+
+        public static string InstallType_Name()
+        {
+            string[] items = Central.InstallType.Split(new char[] { ';' });
+            foreach (string item in items)
+            {
+                if (item.IndexOf(cITName) == 0)
+                {
+                    return item.Remove(0, cITName.Length);
+                }
+            }
+            return "";
+        }
+
+        public static bool DontShowImageCopyWarning
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.ImageCopyWarningSpecified) ? cDef_DontShowImageCopyWarning : Local.DontShow.ImageCopyWarning; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.ImageCopyWarning = value;
+                Local.DontShow.ImageCopyWarningSpecified = true;
+            }
+        }
+
+        public static bool DontShowImageCopyWarningRemovable
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.ImageCopyWarningRemovableSpecified) ? cDef_DontShowImageCopyWarningRemovable : Local.DontShow.ImageCopyWarningRemovable; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.ImageCopyWarningRemovable = value;
+                Local.DontShow.ImageCopyWarningRemovableSpecified = true;
+            }
         }
 
         #endregion

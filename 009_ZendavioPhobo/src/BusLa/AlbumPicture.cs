@@ -264,7 +264,45 @@ namespace Zendavio.Phobo.BusLa
 				DoNotifyPropertyChanged("ThumbnailWPF");
 			}
 		}
+
+		// The WinForms lists draw the same thumbnail through GDI+; it is converted once per
+		// thumbnail object.
+		private object fThumbnailSource;
+		private System.Drawing.Image fThumbnail;
+		public System.Drawing.Image Thumbnail
+		{
+			get
+			{
+				BitmapSource lSource = ThumbnailWPF;
+				if (lSource != fThumbnailSource)
+				{
+					fThumbnail = lSource == null ? null : WPFUtils.ConvertToImage(lSource, WPFUtils.enTargetType.Png);
+					fThumbnailSource = lSource;
+				}
+				return fThumbnail;
+			}
+		}
+
+		/// <summary>
+		/// The thumbnail's rectangle fitted into aBounds, turned by Rotation; centred in aBounds
+		/// when aCenter is set.
+		/// </summary>
+		public System.Drawing.Rectangle GetImageRect(System.Drawing.Rectangle aBounds, bool aCenter)
+		{
+			System.Drawing.Image lThumbnail = Thumbnail;
+			double lAspectRatio = (Rotation == enEdRotation.ir90 || Rotation == enEdRotation.ir270) ?
+				(double)lThumbnail.Height / lThumbnail.Width : (double)lThumbnail.Width / lThumbnail.Height;
+			return DrawingUtils.GetFitRectangle(lAspectRatio, aBounds, aCenter);
+		}
+
+		public void DrawThumbnail(System.Drawing.Rectangle aImageRect, System.Drawing.Graphics aGraphics)
+		{
+			EdCommon.DrawImage(Thumbnail, Rotation, aImageRect, aGraphics);
+		}
 		#endregion
+
+		// The pointer is over the picture's tile.
+		public bool Hover;
 
 		public AlbumPicture This { get; private set; }
 

@@ -160,6 +160,35 @@ namespace Zendavio.Phobo.BusLa
       return lPicturesAdded;
     }
 
+    // While updates are disabled, the views refresh once when they are enabled again.
+    private IDisposable[] fDeferredViews;
+
+    public void DisableUpdate()
+    {
+      if (fDeferredViews == null)
+        fDeferredViews = new IDisposable[] { AllPictures.DeferRefresh(), UnplacedPictures.DeferRefresh() };
+    }
+
+    public void EnableUpdate()
+    {
+      if (fDeferredViews != null)
+      {
+        foreach (IDisposable lView in fDeferredViews)
+          lView.Dispose();
+        fDeferredViews = null;
+      }
+    }
+
+    /// <summary>
+    /// A copy of the picture in the same publication, added to the list.
+    /// </summary>
+    public AlbumPicture DuplicateImage(AlbumPicture aAlbumPicture)
+    {
+      AlbumPicture lCopy = AlbumPicture.DuplicateImage(aAlbumPicture.ID);
+      Add(lCopy);
+      return lCopy;
+    }
+
     /// <summary>
     /// The database flag is set first; the picture moves to the deleted list only after the
     /// transaction returns without throwing.

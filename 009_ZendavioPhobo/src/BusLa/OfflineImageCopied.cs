@@ -7,6 +7,9 @@ namespace Zendavio.Phobo.BusLa
     {
         No = 0,
         Removable = 1,
-        FixedDisk = 2
+        FixedDisk = 2,
+        // The later callers' names: copied from a fixed disk (as always), from removable media.
+        IsCopied = FixedDisk,
+        IsCopiedRemovable = Removable
     }
 }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using Zendavio.Controls;
 using System.Windows.Forms;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.PublicationList;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.ToolStripControls;
 using Zendavio.Phobo.Properties;
-using Zendavio.Phobo.AlbumPictureList;
 
 namespace Zendavio.Phobo.AlbumBrowserControls
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Media.Imaging;
 using Zendavio.Common;
-using Zendavio.Common.Windows;
 using Zendavio.Controls;
-using Zendavio.Phobo.AlbumBrowserControls.ItemSources;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
-using Zendavio.Phobo.Data;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.BrimeRel;
 using Zendavio.Phobo.NewPublicationWizardControls;
 using Zendavio.Phobo.Properties;
@@ -21,14 +18,19 @@ using System.Windows.Controls.Primitives;
 using System.Drawing;
 using System.Windows.Interop;
 using WinForms = System.Windows.Forms;
+using Remote = Zendavio.LorsaVan;
 using Zendavio.SQL.Calroren;
 using System.Data.Common;
 using Zendavio.SQL.Module;
-using Zendavio.Phobo.Exceptions;
 using Zendavio.Common.ZLib;
 
 namespace Zendavio.Phobo.AlbumBrowserControls
 {
+	/// <summary>
+	/// Asks the panel's owner to close the panel.
+	/// </summary>
+	public delegate void CloseInfoPanelEvent();
+
 	public partial class wcInfoPanel : UserControl
 	{
 		public CloseInfoPanelEvent OnCloseInfoPanelEvent;
@@ -213,7 +215,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
 			MenuItem lMenu = sender as MenuItem;
 			if (lMenu == null)
 				return;
-			Program.MainForm.SetPublicationVariant(lMenu.Tag as DataProductVariant);
+			Program.MainForm.SetPublicationVariant(lMenu.Tag as BusLa.DataProductVariant);
 		}
 
 		void btnPublished_Checked(object sender, RoutedEventArgs e)

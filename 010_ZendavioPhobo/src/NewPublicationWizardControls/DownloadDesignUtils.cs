@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Zendavio.Common.BusLa;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.BrimeRel;
 using Zendavio.LorsaVan;
 using Zendavio.LorsaVan.PhoboWebService;

@@ -6,8 +6,7 @@ using System.Drawing;
 using Zendavio.Common;
 
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
-using Zendavio.Phobo.CommonControls;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.Properties;
 
 using Zendavio.Controls;

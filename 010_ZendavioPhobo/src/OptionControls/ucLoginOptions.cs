@@ -2,7 +2,7 @@ using System;
 using Zendavio.LorsaVan;
 using System.Windows.Forms;
 using Zendavio.Phobo.Properties;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Controls;
 
 

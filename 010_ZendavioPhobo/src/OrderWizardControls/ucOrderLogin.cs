@@ -4,7 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Zendavio.Controls;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.LorsaVan.PhoboWebService;
 
 namespace Zendavio.Phobo.OrderWizardControls

@@ -7,11 +7,11 @@ using Zendavio.Common.Data;
 using Zendavio.Controls;
 using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo.OrderWizardControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
   /// <summary>
   /// Страница за избор на количество и ваучер при поръчка на вестник или списание.
   /// </summary>

@@ -782,6 +782,27 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap edit_book {
+            get {
+                object obj = ResourceManager.GetObject("edit_book", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap emptyBook {
+            get {
+                object obj = ResourceManager.GetObject("emptyBook", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap fillBook {
+            get {
+                object obj = ResourceManager.GetObject("fillBook", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static string FormAbout_Close {
             get {
                 return ResourceManager.GetString("FormAbout_Close", resourceCulture);
@@ -1006,6 +1027,12 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmMain_CheckingForOrderedPublications {
+            get {
+                return ResourceManager.GetString("frmMain_CheckingForOrderedPublications", resourceCulture);
+            }
+        }
+        
         internal static string frmMain_CheckingForOrders {
             get {
                 return ResourceManager.GetString("frmMain_CheckingForOrders", resourceCulture);
@@ -1021,6 +1048,18 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_CheckingPublicationData {
             get {
                 return ResourceManager.GetString("frmMain_CheckingPublicationData", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_ClosingWarning {
+            get {
+                return ResourceManager.GetString("frmMain_ClosingWarning", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_ClosingWarningOrderedPublications {
+            get {
+                return ResourceManager.GetString("frmMain_ClosingWarningOrderedPublications", resourceCulture);
             }
         }
         
@@ -1045,6 +1084,12 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_DeleteImages_ErrPlaced {
             get {
                 return ResourceManager.GetString("frmMain_DeleteImages_ErrPlaced", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_DisconnectingDatabase {
+            get {
+                return ResourceManager.GetString("frmMain_DisconnectingDatabase", resourceCulture);
             }
         }
         
@@ -1075,6 +1120,48 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_FindMissing_FindSelf {
             get {
                 return ResourceManager.GetString("frmMain_FindMissing_FindSelf", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_GatheringSystemInformation {
+            get {
+                return ResourceManager.GetString("frmMain_GatheringSystemInformation", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_GettingUserIdentity {
+            get {
+                return ResourceManager.GetString("frmMain_GettingUserIdentity", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_IncompleteInitialization {
+            get {
+                return ResourceManager.GetString("frmMain_IncompleteInitialization", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_InitializingBackgroundWorkers {
+            get {
+                return ResourceManager.GetString("frmMain_InitializingBackgroundWorkers", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_InitializingDatabaseAccess {
+            get {
+                return ResourceManager.GetString("frmMain_InitializingDatabaseAccess", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_InitializingProductList {
+            get {
+                return ResourceManager.GetString("frmMain_InitializingProductList", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_InitializingPublictionList {
+            get {
+                return ResourceManager.GetString("frmMain_InitializingPublictionList", resourceCulture);
             }
         }
         
@@ -1114,6 +1201,12 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmMain_LoadingFonts {
+            get {
+                return ResourceManager.GetString("frmMain_LoadingFonts", resourceCulture);
+            }
+        }
+        
         internal static string frmMain_MissingInnerLayout {
             get {
                 return ResourceManager.GetString("frmMain_MissingInnerLayout", resourceCulture);
@@ -1144,6 +1237,12 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmMain_NewFontsInstalled {
+            get {
+                return ResourceManager.GetString("frmMain_NewFontsInstalled", resourceCulture);
+            }
+        }
+        
         internal static string frmMain_NoOrderedPublications {
             get {
                 return ResourceManager.GetString("frmMain_NoOrderedPublications", resourceCulture);
@@ -1171,6 +1270,12 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_ObsoleteClient {
             get {
                 return ResourceManager.GetString("frmMain_ObsoleteClient", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_OpenningDatabase {
+            get {
+                return ResourceManager.GetString("frmMain_OpenningDatabase", resourceCulture);
             }
         }
         
@@ -1264,9 +1369,21 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmMain_Restart {
+            get {
+                return ResourceManager.GetString("frmMain_Restart", resourceCulture);
+            }
+        }
+        
         internal static string frmMain_RotateImages_ErrPlaced {
             get {
                 return ResourceManager.GetString("frmMain_RotateImages_ErrPlaced", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_SavingConfiguration {
+            get {
+                return ResourceManager.GetString("frmMain_SavingConfiguration", resourceCulture);
             }
         }
         
@@ -1291,6 +1408,24 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_SeznamKnih {
             get {
                 return ResourceManager.GetString("frmMain_SeznamKnih", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_StoppingImageCopy {
+            get {
+                return ResourceManager.GetString("frmMain_StoppingImageCopy", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_StoppingImageProcessing {
+            get {
+                return ResourceManager.GetString("frmMain_StoppingImageProcessing", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_StoppingUpload {
+            get {
+                return ResourceManager.GetString("frmMain_StoppingUpload", resourceCulture);
             }
         }
         
@@ -1357,6 +1492,24 @@ namespace Zendavio.Phobo.Properties {
         internal static string frmMain_VariantMenuItem {
             get {
                 return ResourceManager.GetString("frmMain_VariantMenuItem", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_WaitingForImageCopyToStop {
+            get {
+                return ResourceManager.GetString("frmMain_WaitingForImageCopyToStop", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_WaitingForImageProcessingToStop {
+            get {
+                return ResourceManager.GetString("frmMain_WaitingForImageProcessingToStop", resourceCulture);
+            }
+        }
+        
+        internal static string frmMain_WaitingForUploadToStop {
+            get {
+                return ResourceManager.GetString("frmMain_WaitingForUploadToStop", resourceCulture);
             }
         }
         
@@ -1468,9 +1621,44 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap help {
+            get {
+                object obj = ResourceManager.GetObject("help", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap HeySmileTransparent {
             get {
                 object obj = ResourceManager.GetObject("HeySmileTransparent", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap insertImg {
+            get {
+                object obj = ResourceManager.GetObject("insertImg", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap insertLine {
+            get {
+                object obj = ResourceManager.GetObject("insertLine", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap insertRect {
+            get {
+                object obj = ResourceManager.GetObject("insertRect", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap insertTxt {
+            get {
+                object obj = ResourceManager.GetObject("insertTxt", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1513,6 +1701,55 @@ namespace Zendavio.Phobo.Properties {
         internal static System.Drawing.Bitmap lowQuality {
             get {
                 object obj = ResourceManager.GetObject("lowQuality", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_bookEdit {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_bookEdit", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_bookEdit_down {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_bookEdit_down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_bookEdit_hover {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_bookEdit_hover", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_myBooks {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_myBooks", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_myBooks_down {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_myBooks_down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainBar_myBooks_hover {
+            get {
+                object obj = ResourceManager.GetObject("mainBar_myBooks_hover", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap mainToolBar_preview {
+            get {
+                object obj = ResourceManager.GetObject("mainToolBar_preview", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -1568,6 +1805,27 @@ namespace Zendavio.Phobo.Properties {
         internal static string msgMustNamePublication {
             get {
                 return ResourceManager.GetString("msgMustNamePublication", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap new_book {
+            get {
+                object obj = ResourceManager.GetObject("new_book", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap order {
+            get {
+                object obj = ResourceManager.GetObject("order", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap order_4menu {
+            get {
+                object obj = ResourceManager.GetObject("order_4menu", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -2141,6 +2399,20 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap pochlubse {
+            get {
+                object obj = ResourceManager.GetObject("pochlubse", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap preview_4menu {
+            get {
+                object obj = ResourceManager.GetObject("preview_4menu", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap previewbook_bottom {
             get {
                 object obj = ResourceManager.GetObject("previewbook_bottom", resourceCulture);
@@ -2650,6 +2922,30 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string ucEditorOptions_SnappingDefaultOn {
+            get {
+                return ResourceManager.GetString("ucEditorOptions_SnappingDefaultOn", resourceCulture);
+            }
+        }
+        
+        internal static string ucEditorOptions_SnappingInSelectionSpace {
+            get {
+                return ResourceManager.GetString("ucEditorOptions_SnappingInSelectionSpace", resourceCulture);
+            }
+        }
+        
+        internal static string ucEditorOptions_SnappingSensitivity {
+            get {
+                return ResourceManager.GetString("ucEditorOptions_SnappingSensitivity", resourceCulture);
+            }
+        }
+        
+        internal static string ucEditorOptions_SnappingSensitivityAngle {
+            get {
+                return ResourceManager.GetString("ucEditorOptions_SnappingSensitivityAngle", resourceCulture);
+            }
+        }
+        
         internal static string ucFindMissingFiles_MustEnterPath {
             get {
                 return ResourceManager.GetString("ucFindMissingFiles_MustEnterPath", resourceCulture);
@@ -2677,6 +2973,24 @@ namespace Zendavio.Phobo.Properties {
         internal static string ucFindMissingFiles_SelectFolder {
             get {
                 return ResourceManager.GetString("ucFindMissingFiles_SelectFolder", resourceCulture);
+            }
+        }
+        
+        internal static string ucImageOptions_AllwaysCopyImages {
+            get {
+                return ResourceManager.GetString("ucImageOptions_AllwaysCopyImages", resourceCulture);
+            }
+        }
+        
+        internal static string ucImageOptions_ShowImageCopyWarning {
+            get {
+                return ResourceManager.GetString("ucImageOptions_ShowImageCopyWarning", resourceCulture);
+            }
+        }
+        
+        internal static string ucImageOptions_ShowImageCopyWarningRemovable {
+            get {
+                return ResourceManager.GetString("ucImageOptions_ShowImageCopyWarningRemovable", resourceCulture);
             }
         }
         

@@ -34,6 +34,25 @@ namespace Zendavio.Phobo.Serialization {
 		public string PaymuzoUrl;
 		
 		public string PaypalUrl;
+		
+		[System.Xml.Serialization.XmlElementAttribute("PublishedBooksUrl")]
+		public CentralConfigPublishedBooksUrl[] PublishedBooksUrl;
+		
+		public string InstallType;
+	}
+
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+	public class CentralConfigPublishedBooksUrl {
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public string Culture;
+		
+		[System.Xml.Serialization.XmlTextAttribute()]
+		public string Value;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
@@ -300,6 +319,12 @@ namespace Zendavio.Phobo.Serialization {
 		
 		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public bool ImageCopyWarningRemovableSpecified;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public bool ShowPublishWizard;
+		
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool ShowPublishWizardSpecified;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]

@@ -1,4 +1,4 @@
-namespace Zendavio.Calroren
+namespace Zendavio.Phobo
 {
 	partial class frmMain
 	{
@@ -74,9 +74,9 @@ namespace Zendavio.Calroren
 			this.mniPicProperties = new System.Windows.Forms.ToolStripMenuItem();
 			this.tlbMainMenu = new System.Windows.Forms.MenuStrip();
 			this.btnEditBack = new global::RToolStripButton();
-			this.mniBook = new Zendavio.Calroren.ToolStripControls.RToolStripMenuItem();
-			this.mniPhotos = new Zendavio.Calroren.ToolStripControls.RToolStripMenuItem();
-			this.mniEditor = new Zendavio.Calroren.ToolStripControls.RToolStripMenuItem();
+			this.mniBook = new RToolStripMenuItem();
+			this.mniPhotos = new RToolStripMenuItem();
+			this.mniEditor = new RToolStripMenuItem();
 			this.pumEditor = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mniUndo = new System.Windows.Forms.ToolStripMenuItem();
 			this.mniRedo = new System.Windows.Forms.ToolStripMenuItem();
@@ -103,7 +103,7 @@ namespace Zendavio.Calroren
 			this.mniZoomOut = new System.Windows.Forms.ToolStripMenuItem();
 			this.mniSepLockBackground = new System.Windows.Forms.ToolStripSeparator();
 			this.mniLockBackground = new System.Windows.Forms.ToolStripMenuItem();
-			this.mniStudio = new Zendavio.Calroren.ToolStripControls.RToolStripMenuItem();
+			this.mniStudio = new RToolStripMenuItem();
 			this.pumStudio = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mniOptions = new System.Windows.Forms.ToolStripMenuItem();
 			this.mniDesigns = new System.Windows.Forms.ToolStripMenuItem();
@@ -116,7 +116,7 @@ namespace Zendavio.Calroren
 			this.pumOrder = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mniStudioOrder = new System.Windows.Forms.ToolStripMenuItem();
 			this.mniWebOrder = new System.Windows.Forms.ToolStripMenuItem();
-			this.mniHelp = new Zendavio.Calroren.ToolStripControls.RToolStripMenuItem();
+			this.mniHelp = new RToolStripMenuItem();
 			this.mniAbout = new System.Windows.Forms.ToolStripMenuItem();
 			this.tspSeparatorHelp = new global::RToolStripSeparator();
 			this.btnInsert = new global::RToolStripSplitButton();
@@ -179,14 +179,14 @@ namespace Zendavio.Calroren
 			// 
 			// mniNewBook
 			// 
-			this.mniNewBook.Image = global::Zendavio.Calroren.Properties.Resources.new_book;
+			this.mniNewBook.Image = global::Zendavio.Phobo.Properties.Resources.new_book;
 			resources.ApplyResources(this.mniNewBook, "mniNewBook");
 			this.mniNewBook.Name = "mniNewBook";
 			this.mniNewBook.Click += new System.EventHandler(this.mniNewBook_Click);
 			// 
 			// mniEditBook
 			// 
-			this.mniEditBook.Image = global::Zendavio.Calroren.Properties.Resources.edit_book;
+			this.mniEditBook.Image = global::Zendavio.Phobo.Properties.Resources.edit_book;
 			resources.ApplyResources(this.mniEditBook, "mniEditBook");
 			this.mniEditBook.Name = "mniEditBook";
 			this.mniEditBook.Click += new System.EventHandler(this.mniEditBook_Click);
@@ -194,7 +194,7 @@ namespace Zendavio.Calroren
 			// mniInsertPictures
 			// 
 			this.mniInsertPictures.DropDown = this.pumInsertPicture;
-			this.mniInsertPictures.Image = global::Zendavio.Calroren.Properties.Resources.designs;
+			this.mniInsertPictures.Image = global::Zendavio.Phobo.Properties.Resources.designs;
 			resources.ApplyResources(this.mniInsertPictures, "mniInsertPictures");
 			this.mniInsertPictures.Name = "mniInsertPictures";
 			// 
@@ -212,20 +212,20 @@ namespace Zendavio.Calroren
 			// mniInsertPictureFile
 			// 
 			resources.ApplyResources(this.mniInsertPictureFile, "mniInsertPictureFile");
-			this.mniInsertPictureFile.Image = global::Zendavio.Calroren.Properties.Resources.designs;
+			this.mniInsertPictureFile.Image = global::Zendavio.Phobo.Properties.Resources.designs;
 			this.mniInsertPictureFile.Name = "mniInsertPictureFile";
 			this.mniInsertPictureFile.Click += new System.EventHandler(this.mniInsertPictureFile_Click);
 			// 
 			// mniInsertFolder
 			// 
-			this.mniInsertFolder.Image = global::Zendavio.Calroren.Properties.Resources.button_insertDir;
+			this.mniInsertFolder.Image = global::Zendavio.Phobo.Properties.Resources.button_insertDir;
 			resources.ApplyResources(this.mniInsertFolder, "mniInsertFolder");
 			this.mniInsertFolder.Name = "mniInsertFolder";
 			this.mniInsertFolder.Click += new System.EventHandler(this.mniInsertFolder_Click);
 			// 
 			// mniInsertRajce
 			// 
-			this.mniInsertRajce.Image = global::Zendavio.Calroren.Properties.Resources.rajcenet;
+			this.mniInsertRajce.Image = global::Zendavio.Phobo.Properties.Resources.rajcenet;
 			resources.ApplyResources(this.mniInsertRajce, "mniInsertRajce");
 			this.mniInsertRajce.Name = "mniInsertRajce";
 			this.mniInsertRajce.Click += new System.EventHandler(this.mniInsertRajce_Click);
@@ -250,7 +250,7 @@ namespace Zendavio.Calroren
 			// mniPublish
 			// 
 			this.mniPublish.DropDown = this.pumPochlubSe;
-			this.mniPublish.Image = global::Zendavio.Calroren.Properties.Resources.pochlubse;
+			this.mniPublish.Image = global::Zendavio.Phobo.Properties.Resources.pochlubse;
 			resources.ApplyResources(this.mniPublish, "mniPublish");
 			this.mniPublish.Name = "mniPublish";
 			// 
@@ -287,7 +287,7 @@ namespace Zendavio.Calroren
 			// 
 			this.btnPochlubSe.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
 			this.btnPochlubSe.DropDown = this.pumPochlubSe;
-			this.btnPochlubSe.Image = global::Zendavio.Calroren.Properties.Resources.pochlubse;
+			this.btnPochlubSe.Image = global::Zendavio.Phobo.Properties.Resources.pochlubse;
 			resources.ApplyResources(this.btnPochlubSe, "btnPochlubSe");
 			this.btnPochlubSe.LocationOffset = new System.Drawing.Point(0, 0);
 			this.btnPochlubSe.Margin = new System.Windows.Forms.Padding(0, 1, 8, 0);
@@ -298,7 +298,7 @@ namespace Zendavio.Calroren
 			// 
 			// mniOrder
 			// 
-			this.mniOrder.Image = global::Zendavio.Calroren.Properties.Resources.order_4menu;
+			this.mniOrder.Image = global::Zendavio.Phobo.Properties.Resources.order_4menu;
 			resources.ApplyResources(this.mniOrder, "mniOrder");
 			this.mniOrder.Name = "mniOrder";
 			this.mniOrder.Click += new System.EventHandler(this.mniOrder_Click);
@@ -310,14 +310,14 @@ namespace Zendavio.Calroren
 			// 
 			// mniAutoFlow
 			// 
-			this.mniAutoFlow.Image = global::Zendavio.Calroren.Properties.Resources.fillBook;
+			this.mniAutoFlow.Image = global::Zendavio.Phobo.Properties.Resources.fillBook;
 			resources.ApplyResources(this.mniAutoFlow, "mniAutoFlow");
 			this.mniAutoFlow.Name = "mniAutoFlow";
 			this.mniAutoFlow.Click += new System.EventHandler(this.mniAutoFlow_Click);
 			// 
 			// mniUnplaceAll
 			// 
-			this.mniUnplaceAll.Image = global::Zendavio.Calroren.Properties.Resources.emptyBook;
+			this.mniUnplaceAll.Image = global::Zendavio.Phobo.Properties.Resources.emptyBook;
 			resources.ApplyResources(this.mniUnplaceAll, "mniUnplaceAll");
 			this.mniUnplaceAll.Name = "mniUnplaceAll";
 			this.mniUnplaceAll.Click += new System.EventHandler(this.mniUnplaceAll_Click);
@@ -391,7 +391,7 @@ namespace Zendavio.Calroren
 			// 
 			// mniShowPreview
 			// 
-			this.mniShowPreview.Image = global::Zendavio.Calroren.Properties.Resources.preview_4menu;
+			this.mniShowPreview.Image = global::Zendavio.Phobo.Properties.Resources.preview_4menu;
 			resources.ApplyResources(this.mniShowPreview, "mniShowPreview");
 			this.mniShowPreview.Name = "mniShowPreview";
 			this.mniShowPreview.Click += new System.EventHandler(this.mniShowPreview_Click);
@@ -410,7 +410,7 @@ namespace Zendavio.Calroren
 			// btnInsertPictures
 			// 
 			this.btnInsertPictures.DropDown = this.pumInsertPicture;
-			this.btnInsertPictures.Image = global::Zendavio.Calroren.Properties.Resources.designs;
+			this.btnInsertPictures.Image = global::Zendavio.Phobo.Properties.Resources.designs;
 			resources.ApplyResources(this.btnInsertPictures, "btnInsertPictures");
 			this.btnInsertPictures.LocationOffset = new System.Drawing.Point(0, 0);
 			this.btnInsertPictures.Margin = new System.Windows.Forms.Padding(0, 1, 8, 0);
@@ -535,10 +535,10 @@ namespace Zendavio.Calroren
 			// 
 			// btnEditBack
 			// 
-			this.btnEditBack.Image = global::Zendavio.Calroren.Properties.Resources.mainBar_bookEdit;
+			this.btnEditBack.Image = global::Zendavio.Phobo.Properties.Resources.mainBar_bookEdit;
 			resources.ApplyResources(this.btnEditBack, "btnEditBack");
-			this.btnEditBack.ImageHot = global::Zendavio.Calroren.Properties.Resources.mainBar_bookEdit_hover;
-			this.btnEditBack.ImagePressed = global::Zendavio.Calroren.Properties.Resources.mainBar_bookEdit_down;
+			this.btnEditBack.ImageHot = global::Zendavio.Phobo.Properties.Resources.mainBar_bookEdit_hover;
+			this.btnEditBack.ImagePressed = global::Zendavio.Phobo.Properties.Resources.mainBar_bookEdit_down;
 			this.btnEditBack.Margin = new System.Windows.Forms.Padding(0, 1, 30, 0);
 			this.btnEditBack.Name = "btnEditBack";
 			this.btnEditBack.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
@@ -634,28 +634,28 @@ namespace Zendavio.Calroren
 			// 
 			// mniInsertText
 			// 
-			this.mniInsertText.Image = global::Zendavio.Calroren.Properties.Resources.insertTxt;
+			this.mniInsertText.Image = global::Zendavio.Phobo.Properties.Resources.insertTxt;
 			resources.ApplyResources(this.mniInsertText, "mniInsertText");
 			this.mniInsertText.Name = "mniInsertText";
 			this.mniInsertText.Click += new System.EventHandler(this.mniInsertText_Click);
 			// 
 			// mniInsertPicture
 			// 
-			this.mniInsertPicture.Image = global::Zendavio.Calroren.Properties.Resources.insertImg;
+			this.mniInsertPicture.Image = global::Zendavio.Phobo.Properties.Resources.insertImg;
 			resources.ApplyResources(this.mniInsertPicture, "mniInsertPicture");
 			this.mniInsertPicture.Name = "mniInsertPicture";
 			this.mniInsertPicture.Click += new System.EventHandler(this.mniInsertPicture_Click);
 			// 
 			// mniInsertRectangle
 			// 
-			this.mniInsertRectangle.Image = global::Zendavio.Calroren.Properties.Resources.insertRect;
+			this.mniInsertRectangle.Image = global::Zendavio.Phobo.Properties.Resources.insertRect;
 			resources.ApplyResources(this.mniInsertRectangle, "mniInsertRectangle");
 			this.mniInsertRectangle.Name = "mniInsertRectangle";
 			this.mniInsertRectangle.Click += new System.EventHandler(this.mniInsertRect_Click);
 			// 
 			// mniInsertLine
 			// 
-			this.mniInsertLine.Image = global::Zendavio.Calroren.Properties.Resources.insertLine;
+			this.mniInsertLine.Image = global::Zendavio.Phobo.Properties.Resources.insertLine;
 			resources.ApplyResources(this.mniInsertLine, "mniInsertLine");
 			this.mniInsertLine.Name = "mniInsertLine";
 			this.mniInsertLine.Click += new System.EventHandler(this.mniInsertLine_Click);
@@ -805,7 +805,7 @@ namespace Zendavio.Calroren
 			// 
 			// btnNewBook
 			// 
-			this.btnNewBook.Image = global::Zendavio.Calroren.Properties.Resources.new_book;
+			this.btnNewBook.Image = global::Zendavio.Phobo.Properties.Resources.new_book;
 			resources.ApplyResources(this.btnNewBook, "btnNewBook");
 			this.btnNewBook.Margin = new System.Windows.Forms.Padding(0, 1, 8, 0);
 			this.btnNewBook.Name = "btnNewBook";
@@ -814,7 +814,7 @@ namespace Zendavio.Calroren
 			// 
 			// btnPreview
 			// 
-			this.btnPreview.Image = global::Zendavio.Calroren.Properties.Resources.mainToolBar_preview;
+			this.btnPreview.Image = global::Zendavio.Phobo.Properties.Resources.mainToolBar_preview;
 			resources.ApplyResources(this.btnPreview, "btnPreview");
 			this.btnPreview.Margin = new System.Windows.Forms.Padding(0, 1, 8, 0);
 			this.btnPreview.Name = "btnPreview";
@@ -824,7 +824,7 @@ namespace Zendavio.Calroren
 			// btnOrder
 			// 
 			this.btnOrder.DropDown = this.pumOrder;
-			this.btnOrder.Image = global::Zendavio.Calroren.Properties.Resources.order;
+			this.btnOrder.Image = global::Zendavio.Phobo.Properties.Resources.order;
 			resources.ApplyResources(this.btnOrder, "btnOrder");
 			this.btnOrder.LocationOffset = new System.Drawing.Point(0, 0);
 			this.btnOrder.Margin = new System.Windows.Forms.Padding(0, 1, 8, 0);
@@ -844,13 +844,13 @@ namespace Zendavio.Calroren
 			// mniStudioOrder
 			// 
 			resources.ApplyResources(this.mniStudioOrder, "mniStudioOrder");
-			this.mniStudioOrder.Image = global::Zendavio.Calroren.Properties.Resources.order_4menu;
+			this.mniStudioOrder.Image = global::Zendavio.Phobo.Properties.Resources.order_4menu;
 			this.mniStudioOrder.Name = "mniStudioOrder";
 			this.mniStudioOrder.Click += new System.EventHandler(this.mniStudioOrder_Click);
 			// 
 			// mniWebOrder
 			// 
-			this.mniWebOrder.Image = global::Zendavio.Calroren.Properties.Resources.webOrder;
+			this.mniWebOrder.Image = global::Zendavio.Phobo.Properties.Resources.webOrder;
 			resources.ApplyResources(this.mniWebOrder, "mniWebOrder");
 			this.mniWebOrder.Name = "mniWebOrder";
 			this.mniWebOrder.Click += new System.EventHandler(this.mniWebOrder_Click);
@@ -861,7 +861,7 @@ namespace Zendavio.Calroren
 			this.mniHelp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			this.mniHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.mniAbout});
-			this.mniHelp.Image = global::Zendavio.Calroren.Properties.Resources.help;
+			this.mniHelp.Image = global::Zendavio.Phobo.Properties.Resources.help;
 			resources.ApplyResources(this.mniHelp, "mniHelp");
 			this.mniHelp.LocationOffset = new System.Drawing.Point(0, 0);
 			this.mniHelp.Margin = new System.Windows.Forms.Padding(0, 1, 16, 0);
@@ -928,11 +928,11 @@ namespace Zendavio.Calroren
 		private System.Windows.Forms.OpenFileDialog dlgOpenFile;
 		private System.Windows.Forms.FolderBrowserDialog dlgFolderBrowser;
 		private System.Windows.Forms.MenuStrip tlbMainMenu;
-		private Zendavio.Calroren.ToolStripControls.RToolStripMenuItem mniBook;
-		private Zendavio.Calroren.ToolStripControls.RToolStripMenuItem mniPhotos;
+		private RToolStripMenuItem mniBook;
+		private RToolStripMenuItem mniPhotos;
 		private global::RToolStripButton btnNewBook;
 		private global::RToolStripSplitButton btnOrder;
-		private Zendavio.Calroren.ToolStripControls.RToolStripMenuItem mniHelp;
+		private RToolStripMenuItem mniHelp;
 		private System.Windows.Forms.ToolStripMenuItem mniAbout;
 		private global::RToolStripSeparator tspSeparatorHelp;
 		private System.Windows.Forms.ToolStripMenuItem mniEditBook;
@@ -962,8 +962,8 @@ namespace Zendavio.Calroren
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
 		private System.Windows.Forms.ToolStripMenuItem mniPicProperties;
 		public System.Windows.Forms.ContextMenuStrip pumPicture;
-		private Zendavio.Calroren.ToolStripControls.RToolStripMenuItem mniEditor;
-		private Zendavio.Calroren.ToolStripControls.RToolStripMenuItem mniStudio;
+		private RToolStripMenuItem mniEditor;
+		private RToolStripMenuItem mniStudio;
 		private System.Windows.Forms.ContextMenuStrip pumEditor;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
 		private System.Windows.Forms.ToolStripMenuItem mniFirst;

@@ -8,33 +8,32 @@ using Zendavio.Common.Data;
 using Zendavio.Common.WPF;
 using System.ComponentModel;
 using System.Threading;
-using Zendavio.Calroren.Properties;
-using Zendavio.Calroren.Config;
-using Zendavio.Calroren.BusLa;
-using Zendavio.LorsaVan.CalrorenWebService;
+using Zendavio.Phobo.Properties;
+using ApplicationConfig = Zendavio.Phobo.Config;
+using Zendavio.Phobo.BusLa;
+using Zendavio.LorsaVan.PhoboWebService;
 using Zendavio.BrimeRel;
-using Zendavio.Calroren.PublicationEditorControls;
-using Zendavio.Calroren.AlbumBrowserControls;
+using Zendavio.Phobo.PublicationEditorControls;
+using Zendavio.Phobo.AlbumBrowserControls;
 using Zendavio.Windows.Forms;
 using Zendavio.Windows.Forms.Data;
 using Zendavio.Controls;
+using RListView = Zendavio.Controls.RListView;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Drawing;
 using System.IO;
-using Zendavio.Common.Obsolete;
 using System.Collections.ObjectModel;
 using Zendavio.Common.BusLa;
-using Zendavio.Calroren.WebGalleryWizardControls;
+using Zendavio.Phobo.WebGalleryWizardControls;
 using Zendavio.Controls.Properties;
 using Zendavio.Common.ZLib;
-using Zendavio.BrimeRel.ObjectDefs;
-using Zendavio.Calroren.NewPublicationWizardControls;
+using Zendavio.Phobo.NewPublicationWizardControls;
 
 #endregion using
 
-namespace Zendavio.Calroren
+namespace Zendavio.Phobo
 {
 	public partial class frmMain : frmCommon, ISupportInitialize, IWindowOwner
 	{
@@ -106,8 +105,8 @@ namespace Zendavio.Calroren
 
 			this.BackColor = ApplicationConfig.cBackgroundColor;
 
-			ImageProcessing.TaskCreationFinished += new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
-			ImageProcessing.ProcessingStarted += new EventHandler(ImageProcessing_ProcessingStarted);
+			BusLa.ImageProcessing.TaskCreationFinished += new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
+			BusLa.ImageProcessing.ProcessingStarted += new EventHandler(ImageProcessing_ProcessingStarted);
 
 			mniBook.DropDown = pumBook;
 			mniPhotos.DropDown = pumPicture;
@@ -218,7 +217,8 @@ namespace Zendavio.Calroren
 							Zendavio.Controls.Properties.Resources.rsMessageBoxInformation,
 							Properties.Resources.frmMain_Restart,
 							System.Windows.MessageBoxButton.YesNo,
-							System.Windows.MessageBoxImage.Asterisk
+							System.Windows.MessageBoxImage.Asterisk,
+							WPFMessageBoxDefaultButton.Button1
 							);
 						if (lResult == System.Windows.MessageBoxResult.Yes)
 						{
@@ -435,14 +435,14 @@ namespace Zendavio.Calroren
 				return;
 			}
 
-			SetPublicationVariant(lMenuItem.Tag as DataProductVariant);
+			SetPublicationVariant(lMenuItem.Tag as BusLa.DataProductVariant);
 		}
 
 		/// <summary>
 		/// Reads fucoAlbumBrowser without a null check, so callers must make sure the browser
 		/// exists; the click handler does. A null variant or no current publication does nothing.
 		/// </summary>
-		public void SetPublicationVariant(DataProductVariant aVariant)
+		public void SetPublicationVariant(BusLa.DataProductVariant aVariant)
 		{
 			if (aVariant == null)
 			{
@@ -472,7 +472,7 @@ namespace Zendavio.Calroren
 			// warned, and the method returns before asking for confirmation.
 			if (inner == null)
 			{
-				MessageBox.Show(Program.MainForm, Zendavio.Calroren.Properties.Resources.frmMain_MissingInnerLayout, Zendavio.Controls.Properties.Resources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(Program.MainForm, Zendavio.Phobo.Properties.Resources.frmMain_MissingInnerLayout, Zendavio.Controls.Properties.Resources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
 
@@ -495,7 +495,7 @@ namespace Zendavio.Calroren
 			Cursor.Current = Cursors.WaitCursor;
 			try
 			{
-				Calroren.BusLa.OfflineImageCopied lResult = Calroren.BusLa.ImageProcessing.ProcessNewInsertedImages(aFiles, aPublication.ID);
+				BusLa.OfflineImageCopied lResult = BusLa.ImageProcessing.ProcessNewInsertedImages(aFiles, aPublication.ID);
 
 				ShowInsertedImages(aPublication);
 
@@ -538,12 +538,12 @@ namespace Zendavio.Calroren
 
 		void ImageProcessing_ProcessingStarted(object sender, EventArgs e)
 		{
-			ShowImageProcessingProgress(Calroren.BusLa.ImageProcessing.RemainingCount());
+			ShowImageProcessingProgress(BusLa.ImageProcessing.RemainingCount());
 		}
 
 		void ImageProcessing_TaskCreationFinished(object sender, ImageProcessingTaskFinishedArgs e)
 		{
-			ShowImageProcessingProgress(Calroren.BusLa.ImageProcessing.RemainingCount());
+			ShowImageProcessingProgress(BusLa.ImageProcessing.RemainingCount());
 
 			// The event carries only the OfflineImage id, so the owning publication and picture
 			// ids are looked up here. If no row is found, lpubID stays null and the handler stops.
@@ -721,7 +721,7 @@ namespace Zendavio.Calroren
 
 					aWorker.ReportProgress(0, Properties.Resources.frmMain_InitializingBackgroundWorkers);
 					Program.ThumbThread = new ThreadProcessingThumb(DatabaseAccess.GetConnectionParams("ThumbThread"), lSyncContext);
-					Program.CopyThread = new ThreadProcessingCopy(DatabaseAccess.GetConnectionParams("CopyThread"));
+					Program.CopyThread = new BusLa.ThreadProcessingCopy(DatabaseAccess.GetConnectionParams("CopyThread"));
 
 					// Set only as the last startup step. It is written inside the startup worker
 					// and read on the UI thread by CanHotKey, hence volatile. Until it is true
@@ -807,7 +807,7 @@ namespace Zendavio.Calroren
 
 					// Unsubscribed before the background jobs are stopped, so finished thumbnail
 					// tasks no longer reach this form's views.
-					ImageProcessing.TaskCreationFinished -= new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
+					BusLa.ImageProcessing.TaskCreationFinished -= new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
 
 					aWorker.ReportProgress(0, Properties.Resources.frmMain_StoppingUpload);
 					// All three background jobs are told to stop first and only then awaited, so
@@ -1210,7 +1210,7 @@ namespace Zendavio.Calroren
 				Collection<AlbumPicture> lPictures = CallaViaUtilities.GetSelectedPictures(aListView);
 				if (lPictures.Count > 0)
 				{
-					if (lPictures[0].IsPlaced() && lPictures[0].State == enOfflineImageState.Insufficient)
+					if (lPictures[0].IsPlaced && lPictures[0].State == enOfflineImageState.Insufficient)
 					{
 						return true;
 					}
@@ -1244,7 +1244,7 @@ namespace Zendavio.Calroren
 			{
 				RListViewItem lItem = aListView.Items[aListView.SelectedIndices[0]] as RListViewItem;
 				AlbumPicture lAlbumPicture = lItem.Data as AlbumPicture;
-				return lAlbumPicture != null && lAlbumPicture.IsPlaced();
+				return lAlbumPicture != null && lAlbumPicture.IsPlaced;
 			}
 			return false;
 		}
@@ -1490,7 +1490,7 @@ namespace Zendavio.Calroren
 				}
 				SynchronizationContext lSyncContext = SynchronizationContext.Current;
 				using (WebServiceDBDelegateWorker lValidationWorker = new WebServiceDBDelegateWorker(
-						delegate(WebServiceDBDelegateWorker aWorker, CalrorenWebServiceSoapClient aWebService)
+						delegate(WebServiceDBDelegateWorker aWorker, PhoboWebServiceSoapClient aWebService)
 						{
 							aWebService.ValidatePublication(fucoAlbumBrowser.CurrentPublication.ID, -1, -1);
 
@@ -2259,7 +2259,7 @@ namespace Zendavio.Calroren
 
 						if (lNewPub.PictureFiles.Count > 0)
 						{
-							lCopiedResult = ImageProcessing.ProcessNewInsertedImages((string[])lNewPub.PictureFiles.ToArray(typeof(string)), lNewPub.Publication.ID);
+							lCopiedResult = BusLa.ImageProcessing.ProcessNewInsertedImages((string[])lNewPub.PictureFiles.ToArray(typeof(string)), lNewPub.Publication.ID);
 						}
 
 						// reset to album screen
@@ -2299,7 +2299,7 @@ namespace Zendavio.Calroren
 			aPublication.BeginEdit();
 			try
 			{
-				if (frmCommonWizard.ShowDialog(typeof(frmPublicationRename), new List<Type>(new Type[] { typeof(Zendavio.Calroren.NewPublicationWizardControls.ucPublicationNameEditor) }), aPublication) == DialogResult.OK)
+				if (frmCommonWizard.ShowDialog(typeof(frmPublicationRename), new List<Type>(new Type[] { typeof(Zendavio.Phobo.NewPublicationWizardControls.ucPublicationNameEditor) }), aPublication) == DialogResult.OK)
 				{
 					aPublication.UpdatePublicationName();
 					aPublication.EndEdit();
@@ -2352,7 +2352,7 @@ namespace Zendavio.Calroren
 			// One placed picture blocks the whole batch, so nothing is rotated.
 			foreach (AlbumPicture lImage in aImages)
 			{
-				if (lImage.IsPlaced())
+				if (lImage.IsPlaced)
 				{
 					MessageBox.Show(Program.MainForm, Properties.Resources.frmMain_RotateImages_ErrPlaced, Zendavio.Controls.Properties.Resources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
@@ -2388,7 +2388,7 @@ namespace Zendavio.Calroren
 			}
 			foreach (AlbumPicture lImage in aImages)
 			{
-				if (lImage.IsPlaced())
+				if (lImage.IsPlaced)
 				{
 					MessageBox.Show(Program.MainForm, Properties.Resources.frmMain_DeleteImages_ErrPlaced, Zendavio.Controls.Properties.Resources.rsMessageBoxWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
@@ -2413,7 +2413,7 @@ namespace Zendavio.Calroren
 				aPublication.AlbumPictures.EnableUpdate();
 			}
 			// The processing count is refreshed once the deletion is done.
-			ShowImageProcessingProgress(Calroren.BusLa.ImageProcessing.RemainingCount());
+			ShowImageProcessingProgress(BusLa.ImageProcessing.RemainingCount());
 		}
 
 		public void DuplicateImages(Publication aPublication, Collection<AlbumPicture> aImages)
@@ -2769,7 +2769,7 @@ namespace Zendavio.Calroren
 
 		public void ShowInBook(AlbumPicture aPicture)
 		{
-			if (!aPicture.IsPlaced())
+			if (!aPicture.IsPlaced)
 			{
 				return;
 			}
@@ -2813,7 +2813,7 @@ namespace Zendavio.Calroren
 					case DialogResult.Cancel:
 						return;
 					case DialogResult.No:
-						ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
+						BusLa.ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
 						return;
 				}
 			}
@@ -2845,7 +2845,7 @@ namespace Zendavio.Calroren
 				Zendavio.Common.Data.DBClient.ThreadDBClient.Query.Parameters.Add("picID", aPicture.PicID);
 				Zendavio.Common.Data.DBClient.ThreadDBClient.Query.Parameters.Add("oimFileName", lDialog.FileName);
 				Zendavio.Common.Data.DBClient.ThreadDBClient.Query.Execute();
-				ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
+				BusLa.ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
 			}
 			finally
 			{
@@ -2925,7 +2925,7 @@ namespace Zendavio.Calroren
 		{
 			if (CanCheckPublicationThumbs())
 			{
-				ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
+				BusLa.ImageProcessing.AddPublicationToCheck(fucoAlbumBrowser.CurrentPublication.ID);
 			}
 		}
 
@@ -2967,7 +2967,7 @@ namespace Zendavio.Calroren
 
 		System.Windows.Rect IWindowOwner.Bounds
 		{
-			get { return Bounds.ToRect(); }
+			get { return DesignerWPFUtils.ToRect(Bounds); }
 		}
 
 		#endregion

@@ -43,6 +43,17 @@ namespace Zendavio.SQL.Calroren
 	}
 
 	/// <summary>
+	/// The web service's answer to a basket: 0 when it was created, 1 when it stands as it was;
+	/// any other code is an error, whose text ModuleResources gives.
+	/// </summary>
+	[ModuleType("Phobo")]
+	public enum enCreateBasketErrorState
+	{
+		cbsOK = 0,
+		cbsDoNotRecalculate = 1
+	}
+
+	/// <summary>
 	/// Import, Copying and Checking are the states a new picture starts in (temporary folder,
 	/// removable media, linked file); Copied and Checking wait for thumbnails. NoCachedCopy and
 	/// NoThumbs are never stored: StateRemainingCount counts the pictures waiting for a copy or for
