@@ -1456,9 +1456,81 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string frmPublicationDesign_Title {
+            get {
+                return ResourceManager.GetString("frmPublicationDesign_Title", resourceCulture);
+            }
+        }
+        
+        internal static string frmPublicationProduct_Title {
+            get {
+                return ResourceManager.GetString("frmPublicationProduct_Title", resourceCulture);
+            }
+        }
+        
         internal static string frmSelectPageTemplate_more {
             get {
                 return ResourceManager.GetString("frmSelectPageTemplate_more", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Cancel {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Cancel", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Description {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Description", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Email {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Email", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Info {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Info", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Send {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Send", resourceCulture);
+            }
+        }
+        
+        internal static string frmSendExceptionInfo_Title {
+            get {
+                return ResourceManager.GetString("frmSendExceptionInfo_Title", resourceCulture);
+            }
+        }
+        
+        internal static string frmSyncPublications_Title {
+            get {
+                return ResourceManager.GetString("frmSyncPublications_Title", resourceCulture);
+            }
+        }
+        
+        internal static string frmUploadProgress_Publication {
+            get {
+                return ResourceManager.GetString("frmUploadProgress_Publication", resourceCulture);
+            }
+        }
+        
+        internal static string frmUploadProgress_Transfer {
+            get {
+                return ResourceManager.GetString("frmUploadProgress_Transfer", resourceCulture);
+            }
+        }
+        
+        internal static string frmWebOrder_Title {
+            get {
+                return ResourceManager.GetString("frmWebOrder_Title", resourceCulture);
             }
         }
         
@@ -2884,6 +2956,24 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string ucSelectCoverType_msgMustSelectCoverType {
+            get {
+                return ResourceManager.GetString("ucSelectCoverType_msgMustSelectCoverType", resourceCulture);
+            }
+        }
+        
+        internal static string ucSelectCoverType_PageDescription {
+            get {
+                return ResourceManager.GetString("ucSelectCoverType_PageDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ucSelectCoverType_PageName {
+            get {
+                return ResourceManager.GetString("ucSelectCoverType_PageName", resourceCulture);
+            }
+        }
+        
         internal static string ucSelectDesign_DesignsToDownload {
             get {
                 return ResourceManager.GetString("ucSelectDesign_DesignsToDownload", resourceCulture);
@@ -2920,9 +3010,27 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string ucSelectProductSize_msgMustSelectSize {
+            get {
+                return ResourceManager.GetString("ucSelectProductSize_msgMustSelectSize", resourceCulture);
+            }
+        }
+        
         internal static string ucSelectProductSize_NoVariant {
             get {
                 return ResourceManager.GetString("ucSelectProductSize_NoVariant", resourceCulture);
+            }
+        }
+        
+        internal static string ucSelectProductSize_PageDescription {
+            get {
+                return ResourceManager.GetString("ucSelectProductSize_PageDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ucSelectProductSize_PageName {
+            get {
+                return ResourceManager.GetString("ucSelectProductSize_PageName", resourceCulture);
             }
         }
         
