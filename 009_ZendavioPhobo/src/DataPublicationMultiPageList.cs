@@ -144,6 +144,20 @@ namespace Zendavio.Phobo
         /// <summary>
         /// Returns null when no spread has that index.
         /// </summary>
+        /// <summary>
+        /// Index of the last spread, 0 for an empty list.
+        /// </summary>
+        public int MaxMultipageIndex()
+        {
+            int lResult = 0;
+            foreach (DataPublicationMultiPage lMultiPage in this)
+            {
+                if (lMultiPage.MultipageIndex > lResult)
+                    lResult = lMultiPage.MultipageIndex;
+            }
+            return lResult;
+        }
+
         public DataPublicationMultiPage GetByMultipageIndex(int aMultipageIndex)
         {
             DataPublicationMultiPage lMPage = null;

@@ -10,6 +10,7 @@ using Zendavio.Phobo.NewPublicationWizardControls;
 using Zendavio.Phobo.OrderWizardControls;
 using Zendavio.Phobo.Properties;
 using Zendavio.LorsaVan;
+using Remote = Zendavio.LorsaVan;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo

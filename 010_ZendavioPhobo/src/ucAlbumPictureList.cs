@@ -12,6 +12,7 @@ using Zendavio.Common;
 using Zendavio.Common.BusLa;
 using Zendavio.Common.Data;
 using Zendavio.Controls;
+using Zendavio.Controls.SwfDragDropLib;
 using Zendavio.Phobo.BusLa;
 using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.AlbumBrowserControls;

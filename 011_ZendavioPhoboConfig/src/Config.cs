@@ -629,6 +629,42 @@ namespace Zendavio.Phobo
             }
         }
 
+        public static string WPFFontsXmlFileName
+        {
+            get { return Path.Combine(rootConfigutationDirectoryName, "WPFFonts.xml"); }
+        }
+
+        public static string WPFFontsLogFileName
+        {
+            get { return Path.Combine(rootConfigutationDirectoryName, "WPFFonts.log"); }
+        }
+
+        public static string WPFFontsExeFileName
+        {
+            get { return Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "WPFFonts.exe"); }
+        }
+
+        public static string Central_DesignsUrl
+        {
+            get
+            {
+                string defaultUrl = Central.DesignsUrl[0].Value;
+                foreach (CentralConfigDesignsUrl url in Central.DesignsUrl)
+                {
+                    if (url.Culture == CultureInfo.CurrentUICulture.Name)
+                    {
+                        return url.Value;
+                    }
+                    else if (url.Culture == Central.ClientConfig.DefaultLanguage)
+                    {
+                        defaultUrl = url.Value;
+                    }
+                }
+                return defaultUrl;
+            }
+
+        }
+
         #endregion
 
         #region LocalConfig: Editor settings

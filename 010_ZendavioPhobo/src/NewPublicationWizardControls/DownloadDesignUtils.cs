@@ -31,7 +31,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
     /// <returns>True if the design is available, else false</returns>
     public static bool CheckSize(Product aProduct, int? aTheID, int aPageCount)
     {
-      DataProductVariants ProductVariants = new DataProductVariants();
+      BusLa.DataProductVariants ProductVariants = new BusLa.DataProductVariants();
       ProductVariants.ReRead(aProduct.ID);
       // -1 means the product has no variant with this page count, so no design check is done.
       if (ProductVariants.GetIndexByPageCount(aPageCount) != -1)
@@ -413,11 +413,17 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 
       // Takes the current synchronization context so the worker can report back on the UI thread
       // it was created from.
-      DesignsUpdateWorker UpdateWorker = new DesignsUpdateWorker(aDesignsToDownload.ToArray(), System.Threading.SynchronizationContext.Current);
+      DesignsUpdateWorker UpdateWorker = new DesignsUpdateWorker(aDesignsToDownload.ToArray(), new List<RequiredFontDownloadInfo>(), System.Threading.SynchronizationContext.Current);
 
       return frmProgress.ShowProgress(Resources.frmMain_DownloadingAndInstallingDesigns, UpdateWorker);
     }
   }
+
+  /// <summary>
+  /// How the wait for the design fonts ended (frmProgressDesignFonts): no fonts were missing, all
+  /// were installed, or the user went on without them.
+  /// </summary>
+  public enum ProgressDesignFontsResult { NoFonts, FontsOK, Cancel }
 
   public class DesignFontsEventArgs : EventArgs
   {

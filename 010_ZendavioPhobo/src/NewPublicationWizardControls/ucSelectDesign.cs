@@ -63,7 +63,7 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 			// Columns may not exist yet when the binding context first changes.
 			if (livDesigns.Columns.Count > 0)
 			{
-				livDesigns.Columns[0].Renderer = new RendererDesignTile();
+				((RListViewColumnHeader)livDesigns.Columns[0]).Renderer = new RendererDesignTile();
 			}
 		}
 		public override void SetPageData()

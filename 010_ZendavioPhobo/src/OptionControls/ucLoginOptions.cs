@@ -81,7 +81,7 @@ namespace Zendavio.Phobo.OptionControls
       // applied. Only a non-null result shows the success message.
       string vPassword = edtPassword.Text;
       string vLogin = edtLogin.Text;
-      PhoboWebService.LoginInfo vLoginInfo = CallaViaUtilities.CheckCredentials(
+      Zendavio.LorsaVan.PhoboWebService.LoginInfo vLoginInfo = CallaViaUtilities.CheckCredentials(
         vLogin,
         vPassword,
         null);

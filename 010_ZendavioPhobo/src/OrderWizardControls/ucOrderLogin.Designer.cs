@@ -96,9 +96,9 @@ namespace Zendavio.Phobo.OrderWizardControls
 			// 
 			// bvlLogin
 			// 
-			this.bvlLogin.BevelStyle = Controls.BevelStyle.Lowered;
-			this.bvlLogin.BevelType = Controls.BevelType.Framed;
-			this.bvlLogin.Fade = Controls.FadeType.Both;
+			this.bvlLogin.BevelStyle = Zendavio.Controls.BevelStyle.Lowered;
+			this.bvlLogin.BevelType = Zendavio.Controls.BevelType.Framed;
+			this.bvlLogin.Fade = Zendavio.Controls.FadeType.Both;
 			this.bvlLogin.HighlightColor = System.Drawing.Color.FromArgb(((int)(((byte)(254)))), ((int)(((byte)(254)))), ((int)(((byte)(254)))));
 			resources.ApplyResources(this.bvlLogin, "bvlLogin");
 			this.bvlLogin.Name = "bvlLogin";

@@ -290,7 +290,7 @@ namespace Zendavio.Phobo.OrderWizardControls
       using (WebServiceDBDelegateWorker lWorker = new WebServiceDBDelegateWorker(delegate(WebServiceDBDelegateWorker aWorker, PhoboWebServiceSoapClient aWebService)
       {
         fVoucherInfo = aWebService.GetVoucherInfo(aVoucher, fOrderInfo.SubID, fOrderInfo.OfiID, fOrderInfo.Publication.ProID.Value,
-          fOrderInfo.Publication.PvaID.Value, fOrderInfo.RealizationDate, fOrderInfo.OrdID);
+          fOrderInfo.Publication.PvaID.Value, fOrderInfo.RealizationDate, fOrderInfo.CrcID, fOrderInfo.OrdID);
         // A null reply is stored as status -7, which ShowVoucherError reports as voucher not
         // found.
         if (fVoucherInfo == null)

@@ -39,6 +39,25 @@ namespace Zendavio.Phobo.Serialization {
 		public CentralConfigPublishedBooksUrl[] PublishedBooksUrl;
 		
 		public string InstallType;
+		
+		[System.Xml.Serialization.XmlElementAttribute("DesignsUrl")]
+		public CentralConfigDesignsUrl[] DesignsUrl;
+		
+		public string PriceListUrl;
+	}
+
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]
+	[System.SerializableAttribute()]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+	public class CentralConfigDesignsUrl {
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public string Culture;
+		
+		[System.Xml.Serialization.XmlTextAttribute()]
+		public string Value;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]

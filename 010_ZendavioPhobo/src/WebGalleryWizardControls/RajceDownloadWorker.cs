@@ -141,7 +141,7 @@ namespace Zendavio.Phobo.WebGalleryWizardControls
                         fSyncContext.Send(
                             lState =>
                             {
-                                ImageProcessing.ProcessNewInsertedImages(lFiles.ToArray(), fRajceInfo.PubID);
+                                BusLa.ImageProcessing.ProcessNewInsertedImages(lFiles.ToArray(), fRajceInfo.PubID);
                                 Program.MainForm.ShowInsertedImages();
                             }, null);
                     }

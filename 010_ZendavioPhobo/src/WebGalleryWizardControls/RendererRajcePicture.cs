@@ -121,7 +121,7 @@ namespace Zendavio.Phobo.WebGalleryWizardControls
                 // against the frame.
                 lGraphics.SmoothingMode = SmoothingMode.None;
                 lGraphics.InterpolationMode = InterpolationMode.Bilinear;
-                EdCommon.DrawImage(lPicture.Thumb, Zendavio.SQL.Module.enEdRotation.none, lFitRectangle, lGraphics);
+                EdCommon.DrawImage(lPicture.Thumb, Zendavio.SQL.Module.enEdRotation.irNone, lFitRectangle, lGraphics);
 
                 CallaViaUtilities.DrawPictureFrame(lGraphics, lFitRectangle);
             }

@@ -2135,7 +2135,7 @@ namespace Zendavio.Phobo
 
 		private void mniAbout_Click(object sender, EventArgs e)
 		{
-			using (frmAbout lfrmAbout = new frmAbout())
+			using (FormAbout lfrmAbout = new FormAbout())
 			{
 				lfrmAbout.ShowDialog(Program.MainForm);
 			}

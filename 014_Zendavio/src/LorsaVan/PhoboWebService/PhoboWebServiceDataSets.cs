@@ -27,6 +27,7 @@ namespace Zendavio.LorsaVan.PhoboWebService {
 
         public partial class SubjectRow : DataRow {
             internal SubjectRow(DataRowBuilder rb) : base(rb) { }
+            public int subID { get { return (int)this["subID"]; } set { this["subID"] = value; } }
             public sbyte subPersonKind { get { return (sbyte)this["subPersonKind"]; } set { this["subPersonKind"] = value; } }
             public int suhID { get { return (int)this["suhID"]; } set { this["suhID"] = value; } }
             public int suhIDInv { get { return (int)this["suhIDInv"]; } set { this["suhIDInv"] = value; } }

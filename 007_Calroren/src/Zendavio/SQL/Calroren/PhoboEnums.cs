@@ -54,6 +54,34 @@ namespace Zendavio.SQL.Calroren
 	}
 
 	/// <summary>
+	/// The web service's answer to ordering a basket: 0 when it was ordered; any other code is an
+	/// error, whose text ModuleResources gives.
+	/// </summary>
+	[ModuleType("Phobo")]
+	public enum enOrderBasketErrorState
+	{
+		obsOK = 0
+	}
+
+	/// <summary>
+	/// BasketInfo.ordPaymentKind sent to the web service; not stored.
+	/// </summary>
+	public enum enPaymentKind
+	{
+		Cash = 0,
+		Other = 1
+	}
+
+	/// <summary>
+	/// Subject.subPersonKind the web service returns; 2 is the kind whose invoice address is the
+	/// delivery address (ucOrderDeliveryInfo). Not stored.
+	/// </summary>
+	public enum enPersonKind
+	{
+		JuridicalPerson = 2
+	}
+
+	/// <summary>
 	/// Import, Copying and Checking are the states a new picture starts in (temporary folder,
 	/// removable media, linked file); Copied and Checking wait for thumbnails. NoCachedCopy and
 	/// NoThumbs are never stored: StateRemainingCount counts the pictures waiting for a copy or for
