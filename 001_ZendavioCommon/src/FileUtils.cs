@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 
@@ -102,6 +103,14 @@ namespace Zendavio.Common
         public static ulong GetDirectoryFreeSpace(string aDirectoryName)
         {
             return (ulong)new DriveInfo(Path.GetPathRoot(Path.GetFullPath(aDirectoryName))).AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// Opens the folder that holds the file.
+        /// </summary>
+        public static void ShowFileInfo(string aFileName)
+        {
+            Process.Start(Path.GetDirectoryName(Path.GetFullPath(aFileName)));
         }
     }
 }

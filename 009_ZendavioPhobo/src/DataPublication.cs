@@ -27,6 +27,15 @@ namespace Zendavio.Phobo
 		
 		public const int cDefaultShelfBackWidth = 5000;
 		
+		// The mode in which the editor's operations load and save stored spreads.
+		public const EdCoordinateConvertor.enDrawingMode DrawingMode = EdCoordinateConvertor.enDrawingMode.SourceCoords;
+		
+		// The client the publication's data is read and written with.
+		public static DBClient DBClient
+		{
+			get { return DatabaseAccess.DBClient; }
+		}
+		
 		private static DataPublicationMultiPageList fGPublicationMultiPageList;
 		
 		// Made on first use, as its view is WPF's.
@@ -1159,6 +1168,27 @@ namespace Zendavio.Phobo
 				aSecondPage = aRightPage;
 			} else {
 				aFirstPage = aRightPage;
+			}
+		}
+		
+		// Points the album pictures placed on the page of the spread at that page, in the database
+		// and in memory, after a change moved pictures between the spread's pages.
+		public static void UpdatePlacedImagesPpgID(EdContainerMultiPage aMultiPage, int aPageID, AlbumPictureList aAlbumPictures)
+		{
+			foreach(EdPhoboImage lPhoboImage in aMultiPage.GetPhoboImageListByPageID(aPageID)) {
+				if(lPhoboImage.OimID == null || lPhoboImage.ImageDataID == null || lPhoboImage.ImageDataID >= 0) {
+					continue;
+				}
+				AlbumPicture lPicture = aAlbumPictures.FindByID(lPhoboImage.OimID.Value);
+				if(lPicture == null || lPicture.PublicationPageID == aPageID) {
+					continue;
+				}
+				DBClient.AssignQueryCommandText("Update OfflineImage.ppgID");
+				DBClient.Query.Parameters.Add("oimID", lPicture.ID);
+				lPicture.PublicationPageIDNew = aPageID;
+				DBClient.Query.Parameters.Add("ppgID", lPicture.PublicationPageIDNew);
+				DBClient.Query.Execute();
+				lPicture.CommitPublicationPage();
 			}
 		}
 		

@@ -6,6 +6,8 @@ namespace Zendavio.Phobo
 	public enum ZoomType
 	{
 		FixedZoom   = 1,
-		FitToPage   = 32
+		FitToPage   = 32,
+		// The later version's name of the fit-to-page zoom.
+		Fit         = FitToPage
 	}
 }

@@ -694,8 +694,8 @@ namespace Zendavio.Phobo
                     DataPublicationPage lPage2 = null;
                     DataPublicationPage lPage3 = null;
                     DataPublicationPage lPage4 = null;
-                    lPageList.GetBothPages(lMIndex, out lPage3, out lPage4);
-                    DataPublication.GetFirstSecondPage(lPage3, lPage4, ref lPage, ref lPage2);
+                    DataPublication.GPublicationMultiPageList.GetBothPages(lMIndex, out lPage3, out lPage4);
+                    DataPublication.GetFirstSecondPage(lPage3, lPage4, out lPage, out lPage2);
                     EdContainerMultiPage lMultiPage = DataPublication.LoadMultiPage(lPage3, lPage4, lMultipageHelper.DrawingMode);
                     if (lMultiPage == null)
                     {
@@ -745,7 +745,7 @@ namespace Zendavio.Phobo
         public static void UnplaceAll(out UnplaceAllUndoStep aUndoStep)
         {
             DataPublication lPublication = DataPublication.GPublication;
-            DataPublicationPageList lPageList = DataPublication.GPublicationPageList;
+            DataPublicationMultiPageList lPageList = DataPublication.GPublicationMultiPageList;
             UnplaceAllUndoStep lUndoStep = new UnplaceAllUndoStep(lPublication.PublicationID);
                     
             DataPublication.DBClient.Query.ExecuteInTransaction(
@@ -784,7 +784,7 @@ namespace Zendavio.Phobo
                         {
                             DataPublicationPage lFirstPage = null;
                             DataPublicationPage lSecondPage = null;
-                            DataPublication.GetFirstSecondPage(lPage, lPage2, ref lFirstPage, ref lSecondPage);
+                            DataPublication.GetFirstSecondPage(lPage, lPage2, out lFirstPage, out lSecondPage);
                             UnplaceAllPage lUndoPage = lUndoStep.AddUnplaceAllPage(lFirstPage.PageID, lFirstPage.MultipageIndex);
                             lUndoPage.ReadOldValues();
                             UnplaceAllPage lUndoPage2 = null;
@@ -839,7 +839,7 @@ namespace Zendavio.Phobo
         public static void PlaceAll(BindableListCollectionView aImages, out UnplaceAllUndoStep aUndoStep)
         {
             DataPublication lPublication = DataPublication.GPublication;
-            DataPublicationPageList lPageList = DataPublication.GPublicationPageList;
+            DataPublicationMultiPageList lPageList = DataPublication.GPublicationMultiPageList;
             UnplaceAllUndoStep lUndoStep = new UnplaceAllUndoStep(lPublication.PublicationID);
 
             DataPublication.DBClient.Query.ExecuteInTransaction(
@@ -885,7 +885,7 @@ namespace Zendavio.Phobo
                             for (int j = lStartIndex; j < aImages.Count; j++)
                             {
                                 lPicture = aImages.GetItemAt(j) as AlbumPicture;
-                                if ((lPicture != null) && !lPicture.IsPlaced() && lPicture.IsValid())
+                                if ((lPicture != null) && !lPicture.IsPlaced && lPicture.IsValid)
                                 {
                                     lStartIndex = j + 1;
                                     break;
@@ -920,7 +920,7 @@ namespace Zendavio.Phobo
                             }
                             DataPublicationPage lFirstPage = null;
                             DataPublicationPage lSecondPage = null;
-                            DataPublication.GetFirstSecondPage(lPage, lPage2, ref lFirstPage, ref lSecondPage);
+                            DataPublication.GetFirstSecondPage(lPage, lPage2, out lFirstPage, out lSecondPage);
                             if (lFirstPage.AutoVariants)
                             {
                                 lMultiPage.SetProperVariant(lMultiPage.Pages[0], lFirstPage.Inteligence);
@@ -974,7 +974,7 @@ namespace Zendavio.Phobo
         /// then moving the last page to the new end. The page difference must be even, since pages
         /// come in spreads.
         /// </summary>
-        public static void SetPublicationVariant(Publication aPublication, DataProductVariant aProductVariant, int aLayIDInner, out ChangePublicationVariantUndoStep aUndoStep)
+        public static void SetPublicationVariant(Publication aPublication, BusLa.DataProductVariant aProductVariant, int aLayIDInner, out ChangePublicationVariantUndoStep aUndoStep)
         {
             aUndoStep = null;
             ChangePublicationVariantUndoStep lUndoStep = null;

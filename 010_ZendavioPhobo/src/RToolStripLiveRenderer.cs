@@ -4,7 +4,7 @@ using System.Drawing;
 using Zendavio.Controls;
 using Zendavio.Phobo.ToolStripControls;
 using Zendavio.Common;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 namespace Zendavio.Phobo {
 	public class RToolStripLiveRenderer : ToolStripRenderer {
 

@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using Zendavio.BrimeRel;
 using Zendavio.Phobo.PublicationEditorControls;
 using Zendavio.Phobo.Preview;
-using Zendavio.Phobo.Common;
-using Zendavio.Phobo.Config;
-using Zendavio.Phobo.Drawing;
-using Zendavio.Phobo.Helper;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System.Windows.Controls;
 using Zendavio.Phobo.Properties;
 
@@ -167,7 +164,7 @@ namespace Zendavio.Phobo
         public EdContainerMultiPage LoadSpreadEditor(int aMultipageIndex)
         {
             EdContainerMultiPage lMultipageControls = DataPublication.LoadMultiPage(aMultipageIndex,
-                DataPublication.GPublicationPageList, EdCoordinateConvertor.enDrawingMode.Preview);
+                DataPublication.GPublicationMultiPageList, EdCoordinateConvertor.enDrawingMode.Preview);
             return lMultipageControls;
         }
 
@@ -211,7 +208,7 @@ namespace Zendavio.Phobo
             {
                 // coming from last page
                 fLastPage = false;
-                lPage = DataPublication.GPublicationPageList.MaxMultipageIndex();
+                lPage = DataPublication.GPublicationMultiPageList.MaxMultipageIndex();
             }
             else
             {
@@ -248,13 +245,13 @@ namespace Zendavio.Phobo
                 // Stepping past the highest index does not show a new spread: it shows index 0
                 // again in Last mode, marking the back cover. With MaxMultipageIndex() = 5, index
                 // 5 goes to index 0 with fLastPage set.
-                if (lPage == DataPublication.GPublicationPageList.MaxMultipageIndex() + 1)
+                if (lPage == DataPublication.GPublicationMultiPageList.MaxMultipageIndex() + 1)
                 {
                     fLastPage = true;
                     lPage = 0;
                 }
 
-                if (lPage <= DataPublication.GPublicationPageList.MaxMultipageIndex())
+                if (lPage <= DataPublication.GPublicationMultiPageList.MaxMultipageIndex())
                 {
                     SetPage(lPage);
                 }

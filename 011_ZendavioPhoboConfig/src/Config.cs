@@ -26,6 +26,7 @@ namespace Zendavio.Phobo
 
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
+        public static System.Drawing.Size cDragBitmapSize = new System.Drawing.Size(200, 200);
         public static bool gShowDebugInfo = false;
 
         // defaults
@@ -442,6 +443,18 @@ namespace Zendavio.Phobo
         #endregion
 
         #region LocalConfig: Editor settings
+
+        /// <summary>
+        /// Whether the editor keeps the design's background components from being edited. It is
+        /// not stored; every start begins locked.
+        /// </summary>
+        public static bool BackgroundLocked
+        {
+            get { return fBackgroundLocked; }
+            set { fBackgroundLocked = value; }
+        }
+
+        private static bool fBackgroundLocked = true;
 
         public static bool DefaultSnappingOn
         {

@@ -27,11 +27,20 @@ namespace Zendavio.BrimeRel
             EditorPrint = 5,
             enOutput = EditorPrint,
             Business = EditorPrint,
-            Designer = Normal
+            Designer = Normal,
+            // The later version's names: the spread editor's editing mode, and a stored layout
+            // loaded and saved again in its own coordinates, which the editor's mode does.
+            Edit = Normal,
+            SourceCoords = Normal
         }
 
         public Graphics Graphics;
         public enDrawingMode DrawingMode;
+        /// <summary>
+        /// Whether the spread drawn is a cover, set by the spread's editor, which fits covers
+        /// differently.
+        /// </summary>
+        public bool CoverPage;
         /// <summary>
         /// Resolution of the publication the page belongs to, set by the page's editor.
         /// </summary>

@@ -23,7 +23,10 @@ namespace Zendavio.Phobo.DesignerWpf
         private const double cSnapDiffPrecision = 0.000001;
         private const int cCrossSize = 3;
 
-        public enum enSelectionType { None, Picture, PictureEmpty, Text, Rect, Line, Group };
+        public enum enSelectionType { None, Picture, PictureEmpty, Text, Rect, Line, Group,
+            // The later version's names of the editable components: a frame holding a picture, an
+            // empty frame an album picture is dropped into, a text box, a line and a rectangle.
+            eEditableImage = Picture, eEditableAlbumImage = PictureEmpty, eEditableTextBox = Text, eEditableLine = Line, eEditableRectangle = Rect };
         private enum enSnappingPointType { Normal_Corner, Normal_Center, SelectedObject_Corner, SelectedObject_Center, Spad, PageLimit };
 
         private Polygon fSelPolygon;

@@ -2,10 +2,11 @@ using System;
 using System.Windows.Forms;
 using System.Collections.ObjectModel;
 using Zendavio.Common.Data;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     /// <summary>
     /// Records page position changes so they can be switched back and forth; ppgID_Current is the
     /// page the editor shows after either direction.

@@ -5,12 +5,13 @@ using System.Collections.ObjectModel;
 using Zendavio.Common;
 using Zendavio.Common.Data;
 using Zendavio.Common.ZLib;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.BrimeRel;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     // Controls the change of the ponter PublicationVariant in PublicationIssue.
     // Instead of CtrlZ, this stores IDs of created/deleted pages
     // and their order in the chain (to restore in the order)
@@ -258,7 +259,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
             leftPage = new ChangePublicationVariantPage(aLeftPageID);
             rightPage = new ChangePublicationVariantPage(aRightPageID);
 
-            if (leftPage.PpgLeftRight != (Int32)PublicationPageLeftRight.Left || rightPage.PpgLeftRight != (Int32)PublicationPageLeftRight.Right)
+            if (leftPage.PpgLeftRight != (Int32)enPageTemplateSuitable.LeftPage || rightPage.PpgLeftRight != (Int32)enPageTemplateSuitable.RightPage)
             {
                 throw new System.ApplicationException("Invalid page order (IDs ="
                     + aLeftPageID.ToString() + "," + aRightPageID.ToString() + ")");

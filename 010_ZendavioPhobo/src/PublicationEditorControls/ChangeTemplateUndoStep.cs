@@ -7,11 +7,12 @@ using Zendavio.Common.Data;
 using Zendavio.Common.ZLib;
 using Zendavio.BrimeRel;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.SQL.Calroren;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     /// <summary>
     /// Snapshot of one publication page row before (_Old) and after (_New) a template change, with
     /// the image moves that go with it; undo writes the _Old side back and redo writes the _New
@@ -370,11 +371,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                     {
                         DataPublicationPage RPg = null;
                         DataPublicationPage LPg = null;
-                        DataPublication.GPublicationPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
+                        DataPublication.GPublicationMultiPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
 
                         DataPublicationPage FirstPg = null;
                         DataPublicationPage SecondPg = null;
-                        DataPublication.GetFirstSecondPage(RPg, LPg, ref FirstPg, ref SecondPg);
+                        DataPublication.GetFirstSecondPage(RPg, LPg, out FirstPg, out SecondPg);
 
                         EdContainerMultiPage multiPage = DataPublication.LoadMultiPage(RPg, LPg, DataPublication.DrawingMode);
                         if (multiPage == null)
@@ -431,11 +432,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                     {
                         DataPublicationPage RPg = null;
                         DataPublicationPage LPg = null;
-                        DataPublication.GPublicationPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
+                        DataPublication.GPublicationMultiPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
 
                         DataPublicationPage FirstPg = null;
                         DataPublicationPage SecondPg = null;
-                        DataPublication.GetFirstSecondPage(RPg, LPg, ref FirstPg, ref SecondPg);
+                        DataPublication.GetFirstSecondPage(RPg, LPg, out FirstPg, out SecondPg);
 
                         EdContainerMultiPage multiPage = DataPublication.LoadMultiPage(RPg, LPg, DataPublication.DrawingMode);
                         if (multiPage == null)

@@ -38,4 +38,35 @@ namespace Zendavio.Phobo.PublicationEditorControls
     /// </summary>
     /// <param name="aPosX">the mouse posX position EdPublicationEditor.GetMousePositionPage().X</param>
     public delegate void ChangeTemplateEvent(int aPosX);
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    /// <param name="aAlbumPicture">the album picture dropped on the spread.</param>
+    /// <param name="aPhoboImage">the EdPhoboImage the picture is placed into.</param>
+    public delegate void PlaceImageEvent(Zendavio.Phobo.BusLa.AlbumPicture aAlbumPicture, EdPhoboImage aPhoboImage);
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    /// <param name="aPhoboImageSource">the dragged image and the multipage it comes from.</param>
+    /// <param name="aPhoboImage">the EdPhoboImage the picture is moved into.</param>
+    public delegate void ChangeImagePlacementEvent(EdPhoboImageDragSource aPhoboImageSource, EdPhoboImage aPhoboImage);
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    /// <param name="aComponent">the component under the mouse, or null.</param>
+    /// <param name="aPoint">the mouse position in the editor's client coordinates.</param>
+    public delegate void TipSupport_MouseMoveEvent(EdComponent aComponent, System.Drawing.Point aPoint);
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    public delegate void TipSupport_MouseLeaveEvent();
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    public delegate void TipSupport_MouseEnterEvent();
 }

@@ -5,14 +5,9 @@ using System.Windows.Controls;
 
 using Zendavio.Common;
 using Zendavio.Common.Data;
-using Zendavio.Common.Data.DBClient;
-using Zendavio.Common.Data.DBQuery;
-using Zendavio.Common.Dep;
 using Zendavio.Controls;
-using Zendavio.DbSchema;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.BrimeRel;
 using Zendavio.LorsaVan;
 using Zendavio.Phobo.Replication;
@@ -24,6 +19,8 @@ using Wfrm = System.Windows.Forms;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+  using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
   // Undo step for place image.
   public class PlaceImageUndoStep : MultiPageEditUndoStep
   {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Zendavio.Phobo.BusLa;
 using Zendavio.Common.Data;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.Common;
 using System.Data;
 using Zendavio.Common.ZLib;
@@ -12,6 +11,8 @@ using System.Collections.ObjectModel;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
     #region UnplaceAllUndoStep
     /// <summary>
     /// Undo step for removing all images from pages: holds the per-page template snapshots plus
@@ -65,11 +66,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                     {
                         DataPublicationPage RPg = null;
                         DataPublicationPage LPg = null;
-                        DataPublication.GPublicationPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
+                        DataPublication.GPublicationMultiPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
 
                         DataPublicationPage FirstPg = null;
                         DataPublicationPage SecondPg = null;
-                        DataPublication.GetFirstSecondPage(RPg, LPg, ref FirstPg, ref SecondPg);
+                        DataPublication.GetFirstSecondPage(RPg, LPg, out FirstPg, out SecondPg);
 
                         EdContainerMultiPage multiPage = DataPublication.LoadMultiPage(RPg, LPg, DataPublication.DrawingMode);
                         if (multiPage == null)
@@ -122,11 +123,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                     {
                         DataPublicationPage RPg = null;
                         DataPublicationPage LPg = null;
-                        DataPublication.GPublicationPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
+                        DataPublication.GPublicationMultiPageList.GetBothPages(MultipageIndex, out RPg, out LPg);
 
                         DataPublicationPage FirstPg = null;
                         DataPublicationPage SecondPg = null;
-                        DataPublication.GetFirstSecondPage(RPg, LPg, ref FirstPg, ref SecondPg);
+                        DataPublication.GetFirstSecondPage(RPg, LPg, out FirstPg, out SecondPg);
 
                         EdContainerMultiPage multiPage = DataPublication.LoadMultiPage(RPg, LPg, DataPublication.DrawingMode);
                         if (multiPage == null)

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using Zendavio.Common.ZLib;
 using Zendavio.Common.Data;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
 using Zendavio.BrimeRel;
 using System.Windows;
 using System.Windows.Media;
@@ -14,6 +13,8 @@ using System.Windows.Controls;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
+  using static Zendavio.Phobo.BusLa.DatabaseAccess;
+
   // ********** EditableEdComponent **********
   internal class EditableEdComponent : EditableComponent
   {
@@ -518,7 +519,10 @@ namespace Zendavio.Phobo.PublicationEditorControls
       aPublPage2 = lPage2;
     }
 
-    public enum CommitDoOperation { Undo, Redo }
+    public enum CommitDoOperation { Undo, Redo,
+      // The steps' name for the undo direction, in which taken pictures and components are added
+      // back ("not on redo").
+      Add = Undo }
 
     public virtual void CommitDo(CommitDoOperation aOperation, DataPublicationPage aPublPage1, DataPublicationPage aPublPage2)
     {

@@ -10,20 +10,13 @@ using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 using Zendavio.Common;
 using Zendavio.Common.Data;
-using Zendavio.Common.Win32FileService;
 
 using Zendavio.BrimeRel;
-using Zendavio.BrimeRel.Bands;
-using Zendavio.BrimeRel.Sides;
-using Zendavio.Phobo.Components;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
-using Zendavio.Phobo.DragDropLib;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.ToolStripControls;
-using Zendavio.Phobo.WorkWith;
 
 using Zendavio.Controls;
-using Zendavio.Controls.SwfDragDropLib;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
@@ -208,7 +201,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
         {
             DataPublicationPage lPagePosX = null, lPagePosXP1 = null, lPublicationPage = null, lPublicationPageP1 = null;
 
-            DataPublication.GPublicationPageList.GetBothPages (MultipageIndex, out lPagePosX, out lPagePosXP1);
+            DataPublication.GPublicationMultiPageList.GetBothPages (MultipageIndex, out lPagePosX, out lPagePosXP1);
             // With only the second page present, it takes the place of the first. With neither,
             // the current spread is left unchanged.
             if (lPagePosX != null) {
@@ -902,7 +895,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
             // because that Graphics is not valid after the event.
             fCoordinateConvertor.Graphics = e.Graphics;
             try {
-                fMultiPage.Paint (fCoordinateConvertor);
+                fMultiPage.Paint (fCoordinateConvertor, fCoordinateConvertor.DrawingMode);
             } finally {
                 fCoordinateConvertor.Graphics = null;
             }
@@ -1320,11 +1313,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                         if (e.Data.GetDataPresent (typeof (AlbumPicture))) {
                             e.Effect = DragDropEffects.Move;
                             lTitle = Zendavio.Phobo.Properties.Resources.ucSpreadEditor_VlozitSnimekDoStrany;
-                            lDescription = DataPublication.GPublicationPageList.PagePosString (MultipageIndex);
+                            lDescription = DataPublication.GPublicationMultiPageList.PagePosString (MultipageIndex);
                         } else if (e.Data.GetDataPresent (typeof (EdPhoboImageDragSource))) {
                             e.Effect = DragDropEffects.Move;
                             lTitle = Zendavio.Phobo.Properties.Resources.ucSpreadEditor_PresunoutSnimekNaStranu;
-                            lDescription = DataPublication.GPublicationPageList.PagePosString (MultipageIndex);
+                            lDescription = DataPublication.GPublicationMultiPageList.PagePosString (MultipageIndex);
                         }
                     }
                 }
@@ -1353,11 +1346,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                     if (e.Data.GetDataPresent (typeof (AlbumPicture))) {
                         e.Effect = DragDropEffects.Move;
                         lTitle = Zendavio.Phobo.Properties.Resources.ucSpreadEditor_VlozitSnimekDoStrany;
-                        lDescription = DataPublication.GPublicationPageList.PagePosString (MultipageIndex);
+                        lDescription = DataPublication.GPublicationMultiPageList.PagePosString (MultipageIndex);
                     } else if (e.Data.GetDataPresent (typeof (EdPhoboImageDragSource))) {
                         e.Effect = DragDropEffects.Move;
                         lTitle = Zendavio.Phobo.Properties.Resources.ucSpreadEditor_PresunoutSnimekNaStranu;
-                        lDescription = DataPublication.GPublicationPageList.PagePosString (MultipageIndex);
+                        lDescription = DataPublication.GPublicationMultiPageList.PagePosString (MultipageIndex);
                     }
                 }
 
@@ -1544,8 +1537,8 @@ namespace Zendavio.Phobo.PublicationEditorControls
                                 frm.InsertText (aTextBox.Text, DataPublication.GPublication.PublicationID);
                             }
 
-                            DataPublication.SavePublicationPageXML (aTextBox.PageID, fMultiPage, DataPublication.GPublication.PublicationResolution,
-                                lPublPage.CoverPage);
+                            DataPublication.SavePublicationPageXML (aTextBox.PageID, fMultiPage,
+                                DataPublication.CreateMultipageHelper (MultipageIndex, EdCoordinateConvertor.enDrawingMode.Edit));
                         });
 
                     // The page record is read again after the commit, and the spread card is
@@ -1576,7 +1569,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
             }
             int lOimID = lImage.OimID.Value;
             DatabaseAccess.UpdateImageState (lOimID, enOfflineImageState.OkPlacementCheckDone);
-            ImageProcessing.TaskCreationFinished (this, new ImageProcessingTaskFinishedArgs (lOimID));
+            BusLa.ImageProcessing.TaskCreationFinished (this, new ImageProcessingTaskFinishedArgs (lOimID));
         }
 
         private void btnResetPlacement_Click (object sender, EventArgs e)
@@ -1607,7 +1600,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
             this.Invalidate (true);
             int lOimID = lImage.OimID.Value;
             DatabaseAccess.UpdateImageState (lOimID, enOfflineImageState.OkPlacementCheckDone);
-            ImageProcessing.TaskCreationFinished (this, new ImageProcessingTaskFinishedArgs (lOimID));
+            BusLa.ImageProcessing.TaskCreationFinished (this, new ImageProcessingTaskFinishedArgs (lOimID));
         }
 
         #endregion
