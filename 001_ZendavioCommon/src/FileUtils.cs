@@ -126,13 +126,5 @@ namespace Zendavio.Common
         {
             return (ulong)new DriveInfo(Path.GetPathRoot(Path.GetFullPath(aDirectoryName))).AvailableFreeSpace;
         }
-
-        /// <summary>
-        /// Opens the folder that holds the file.
-        /// </summary>
-        public static void ShowFileInfo(string aFileName)
-        {
-            Process.Start(Path.GetDirectoryName(Path.GetFullPath(aFileName)));
-        }
     }
 }

@@ -307,21 +307,6 @@ namespace Zendavio.Phobo
             return lRetVal;
         }
 
-        /// <summary>
-        /// Index of the last spread; 0 for a book without spreads.
-        /// </summary>
-        public int MaxMultipageIndex()
-        {
-            int lResult = 0;
-
-            foreach (DataPublicationMultiPage lMultiPage in this)
-            {
-                if (lMultiPage.MultipageIndex > lResult)
-                    lResult = lMultiPage.MultipageIndex;
-            }
-
-            return lResult;
-        }
 
         /// <summary>
         /// Vrati pocet pozic pro obsahovou cast

@@ -670,18 +670,6 @@ namespace Zendavio.Phobo
 
         #region LocalConfig: Editor settings
 
-        /// <summary>
-        /// Whether the editor keeps the design's background components from being edited. It is
-        /// not stored; every start begins locked.
-        /// </summary>
-        public static bool BackgroundLocked
-        {
-            get { return fBackgroundLocked; }
-            set { fBackgroundLocked = value; }
-        }
-
-        private static bool fBackgroundLocked = true;
-
         public static bool DefaultSnappingOn
         {
             get { return (Local.Editor == null || !Local.Editor.Snapping_DefaultOnSpecified) ? cDef_DefaultSnappingOn : Local.Editor.Snapping_DefaultOn; }
