@@ -213,7 +213,10 @@ namespace Zendavio.Phobo
 		public enum enPlacedPictures
 		{ NoPositions, No, Yes };
 		public enum enPageWarning
-		{ None, AcceptableQuality, InsufficientQuality, TextOverflow, SourceDiffers, SourceError };
+		{ None, AcceptableQuality, InsufficientQuality, TextOverflow, SourceDiffers, SourceError,
+		  // the names of the warning icons: low resolution for the thumbnail or for the print,
+		  // changed and missing source files
+		  DpiThumbnail = AcceptableQuality, DpiPublication = InsufficientQuality, Changed = SourceDiffers, Missing = SourceError };
 
 		public void ReInitInfos(Collection<EdPictureStateInfo> aPictureStateInfo)
 		{

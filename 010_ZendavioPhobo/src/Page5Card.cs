@@ -15,6 +15,8 @@ namespace Zendavio.Phobo
 	{
 		public DataPublicationPage LeftPage;
 		public DataPublicationPage RightPage;
+		// The most serious warning of the two pages, as the later spread cards show it.
+		public DataPublicationPage.enPageWarning PageWarning;
 
 		/// <summary>
 		/// Returns 0 when both pages are null.

@@ -3,7 +3,8 @@ using System.Windows.Forms;
 using Zendavio.Phobo;
 using System.Drawing;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
+using PageWarning = Zendavio.Phobo.DataPublicationPage.enPageWarning;
 using Zendavio.Controls;
 using Zendavio.SQL.Calroren;
 

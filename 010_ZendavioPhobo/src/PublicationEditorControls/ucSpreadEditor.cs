@@ -17,6 +17,7 @@ using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.ToolStripControls;
 
 using Zendavio.Controls;
+using Zendavio.Controls.SwfDragDropLib;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 {
