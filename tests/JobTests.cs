@@ -135,29 +135,50 @@ namespace CallaVia.Tests
         }
 
         [Fact]
-        public void OptionsAreStoredInLocalCfgOnOkOnly()
+        public void OptionsAreStoredInLocalCfgOnOkOnlyAndTheLoginIsCheckedOnline()
         {
             string lLocalCfg = Path.Combine(Path.GetDirectoryName(Config.UserDatabaseFileName), "Local.cfg");
-            Action lShow = delegate { using (FormConfiguration lForm = new FormConfiguration()) lForm.ShowDialog(); };
-
-            WithDialog<FormConfiguration>(lShow, delegate(FormConfiguration aDialog)
+            using (WebServiceTests.StandInServer lServer = new WebServiceTests.StandInServer())
+            using (PhoboSheet lSheet = new PhoboSheet())
             {
-                Find<TextBox>(aDialog, "edtEmail").Text = "cancelled@example.com";
-                aDialog.CancelButton.PerformClick();
-            });
-            Assert.NotEqual("cancelled@example.com", Config.Local.WebCredentials == null ? null : Config.Local.WebCredentials.Email);
+                // As Program.Main sets it before the web access starts.
+                Config.Central.WebService.Url = lServer.Url;
+                Zendavio.LorsaVan.WebSvcInterface.WebServiceURL = Config.Central.WebService.Url;
+                lSheet.Show();
+                // Page0's Settings item opens the options dialog.
+                ToolStripMenuItem lSettings = (ToolStripMenuItem)typeof(Page0Registration)
+                    .GetField("mniConfiguration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PhoboSheet.Page0);
+                Action lShow = lSettings.PerformClick;
 
-            WithDialog<FormConfiguration>(lShow, delegate(FormConfiguration aDialog)
-            {
-                Find<TextBox>(aDialog, "edtEmail").Text = "user@example.com";
-                Find<TextBox>(aDialog, "edtTransferBlockSize").Text = "64";
-                aDialog.AcceptButton.PerformClick();
-            });
-            XmlDocument lDoc = new XmlDocument();
-            lDoc.Load(lLocalCfg);
-            Assert.Equal("user@example.com", lDoc.SelectSingleNode("LocalConfig/WebCredentials/@Email").Value);
-            Assert.Equal("64", lDoc.SelectSingleNode("LocalConfig/WebConnection/@TrasferBlockSize").Value);
-            Assert.Equal(64, Config.GetTransferBlockSize());
+                WithDialog<frmOptions>(lShow, delegate(frmOptions aDialog)
+                {
+                    Find<TextBox>(aDialog, "edtLogin").Text = "cancelled@example.com";
+                    aDialog.CancelButton.PerformClick();
+                });
+                Assert.DoesNotContain("cancelled@example.com", File.ReadAllText(lLocalCfg));
+
+                WithDialog<frmOptions>(lShow, delegate(frmOptions aDialog)
+                {
+                    // The login page's Test button asks the web service about the typed account.
+                    Find<TextBox>(aDialog, "edtLogin").Text = "jan@example.org";
+                    Find<TextBox>(aDialog, "edtPassword").Text = "wrong";
+                    Button lTest = Find<Button>(aDialog, "btnTest");
+                    Assert.Equal(Zendavio.Phobo.Properties.Resources.CallaViaUtilities_CheckCredentials_WrongLogin, AnswerMessageBox(DialogResult.OK, lTest.PerformClick));
+                    Find<TextBox>(aDialog, "edtPassword").Text = "secret";
+                    Assert.Equal(Zendavio.Phobo.Properties.Resources.ucLoginOptions_Success, AnswerMessageBox(DialogResult.OK, lTest.PerformClick));
+
+                    TreeView lPages = Find<TreeView>(aDialog, "treOptions");
+                    lPages.SelectedNode = lPages.Nodes.Cast<TreeNode>().Single(n => n.Text == Zendavio.Phobo.Properties.Resources.frmOptions_ConnectionOptions);
+                    Find<NumericUpDown>(aDialog, "edtTransferBlockSize").Value = 64;
+                    aDialog.AcceptButton.PerformClick();
+                });
+                XmlDocument lDoc = new XmlDocument();
+                lDoc.Load(lLocalCfg);
+                Assert.Equal("jan@example.org", lDoc.SelectSingleNode("LocalConfig/WebCredentials/@Email").Value);
+                Assert.Equal("64", lDoc.SelectSingleNode("LocalConfig/WebConnection/@TrasferBlockSize").Value);
+                Assert.Equal(64, Config.GetTransferBlockSize());
+                lSheet.Close();
+            }
         }
 
         [Fact]

@@ -127,7 +127,7 @@ namespace CallaVia.Tests
             {
                 Directory.CreateDirectory(Folder);
                 File.WriteAllText(DataFile("version.txt"), "5");
-                File.WriteAllText(DataFile("accounts.xml"), "<Accounts><Account Email=\"jan@example.org\" Password=\"secret\" Domain=\"shop.example\" /></Accounts>");
+                File.WriteAllText(DataFile("accounts.xml"), "<Accounts><Account Email=\"jan@example.org\" Password=\"secret\" Domain=\"shop.example\" SubID=\"1\" /></Accounts>");
                 File.WriteAllText(DataFile("prices.xml"), "<ProductPrices><ProductPrice proID=\"1\" pswPrice=\"12.50\" crcShortName=\"EUR\" />"
                     + "<ProductPrice proID=\"2\" pswPrice=\"20\" crcShortName=\"EUR\" /><ProductPrice proID=\"2\" pswPrice=\"18\" crcShortName=\"EUR\" /></ProductPrices>");
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

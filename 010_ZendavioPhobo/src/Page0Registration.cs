@@ -619,8 +619,9 @@ namespace Zendavio.Phobo
 
       private void mniConfiguration_Click(object sender, System.EventArgs e)
       {
-         using (FormConfiguration frm = new FormConfiguration())
-            frm.ShowDialog();
+         frmOptions.ShowAndApply();
+         // The options apply at once; the program keeps them in Local.cfg from here.
+         Config.LocalUpdate();
       }
 
       private void mniSetPage7_Click(object sender, System.EventArgs e)

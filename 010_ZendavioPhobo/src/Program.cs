@@ -269,6 +269,10 @@ namespace Zendavio.Phobo
                     //Order validation failed.
                     WebAccessThread.OrderValidationFailed += PublicationOrderValidationFailed;
 
+                    // The later version's workers reach the web service Central.cfg names, as the
+                    // web access thread does.
+                    Zendavio.LorsaVan.WebSvcInterface.WebServiceURL = Config.Central.WebService.Url;
+
                     // Start Web Access Thread
                     WebAccessThread.StartInstance();
 

@@ -1,13 +1,13 @@
 // Stand-in for the maker's web service (PhoboWebService.asmx), which can't be had.
 // It answers, on 127.0.0.1, the SOAP 1.1 operations the program calls, doing the work on the data
 // folder it is given, and serves that folder's packages/ and designs/ over HTTP GET.
-// Sign-in (GetOrderInfo) is a plain check against accounts.xml; nothing in it pays or takes payment.
+// Sign-in (GetOrderInfo, GetLoginInfo) is a plain check against accounts.xml; nothing in it pays or takes payment.
 //
 // Usage: mono PhoboWebService.exe <port> <data folder> [path, default /PhoboWebService.asmx]
 //
 // Data folder:
 //   version.txt    data version answered by Ping
-//   accounts.xml   <Accounts><Account Email="" Password="" Domain="" RegistrationComplete="true"/></Accounts>
+//   accounts.xml   <Accounts><Account Email="" Password="" Domain="" RegistrationComplete="true" SubID=""/></Accounts>
 //   prices.xml     <ProductPrices><ProductPrice proID="" pswPrice="" crcShortName=""/></ProductPrices>
 //   packages/      packages.xml (<Packages><Package Name="" Version="" RequiresRestart="" NeedsAdminRights=""/></Packages>)
 //                  and the package files it names
@@ -214,6 +214,15 @@ namespace PhoboWebServiceStandIn
                             new XElement(XName.Get("Domain", cNs), (string)lAccount.Attribute("Domain") ?? ""),
                             new XElement(XName.Get("OrderTicket", cNs), lTicket)));
                     }
+                    break;
+                case "GetLoginInfo":
+                    XElement lUser = Account(aHeader);
+                    // An unknown e-mail or a wrong password gives no result; an account without a
+                    // SubID has no subject for orders.
+                    if (lUser != null)
+                        aResponse.Add(new XElement(lResult,
+                            new XElement(XName.Get("RegistrationComplete", cNs), ((string)lUser.Attribute("RegistrationComplete") ?? "true").ToLowerInvariant()),
+                            lUser.Attribute("SubID") == null ? null : new XElement(XName.Get("SubID", cNs), (string)lUser.Attribute("SubID"))));
                     break;
                 default:
                     throw new ServiceFault("Operation " + aOp + " is not offered by this stand-in.");

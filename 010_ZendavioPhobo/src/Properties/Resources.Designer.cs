@@ -863,54 +863,6 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
-        internal static string FormConfiguration_Cancel {
-            get {
-                return ResourceManager.GetString("FormConfiguration_Cancel", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_Email {
-            get {
-                return ResourceManager.GetString("FormConfiguration_Email", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_InvalidTransferBlockSize {
-            get {
-                return ResourceManager.GetString("FormConfiguration_InvalidTransferBlockSize", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_OK {
-            get {
-                return ResourceManager.GetString("FormConfiguration_OK", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_Password {
-            get {
-                return ResourceManager.GetString("FormConfiguration_Password", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_StorePassword {
-            get {
-                return ResourceManager.GetString("FormConfiguration_StorePassword", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_Title {
-            get {
-                return ResourceManager.GetString("FormConfiguration_Title", resourceCulture);
-            }
-        }
-        
-        internal static string FormConfiguration_TransferBlockSize {
-            get {
-                return ResourceManager.GetString("FormConfiguration_TransferBlockSize", resourceCulture);
-            }
-        }
-        
         internal static string FormEditTextBox_Cancel {
             get {
                 return ResourceManager.GetString("FormEditTextBox_Cancel", resourceCulture);
