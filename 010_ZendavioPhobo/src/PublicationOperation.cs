@@ -730,7 +730,7 @@ namespace Zendavio.Phobo
         }
 
         
-        static ucPublicationEditor PublicationEditor
+        static IPublicationEditor PublicationEditor
         {
             get
             {

@@ -243,9 +243,9 @@ namespace Zendavio.Phobo.PublicationEditorControls
     /// This is static, so the most recently constructed buffer sets the editor that every UndoStep
     /// uses, including steps made by other instances.
     /// </summary>
-    internal static ucPublicationEditor PublicationEditor;
+    internal static IPublicationEditor PublicationEditor;
 
-    public UndoBuffer(ucPublicationEditor aPublicationEditor)
+    public UndoBuffer(IPublicationEditor aPublicationEditor)
     {
       fUndoSteps = new System.Collections.ObjectModel.Collection<UndoStep>();
       PublicationEditor = aPublicationEditor;

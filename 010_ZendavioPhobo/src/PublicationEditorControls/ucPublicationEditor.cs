@@ -20,7 +20,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
     /// a spread is saved at once and recorded in UndoBuffer; UndoBuffer.PublicationEditor is the
     /// last editor made, which the undo steps and PublicationOperation work through.
     /// </summary>
-    public partial class ucPublicationEditor : RUserControl
+    public partial class ucPublicationEditor : RUserControl, IPublicationEditor
     {
         private Publication fPublication;
         private UndoBuffer fUndoBuffer;
