@@ -126,5 +126,19 @@ namespace Zendavio.Common
         {
             return (ulong)new DriveInfo(Path.GetPathRoot(Path.GetFullPath(aDirectoryName))).AvailableFreeSpace;
         }
+
+        /// <summary>
+        /// The files of the directory that match any of the '|'-separated patterns (as
+        /// "*.jpg|*.png"), in the order of the patterns.
+        /// </summary>
+        public static string[] GetMultipleFiles(string aDirectoryName, string aSearchPatterns, SearchOption aSearchOption)
+        {
+            System.Collections.Generic.List<string> lFiles = new System.Collections.Generic.List<string>();
+            foreach (string lPattern in aSearchPatterns.Split('|'))
+            {
+                lFiles.AddRange(Directory.GetFiles(aDirectoryName, lPattern, aSearchOption));
+            }
+            return lFiles.ToArray();
+        }
     }
 }

@@ -1055,6 +1055,46 @@ namespace Zendavio.Phobo
 			}
 		}
 		/// <summary>
+		/// The WPF drop and clipboard formats PasteFiles reads: Explorer files or Outlook
+		/// attachments, as WinFormsUtils.IsKnownClipboardFormat checks them on a WinForms data object.
+		/// </summary>
+		public static bool IsKnownClipboardFormat(System.Windows.IDataObject aDataObject)
+		{
+			if (aDataObject == null)
+			{
+				return false;
+			}
+			if (aDataObject.GetDataPresent(System.Windows.DataFormats.FileDrop))
+			{
+				return true;
+			}
+			if (aDataObject.GetDataPresent("FileGroupDescriptor"))
+			{
+				return true;
+			}
+			return false;
+		}
+		/// <summary>
+		/// Called before new pictures are inserted, with what GetNewFilesSize found. When the
+		/// pictures are copied to the program cache, false with a warning if their aSize bytes do
+		/// not fit in the cache's free space, otherwise the copy information of ShowCopiedInfo.
+		/// True when the insert goes on.
+		/// </summary>
+		public static bool AskFileCopy(Zendavio.Phobo.BusLa.OfflineImageCopied aCopied, long aSize, int aCount, ulong aCacheFreeSpace)
+		{
+			if (aCopied == Zendavio.Phobo.BusLa.OfflineImageCopied.No)
+			{
+				return true;
+			}
+			if ((ulong)aSize > aCacheFreeSpace)
+			{
+				Zendavio.Common.WPF.WPFMessageBox.Show(Zendavio.Phobo.Program.MainForm, string.Format(Zendavio.Phobo.Properties.Resources.CallaViaUtilities_AskFileCopy_NoSpace, aCount, aSize / 1048576, aCacheFreeSpace / 1048576), Zendavio.Controls.Properties.Resources.rsMessageBoxWarning, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+				return false;
+			}
+			ShowCopiedInfo(aCopied);
+			return true;
+		}
+		/// <summary>
 		/// Redraws only the first item whose picture ID matches. Every item's Data must be an
 		/// AlbumPicture.
 		/// </summary>
@@ -1360,6 +1400,24 @@ namespace Zendavio.Phobo
 				// is checked.
 				menuVariant.Checked = (aPublication.PvaID.HasValue && lVariants[i].PvaID == aPublication.PvaID.Value);
 				aDropDownItems.Add(menuVariant);
+			}
+		}
+		/// <summary>
+		/// The WPF menu's variant submenu, as InitVariantSubmenu fills the WinForms one.
+		/// </summary>
+		public static void InitVariantSubmenu(System.Windows.Controls.ItemCollection aItems, Zendavio.Phobo.BusLa.Publication aPublication, System.Windows.RoutedEventHandler aOnClick)
+		{
+			aItems.Clear();
+			Zendavio.Phobo.BusLa.DataProductVariants lVariants = new Zendavio.Phobo.BusLa.DataProductVariants();
+			lVariants.ReRead(aPublication.ProID.Value);
+			for (int i = 0; i < lVariants.Count; i++)
+			{
+				System.Windows.Controls.MenuItem menuVariant = new System.Windows.Controls.MenuItem();
+				menuVariant.Header = System.String.Format(Zendavio.Phobo.Properties.Resources.frmMain_VariantMenuItem, lVariants[i].ToString());
+				menuVariant.Click += aOnClick;
+				menuVariant.Tag = lVariants[i];
+				menuVariant.IsChecked = (aPublication.PvaID.HasValue && lVariants[i].PvaID == aPublication.PvaID.Value);
+				aItems.Add(menuVariant);
 			}
 		}
 		public static void InitVariantContextMenu(System.Windows.Controls.ContextMenu aContextMenu, int aProID, System.Nullable<int> aPvaID, System.Windows.RoutedEventHandler aOnClick)

@@ -16,20 +16,18 @@ using Zendavio.Common.Data;
 using Zendavio.Common.BusLa;
 using Zendavio.Common.WPF;
 using Zendavio.SQL.Calroren;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.BusLa;
 using Zendavio.Phobo.AlbumBrowserControls;
 using Zendavio.Phobo.PublicationEditorControls;
-using Zendavio.Phobo.DesignerControls;
-using Zendavio.Phobo.ProductOrderControls;
 using Zendavio.Phobo.NewPublicationWizardControls;
 using Zendavio.Phobo.WebGalleryWizardControls;
 using Zendavio.Windows.Forms;
-using Zendavio.Phobo.Registration;
 using Zendavio.Phobo.Properties;
 using Zendavio.Phobo.CallaVia;
 using MenuItem = System.Windows.Controls.MenuItem;
 using Rsrc = Zendavio.Controls.Properties.Resources;
+using Remote = Zendavio.LorsaVan;
 
 namespace Zendavio.Phobo
 {
@@ -55,7 +53,14 @@ namespace Zendavio.Phobo
     }
     //Main Form access
     //=============================================================================
-    private wcMain MainX;
+    // Held as object: Program holds this class in Utils, and under Mono, where the program
+    // runs, no field of the classes it loads may have a WPF type.
+    private object fMainX;
+    private wcMain MainX
+    {
+      get { return (wcMain)fMainX; }
+      set { fMainX = value; }
+    }
 
     public Publication CurrentPublication
     {
@@ -469,12 +474,12 @@ namespace Zendavio.Phobo
           String[] lFiles = (String[])info.PictureFiles.ToArray(typeof(String));
           int lToSelectCount;
           long lNewFilesSize;
-          OfflineImageCopied lCopySizes = ImageProcessing.GetNewFilesSize(lFiles, out lToSelectCount, out lNewFilesSize);
-          UInt64 lCacheAvailableSpace = ImageProcessing.GetCacheFreeSpace();
+          OfflineImageCopied lCopySizes = BusLa.ImageProcessing.GetNewFilesSize(lFiles, out lToSelectCount, out lNewFilesSize);
+          UInt64 lCacheAvailableSpace = BusLa.ImageProcessing.GetCacheFreeSpace();
           // The book is created even if the user declines copying the pictures. Only the pictures
           // are skipped.
           if (CallaViaUtilities.AskFileCopy(lCopySizes, lNewFilesSize, lToSelectCount, lCacheAvailableSpace))
-            ImageProcessing.ProcessNewInsertedImages(lFiles, info.Publication.ID);
+            BusLa.ImageProcessing.ProcessNewInsertedImages(lFiles, info.Publication.ID);
         }
         MainX.ShowAlbumBrowser();
         // ShowInsertedImages reads CurrentPublication, so it relies on FocusPublication having
@@ -512,7 +517,7 @@ namespace Zendavio.Phobo
 
     //---------------------------------------------------------------------------------
 
-    public void CheckSetPublicationVariant(DataProductVariant aVariant)
+    public void CheckSetPublicationVariant(BusLa.DataProductVariant aVariant)
     {
       // When the command is blocked because the book is read-only, the reason is shown (Ordering
       // state or otherwise). Any other block (no book, hotkeys disabled) is silent.
@@ -526,7 +531,7 @@ namespace Zendavio.Phobo
       SetPublicationVariant(aVariant);
     }
 
-    public void SetPublicationVariant(DataProductVariant aVariant)
+    public void SetPublicationVariant(BusLa.DataProductVariant aVariant)
     {
       // A null variant or no current publication returns without any message.
       if (aVariant == null)
@@ -758,7 +763,7 @@ namespace Zendavio.Phobo
           case MessageBoxResult.Cancel:
             return;
           case MessageBoxResult.No:
-            ImageProcessing.AddPublicationToCheck(CurrentPublication.ID);
+            BusLa.ImageProcessing.AddPublicationToCheck(CurrentPublication.ID);
             return;
         }
       }
@@ -787,7 +792,7 @@ namespace Zendavio.Phobo
         DBClient.ThreadDBClient.Query.Parameters.Add("picID", aPicture.PicID);
         DBClient.ThreadDBClient.Query.Parameters.Add("oimFileName", lDialog.FileName);
         DBClient.ThreadDBClient.Query.Execute();
-        ImageProcessing.AddPublicationToCheck(CurrentPublication.ID);
+        BusLa.ImageProcessing.AddPublicationToCheck(CurrentPublication.ID);
       }
     }
 
@@ -961,7 +966,7 @@ namespace Zendavio.Phobo
 
       // Deleting can change the processing queue, so the progress display is refreshed from its
       // current count.
-      ShowImageProcessingProgress(ImageProcessing.RemainingCount());
+      ShowImageProcessingProgress(BusLa.ImageProcessing.RemainingCount());
     }
 
     public void DuplicateImages(Publication aPublication, Collection<AlbumPicture> aImages)
@@ -1386,13 +1391,13 @@ namespace Zendavio.Phobo
       {
         int lToSelectCount;
         long lNewFilesSize;
-        OfflineImageCopied lCopySizes = ImageProcessing.GetNewFilesSize(aFiles, out lToSelectCount, out lNewFilesSize);
-        UInt64 lCacheAvailableSpace = ImageProcessing.GetCacheFreeSpace();
+        OfflineImageCopied lCopySizes = BusLa.ImageProcessing.GetNewFilesSize(aFiles, out lToSelectCount, out lNewFilesSize);
+        UInt64 lCacheAvailableSpace = BusLa.ImageProcessing.GetCacheFreeSpace();
         // Declining the copy stops the insert. The finally block still restores the cursor.
         if (!CallaViaUtilities.AskFileCopy(lCopySizes, lNewFilesSize, lToSelectCount, lCacheAvailableSpace))
           return;
 
-        ImageProcessing.ProcessNewInsertedImages(aFiles, aPublication.ID);
+        BusLa.ImageProcessing.ProcessNewInsertedImages(aFiles, aPublication.ID);
         ShowInsertedImages(aPublication);
       }
       finally
@@ -1456,16 +1461,16 @@ namespace Zendavio.Phobo
     {
       // Each call adds another subscription, so calls must be paired with
       // RemoveImageImageProcessingHandlers or each event is handled more than once.
-      ImageProcessing.ProcessingStarted += new EventHandler(ImageProcessing_ProcessingStarted);
-      ImageProcessing.TaskCreationFinished += new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
+      BusLa.ImageProcessing.ProcessingStarted += new EventHandler(ImageProcessing_ProcessingStarted);
+      BusLa.ImageProcessing.TaskCreationFinished += new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
     }
 
     public void RemoveImageImageProcessingHandlers()
     {
       // Removing with a new delegate instance still works, because delegates with the same target
       // and method compare equal.
-      ImageProcessing.ProcessingStarted -= ImageProcessing_ProcessingStarted;
-      ImageProcessing.TaskCreationFinished -= new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
+      BusLa.ImageProcessing.ProcessingStarted -= ImageProcessing_ProcessingStarted;
+      BusLa.ImageProcessing.TaskCreationFinished -= new EventHandler<ImageProcessingTaskFinishedArgs>(ImageProcessing_TaskCreationFinished);
     }
 
     /// <summary>
@@ -1474,7 +1479,7 @@ namespace Zendavio.Phobo
     /// </summary>
     void ImageProcessing_ProcessingStarted(object sender, EventArgs e)
     {
-      int lCount = ImageProcessing.RemainingCount();
+      int lCount = BusLa.ImageProcessing.RemainingCount();
       AlbumBrowser.Dispatcher.BeginInvoke(DispatcherPriority.Background,
         new DispatcherOperationCallback(
           delegate
@@ -1493,7 +1498,7 @@ namespace Zendavio.Phobo
     /// </summary>
     void ImageProcessing_TaskCreationFinished(object sender, ImageProcessingTaskFinishedArgs e)
     {
-      int lCount = ImageProcessing.RemainingCount();
+      int lCount = BusLa.ImageProcessing.RemainingCount();
 
       int loimID = e.OimID;
       int? lpubID = null;
@@ -1590,12 +1595,12 @@ namespace Zendavio.Phobo
 
 
     /// <summary>
-    /// Loaded once per type and shared by all instances.
+    /// Loaded once per type and shared by all instances. ImageSources held as object, as fMainX.
     /// </summary>
-    private static ImageSource ICO_InsertLine = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertLine.png");
-    private static ImageSource ICO_InsertRect = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertRect.png");
-    private static ImageSource ICO_InsertImg = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertImg.png");
-    private static ImageSource ICO_InsertTxt = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertTxt.png");
+    private static object ICO_InsertLine = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertLine.png");
+    private static object ICO_InsertRect = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertRect.png");
+    private static object ICO_InsertImg = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertImg.png");
+    private static object ICO_InsertTxt = WPFUtils.ResourceToImageWPF("/CallaVia;component/Resources/Toolbar/insertTxt.png");
 
     public void SetLastInsertType(enLastInsertType aInsertType, MenuItem aMenuInsert)
     {
@@ -1605,10 +1610,10 @@ namespace Zendavio.Phobo
 
       switch (aInsertType) 
       { 
-        case enLastInsertType.Line: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = ICO_InsertLine;  break;
-        case enLastInsertType.Rectangle: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = ICO_InsertRect; break;
-        case enLastInsertType.Picture: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = ICO_InsertImg; break;
-        case enLastInsertType.Text: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = ICO_InsertTxt; break;
+        case enLastInsertType.Line: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = (ImageSource)ICO_InsertLine;  break;
+        case enLastInsertType.Rectangle: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = (ImageSource)ICO_InsertRect; break;
+        case enLastInsertType.Picture: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = (ImageSource)ICO_InsertImg; break;
+        case enLastInsertType.Text: ((System.Windows.Controls.Image)aMenuInsert.Icon).Source = (ImageSource)ICO_InsertTxt; break;
       }
 
 

@@ -54,6 +54,17 @@ namespace Zendavio.Phobo
         /// </summary>
         public static void ShowAndApply()
         {
+            bool lPagesReload;
+            ShowAndApply(out lPagesReload);
+        }
+
+        /// <summary>
+        /// aPagesReload tells whether an applied change (the thumbnail quality) needs the
+        /// editor's pages loaded again.
+        /// </summary>
+        public static void ShowAndApply(out bool aPagesReload)
+        {
+            aPagesReload = false;
             using (frmOptions F = new frmOptions())
             {
                 // This must be assigned before ShowDialog, because Load selects the first node and
@@ -115,6 +126,7 @@ namespace Zendavio.Phobo
                         // The enum is stored by its name, as a string.
                         ApplicationConfig.Local.Display.ThumbQuality = F.fContext.ThumbQuality.ToString();
                         changed = true;
+                        aPagesReload = true;
                         // Changing thumb quality or window animation restarts image processing. If
                         // both change, it restarts twice.
                         BusLa.ImageProcessing.RestartImageProcessing();

@@ -27,12 +27,22 @@ namespace Zendavio.Phobo
 
         public static System.Drawing.Color cBackgroundColor = System.Drawing.Color.FromArgb(238, 243, 250);
         public static System.Drawing.Color cWizardBackgroundColor = System.Drawing.Color.FromArgb(240, 240, 240);
+        // A property, not a field as in ApplicationConfig: the program loads Config under Mono,
+        // where the WPF types do not load.
+        public static System.Windows.Media.Brush cBackgroundBrush
+        {
+            get { return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 243, 250)); }
+        }
         public static System.Drawing.Size cDragBitmapSize = new System.Drawing.Size(200, 200);
         public static bool gShowDebugInfo = false;
 
         private const bool cDef_DontShowImageCopyWarning = false;
         private const bool cDef_DontShowImageCopyWarningRemovable = false;
         private const bool cDef_DontShowDontShowPublishWizard = false;
+        private const bool cDef_DontShowPublicationChangeProduct = false;
+        private const bool cDef_DontShowPublicationChangeFormat = false;
+        private const bool cDef_DontShowPublicationChangePageCount = false;
+        private const bool cDef_DontShowPublicationChangeDesign = false;
         private const string cITColor = "Color:";
         private const string cITName = "Name:";
         private static bool fBackgroundLocked = true;
@@ -549,6 +559,62 @@ namespace Zendavio.Phobo
             }
         }
 
+        public static bool DontShowPublicationChangeProduct
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.PublicationChangeProductSpecified) ? cDef_DontShowPublicationChangeProduct : Local.DontShow.PublicationChangeProduct; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.PublicationChangeProduct = value;
+                Local.DontShow.PublicationChangeProductSpecified = true;
+            }
+        }
+
+        public static bool DontShowPublicationChangeFormat
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.PublicationChangeFormatSpecified) ? cDef_DontShowPublicationChangeFormat : Local.DontShow.PublicationChangeFormat; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.PublicationChangeFormat = value;
+                Local.DontShow.PublicationChangeFormatSpecified = true;
+            }
+        }
+
+        public static bool DontShowPublicationChangePageCount
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.PublicationChangePageCountSpecified) ? cDef_DontShowPublicationChangePageCount : Local.DontShow.PublicationChangePageCount; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.PublicationChangePageCount = value;
+                Local.DontShow.PublicationChangePageCountSpecified = true;
+            }
+        }
+
+        public static bool DontShowPublicationChangeDesign
+        {
+            get { return (Local.DontShow == null || !Local.DontShow.PublicationChangeDesignSpecified) ? cDef_DontShowPublicationChangeDesign : Local.DontShow.PublicationChangeDesign; }
+            set
+            {
+                if (Local.DontShow == null)
+                {
+                    Local.DontShow = new LocalConfigDontShow();
+                }
+                Local.DontShow.PublicationChangeDesign = value;
+                Local.DontShow.PublicationChangeDesignSpecified = true;
+            }
+        }
+
         public static string CentralDatabaseFilename
         {
             get { return Path.Combine(centralConfigutationDirectoryName, Path.GetFileName(Local.Database.DatabaseName)); }
@@ -587,6 +653,32 @@ namespace Zendavio.Phobo
                 }
             }
             return aColor;
+        }
+
+        public static System.Windows.Media.SolidColorBrush InstallType_Brush()
+        {
+            string[] items = Central.InstallType.Split(new char[] { ';' });
+            foreach (string item in items)
+            {
+                if (item.IndexOf(cITColor) == 0)
+                {
+                    string colorRGB = item.Remove(0, cITColor.Length);
+                    int colord = 0;
+                    if (!int.TryParse(colorRGB, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out colord))
+                    {
+                        return null;
+                    }
+                    byte b = (byte)(colord & 0xFF);
+                    colord = colord >> 8; // !!! byte -> int
+                    byte g = (byte)(colord & 0xFF);
+                    colord = colord >> 8; // !!! byte -> int
+                    byte r = (byte)(colord & 0xFF);
+
+                    System.Windows.Media.Color brColor = System.Windows.Media.Color.FromRgb(r, g, b);
+                    return new System.Windows.Media.SolidColorBrush(brColor);
+                }
+            }
+            return null;
         }
 
         public static string InstallType_Name()

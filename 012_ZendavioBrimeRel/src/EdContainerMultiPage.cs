@@ -587,6 +587,40 @@ namespace Zendavio.BrimeRel
             return Components.Count;
         }
 
+        /// <summary>
+        /// Numbers ZOrder by the components' positions in the list, from 1.
+        /// </summary>
+        public void FillZOrder()
+        {
+            for (int i = 0; i < Components.Count; i++)
+            {
+                Components[i].ZOrder = i + 1;
+            }
+        }
+
+        /// <summary>
+        /// Moves the bar codes (the components BarCode2Overlay puts in the overlay zone for being
+        /// bar codes) to the end of the list, over every other component, keeping their order.
+        /// </summary>
+        public void BarCodeLiftUp()
+        {
+            Collection<EdComponent> lBarCodes = new Collection<EdComponent>();
+            for (int i = 0; i < Components.Count; i++)
+            {
+                if ((Components[i] is EdBarCode) ||
+                    (Components[i] is EdPhoboFixedImage && ((EdPhoboFixedImage)Components[i]).IsBarCode()) ||
+                    (Components[i] is EdPhoboText && ((EdPhoboText)Components[i]).TextType == enTextType.ttyBarCode))
+                {
+                    lBarCodes.Add(Components[i]);
+                }
+            }
+            foreach (EdComponent lBarCode in lBarCodes)
+            {
+                Components.Remove(lBarCode);
+                Components.Add(lBarCode);
+            }
+        }
+
         public void BarCode2Overlay()
         {
             for (int i = 0; i < Components.Count; i++)

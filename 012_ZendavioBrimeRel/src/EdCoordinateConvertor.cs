@@ -31,7 +31,11 @@ namespace Zendavio.BrimeRel
             // The later version's names: the spread editor's editing mode, and a stored layout
             // loaded and saved again in its own coordinates, which the editor's mode does.
             Edit = Normal,
-            SourceCoords = Normal
+            SourceCoords = Normal,
+            // The later version's names: the WPF spread editor's drawing on the screen, and the
+            // full-screen preview's, which the WinForms preview draws in Preview.
+            GUI = Normal,
+            ScreenDrawing = Preview
         }
 
         public Graphics Graphics;

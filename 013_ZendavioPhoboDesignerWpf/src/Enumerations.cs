@@ -15,7 +15,9 @@ namespace Zendavio.Phobo.DesignerWpf
     /// <summary>
     /// ToolbarClick marks a click on the toolbar that hit none of its buttons.
     /// </summary>
-    public enum ImageToolbarButton { ZoomIn, ZoomOut, Zoom2Fit, RotateCW, RotateCCW, Unplace, HandModeOn, HandModeOff, ToolbarClick }
+    public enum ImageToolbarButton { ZoomIn, ZoomOut, Zoom2Fit, RotateCW, RotateCCW, Unplace, HandModeOn, HandModeOff, ToolbarClick,
+        // The later version's name: the picture fitted into its frame again.
+        BestFit = Zoom2Fit }
     public enum SelectionOperationType { 
 		Started, 
 		Finished, 
@@ -25,6 +27,17 @@ namespace Zendavio.Phobo.DesignerWpf
 		Deleted, 
 		DragPicture, 
 		EditText,
-		KeyboardStep
+		KeyboardStep,
+		// The later version's name: a picture of the selection was deleted; the selection does
+		// not raise it.
+		ImageDelete,
+		// The later version's names: a drag of the selection started, was cancelled, finished
+		// with a change, or finished unchanged (the drag is over, nothing to save); the selected
+		// components are to be deleted.
+		DragStart = Started,
+		DragCancel = Canceled,
+		DragComplete = Finished,
+		SelectionChange = FinishedUnchanged,
+		DeleteComponent = Deleted
 	}
 }

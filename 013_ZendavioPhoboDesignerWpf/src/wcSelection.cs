@@ -189,6 +189,49 @@ namespace Zendavio.Phobo.DesignerWpf
             EnsureResources();
         }
 
+        /// <summary>
+        /// A selection of aComponents, made at once for an editor whose picture toolbar helper
+        /// is aImageToolbarHelper; it starts focused and has no mover hit test.
+        /// </summary>
+        public wcSelection(List<EditableComponent> aComponents, SnappingInfo aSnappingInfo, double aMinPixSize,
+            SelectionNotify aSelectionNotify, IImageToolbarHelper aImageToolbarHelper)
+            : this(aSelectionNotify, aImageToolbarHelper, null)
+        {
+            InitSelection(aComponents, aSnappingInfo, aMinPixSize, true);
+        }
+
+        /// <summary>
+        /// The outline of aComponent, its bounds turned by its rotation or its line, in the
+        /// selection's colour: the editor shows it on the component a mouse button went down on.
+        /// </summary>
+        public static Shape GetFocusShape(EditableComponent aComponent)
+        {
+            Rect lBounds = aComponent.GetBounds();
+            enComponentType lType = aComponent.GetEditType();
+            if (lType == enComponentType.Box)
+            {
+                RotateTransform lTransform = new RotateTransform(aComponent.GetRotation(), lBounds.X + lBounds.Width / 2, lBounds.Y + lBounds.Height / 2);
+                Polygon lPolygon = new Polygon();
+                lPolygon.Points.Add(lTransform.Transform(lBounds.TopLeft));
+                lPolygon.Points.Add(lTransform.Transform(lBounds.TopRight));
+                lPolygon.Points.Add(lTransform.Transform(lBounds.BottomRight));
+                lPolygon.Points.Add(lTransform.Transform(lBounds.BottomLeft));
+                lPolygon.Stroke = new SolidColorBrush(fPolygonColor);
+                lPolygon.StrokeThickness = 1;
+                return lPolygon;
+            }
+            Line lLine = new Line();
+            Point lPoint1 = lType == enComponentType.LineNWSE ? lBounds.TopLeft : lBounds.TopRight;
+            Point lPoint2 = lType == enComponentType.LineNWSE ? lBounds.BottomRight : lBounds.BottomLeft;
+            lLine.X1 = lPoint1.X;
+            lLine.Y1 = lPoint1.Y;
+            lLine.X2 = lPoint2.X;
+            lLine.Y2 = lPoint2.Y;
+            lLine.Stroke = new SolidColorBrush(fPolygonColor);
+            lLine.StrokeThickness = 1;
+            return lLine;
+        }
+
         public void InitSelection(List<EditableComponent> aComponents, SnappingInfo aSnappingInfo, 
             double aMinPixSize, bool aKeyboardFocus)
         {

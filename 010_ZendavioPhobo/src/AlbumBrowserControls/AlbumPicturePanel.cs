@@ -286,7 +286,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
                         }
                     }
                     // if the image is rotated, switch width and height of its image source
-                    if(myPicture.Rotation == enEdRotation.ccw90 || myPicture.Rotation == enEdRotation.cw90)
+                    if(myPicture.Rotation == enEdRotation.ir270 || myPicture.Rotation == enEdRotation.ir90)
                     {
                         // A quarter turn swaps width and height, so the ratio inverts. Example:
                         // 4000 x 3000 (1.33) becomes 0.75.
@@ -381,7 +381,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
                             myPicture.DesiredThumbSize = myThumbSize;
 
                             // thumb has been cached, now create the thumb if image is available
-                            ImageProcessing.AddThumbToRecreate(myPicture, myThumbSize);
+                            BusLa.ImageProcessing.AddThumbToRecreate(myPicture, myThumbSize);
                         }
                     }
                 }

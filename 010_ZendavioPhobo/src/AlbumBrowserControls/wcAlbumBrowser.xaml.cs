@@ -11,11 +11,11 @@ using Zendavio.Common.BusLa;
 using Zendavio.Common.Data;
 using Zendavio.Common.WPF;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.DatabaseAccess;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 
 namespace Zendavio.Phobo.AlbumBrowserControls
 {
+    using static Zendavio.Phobo.BusLa.DatabaseAccess;
 	public partial class wcAlbumBrowser : UserControl
 	{
 		private double fDelta;
@@ -76,7 +76,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
 				// reselection.
 				if (!lCurrentPublication.ImagesChecked)
 				{
-					ImageProcessing.AddPublicationToCheck(lCurrentPublication.ID);
+					BusLa.ImageProcessing.AddPublicationToCheck(lCurrentPublication.ID);
 					lCurrentPublication.ImagesChecked = true;
 				}
 				SetPictureSort(lCurrentPublication.AlbumPictures.AllPictures);

@@ -12,8 +12,8 @@ namespace Zendavio.Phobo.AlbumBrowserControls
   using Zendavio.Controls;
   using Zendavio.Controls.WPFDragDropLib;
   using Zendavio.Phobo.BusLa;
-  using Zendavio.Phobo.Config;
-  using Zendavio.Phobo.Controls;
+  using ApplicationConfig = Zendavio.Phobo.Config;
+  using RListView = Zendavio.Common.WPF.RListView;
 
 
   #region AlbumPictureThumbConverter
@@ -99,7 +99,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
 
     #region public fields
     public Publication Publication;
-    public nint HostHandle = IntPtr.Zero;
+    public IntPtr HostHandle = IntPtr.Zero;
     #endregion
 
     #region private fields
@@ -631,7 +631,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
             {
               // The files are pasted into the publication, and then the inserted pictures are
               // shown.
-              CallaViaUtilities.PasteFiles(e.Data, this.Publication.ID);
+              CallaViaUtilities.PasteFiles(new System.Windows.Forms.DataObject(e.Data), this.Publication.ID);
               Phobo.Program.Utils.ShowInsertedImages(this.Publication);
             }
             else

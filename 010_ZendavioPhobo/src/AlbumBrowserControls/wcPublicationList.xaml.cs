@@ -7,16 +7,13 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Zendavio.Phobo;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.Properties;
 
 using Zendavio.Common.Data;
-using Zendavio.Common.Tools;
 
 using Zendavio.SQL.Calroren;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.Collections;
-using Zendavio.Phobo.BusLa.Integration;
 using Zendavio.Common.WPF;
 
 
@@ -357,7 +354,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls {
 		public void SetPublicationVariant_Click(object sender, RoutedEventArgs e) {
 			MenuItem item = sender as MenuItem;
 			if (item != null)
-				Program.Utils.SetPublicationVariant(item.Tag as DataProductVariant);
+				Program.Utils.SetPublicationVariant(item.Tag as BusLa.DataProductVariant);
 		}
 
 		private void mniCancel_Click(object sender, RoutedEventArgs e)

@@ -1,13 +1,14 @@
 using Zendavio.Common.WPF;
 using Zendavio.BrimeRel;
 using Zendavio.Phobo.Preview;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using System;
 using System.Media;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using System.Windows.Media;
+using WPFUtils = Zendavio.Common.WPF.WPFUtils;
 
 namespace Zendavio.Phobo.CallaVia
 {

@@ -637,6 +637,12 @@ namespace Zendavio.Phobo.Properties {
             }
         }
         
+        internal static string CallaViaUtilities_AskFileCopy_NoSpace {
+            get {
+                return ResourceManager.GetString("CallaViaUtilities_AskFileCopy_NoSpace", resourceCulture);
+            }
+        }
+        
         internal static string CallaViaUtilities_CannotOpenDatabase {
             get {
                 return ResourceManager.GetString("CallaViaUtilities_CannotOpenDatabase", resourceCulture);

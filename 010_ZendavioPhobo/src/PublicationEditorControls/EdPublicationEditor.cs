@@ -69,4 +69,16 @@ namespace Zendavio.Phobo.PublicationEditorControls
     /// EdPublicationEditor delegate.
     /// </summary>
     public delegate void TipSupport_MouseEnterEvent();
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    public delegate void TipSupport_MouseDownEvent();
+
+    /// <summary>
+    /// EdPublicationEditor delegate.
+    /// </summary>
+    /// <param name="aPoint">the mouse position in screen coordinates.</param>
+    /// <param name="aPage">the page under the mouse, or null.</param>
+    public delegate void ShowPopupEvent(System.Drawing.Point aPoint, EdContainerPageItem aPage);
 }

@@ -24,15 +24,13 @@ using Zendavio.SQL.Module;
 using Zendavio.SQL.Calroren;
 
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.Config;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.DesignerWpf;
 using Zendavio.BrimeRel;
-using Zendavio.BrimeRel.SimpleElements;
 using Zendavio.Phobo.DesignerWpf.ColorPicker;
 using Zendavio.Phobo.DesignerWpf.PropertyEditors;
 using Zendavio.Phobo.DesignerWpf.RTFEditor;
-using Zendavio.Phobo.DragDropLib;
-using PhoboReplication;
+using WPFUtils = Zendavio.BrimeRel.WPFUtils;
 
 namespace Zendavio.Phobo.PublicationEditorControls
 	{
@@ -852,7 +850,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 							fMouseDownParent = null;
 							fMouseDownComponent = null;
 							}
-						System.Drawing.Bitmap lBitmapDrag = lPicture.GetDragBitmap(Zendavio.Phobo.Config.ApplicationConfig.cDragBitmapSize, lWpfDragSouce.Image.SourceRotation);
+						System.Drawing.Bitmap lBitmapDrag = lPicture.GetDragBitmap(Zendavio.Phobo.Config.cDragBitmapSize, lWpfDragSouce.Image.SourceRotation);
 						using (lBitmapDrag)
 							{
 							DragSourceHelper.DoDragDrop(lParent, lBitmapDrag, new Point(lBitmapDrag.Width / 2, lBitmapDrag.Height / 2), DragDropEffects.Move | DragDropEffects.Link, lWpfDragSouce);
@@ -991,7 +989,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			{
 			if (aTextBox == null || aParent == null)
 				{ return; }
-			if (aTextBox.TextType != enTextType.Text)
+			if (aTextBox.TextType != enTextType.ttyUserText)
 				{ return; }
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(aTextBox.PageID);
 			wfmTextBoxProperties lForm = new wfmTextBoxProperties();
@@ -1084,7 +1082,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			lForm.BackgroundColorValue = EdColor.GetWPFColor(aImage.Color);
 			lForm.PublicationDefaultValues = DataPublication.GPublication.DefaultValues;
 			lForm.DesignColorCollection = DataPublication.GPublication.DesignColors(lPage.CoverPage).GetDistinctColors(lPage.DesignStyleID);
-			lForm.Setup((int)aImage.Left, (int)aImage.Top, (int)aImage.Height, (int)aImage.Width, aImage.FreeRotation, aImage.FrameWidth, WPFUtils.WPFDirectColorToColorNullable(aImage.FrameColor_Direct), WPFUtils.WPFDirectColorToColorNullable(aImage.Color_Direct), aImage.Flipping, aImage.Rotation);
+			lForm.Setup((int)aImage.Left, (int)aImage.Top, (int)aImage.Height, (int)aImage.Width, aImage.FreeRotation, aImage.FrameWidth, WPFUtils.WPFDirectColorToColorNullable(aImage.FrameColor_Direct), WPFUtils.WPFDirectColorToColorNullable(aImage.Color_Direct), aImage.Flipping, aImage.Rotation, aImage.Fitting);
 			lForm.Image = aImage;
 			lForm.ImageParent = aParent;
 			lForm.MultipageContext = lMultipageContext;
@@ -1115,7 +1113,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 				{ return; }
 			// Editing is refused for non-text types, missing fonts, colour -1, size 0 or font ID
 			// 0.
-			if (lText.TextType == enTextType.Text  && lText.Font.ID != null && lText.Font.ColorID != 0)
+			if (lText.TextType == enTextType.ttyUserText  && lText.Font.ID != null && lText.Font.ColorID != 0)
 				{
 				if (lText.Font.ColorID == -1 || lText.Font.Size == 0 || lText.Font.ID == 0)
 					{ return; }
@@ -1330,7 +1328,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 				{ lFlaghipSensitivityZoomed = lTransformCanvas.LayoutTransform.Transform(new Point(cSpadSizeCover, cSpadSensitivityCover)); }
 			else
 				{ lFlaghipSensitivityZoomed = lTransformCanvas.LayoutTransform.Transform(new Point(cSpadSize, cSpadSensitivity)); }
-			SnappingInfo lSnappingInfo = new SnappingInfo(new Size(lSizeMaster.X, lSizeMaster.Y), lFlaghipSensitivityZoomed.X, lFlaghipSensitivityZoomed.Y);
+			SnappingInfo lSnappingInfo = new SnappingInfo(new Point(0, 0), new Size(lSizeMaster.X, lSizeMaster.Y), lFlaghipSensitivityZoomed.X, lFlaghipSensitivityZoomed.Y);
 
 			foreach (UIElement item in lTransformCanvas.Children)
 				{
@@ -1366,7 +1364,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 						if (lSnappingLine)
 							{
 							EdLine lLine = (EdLine)lComponent;
-							if (lLine.LineDirection == enEdLineDirection.LTRB)
+							if (lLine.LineDirection == enEdLineDirection.ldLTRB)
 								{
 								lLTPoint = lBounds.TopLeft;
 								lRBPoint = lBounds.BottomRight;
@@ -1831,7 +1829,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			lImage.PerformFitting(lPicture, lImage.SourceRotation);
 			int loimID = (int)lImage.OimID;
 			DatabaseAccess.UpdateImageState(loimID, enOfflineImageState.ThumbSpread);
-			ImageProcessing.TaskCreationFinished(this, new ImageProcessingTaskFinishedArgs((int)lImage.OimID));
+			BusLa.ImageProcessing.TaskCreationFinished(this, new ImageProcessingTaskFinishedArgs((int)lImage.OimID));
 			ShowSelection();
 			// ulozit	
 			SaveMultipage(false);
@@ -1848,7 +1846,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			// zjistit prvek, kde je propracovane pozadi a na nej muzu
 			for (; lNewIndex > 0; lNewIndex--)
 				{
-				if (lMultiPage.Components[lNewIndex - 1].ZZone == 0 && Zendavio.Phobo.Config.ApplicationConfig.BackgroundLocked)
+				if (lMultiPage.Components[lNewIndex - 1].ZZoneType == 0 && Zendavio.Phobo.Config.BackgroundLocked)
 					{ break; }
 				}
 			
@@ -1898,7 +1896,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			int NewIndex = lSelMinIndex - 1;
 			// With the background locked, a step backward may not cross into a different ZZone.
 			// This keeps components from slipping under the locked background.
-			if (Zendavio.Phobo.Config.ApplicationConfig.BackgroundLocked && lMultiPage.Components[lSelMinIndex].ZZone != lMultiPage.Components[NewIndex].ZZone)
+			if (Zendavio.Phobo.Config.BackgroundLocked && lMultiPage.Components[lSelMinIndex].ZZoneType != lMultiPage.Components[NewIndex].ZZoneType)
 				{ return; }
 			ChangeComponentsIndex(NewIndex, true);
 			SaveMultipage(true);
@@ -2006,7 +2004,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 							{ return System.Windows.Media.HitTestResultBehavior.Continue; }
 						// With the background locked, ZZone 0 components are skipped and the hit
 						// passes through to what lies under them.
-						if (lComponent != null && (!(Zendavio.Phobo.Config.ApplicationConfig.BackgroundLocked) || lComponent.ZZone != 0))
+						if (lComponent != null && (!(Zendavio.Phobo.Config.BackgroundLocked) || lComponent.ZZoneType != 0))
 							{
 							fParent = lElement;
 							return System.Windows.Media.HitTestResultBehavior.Stop;
@@ -2076,12 +2074,12 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			PublicationEditor.MultiPage.BarCodeLiftUp();
 			lLine.Parent = PublicationEditor.MultiPage;
 			RetagComponent(lLine);
-			PublicationEditor.MultiPage.InitZZone(0, 1);
+			PublicationEditor.MultiPage.InitZZoneIfRequired();
 			PublicationEditor.MultiPage.FillZOrder();
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(lLine.PageID);
 			DesignDefaults lPublicationDefault = DataPublication.GPublication.DesignDefaults(lPage.CoverPage);
 			DesignColors lPublicationColors = DataPublication.GPublication.DesignColors(lPage.CoverPage);
-			lLine.LineDirection = enEdLineDirection.LTRB;
+			lLine.LineDirection = enEdLineDirection.ldLTRB;
 			lLine.PenWidth = lPublicationDefault.LineStrokeWidth;
 			// A stroke colour of -2 is stored as is. Any other value is resolved through the
 			// design palette into a direct colour.
@@ -2111,7 +2109,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			PublicationEditor.MultiPage.BarCodeLiftUp();
 			lRectangle.Parent = PublicationEditor.MultiPage;
 			RetagComponent(lRectangle);
-			PublicationEditor.MultiPage.InitZZone(0, 1);
+			PublicationEditor.MultiPage.InitZZoneIfRequired();
 			PublicationEditor.MultiPage.FillZOrder();
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(lRectangle.PageID);
 			DesignDefaults lPublicationDefault = DataPublication.GPublication.DesignDefaults(lPage.CoverPage);
@@ -2143,12 +2141,12 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			EdPhoboImage lImage = new EdPhoboImage();
 			lImage.ID = EdCommon.CreateComponentID(lImage.GetClassName(),this.Name);
 			lImage.Bounds = GetInsertBounds();
-			lImage.Fitting = enEdImageFitting.BestFit;
+			lImage.Fitting = enEdImageFitting.ifProportionalCrop;
 			PublicationEditor.MultiPage.Components.Add(lImage);
 			PublicationEditor.MultiPage.BarCodeLiftUp();
 			lImage.Parent = PublicationEditor.MultiPage;
 			RetagComponent(lImage);
-			PublicationEditor.MultiPage.InitZZone(0, 1);
+			PublicationEditor.MultiPage.InitZZoneIfRequired();
 			PublicationEditor.MultiPage.FillZOrder();
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(lImage.PageID);
 			DesignDefaults lPublicationDefault = DataPublication.GPublication.DesignDefaults(lPage.CoverPage);
@@ -2181,12 +2179,12 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			lImage.ID = EdCommon.CreateComponentID(lImage.GetClassName(),this.Name);
 			// Bounds are centred on the drop point and sized from the picture's pixel ratio.
 			lImage.Bounds = GetInsertBounds((int)aCenter.X, (int)aCenter.Y, (int)aAlbumPicture.PixWidth, (int)aAlbumPicture.PixHeight);
-			lImage.Fitting = enEdImageFitting.BestFit;
+			lImage.Fitting = enEdImageFitting.ifProportionalCrop;
 			PublicationEditor.MultiPage.Components.Add(lImage);
 			PublicationEditor.MultiPage.BarCodeLiftUp();
 			lImage.Parent = PublicationEditor.MultiPage;
 			RetagComponent(lImage);
-			PublicationEditor.MultiPage.InitZZone(0, 1);
+			PublicationEditor.MultiPage.InitZZoneIfRequired();
 			PublicationEditor.MultiPage.FillZOrder();
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(lImage.PageID);
 			DesignDefaults lPublicationDefault = DataPublication.GPublication.DesignDefaults(lPage.CoverPage);
@@ -2283,7 +2281,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			PublicationEditor.MultiPage.BarCodeLiftUp();
 			lText.Parent = PublicationEditor.MultiPage;
 			RetagComponent(lText);
-			PublicationEditor.MultiPage.InitZZone(0, 1);
+			PublicationEditor.MultiPage.InitZZoneIfRequired();
 			PublicationEditor.MultiPage.FillZOrder();
 			DataPublicationPage lPage = DataPublication.GPublicationPageList.GetByID_Check(lText.PageID);
 			DesignDefaults lPublicationDefault = DataPublication.GPublication.DesignDefaults(lPage.CoverPage);
@@ -2301,7 +2299,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			DesignTextStyle lPublicationStyle = lPublicationDefaultTextStyles == null ? null : lPublicationDefaultTextStyles.GetByID(lPublicationDefault.TextStyle);
 			if (lPublicationStyle == null)
 				{
-				lText.TextAlignment = enEdTextBoxAlign.Flush;
+				lText.TextAlignment = enEdTextBoxAlign.taLeft;
 				lText.Font.ID = 2;
 				lText.Font.StyleID = null;
 				lText.Font.ColorID = -2;
@@ -2379,6 +2377,120 @@ namespace Zendavio.Phobo.PublicationEditorControls
 			return lRect;
 			}
 		#endregion Component Inserts
+
+		#region Clipboard
+
+		// The clipboard's stamp, as the picture list stamps the pictures it copies.
+		private const int cClipboardPhoboVersion = 4205;
+
+		/// <summary>
+		/// Cut, copy and delete work on the selected components.
+		/// </summary>
+		public bool CanCut()
+			{
+			return fSelectedComponents.Count > 0;
+			}
+
+		public bool CanCopy()
+			{
+			return fSelectedComponents.Count > 0;
+			}
+
+		public bool CanDelete()
+			{
+			return fSelectedComponents.Count > 0;
+			}
+
+		/// <summary>
+		/// Components are pasted into the spread shown.
+		/// </summary>
+		public bool CanPaste()
+			{
+			return PublicationEditor != null && PublicationEditor.MultiPage != null;
+			}
+
+		public bool CanSelectAll()
+			{
+			return PublicationEditor != null && PublicationEditor.MultiPage != null && PublicationEditor.MultiPage.Components.Count > 0;
+			}
+
+		/// <summary>
+		/// Selects every component a click can select: not the bar code, nor the background while
+		/// it is locked.
+		/// </summary>
+		public void SelectAll()
+			{
+			fSelectedComponents.Clear();
+			IMultipageContext lMultipageContext = PublicationEditor.CreateMultipageHelper();
+			foreach (EdComponent lComponent in ((EdContainer)PublicationEditor.MultiPage).Components)
+				{
+				if (lComponent is EdPhoboFixedImage && ((EdPhoboFixedImage)lComponent).IsBarCode())
+					{ continue; }
+				if (Zendavio.Phobo.Config.BackgroundLocked && lComponent.ZZoneType == 0)
+					{ continue; }
+				FrameworkElement lParent = GetWPFParentByID(lComponent.ID);
+				if (lParent != null)
+					{ EditableEdComponent.Toggle(fSelectedComponents, new EditableEdComponent(lComponent, lParent, fMultipageCanvas.LayoutTransform, lMultipageContext)); }
+				}
+			ShowSelection();
+			}
+
+		/// <summary>
+		/// The selected components in a clipboard container (stamped with this database and
+		/// spread), as XML.
+		/// </summary>
+		public object CopyPageItems()
+			{
+			EdClipboardContainer lContainer = new EdClipboardContainer();
+			lContainer.PhoboVersion = cClipboardPhoboVersion;
+			lContainer.DatabaseGUID = DatabaseAccess.DBClient.Connection.DatabaseGUID;
+			lContainer.PublicationID = PublicationEditor.Publication.ID;
+			lContainer.MultipageIndex = PublicationEditor.MultipageIndex;
+			lContainer.Width = PublicationEditor.MultiPage.Width;
+			lContainer.Height = PublicationEditor.MultiPage.Height;
+			foreach (EditableEdComponent lEditableComponent in fSelectedComponents)
+				{ lContainer.Components.Add(lEditableComponent.Component); }
+			using (System.IO.MemoryStream lStream = new System.IO.MemoryStream())
+				{
+				new EdXMLWriter(0, 0).WriteXML(lContainer, lStream);
+				return lStream.ToArray();
+				}
+			}
+
+		/// <summary>
+		/// Adds the components CopyPageItems put on the clipboard to the spread shown, as new
+		/// components, and selects them. Data of another database or version is ignored; a picture
+		/// is placed once only, so a pasted frame comes without its picture.
+		/// </summary>
+		public void PastePageItems(byte[] aData)
+			{
+			if (aData == null || this.PublicationEditor.Publication.ReadOnly)
+				{ return; }
+			EdClipboardContainer lContainer = new EdXMLReader().ReadXML(aData) as EdClipboardContainer;
+			if (lContainer == null || lContainer.PhoboVersion != cClipboardPhoboVersion || lContainer.DatabaseGUID != DatabaseAccess.DBClient.Connection.DatabaseGUID)
+				{ return; }
+			EdContainerMultiPage lMultiPage = PublicationEditor.MultiPage;
+			IMultipageContext lMultipageContext = PublicationEditor.CreateMultipageHelper();
+			fSelectedComponents.Clear();
+			foreach (EdComponent lComponent in lContainer.Components)
+				{
+				if (lComponent is EdPhoboImage && ((EdPhoboImage)lComponent).ImageDataID < 0)
+					{ ((EdPhoboImage)lComponent).ClearDatabinding(); }
+				lComponent.ID = EdCommon.CreateComponentID(lComponent.GetClassName(), this.Name);
+				lMultiPage.Components.Add(lComponent);
+				lComponent.Parent = lMultiPage;
+				RetagComponent(lComponent);
+				lComponent.GenerateWPFControl(fMultipageCanvas, lMultipageContext);
+				EditableEdComponent.Toggle(fSelectedComponents, new EditableEdComponent(lComponent, GetWPFParentByID(lComponent.ID), fMultipageCanvas.LayoutTransform, lMultipageContext));
+				}
+			lMultiPage.BarCodeLiftUp();
+			lMultiPage.InitZZoneIfRequired();
+			lMultiPage.FillZOrder();
+			ShowSelection();
+			SaveMultipage(true);
+			}
+
+		#endregion Clipboard
 
 		#endregion Methods
 

@@ -344,6 +344,30 @@ namespace Zendavio.Phobo.Serialization {
 		
 		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public bool ShowPublishWizardSpecified;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public bool PublicationChangeProduct;
+		
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool PublicationChangeProductSpecified;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public bool PublicationChangeFormat;
+		
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool PublicationChangeFormatSpecified;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public bool PublicationChangePageCount;
+		
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool PublicationChangePageCountSpecified;
+		
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public bool PublicationChangeDesign;
+		
+		[System.Xml.Serialization.XmlIgnoreAttribute()]
+		public bool PublicationChangeDesignSpecified;
 	}
 
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.42")]

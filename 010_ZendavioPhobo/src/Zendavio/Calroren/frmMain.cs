@@ -1008,7 +1008,7 @@ namespace Zendavio.Phobo
 		/// dialog blocks commands. When no form of the application is active, it is true only if
 		/// the main form is the only one open.
 		/// </summary>
-		private bool CanHotKey()
+		public bool CanHotKey()
 		{
 			if (!fInitializationComplete)
 			{
