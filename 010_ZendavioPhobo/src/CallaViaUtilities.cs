@@ -1321,6 +1321,22 @@ namespace Zendavio.Phobo
 			}
 		}
 		/// <summary>
+		/// The WPF picture list's selected pictures, in selection order. A null list gives an
+		/// empty collection.
+		/// </summary>
+		public static System.Collections.ObjectModel.Collection<Zendavio.Phobo.BusLa.AlbumPicture> GetSelectedPictures(Zendavio.Phobo.AlbumBrowserControls.wcAlbumPictureList aAlbumPictureList)
+		{
+			System.Collections.ObjectModel.Collection<Zendavio.Phobo.BusLa.AlbumPicture> result = new System.Collections.ObjectModel.Collection<Zendavio.Phobo.BusLa.AlbumPicture>();
+			if (aAlbumPictureList != null)
+			{
+				for (int i = 0; i < aAlbumPictureList.livPictures.SelectedItems.Count; i++)
+				{
+					result.Add(((Zendavio.Phobo.BusLa.AlbumPicture)(aAlbumPictureList.livPictures.SelectedItems[i])));
+				}
+			}
+			return result;
+		}
+		/// <summary>
 		/// Returns items in selection-index order. A null list gives an empty collection.
 		/// </summary>
 		public static System.Collections.ObjectModel.Collection<Zendavio.Phobo.BusLa.AlbumPicture> GetSelectedPictures(Zendavio.Controls.RListView aListView)

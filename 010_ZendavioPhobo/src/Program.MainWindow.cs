@@ -11,5 +11,7 @@ namespace Zendavio.Phobo
         public static PublicationUploadWorker UploadWorker;
         public static BusLa.ThreadProcessingCopy CopyThread;
         public static BusLa.ThreadProcessingThumb ThumbThread;
+        // The WPF shell's helper; whatever starts that shell makes it before MainUtils.Init(wcMain).
+        public static MainUtils Utils;
     }
 }

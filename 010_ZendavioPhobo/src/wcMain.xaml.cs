@@ -3,13 +3,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Zendavio.Common.Messages;
 using Zendavio.Common.WPF;
 using Zendavio.Controls;
 using Zendavio.Phobo.AlbumBrowserControls;
 using Zendavio.Phobo.BusLa;
-using Zendavio.Phobo.BusLa.PublicationList;
-using Zendavio.Phobo.Config;
+using static Zendavio.Phobo.BusLa.PublicationList;
+using ApplicationConfig = Zendavio.Phobo.Config;
 using Zendavio.Phobo.PublicationEditorControls;
 using Zendavio.Phobo.Properties;
 
@@ -290,7 +289,7 @@ namespace Zendavio.Phobo
         // visible list receives the files.
         wcMain lWcMain = aSender as wcMain;
         wcAlbumPictureList lList = lWcMain.CurrentAlbumPictureList;
-        CallaViaUtilities.PasteFiles(lIDataObject, lList.Publication.ID);
+        CallaViaUtilities.PasteFiles(new System.Windows.Forms.DataObject(lIDataObject), lList.Publication.ID);
         Program.Utils.ShowInsertedImages(lList.Publication);
       }
     }
@@ -429,7 +428,7 @@ namespace Zendavio.Phobo
       {
         // Reading Handle makes the WinForms host create its window if it does not exist yet, so
         // Program.MainForm must already be constructed.
-        wcoMain.wcoAlbumBrowser.Init(Program.MainForm.wpfElementHost.Handle);
+        wcoMain.wcoAlbumBrowser.Init(Program.MainForm.Handle);
         wcoMain.wcoAlbumBrowser.wcoPublicationList.SetPublicationsSort(GPublicationList.AllPublications);
         wcoMain.wcoAlbumBrowser.wcoPublicationList.livPublications.ItemsSource = GPublicationList.AllPublications;
         // CurrentPublication reads CurrentItem, so a current item has to exist before any page
@@ -447,7 +446,7 @@ namespace Zendavio.Phobo
     {
       if (!fPublicationEditorInitialized)
       {
-        wcoMain.wcoPublicationEditor.Init(Program.MainForm.wpfElementHost.Handle);
+        wcoMain.wcoPublicationEditor.Init(Program.MainForm.Handle);
 
         fPublicationEditorInitialized = true;
       }
@@ -817,7 +816,7 @@ namespace Zendavio.Phobo
     private void mniAbout_Click(object sender, RoutedEventArgs e)
     {
       // The using block disposes the WinForms form after the modal dialog closes.
-      using (frmAbout lFrmAbout = new frmAbout())
+      using (FormAbout lFrmAbout = new FormAbout())
         lFrmAbout.ShowDialog(Program.MainForm);
     }
 

@@ -78,7 +78,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
 
 		#region PublicationEditor
 		
-		public ucPublicationEditor PublicationEditor;
+		public wcPublicationEditor PublicationEditor;
 
 		public ChangeImagePlacementEvent DoChangeImagePlacement;
 		public ShowPopupEvent DoShowPopup;
