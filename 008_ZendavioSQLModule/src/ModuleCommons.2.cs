@@ -942,11 +942,7 @@ namespace Zendavio.SQL.Module
     public enum enEdLineDirection
     {
         ldLTRB           = 0,
-        ldLBRT           = 1,
-        // The later version's names: a line from the north-west corner runs left-top to
-        // right-bottom, one from the south-west corner left-bottom to right-top.
-        eNorthWest       = ldLTRB,
-        eSouthWest       = ldLBRT
+        ldLBRT           = 1
     }
 
     [ModuleType("ModuleCommons")]

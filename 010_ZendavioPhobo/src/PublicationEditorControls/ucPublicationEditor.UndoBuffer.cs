@@ -86,7 +86,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
       EdLine lLine = fEdComponent as EdLine;
       if (lLine != null)
       {
-        return lLine.LineDirection == SQL.Module.enEdLineDirection.eNorthWest ?
+        return lLine.LineDirection == SQL.Module.enEdLineDirection.ldLTRB ?
           enComponentType.eTypeLineNWSE : enComponentType.eTypeLineNESW;
       }
       return enComponentType.eTypeRegular;
@@ -171,7 +171,7 @@ namespace Zendavio.Phobo.PublicationEditorControls
       {
         EdLine lEdLine = (EdLine) fEdComponent;
         lEdLine.LineDirection = aComponentType == enComponentType.eTypeLineNWSE ? 
-          SQL.Module.enEdLineDirection.eNorthWest : SQL.Module.enEdLineDirection.eSouthWest;
+          SQL.Module.enEdLineDirection.ldLTRB : SQL.Module.enEdLineDirection.ldLBRT;
       }
       else
       if (fEdComponent is EdPhoboText)
