@@ -210,6 +210,9 @@ namespace Zendavio.SQL.Calroren
       AddField("pxpGUID", new DBFieldStructure(DBTypes.VarChar, true, 40));
       AddField("pxpFile", new DBFieldStructure(DBTypes.Image, true));
       AddField("xfoHash", new DBFieldStructure(DBTypes.VarChar, false, 32));
+      AddField("xfoFile", new DBFieldStructure(DBTypes.Image, true));
+      AddField("xfoInstalled", new DBFieldStructure(DBTypes.SmallInt, false));
+      AddField("pxfGUID", new DBFieldStructure(DBTypes.VarChar, false, 40));
       AddField("ppuPublicGUID", new DBFieldStructure(DBTypes.VarChar, true, 40));
       AddField("ppuAuthorGUID", new DBFieldStructure(DBTypes.VarChar, true, 40));
       AddField("monOrder", new DBFieldStructure(DBTypes.Int, false));
