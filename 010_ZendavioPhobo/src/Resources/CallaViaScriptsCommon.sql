@@ -928,3 +928,121 @@ WHERE oim.pubID = :pubID AND oim.oimDeleted = 0 AND oim.oimState = %%_FileNotFou
 
 #UpdateOfflineImageFilename
 UPDATE OfflineImages SET oimFileName = :oimFileName WHERE picID = :picID
+
+// ---- Published books, monitors, design releases (CallaViaUtilities) --------------------------
+
+#Read PublishedPublication.GUIDs
+SELECT ppuPublicGUID, ppuAuthorGUID FROM PublishedPublication WHERE pubID = :pubID
+
+// After the web service has removed the book, so a failed call keeps the local record.
+#Delete Published Publication
+DELETE FROM PublishedPublication WHERE pubID = :pubID
+
+#Delete Monitors
+DELETE FROM Monitors
+
+#Insert Monitor
+INSERT INTO Monitors (monOrder, monWidth, monHeight) VALUES (:monOrder, :monWidth, :monHeight)
+
+// The newest web release of the designs known here (0 without designs); the web service
+// answers with the designs released after it.
+#GetMaxDesignRelease
+SELECT COALESCE(MAX(relIDWWW), 0) FROM Design
+
+#UpdateDesignVersion
+UPDATE Design SET relIDWWW = :relIDWWW WHERE degID = :degID
+
+// A preinstalled design package (designdata<ID>-<release>) is installed when the base data
+// are at its release or later: one row always, NULL when they are older (or not installed).
+#Verify preinstalled design release
+SELECT MAX(relID) FROM "RELEASE" WHERE relID >= :relIDWWW
+
+// ---- Publications and pages of the later editor (PublicationOperation, album browser) --------
+
+#Debug read Publication info
+SELECT pubID, degIDInner, degIDCover FROM Publication WHERE pubID = :pubID
+
+// The pictures whose processing failed block the order of the publication.
+#Read error images
+SELECT oimID, oimFileName FROM OfflineImages
+WHERE pubID = :pubID AND oimDeleted = 0 AND oimState = %%_ProcessingError
+ORDER BY oimOrder
+
+#Select pubID,picID from OfflineImage
+SELECT pubID, picID FROM OfflineImages WHERE oimID = :oimID
+
+#Update OfflineImage.ppgID
+UPDATE OfflineImages SET ppgID = :ppgID WHERE oimID = :oimID
+
+#CVS Update Page.dstID
+UPDATE PublicationPage SET dstID = :dstID WHERE ppgID = :ppgID
+
+#Clean PublicationPage.ppgLowQualityPictCount
+UPDATE PublicationPage SET ppgLowQualityPictCount = 0 WHERE ppgID = :ppgID
+
+// The publication takes the product, theme, designs and resolution of its new theme.
+#Transform Publication
+UPDATE Publication SET proID = :proID, pvaID = :pvaID, theID = :theID, degIDInner = :degIDInner,
+  degIDCover = :degIDCover, pubResolution = :pubResolution
+WHERE pubID = :pubID
+
+// Inner pages from a position up to (not including) the last page :ppgID, which stays.
+#Select PublicationPages from
+SELECT ppgID, ppgPositionOrder FROM PublicationPage
+WHERE pubID = :pubID AND ppgCover = 0 AND ppgPositionOrder >= :ppgPositionOrder
+  AND ppgPositionOrder < (SELECT p.ppgPositionOrder FROM PublicationPage p WHERE p.ppgID = :ppgID)
+ORDER BY ppgPositionOrder
+
+// The pictures placed on those pages.
+#Select Images at pages from
+SELECT oim.oimID, oim.ppgID FROM OfflineImages oim
+  JOIN PublicationPage ppg ON ppg.ppgID = oim.ppgID
+WHERE ppg.pubID = :pubID AND ppg.ppgCover = 0 AND ppg.ppgPositionOrder >= :ppgPositionOrder
+  AND ppg.ppgPositionOrder < (SELECT p.ppgPositionOrder FROM PublicationPage p WHERE p.ppgID = :ppgID)
+ORDER BY ppg.ppgPositionOrder, oim.oimOrder
+
+// A page with its thumbnail picture (Firebird: "::name" is a block variable).
+#Delete page and thumb
+EXECUTE BLOCK (ppgID INTEGER = :ppgID) AS
+BEGIN
+  DELETE FROM PicThumbs WHERE picID = (SELECT picID FROM PublicationPage WHERE ppgID = ::ppgID);
+  DELETE FROM Picture WHERE picID = (SELECT picID FROM PublicationPage WHERE ppgID = ::ppgID);
+  DELETE FROM PublicationPage WHERE ppgID = ::ppgID;
+END
+
+// ---- Undo steps of the later editor -----------------------------------------------------------
+
+#UNDO Get Publication
+SELECT pubID, proID, pvaID, theID, degIDInner, degIDCover, pubResolution FROM Publication WHERE pubID = :pubID
+
+#UNDO TransformPublication
+UPDATE Publication SET proID = :proID, pvaID = :pvaID, theID = :theID, degIDInner = :degIDInner,
+  degIDCover = :degIDCover, pubResolution = :pubResolution
+WHERE pubID = :pubID
+
+#UNDO Get PublicationPage
+SELECT ppgID, ppgPictureCount, ppgSuitable, ppgInteligence, pgtID, ppgAutoVariants, dstID, ppgXML
+FROM PublicationPage WHERE ppgID = :ppgID
+
+// The page's XML is written again when its spread is saved.
+#UNDO ChangeTemplateStep PublicationPage
+UPDATE PublicationPage SET ppgPictureCount = :ppgPictureCount, ppgSuitable = :ppgSuitable,
+  ppgInteligence = :ppgInteligence, pgtID = :pgtID, ppgAutoVariants = :ppgAutoVariants, dstID = :dstID
+WHERE ppgID = :ppgID
+
+#UNDO ChangeTemplateImages OfflineImages
+UPDATE OfflineImages SET ppgID = :ppgID WHERE oimID = :oimID
+
+#UNDO CPV Get PublicationPage
+SELECT ppgID, pubID, ppgPositionOrder, ppgLeftRight, ppgCover, ppgPictureCount, ppgSuitable,
+  ppgInteligence, picID, pgtID, dstID, ppgAutoVariants, ppgXML
+FROM PublicationPage WHERE ppgID = :ppgID
+
+#UNDO update OflineImage ppgID
+UPDATE OfflineImages SET ppgID = :ppgID WHERE oimID = :oimID
+
+#UNDO Update OfflineImage.oimRotation
+UPDATE OfflineImages SET oimRotation = :oimRotation WHERE oimID = :oimID
+
+#UNDO select PageXML,AutoVariants by ppgID
+SELECT ppgXML, ppgAutoVariants FROM PublicationPage WHERE ppgID = :ppgID
