@@ -257,7 +257,7 @@ namespace Zendavio.Phobo.BusLa
             this.theID = Convert.ToInt32(aDataReader["theID"]);
             this.ThemeName = aDataReader["ThemeName"].ToString();
             this.PublicGuid = aDataReader["ppuPublicGUID"].ToString();
-            this.AuthorGuid = aDataReader["ppuPublicGUID"].ToString();
+            this.AuthorGuid = aDataReader["ppuAuthorGUID"].ToString();
             // Marks the object as already persisted, as opposed to a newly created one.
             this.isNew = false;
         }
