@@ -92,23 +92,6 @@ namespace Zendavio.Phobo.PublicationEditorControls
         }
 
         /// <summary>
-        /// The spread shown, which the WPF spread editor (wcSpreadEditor) edits too.
-        /// </summary>
-        [Browsable(false)]
-        public EdContainerMultiPage MultiPage
-        {
-            get { return ucSpreadEditor.MultiPage; }
-        }
-
-        /// <summary>
-        /// Whether the spread shown is the cover.
-        /// </summary>
-        public bool GetCoverPage()
-        {
-            return CreateMultipageHelper().CoverPage;
-        }
-
-        /// <summary>
         /// Reads the publication's data, its picture cache and its spreads. The later version's code
         /// finds a page in GPublicationPageList and its spread in GPublicationMultiPageList, so
         /// both lists hold the same page objects.
@@ -892,56 +875,6 @@ namespace Zendavio.Phobo.PublicationEditorControls
             Program.MainForm.ActualizePublicationPicturesView();
             ActualizeThumbSize();
             ucSpreadEditor.Invalidate(true);
-        }
-
-        /// <summary>
-        /// The WPF spread editor's drop of an album picture on a frame, placed as the spread
-        /// editor's drop places it; the frame's element aParent is drawn again.
-        /// </summary>
-        public void Editor_PlaceImage(AlbumPicture aAlbumPicture, EdPhoboImage aPhoboImage, System.Windows.FrameworkElement aParent)
-        {
-            ucSpreadEditor_PlaceImage(aAlbumPicture, aPhoboImage);
-            aPhoboImage.UpdateWPFControl(CreateMultipageHelper(), aParent);
-        }
-
-        /// <summary>
-        /// The WPF spread editor's drag of a picture from one frame to another, moved as the spread
-        /// editor's drag moves it; both frames' elements are drawn again.
-        /// </summary>
-        public void Editor_ChangeImagePlacement(EdPhoboImageWpfDragSource aPhoboImageSource, EdPhoboImage aPhoboImage, System.Windows.FrameworkElement aParent)
-        {
-            EdPhoboImageDragSource lDragSource = new EdPhoboImageDragSource();
-            lDragSource.Image = aPhoboImageSource.Image;
-            lDragSource.MultiPage = aPhoboImageSource.MultiPage;
-            ucSpreadEditor_ChangeImagePlacement(lDragSource, aPhoboImage);
-            IMultipageContext lMultipageContext = CreateMultipageHelper();
-            aPhoboImage.UpdateWPFControl(lMultipageContext, aParent);
-            aPhoboImageSource.Image.UpdateWPFControl(lMultipageContext, aPhoboImageSource.ImageParent);
-        }
-
-        /// <summary>
-        /// The WPF spread editor's picture toolbar took the picture off its frame, as the spread
-        /// editor's toolbar does: it goes first among the unplaced pictures (aStackIndex 0, the only
-        /// position callers give); the frame's element is drawn again.
-        /// </summary>
-        public void Editor_UnplaceImage(EdPhoboImageWpfDragSource aPhoboImageSource, int aStackIndex)
-        {
-            ucSpreadEditor_UnplaceImage(aPhoboImageSource.Image);
-            aPhoboImageSource.Image.UpdateWPFControl(CreateMultipageHelper(), aPhoboImageSource.ImageParent);
-        }
-
-        /// <summary>
-        /// After the WPF spread editor placed aAlbumPicture in a frame and saved the spread, the
-        /// lists of pictures follow; aPictureOrig, the picture the frame held (null for a new
-        /// frame), goes first among the unplaced pictures.
-        /// </summary>
-        public void Editor_PlaceImage_CommitStack(AlbumPicture aAlbumPicture, AlbumPicture aPictureOrig)
-        {
-            PicturesPlacementChanged();
-            if (aPictureOrig != null)
-            {
-                InsertUnplacedToStack(aPictureOrig, 0);
-            }
         }
 
         #endregion spread changes
