@@ -1,11 +1,18 @@
 #!/usr/bin/env bash
-# Builds the program, prepares its central folder as an installer would, starts the stand-in web
-# service on 127.0.0.1:8642 and runs the program under Mono (on $DISPLAY, else under Xvfb).
+# Builds the program, prepares its central folder as an installer would, registers the stand-in
+# browser, starts the stand-in web service on 127.0.0.1:8642 and runs the program under Mono (on
+# $DISPLAY, else under Xvfb).
 set -eu
 cd "$(dirname "$0")"
 ROOT=$PWD
 dotnet build CallaVia.csproj -c Release -nologo -v q
 dotnet build stubs/PhoboWebService/PhoboWebService.csproj -c Release -nologo -v q
+dotnet build stubs/Browser/Browser.csproj -c Release -nologo -v q
+# The shop's pages open in the registry's http open command (Page7Shopping): the stand-in browser.
+REG=/etc/mono/registry/ClassesRoot/http/shell/open/command
+mkdir -p "$REG"
+printf '<values>\n<value name=""\ntype="string">&quot;%s&quot; &quot;%%1&quot;</value>\n</values>\n' \
+  "$ROOT/stubs/Browser/bin/Release/net48/browser.exe" > "$REG/values.xml"
 BIN=$ROOT/bin/Release/net48
 # Central folder: <CommonApplicationData>/Fabrikam/<SystemName>/CallaVia (Mono: /usr/share).
 C=/usr/share/Fabrikam/Phobo/CallaVia

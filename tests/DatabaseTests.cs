@@ -198,10 +198,15 @@ namespace CallaVia.Tests
             DataCommon.DBClient.Query.Parameters.Add("newPubID", "pubID", 5001);
             DataCommon.DBClient.Query.Execute();
             DataCommon.UpdatePublicationState(5001, enPublicationState.Ordered);
-            Assert.Equal(new[] { 5001 }, DataCommon.GetOrderedPublications());
             int lProID, lPvaID; enPublicationState lState; string lName;
             DataCommon.GetPublicationForValidation(5001, out lProID, out lPvaID, out lState, out lName);
             Assert.Equal(new object[] { 1, 1, enPublicationState.Ordered, "Holidays" }, new object[] { lProID, lPvaID, lState, lName });
+            // Its pictures go up once its final data is sent, and not again.
+            Assert.Empty(DataCommon.GetOrderedPublications());
+            DataCommon.UpdatePublicationState(5001, enPublicationState.FinalDataSend);
+            Assert.Equal(new[] { 5001 }, DataCommon.GetOrderedPublications());
+            DataCommon.UpdatePublicationState(5001, enPublicationState.ImagesSend);
+            Assert.Empty(DataCommon.GetOrderedPublications());
             Assert.Equal(1, Rows("SelectPublicationPages", "pubID", 5001).Rows.Count);
             Assert.Equal(0, Rows("SelectImagesToUpload", "pubID", 5001).Rows.Count);
         }

@@ -227,7 +227,12 @@ namespace CallaVia.Tests
         {
             int lPubID = InsertPublication("Pictures");
             string[] lFiles = { Path.Combine(fixture.Folder, "red.jpg"), Path.Combine(fixture.Folder, "blue.png"), Path.Combine(fixture.Folder, "note.jpg") };
-            using (Bitmap lBitmap = new Bitmap(640, 480)) { lBitmap.Save(lFiles[0], ImageFormat.Jpeg); }
+            using (Bitmap lBitmap = new Bitmap(640, 480))
+            {
+                // A red upper-left quarter shows which way the thumbnail is turned.
+                using (Graphics lGraphics = Graphics.FromImage(lBitmap)) { lGraphics.Clear(Color.White); lGraphics.FillRectangle(Brushes.Red, 0, 0, 320, 240); }
+                lBitmap.Save(lFiles[0], ImageFormat.Jpeg);
+            }
             using (Bitmap lBitmap = new Bitmap(200, 300)) { lBitmap.Save(lFiles[1], ImageFormat.Png); }
             File.WriteAllText(lFiles[2], "not an image");
 
@@ -262,6 +267,33 @@ namespace CallaVia.Tests
             DataPicture lNote = lPictures.Single(p => p.Name == lFiles[2]);
             Assert.Null(lNote.PicWidth);
             Assert.Equal((int)enOfflineImageState.ProcessingError, Convert.ToInt32(Scalar("SELECT oimState FROM OfflineImages WHERE oimID = @oimID", "oimID", lNote.ID)));
+
+            // Page4Pictures: a click on the JPEG's thumbnail chooses it alone, Rotate clockwise turns it clockwise.
+            DataPublication.GPublication.InitPublication(lPubID);
+            using (PhoboSheet lSheet = new PhoboSheet())
+            {
+                lSheet.Show();
+                lSheet.SwitchToPage(typeof(Page4Pictures).Name);
+                Zendavio.Controls.RListView lList = Find<Zendavio.Controls.RListView>(lSheet, "livPictures");
+                int lIndex = PhoboSheet.PictureList.FindID(lJpeg.ID);
+                Rectangle lRect = lList.GetItemRect(lIndex);
+                Control lItems = (Control)typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lList);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(lItems, new object[] { new MouseEventArgs(MouseButtons.Left, 1, lRect.X + 5, lRect.Y + 5, 0) });
+                Assert.Equal("1", Find<Control>(lSheet, "lblSelectedPicsCnt").Text);
+                typeof(Page4Pictures).GetMethod("mniRotateCW_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ActivePage(lSheet), new object[] { null, EventArgs.Empty });
+                Assert.Equal((int)Zendavio.SQL.Module.enEdRotation.ir90, Convert.ToInt32(Scalar("SELECT oimRotation FROM OfflineImages WHERE oimID = @oimID", "oimID", lJpeg.ID)));
+                Assert.Equal(Zendavio.SQL.Module.enEdRotation.irNone, PhoboSheet.PictureList[PhoboSheet.PictureList.FindID(lPng.ID)].OimRotation);
+                using (Bitmap lTile = new Bitmap(124, 124))
+                using (Graphics lGraphics = Graphics.FromImage(lTile))
+                {
+                    Page5PicturePos.DrawDataPictureListViewItem(lList, false, PhoboSheet.PictureList[lIndex], 2,
+                        new DrawListViewItemEventArgs(lGraphics, lList.Items[lIndex], new Rectangle(0, 0, 124, 124), lIndex, 0));
+                    // The 81 x 108 turned thumbnail stands from (21, 8): the red quarter is now upper right.
+                    Assert.True(lTile.GetPixel(92, 18).G < 100 && lTile.GetPixel(31, 106).G > 150, lTile.GetPixel(92, 18) + " " + lTile.GetPixel(31, 106));
+                }
+                lSheet.Close();
+            }
         }
 
         /// <summary>
@@ -270,7 +302,8 @@ namespace CallaVia.Tests
         private static void ResetWebAccessThread()
         {
             object[] lValues = { "state", WebAccessThread.ThreadState.Unknown, "productPrices", null, "checkForUpdates", true,
-                "restartUploads", true, "isUpdateAvailable", false, "UpdateAvailable", null };
+                "restartUploads", true, "isUpdateAvailable", false, "UpdateAvailable", null, "lastCheckForOrders", DateTime.MinValue,
+                "UploadsPending", null, "PublicationDataUploaded", null, "StateChanged", null };
             for (int i = 0; i < lValues.Length; i += 2)
                 typeof(WebAccessThread).GetField((string)lValues[i], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, lValues[i + 1]);
         }
@@ -365,6 +398,62 @@ namespace CallaVia.Tests
                 Assert.Null(lError);
                 using (ZipFile lZip = new ZipFile(lServer.DataFile("pubs", lPubID.ToString(), "data.zip")))
                     Assert.NotNull(lZip.GetEntry("ReplicationPackage.xml"));
+
+                // A picture placed on one of its pages.
+                string lFile = Path.Combine(fixture.Folder, "ordered.jpg");
+                using (Bitmap lBitmap = new Bitmap(64, 48)) { lBitmap.Save(lFile, ImageFormat.Jpeg); }
+                int lPicID = -DataCommon.DBClient.Connection.GetIdentity("Picture"), lOimID = DataCommon.DBClient.Connection.GetIdentity("OfflineImages");
+                DataCommon.DBClient.Query.Clear();
+                DataCommon.DBClient.Query.CommandText = "INSERT INTO Picture (picID, picHiResFileSize, picHiResMD5) VALUES (@picID, @picHiResFileSize, @picHiResMD5)";
+                DataCommon.DBClient.Query.Parameters.Add("picID", lPicID);
+                DataCommon.DBClient.Query.Parameters.Add("picHiResFileSize", new FileInfo(lFile).Length);
+                DataCommon.DBClient.Query.Parameters.Add("picHiResMD5", Zendavio.Common.PictureUtils.CalculateHash(lFile));
+                DataCommon.DBClient.Query.Execute();
+                DataCommon.DBClient.Query.Clear();
+                DataCommon.DBClient.Query.CommandText = "INSERT INTO OfflineImages (oimID, oimGUID, pubID, picID, ppgID, oimFileName, oimState) VALUES (@oimID, @oimGUID, @pubID, @picID, 1, @oimFileName, @oimState)";
+                object[] lValues = { "oimID", lOimID, "oimGUID", Guid.NewGuid(), "pubID", lPubID, "picID", lPicID, "oimFileName", lFile, "oimState", enOfflineImageState.Processed };
+                for (int i = 0; i < lValues.Length; i += 2)
+                    DataCommon.DBClient.Query.Parameters.Add((string)lValues[i], lValues[i + 1]);
+                DataCommon.DBClient.Query.Execute();
+
+                // The shop's order step (the page the order URL opens), then the web access thread's
+                // order check while Page7 waits: validation, final data, and the pictures.
+                using (System.Net.WebClient lShop = new System.Net.WebClient())
+                    Assert.Contains(lPubID.ToString(), lShop.DownloadString(new Uri(new Uri(lServer.Url), "/order?ticket=" + lOrderInfo.OrderTicket)));
+                ResetWebAccessThread();
+                typeof(WebAccessThread).GetField("checkForUpdates", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                string lMessage = null;
+                SynchronizationContext lContext = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                using (PhoboSheet lSheet = new PhoboSheet())
+                {
+                    lSheet.Show();
+                    lSheet.SwitchToPage(typeof(Page7Shopping).Name);
+                    WebAccessThread.StartInstance();
+                    try
+                    {
+                        // The sheet's message that ends the upload.
+                        lMessage = AnswerMessageBox(DialogResult.OK, delegate
+                        {
+                            string lState = lServer.DataFile("pubs", lPubID.ToString(), "state.txt");
+                            for (int i = 0; i < 1200 && File.ReadAllText(lState) != "3"; i++) { Thread.Sleep(50); Application.DoEvents(); }
+                            for (int i = 0; i < 40; i++) { Thread.Sleep(50); Application.DoEvents(); }
+                        });
+                    }
+                    finally
+                    {
+                        Thread lStop = new Thread(WebAccessThread.Stop);
+                        lStop.Start();
+                        while (!lStop.Join(50)) Application.DoEvents();
+                        ResetWebAccessThread();
+                        SynchronizationContext.SetSynchronizationContext(lContext);
+                    }
+                    lSheet.Close();
+                }
+                Assert.Equal(Zendavio.Phobo.Properties.Resources.PhoboSheet_PublicationUploadSuccess, lMessage);
+                Assert.Equal(File.ReadAllBytes(lFile), File.ReadAllBytes(lServer.DataFile("pubs", lPubID.ToString(), "images", lPicID + ".jpg")));
+                Assert.Equal("3", File.ReadAllText(lServer.DataFile("pubs", lPubID.ToString(), "state.txt")));
+                Assert.Equal((int)enPublicationState.ImagesSend, Convert.ToInt32(Scalar("SELECT pubState FROM Publication WHERE pubID = @pubID", "pubID", lPubID)));
             }
         }
 

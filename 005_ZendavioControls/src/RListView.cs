@@ -574,6 +574,19 @@ namespace Zendavio.Controls
 
         private readonly Dictionary<int, ListViewItem> fVirtualItems = new Dictionary<int, ListViewItem>();
 
+        /// <summary>
+        /// A click that changes a virtual list's selection announces the whole list unselected.
+        /// Windows does that before the clicked items are selected, Mono after it, so the items
+        /// still selected are announced again.
+        /// </summary>
+        protected override void OnVirtualItemsSelectionRangeChanged(ListViewVirtualItemsSelectionRangeChangedEventArgs e)
+        {
+            base.OnVirtualItemsSelectionRangeChanged(e);
+            if (!e.IsSelected)
+                foreach (int vIndex in SelectedIndices)
+                    OnItemSelectionChanged(new ListViewItemSelectionChangedEventArgs(Items[vIndex], vIndex, true));
+        }
+
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);

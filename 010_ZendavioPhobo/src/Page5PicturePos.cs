@@ -1807,11 +1807,11 @@ namespace Zendavio.Phobo
           // The three points are the destinations of the source's upper-left, upper-right and
           // lower-left corners, which rotates the drawn image. OverTurn maps upper-left to
           // bottom-right for a half turn.
-          case enEdRotation.ir270:
+          case enEdRotation.ir90:
             Point[] lPointsLeft = new Point[3] { new Point(lPictRect.Right, lPictRect.Top), new Point(lPictRect.Right, lPictRect.Bottom), new Point(lPictRect.Left, lPictRect.Top) };
             e.Graphics.DrawImage(aDataPicture.Picture, lPointsLeft);
             break;
-          case enEdRotation.ir90:
+          case enEdRotation.ir270:
             Point[] lPointsRight = new Point[3] { new Point(lPictRect.Left, lPictRect.Bottom), new Point(lPictRect.Left, lPictRect.Top), new Point(lPictRect.Right, lPictRect.Bottom) };
             e.Graphics.DrawImage(aDataPicture.Picture, lPointsRight);
             break;

@@ -348,6 +348,8 @@ namespace Zendavio.Phobo
 					case ThreadState.CheckingForOrders:
 						int[] localPublications = DataCommon.GetCreatedPublications();
 						int[] orderedPublications = webService.SelectOrderedPublications(localPublications);
+						// The shop's order is recorded locally; the loop below validates what it marks.
+						foreach (int orderedPubID in orderedPublications) { DataCommon.UpdatePublicationState(orderedPubID, enPublicationState.Ordered); }
 						List<int> pubsToUpload = new List<int>();
 						pubsToUpload.AddRange(orderedPublications);
 

@@ -122,8 +122,9 @@ SELECT pubID FROM Publication
 WHERE pubHidden = 0 AND pubState = %%_psInProgress
 ORDER BY pubID
 
+// Ordered publications whose final data is sent: their pictures go up next.
 #SelectOrderedPublications
-SELECT pubID FROM Publication WHERE pubState = %%_Ordered ORDER BY pubID
+SELECT pubID FROM Publication WHERE pubState = %%_FinalDataSend ORDER BY pubID
 
 #SelectPublicationForValidation
 SELECT pubID, proID, COALESCE(pvaID, 0) AS pvaID, pubState, pubName FROM Publication WHERE pubID = :pubID
