@@ -7,12 +7,14 @@ cd "$(dirname "$0")"
 ROOT=$PWD
 dotnet build CallaVia.csproj -c Release -nologo -v q
 dotnet build stubs/PhoboWebService/PhoboWebService.csproj -c Release -nologo -v q
-dotnet build stubs/Browser/Browser.csproj -c Release -nologo -v q
-# The shop's pages open in the registry's http open command (Page7Shopping): the stand-in browser.
+# The shop's pages open in the registry's http open command (Page7Shopping): the stand-in browser,
+# on a path in lower case (the program lower-cases the command).
+BROWSER=/usr/local/lib/callavia-browser
+dotnet build stubs/Browser/Browser.csproj -c Release -nologo -v q -o "$BROWSER"
 REG=/etc/mono/registry/ClassesRoot/http/shell/open/command
 mkdir -p "$REG"
 printf '<values>\n<value name=""\ntype="string">&quot;%s&quot; &quot;%%1&quot;</value>\n</values>\n' \
-  "$ROOT/stubs/Browser/bin/Release/net48/browser.exe" > "$REG/values.xml"
+  "$BROWSER/browser.exe" > "$REG/values.xml"
 BIN=$ROOT/bin/Release/net48
 # Central folder: <CommonApplicationData>/Fabrikam/<SystemName>/CallaVia (Mono: /usr/share).
 C=/usr/share/Fabrikam/Phobo/CallaVia

@@ -577,14 +577,28 @@ namespace Zendavio.Controls
         /// <summary>
         /// A click that changes a virtual list's selection announces the whole list unselected.
         /// Windows does that before the clicked items are selected, Mono after it, so the items
-        /// still selected are announced again.
+        /// still selected are announced again. Mono's Shift+click takes every item of an icon view
+        /// (its field selection_start is the anchor), so that range is cut to the anchor and the
+        /// clicked item first.
         /// </summary>
         protected override void OnVirtualItemsSelectionRangeChanged(ListViewVirtualItemsSelectionRangeChangedEventArgs e)
         {
             base.OnVirtualItemsSelectionRangeChanged(e);
-            if (!e.IsSelected)
-                foreach (int vIndex in SelectedIndices)
-                    OnItemSelectionChanged(new ListViewItemSelectionChangedEventArgs(Items[vIndex], vIndex, true));
+            if (e.IsSelected)
+                return;
+            FieldInfo lField = typeof(ListView).GetField("selection_start", BindingFlags.Instance | BindingFlags.NonPublic);
+            ListViewItem lStart = lField == null ? null : (ListViewItem)lField.GetValue(this);
+            if ((ModifierKeys & Keys.Shift) != 0 && lStart != null && FocusedItem != null)
+            {
+                int lFrom = Math.Min(lStart.Index, FocusedItem.Index), lTo = Math.Max(lStart.Index, FocusedItem.Index);
+                int[] lSelected = new int[SelectedIndices.Count];
+                SelectedIndices.CopyTo(lSelected, 0);
+                foreach (int vIndex in lSelected)
+                    if (vIndex < lFrom || vIndex > lTo)
+                        SelectedIndices.Remove(vIndex);
+            }
+            foreach (int vIndex in SelectedIndices)
+                OnItemSelectionChanged(new ListViewItemSelectionChangedEventArgs(Items[vIndex], vIndex, true));
         }
 
         protected override void OnResize(EventArgs e)

@@ -610,6 +610,7 @@ namespace Zendavio.Phobo
           // VirtualListSize must include the copy before EnsureVisible and FocusItem can reach its
           // index.
           RefreshPicturesView();
+          InvalidateStatusInfo();
           int lNewIndex = PhoboSheet.PictureList.FindID(lNewID);
           if(lNewIndex != -1)
           {
