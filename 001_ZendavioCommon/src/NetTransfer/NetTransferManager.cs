@@ -178,7 +178,7 @@ namespace Zendavio.Common.NetTransfer
             task.StateChanged += new EventHandler<TaskStateChangedArgs>(TaskStateChanged);
             // A suspended task is only recorded; it cannot be picked until it is resumed to
             // Waiting.
-            if (task.Suspended)
+            if (task.Suspended || !this.started || task.State != TransferTaskState.Waiting)
                 return;
             if (runningTasks.Count < maxConcurrentTransfers)
             {
@@ -204,6 +204,8 @@ namespace Zendavio.Common.NetTransfer
             // the task again.
             if (sender != this.tasks)
                 tasks.Remove(task);
+            else if (this.runningTasks.Remove(task) && this.started)
+                this.StartNextTask();
         }
 
 
