@@ -33,9 +33,16 @@ namespace Zendavio.Common
             float zoom = (zoomW < zoomH) ? zoomW : zoomH;
 
             // Convert.ToInt32 rounds to nearest with ties to even, so a tiny side can round down
-            // to 0 and make the Bitmap constructor throw.
+            // to 0; no thumbnail is made then.
             aThumbWidth = Convert.ToInt32(aImage.Width * zoom);
             aThumbHeight = Convert.ToInt32(aImage.Height * zoom);
+            if ((aThumbWidth <= 0) || (aThumbHeight <= 0))
+            {
+                aThumbWidth = 0;
+                aThumbHeight = 0;
+
+                return null;
+            }
 
             // We create aThumbnail.
             Bitmap result;

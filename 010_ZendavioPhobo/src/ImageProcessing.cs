@@ -197,9 +197,11 @@ namespace Zendavio.Phobo
             });
 
             // Runs only after the transaction returns; if it throws, the streams are not disposed
-            // here.
-            lImageThumb.Dispose();
-            lImageThumbFixed.Dispose();
+            // here. Both are null when no thumbnail was made.
+            if (lImageThumb != null)
+                lImageThumb.Dispose();
+            if (lImageThumbFixed != null)
+                lImageThumbFixed.Dispose();
         }
 
         /// <summary>
