@@ -36,9 +36,9 @@ namespace Zendavio.Common
 					{
 						// The inner stack is added to e.Data before the exception is rethrown,
 						// because it may be lost when Send passes the exception to the caller.
-						// Data.Add throws if the key is already there, for example when calls are
-						// nested.
-						e.Data.Add("Original stack", ApplicationLog.GetExceptionStack(e));
+						// The key is set only once, so nested calls keep the innermost stack.
+						if (!e.Data.Contains("Original stack"))
+							e.Data.Add("Original stack", ApplicationLog.GetExceptionStack(e));
 						throw;
 					}
 				}, aState);
