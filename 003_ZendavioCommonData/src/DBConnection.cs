@@ -187,7 +187,8 @@ namespace Zendavio.Common.Data
 			{
 				// Resets the string so a short path left by an earlier retry is replaced by the
 				// configured name.
-				connectionContext.fb.ConnectionString = GetFBConnectionString();
+				if (Platform == DBPlatform.FB)
+					connectionContext.fb.ConnectionString = GetFBConnectionString();
 				Connect();
 				result = true;
 			}
@@ -807,14 +808,16 @@ namespace Zendavio.Common.Data
 
 			using (DBQuery query = new DBQuery(this))
 			{
-				query.CommandText = "UPDATE I_Version SET verVersion=:verVersion,verTriggerMD5=:verTriggerMD5";
+				query.CommandText = "UPDATE I_Version SET verVersion=:verVersion,verTriggerVersion=:verTriggerVersion,verTriggerMD5=:verTriggerMD5";
 				query.Parameters.Add("verVersion", databaseDescription.DatabaseVersion);
+				query.Parameters.Add("verTriggerVersion", databaseDescription.DatabaseVersion);
 				query.Parameters.Add("verTriggerMD5", databaseDescription.TriggerScriptHash);
 				query.Execute();
 			}
 
 			// Updates the caches so NeedsUpgrade reports false without reading the database again.
 			databaseVersion = databaseDescription.DatabaseVersion;
+			triggerVersion = databaseDescription.DatabaseVersion;
 			triggerHash = DatabaseDescription.TriggerScriptHash;
 			fMissingHotfixes.Clear();
 		}
