@@ -294,7 +294,10 @@ namespace Zendavio.Common.Data
             {
               // Prefixed columns are added under their stripped name, e.g. "I_COUNT" becomes Int32
               // column "COUNT".
-              aTable.Columns.Add(columnNameWithOutPrefix, type);
+              if (!aTable.Columns.Contains(columnNameWithOutPrefix))
+              {
+                aTable.Columns.Add(columnNameWithOutPrefix, type);
+              }
               continue;
             }
             // Columns starting with TIMESTAMP keep the reader type and skip the decimal narrowing
