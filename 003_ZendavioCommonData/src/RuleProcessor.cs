@@ -46,7 +46,7 @@ namespace Zendavio.Common.Data
 		{
 			foreach(DictionaryEntry de in this.fields)
 			{
-				this.fields[de.Key] = DBNull.Value;
+				((RuleProcessor.Field)de.Value).Value = DBNull.Value;
 			}
 		}
 
