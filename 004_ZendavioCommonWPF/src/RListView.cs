@@ -289,9 +289,9 @@ namespace Zendavio.Common.WPF
                 {
                     if ((Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance) || (Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance))
                     {
-                        // Resolved from the element under the current move, not from the element
-                        // that was pressed.
-                        ListViewItem item = WPFUtils.FindParent<ListViewItem>((DependencyObject)e.OriginalSource);
+                        // Resolved from the element at the press point, not from the element
+                        // under the current move.
+                        ListViewItem item = WPFUtils.FindParent<ListViewItem>(InputHitTest(fLastMouseDown) as DependencyObject);
 
                         if (ListViewItemDrag != null)
                         {
