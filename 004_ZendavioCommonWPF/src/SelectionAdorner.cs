@@ -252,7 +252,7 @@ namespace Zendavio.Common.WPF
           // The start point is kept in viewport coordinates, so it moves opposite to the actual
           // scroll; using the offset change after clamping keeps it anchored to the same content
           // when the scroll stops at an end.
-          newStartPosition.Y -= (prevOffset - sv.VerticalOffset);
+          newStartPosition.Y -= (sv.VerticalOffset - prevOffset);
           StartPosition = newStartPosition;
 
           // re-compute selected items
