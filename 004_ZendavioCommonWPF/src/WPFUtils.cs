@@ -331,12 +331,12 @@ public static class WPFUtils
         
         vEncoder.Frames.Add(BitmapFrame.Create(aBitmapImage));
         System.Drawing.Image vResult = null;
-        using (MemoryStream vStream = new MemoryStream())
+        // System.Drawing images made from a stream need that stream to remain open, so the
+        // stream is left to the returned image and not disposed here.
+        MemoryStream vStream = new MemoryStream();
         {
 
             vEncoder.Save(vStream);
-            // System.Drawing images made from a stream need that stream to remain open, yet it is
-            // disposed right after this line.
             vResult = System.Drawing.Image.FromStream(vStream);
         }
         return vResult;
