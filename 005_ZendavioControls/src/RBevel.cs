@@ -18,6 +18,7 @@ namespace Zendavio.Controls
             // Text is cleared so the control shows only the bevel and no caption.
             Text = "";
             TabStop = false;
+            SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
         /// <summary>
