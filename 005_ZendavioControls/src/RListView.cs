@@ -360,6 +360,9 @@ namespace Zendavio.Controls
 
                 aCompleteBinding = true;
             }
+
+            if (aCompleteBinding)
+                BindData();
         }
 
         protected void BindColumns()
@@ -437,6 +440,8 @@ namespace Zendavio.Controls
             RListViewColumnHeader lColumn = GetColumn(0);
             if (lColumn == null)
                 return;
+
+            aListItem.Text = lColumn.GetPropertyText(aData);
 
             // Starts at column 1, because column 0 is shown as the item's own text and not as a
             // subitem.
