@@ -152,10 +152,11 @@ namespace Zendavio.Controls
                 | ControlStyles.AllPaintingInWmPaint
                 | ControlStyles.OptimizedDoubleBuffer, true);
             BackColor = Color.Transparent;
-            // Minimum is set before Maximum, so a range above the default 100, such as (150, 300),
-            // has its minimum ignored and keeps 0.
+            // Minimum is set again after Maximum, so a range above the default 100, such as
+            // (150, 300), also keeps its minimum.
             Minimum = min;
             Maximum = max;
+            Minimum = min;
             Value = value;
         }
 
