@@ -54,7 +54,15 @@ namespace Zendavio.Controls
             set
             {
                 fHTMLText = value;
-                DocumentText = fHTMLText;
+                if (fReadonly && Document != null)
+                {
+                    Document.OpenNew(true);
+                    Document.Write(fHTMLText ?? string.Empty);
+                }
+                else
+                {
+                    DocumentText = fHTMLText;
+                }
             }
         }
     }
