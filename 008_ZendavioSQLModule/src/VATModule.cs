@@ -31,11 +31,10 @@ namespace Zendavio.SQL.Module
 			// instead of being computed by formula.
 			if (aVATRevMode == Convert.ToInt32(enVATReverseMode.varmoCoefficient))
 			{
-				// Convert.ToInt32 rounds a decimal to the nearest integer, with halves going to
-				// the even number. A rate of 19.5 therefore lands on case 20, and 20.5 also lands
-				// on 20. A fractional rate can be matched to a neighbouring coefficient without
-				// any error.
-				switch (Convert.ToInt32(aVATRate))
+				// Only whole rates are matched against the cases. A fractional rate such as 19.5
+				// is mapped to -1, reaches the default case and throws instead of being matched
+				// to a neighbouring coefficient.
+				switch (aVATRate == decimal.Truncate(aVATRate) ? Convert.ToInt32(aVATRate) : -1)
 				{
 					// A zero rate yields zero VAT and skips rounding.
 					case 0: 
