@@ -267,8 +267,8 @@ namespace Zendavio.Phobo.BusLa
                     );
 
                     // The right half is searched with the total minus this value, so for 5
-                    // pictures the right asks for 5 - 2 = 3, not the remaining 2.
-                    lPictureCount = aPictureCount / 2;
+                    // pictures the right asks for 5 - 3 = 2, the remaining share.
+                    lPictureCount = aPictureCount - (aPictureCount / 2);
                     if (lPictureCount == 0)
                         lPictureCount++;
 
