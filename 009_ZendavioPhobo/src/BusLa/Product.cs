@@ -138,7 +138,10 @@ namespace Zendavio.Phobo.BusLa
         public void Dispose()
         {
             if (picture != null)
+            {
                 picture.Dispose();
+                picture = null;
+            }
         }
 
         #endregion
@@ -196,12 +199,10 @@ namespace Zendavio.Phobo.BusLa
                     if (di.Read())
                     {
                         byte[] lThumb = (byte[])di["thuThumb"];
-                        // The stream is closed right after loading; System.Drawing generally
-                        // expects the stream to stay open for the image's life.
-                        using (MemoryStream lThumbStream = new MemoryStream(lThumb))
-                        {
-                            picture = System.Drawing.Image.FromStream(lThumbStream);
-                        }
+                        // The stream stays open for the image's life, as System.Drawing
+                        // expects.
+                        MemoryStream lThumbStream = new MemoryStream(lThumb);
+                        picture = System.Drawing.Image.FromStream(lThumbStream);
                     }
                 }
             }
