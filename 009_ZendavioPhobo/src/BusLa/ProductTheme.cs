@@ -228,8 +228,9 @@ namespace Zendavio.Phobo.BusLa
                     if (reader.Read())
                     {
                         using (MemoryStream stream = new MemoryStream((byte[])reader["thuThumb"]))
+                        using (Image image = Image.FromStream(stream))
                         {
-                            this.picture = Image.FromStream(stream);
+                            this.picture = new Bitmap(image);
                         }
                     }
                 }
