@@ -314,10 +314,9 @@ namespace Zendavio.Phobo.BusLa
                 {
                     if (local_reader.Read())
                     {
-                        using (MemoryStream local_stream = new MemoryStream((byte[])local_reader["thuThumbFixed"]))
-                        {
-                            this.thumbnail = Image.FromStream(local_stream);
-                        }
+                        // The stream stays open for the image's lifetime, as GDI+ requires.
+                        MemoryStream local_stream = new MemoryStream((byte[])local_reader["thuThumbFixed"]);
+                        this.thumbnail = Image.FromStream(local_stream);
                         this.ThumbnailWPF = WPFUtils.DBObjectToImageWPF(local_reader["thuThumbFixed"]);
                     }
                 }
