@@ -119,7 +119,7 @@ namespace Zendavio.Phobo.BusLa
             string lFilePath = Path.Combine(aPath, lFileName);
 
             // cover_strength is 0 for the Suplle cover type and 1 for every other cover type.
-            int lCover = (lPublication.Product.CoverType == enCoverType.Suplle) ? 0 : 1;
+            int lCover = (lPublication.Product != null && lPublication.Product.CoverType == enCoverType.Suplle) ? 0 : 1;
             int lPages = DataPublication.GPublicationMultiPageList.InnerPages();
             XmlTextWriter lWrtr = new XmlTextWriter(lFilePath, System.Text.Encoding.UTF8);
             try
