@@ -41,6 +41,7 @@ namespace Zendavio.Phobo
             {
                 // A publication with no back size stored falls back to 5000; a design reader
                 // reports 0.
+                CheckInited();
                 if (!fShelfBackWidth.HasValue)
                     return 5000;
                 else
@@ -76,13 +77,13 @@ namespace Zendavio.Phobo
         }
 
         /// <summary>
-        /// Does not call CheckInited, so it returns 0 until something else has loaded the
-        /// publication, and always 0 for a design reader.
+        /// Calls CheckInited so the publication is loaded first; always 0 for a design reader.
         /// </summary>
         public double SizeFactor()
         {
             // Sizes are stored scaled by 1000, so a paper width of 206 gives 206000 and a factor
             // of 1.0.
+            CheckInited();
             return PaperSizeX / 206000.0;
         }
 
