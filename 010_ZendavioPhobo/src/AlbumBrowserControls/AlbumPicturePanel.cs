@@ -125,8 +125,8 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         /// </summary>
         private enShowText fShowText = enShowText.Unknown;
         /// <summary>
-        /// Created once per panel on the first captioned render. Later renders only update its
-        /// maximum width.
+        /// Created on the first captioned render and recreated when the caption text changes.
+        /// Other renders only update its maximum width.
         /// </summary>
         private FormattedText fFormattedText;
 
@@ -448,7 +448,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
 
                     String myText = fShowText == enShowText.Name ? myPicture.DisplayName : myPicture.DisplayDate;
 
-                    if (fFormattedText ==  null)
+                    if (fFormattedText ==  null || fFormattedText.Text != myText)
                     {
                         // Uses size 11 with Display formatting. Wider text is cut with an
                         // ellipsis, and MaxTextHeight limits the text to the 16 px rect height.
