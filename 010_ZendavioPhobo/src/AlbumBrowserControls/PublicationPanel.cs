@@ -262,8 +262,8 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         public AnimatedGifImage()
         {
             // Watches Visibility so the timer runs only while the image can be seen.
-            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(Image.VisibilityProperty, typeof(Image));
-            dpd.AddValueChanged(this, new EventHandler(GifVisibilityChanged));
+            Loaded += new RoutedEventHandler(AnimatedGifImage_Loaded);
+            Unloaded += new RoutedEventHandler(AnimatedGifImage_Unloaded);
 
             fTimer = new System.Windows.Threading.DispatcherTimer();
             fTimer.Tick += new EventHandler(fTimer_Tick);
@@ -286,6 +286,24 @@ namespace Zendavio.Phobo.AlbumBrowserControls
             {
                 fFrame = 0;
             }
+        }
+
+        private void AnimatedGifImage_Loaded(object sender, RoutedEventArgs e)
+        {
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(Image.VisibilityProperty, typeof(Image));
+            dpd.RemoveValueChanged(this, new EventHandler(GifVisibilityChanged));
+            dpd.AddValueChanged(this, new EventHandler(GifVisibilityChanged));
+            if (this.Visibility == System.Windows.Visibility.Visible)
+            {
+                StartAnimation();
+            }
+        }
+
+        private void AnimatedGifImage_Unloaded(object sender, RoutedEventArgs e)
+        {
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(Image.VisibilityProperty, typeof(Image));
+            dpd.RemoveValueChanged(this, new EventHandler(GifVisibilityChanged));
+            StopAnimation();
         }
 
         private void GifVisibilityChanged(object sender, EventArgs e)
