@@ -1,3 +1,4 @@
+using System;
 using Zendavio.Phobo.BusLa;
 using System.Windows.Controls;
 using System.Windows;
@@ -44,8 +45,14 @@ namespace Zendavio.Phobo.AlbumBrowserControls
         protected override Size MeasureOverride(Size availableSize)
         {
             // calculate target size
-            Size myTargetSize = new Size(availableSize.Width - 2 * fBorderWidth,
-                            availableSize.Height - 2 * fBorderHeight);
+            double myTargetWidth = Math.Max(0, availableSize.Width - 2 * fBorderWidth);
+            double myTargetHeight = Math.Max(0, availableSize.Height - 2 * fBorderHeight);
+            if (double.IsInfinity(myTargetWidth) && double.IsInfinity(myTargetHeight))
+            {
+                myTargetWidth = Source == null ? 0 : Source.Width;
+                myTargetHeight = Source == null ? 0 : Source.Height;
+            }
+            Size myTargetSize = new Size(myTargetWidth, myTargetHeight);
 
             // get aspect ratio of source image
             double myAspectRatio = Source == null ? 1 : Source.Width / Source.Height;
