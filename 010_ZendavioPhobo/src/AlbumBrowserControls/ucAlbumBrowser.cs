@@ -240,12 +240,12 @@ namespace Zendavio.Phobo.AlbumBrowserControls
     {
       // Each click shrinks the tiles by 5, for example from 160 to 155. The track bar range is 50
       // to 320.
-      traPictureZoom.TrackBar.Value -= 5;
+      traPictureZoom.TrackBar.Value = Math.Max(traPictureZoom.Minimum, traPictureZoom.TrackBar.Value - 5);
     }
 
     private void btnPlus_Click(object sender, EventArgs e)
     {
-      traPictureZoom.TrackBar.Value += 5;
+      traPictureZoom.TrackBar.Value = Math.Min(traPictureZoom.Maximum, traPictureZoom.TrackBar.Value + 5);
     }
 
     private void btnProgress_Click(object sender, EventArgs e)
