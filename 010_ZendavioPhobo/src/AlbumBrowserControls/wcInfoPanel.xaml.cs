@@ -17,6 +17,7 @@ using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Drawing;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using WinForms = System.Windows.Forms;
 using Remote = Zendavio.LorsaVan;
 using Zendavio.SQL.Calroren;
@@ -147,12 +148,24 @@ namespace Zendavio.Phobo.AlbumBrowserControls
 		BitmapSource GetBitmapSource(Bitmap aImage)
 		{
 			Bitmap lBmp = aImage;
-			BitmapSource lBmpSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(lBmp.GetHbitmap(),
-																							IntPtr.Zero,
-																							Int32Rect.Empty,
-																							BitmapSizeOptions.FromEmptyOptions());
-			return lBmpSource;
+			IntPtr lHBitmap = lBmp.GetHbitmap();
+			try
+			{
+				BitmapSource lBmpSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(lHBitmap,
+																								IntPtr.Zero,
+																								Int32Rect.Empty,
+																								BitmapSizeOptions.FromEmptyOptions());
+				return lBmpSource;
+			}
+			finally
+			{
+				DeleteObject(lHBitmap);
+			}
 		}
+
+		[DllImport("gdi32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool DeleteObject(IntPtr hObject);
 
 		void btnClose_Click(object sender, RoutedEventArgs e)
 		{
