@@ -296,6 +296,7 @@ namespace Zendavio.Phobo.CallaVia
 
         private void btnClose_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            StopPlay();
             this.DialogResult = false;
         }
 
@@ -309,6 +310,7 @@ namespace Zendavio.Phobo.CallaVia
             switch (e.Key)
             {
                 case System.Windows.Input.Key.Escape:
+                    StopPlay();
                     this.DialogResult = false;
                     e.Handled = true;
                     break;
