@@ -97,8 +97,9 @@ namespace Zendavio.Phobo
         static DataPicture()
         {
             using (System.IO.MemoryStream lMemoryStream99 = new System.IO.MemoryStream(Resources.Warning))
+            using (Image lSourceImage99 = Image.FromStream(lMemoryStream99))
             {
-                WarningImage = Image.FromStream(lMemoryStream99);
+                WarningImage = new Bitmap(lSourceImage99);
             }
         }
 
