@@ -228,15 +228,15 @@ namespace Zendavio.Phobo
 				}
 			}
 
-			// Marks later duplicates of a kept theme ID for removal. The flag is overwritten, not
-			// combined, so a later row that does not match can clear a flag set by TestTemplate.
+			// Marks later duplicates of a kept theme ID for removal. The flag is combined, so a
+			// flag set by TestTemplate is kept.
 			for (int f = 0; f < Count; f++)
 			{
 				if (!this[f].ToRemoveFlag)
 				{
 					for (int g = f + 1; g < Count; g++)
 					{
-						this[g].ToRemoveFlag = (this[f].ID == this[g].ID);
+						this[g].ToRemoveFlag |= (this[f].ID == this[g].ID);
 					}
 				}
 			}
