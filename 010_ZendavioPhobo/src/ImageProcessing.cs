@@ -347,10 +347,9 @@ namespace Zendavio.Phobo
                                                                                                             lImageFileSize);
                                                                      this.dbComponents.Query.Parameters.Add("picHiResFileDate",
                                                                                                             lImageFileDate);
-                                                                     // Added through the shared DBClient, not
-                                                                     // dbComponents; the two are the same query only when
-                                                                     // Init built this instance.
-                                                                     DataCommon.DBClient.Query.Parameters.Add("relIDWWW", 1);
+                                                                     // Added through dbComponents, the same query the
+                                                                     // picture insert runs on.
+                                                                     this.dbComponents.Query.Parameters.Add("relIDWWW", 1);
                                                                      this.dbComponents.Query.Execute();
 
                                                                      Int32 oimID =
