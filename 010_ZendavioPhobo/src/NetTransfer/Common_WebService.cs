@@ -305,7 +305,7 @@ namespace Zendavio.Phobo.NetTransfer
 							{
 								// Each chunk carries its byte offset and its own MD5 hex. On a
 								// SoapException, index stays the same, the stream is moved back,
-								// and the same chunk is sent again on the next pass.
+								// and the exception is passed on so that Error is raised.
 								webSvc.StoreFileChunk(fileNameStripped, chunk, index, CalculateChunkHash(chunk));
 
 								// Update the index.
@@ -319,6 +319,7 @@ namespace Zendavio.Phobo.NetTransfer
 							{
 								// Back to where we started since the chunk was not transfered.
 								FileStream.Seek(-chunk.Length, SeekOrigin.Current);
+								throw;
 							}
 						}
 
