@@ -95,10 +95,17 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 					{
 						int vIndex = ProductTheme.GetIndex(vPupulation.TheID, Themes);
 						livDesigns.SelectedIndices.Clear();
-						livDesigns.SelectedIndices.Add(vIndex);
-						livDesigns.EnsureVisible(vIndex);
-						livDesigns.FocusItem(vIndex);
+						if (vIndex >= 0 && vIndex < livDesigns.Items.Count)
+						{
+							livDesigns.SelectedIndices.Add(vIndex);
+							livDesigns.EnsureVisible(vIndex);
+							livDesigns.FocusItem(vIndex);
+						}
 					}
+				}
+				else
+				{
+					sortedThemeList = new BindableListCollectionView(((System.Collections.IList)(new List<ProductTheme>())));
 				}
 			}
 			else if (fDownloadDesignsInfo != null)
