@@ -279,6 +279,8 @@ namespace Zendavio.Phobo.OrderWizardControls
         // compares the box text against it.
         fUsedVoucher = edtVoucher.Text;
       }
+      else
+        fUsedVoucher = "";
     }
 
     /// <summary>
