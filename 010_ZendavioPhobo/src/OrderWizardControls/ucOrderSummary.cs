@@ -98,7 +98,7 @@ namespace Zendavio.Phobo.OrderWizardControls
             // below it by this much, so transport moves two rows up when both discount and voucher
             // are hidden.
             lDY = lblProduct.Location.Y - lblDiscount.Location.Y;
-            if (fBasketCreatedInfo.orl2Plus1FreeDiscount == 0)
+            if (fBasketCreatedInfo == null || fBasketCreatedInfo.orl2Plus1FreeDiscount == 0)
             {
                 lblDiscount.Visible = false;
                 lblPriceDiscount.Visible = false;
@@ -144,7 +144,7 @@ namespace Zendavio.Phobo.OrderWizardControls
                 lblPriceVoucher.Visible = false;
                 lblPriceTransport.Visible = false;
                 lblTotalPrice.Visible = false;
-                MessageBox.Show(Program.MainForm, String.Format(Properties.Resources.ucOrderSummary_BasketCreatedInfo, GetErrorString((enCreateBasketErrorState)fBasketCreatedInfo.lErrorCode)),
+                MessageBox.Show(Program.MainForm, String.Format(Properties.Resources.ucOrderSummary_BasketCreatedInfo, fBasketCreatedInfo == null ? "" : GetErrorString((enCreateBasketErrorState)fBasketCreatedInfo.lErrorCode)),
                     Zendavio.Controls.Properties.Resources.rsMessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
