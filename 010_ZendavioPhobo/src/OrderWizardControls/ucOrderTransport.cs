@@ -73,9 +73,9 @@ namespace Zendavio.Phobo.OrderWizardControls
             // pokud je zaplacená, pak ji zobrazím vždy, protože ji tady nelze vybrat
             if (price == 0)
             {
-              // A zero-priced option is listed only when a voucher with free transport is in use.
-              if (!fOrderInfo.UseVoucher) continue;
-              if (!fOrderInfo.VouFreeTransport) continue;
+              // A zero-priced option is listed when no voucher is used, or when the voucher gives
+              // free transport.
+              if (fOrderInfo.UseVoucher && !fOrderInfo.VouFreeTransport) continue;
             }
             else if (canBeFree && fOrderInfo.TransportsData[i].traCanFree != 0) // pokud je zdarma :)
             {
