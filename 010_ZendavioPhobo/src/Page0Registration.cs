@@ -222,6 +222,7 @@ namespace Zendavio.Phobo
               catch (UnauthorizedAccessException)
               {
                   ShowMessageBoxError(Resources.Page0Registration_Updates_InsufficientRights);
+                  CanStartUploads = true;
                   return;
               }
           }
