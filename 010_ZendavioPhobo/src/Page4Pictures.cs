@@ -439,7 +439,7 @@ namespace Zendavio.Phobo
         fRangeDefined = true;
         // fRangeEnd is the last index this range marks; the loop below includes it, and
         // fHealSelection is compared against it.
-        fRangeEnd = e.EndIndex - 1;
+        fRangeEnd = e.EndIndex;
         for(int i = e.StartIndex; i <= fRangeEnd; i++)
           PhoboSheet.PictureList[i].Selected4 = true;
         // A focused item that FocusChanged added past the range end would lose its Selected4 flag
