@@ -155,7 +155,7 @@ namespace Zendavio.Phobo
 					{
 						g.DrawString(Pages.RightPage.PageNumber, fPageNumFont, brush, rec, format);
 					}
-					else
+					else if (Pages.LeftPage != null)
 					{
 						// A right page with Suitable None shows the left page's second number in
 						// the right corner.
