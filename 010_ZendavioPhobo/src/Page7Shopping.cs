@@ -266,7 +266,8 @@ namespace Zendavio.Phobo
 
         private void btnBasket_Click(object sender, EventArgs e)
         {
-            // Blocks further uploads until an error, finish or exception handler sets it back.
+            // Blocks further uploads until a failed check below, or an error, finish or exception
+            // handler, sets it back.
             CanStartUploads = false;
 
             (this.Sheet as PhoboSheet).ShowWaiting(Zendavio.Phobo.Properties.Resources.Page7Shopping_UploadingPublicationHeaders,
@@ -291,6 +292,7 @@ namespace Zendavio.Phobo
                 {
                     ShowMessageBoxError(Zendavio.Phobo.Properties.Resources.Page7Shopping_WrongEMail);
                     (Sheet as PhoboSheet).HideWaiting();
+                    CanStartUploads = true;
                     return;
                 }
                 else if (!lOrderInfo.RegistrationComplete)
@@ -302,6 +304,7 @@ namespace Zendavio.Phobo
                         OpenUrl(lCompleteRegistrationUrl);
                     }
                     (Sheet as PhoboSheet).HideWaiting();
+                    CanStartUploads = true;
                     return;
                 }
 
