@@ -74,7 +74,8 @@ namespace Zendavio.Phobo
 			// One scroll-bar step moves exactly one row: 84 + 12 = 96 pixels.
 			sbarTemplates.SmallChange = Height + cIconSpacing;
 
-			lstLargeImages.ImageSize = new Size(maxWidth - 21, Height - 21);
+			if (fDataPageTemplates.Count > 0)
+				lstLargeImages.ImageSize = new Size(maxWidth - 21, Height - 21);
 			livTemplates.IconSpacing = new Size(maxWidth + cIconSpacing, Height + cIconSpacing);
 			livTemplates.InsertionMark.Color = Color.Green;
 
