@@ -520,6 +520,7 @@ namespace Zendavio.Phobo
 
     private void PhoboSheet_FormClosing(object sender, FormClosingEventArgs e)
     {
+      WebAccessThread.UploadsPending -= new EventHandler(WebAccessThread_UploadsPending);
       WebAccessThread.PublicationDataUploaded -= new EventHandler(PublicationDataUploaded);
       WebAccessThread.StateChanged -= new WebAccessThreadStateEventHandler(WebAccessThread_StatusChanged);
       WebAccessThread.TransferManager.Jobs.ItemRemoved -= new EventHandler<ItemRemovedArgs<NetTransferJob>>(TransferJobRemoved);
