@@ -173,7 +173,7 @@ namespace Zendavio.Phobo.Preview
           if (this.ActualWidth != 0) 
           {
             // Zur Mitte hin noch etwas mehr Abstand lassen.
-            lVisibleViewport = new Size(this.ActualWidth - cPreviewSpace * 2, this.ActualHeight - cPreviewSpaceBottom);
+            lVisibleViewport = new Size(Math.Max(1, this.ActualWidth - cPreviewSpace * 2), Math.Max(1, this.ActualHeight - cPreviewSpaceBottom));
           }
           else 
           {
