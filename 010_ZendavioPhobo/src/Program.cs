@@ -252,6 +252,10 @@ namespace Zendavio.Phobo
                             {
                                 Directory.Delete(Config.UpdaterPath, true);
                             }
+                            catch (IOException)
+                            {
+                                //A file in the directory is still open, directory is deleted on a later start
+                            }
                             catch (UnauthorizedAccessException)
                             { 
                                 //Directory is probably in use, try again later or if Updater has aborted install, 
