@@ -1098,9 +1098,11 @@ namespace Zendavio.Phobo.PublicationEditorControls
                         lImagePic = lImageDataID != null && lImageDataID < 0;
                         if (lImagePic) {
                             EdPicture lPicture = EdPictures.PicturesCache.GetPicture ((int) lPhoboImage.ImageDataID);
-                            var lStateInfo = lPicture.StateInfoByOimID (lPhoboImage.OimID.Value);
-                            lImagePicMissing = lStateInfo.OimState == enOfflineImageState.ErrFindMissingFile;
-                            lImagePicManagable = lStateInfo.OimState == enOfflineImageState.ErrRotationDifference;
+                            if (lPicture != null) {
+                                var lStateInfo = lPicture.StateInfoByOimID (lPhoboImage.OimID.Value);
+                                lImagePicMissing = lStateInfo.OimState == enOfflineImageState.ErrFindMissingFile;
+                                lImagePicManagable = lStateInfo.OimState == enOfflineImageState.ErrRotationDifference;
+                            }
                         }
                     }
                     mniPicFindMissing.Visible = lImagePicMissing;
