@@ -356,21 +356,22 @@ namespace Zendavio.Phobo
 						int pubID, totPoints, totCredits;
 						enPublicationState pubState;
 						String name;
-						// The loop ends at the first publication that is not Ordered or fails
-						// validation. That entry is removed and the rest of the list is uploaded
-						// unchecked.
+						// Every publication that is not Ordered or fails validation is removed
+						// from the list, and the remaining ones are uploaded.
 						for (int i = 0; i < pubsToUpload.Count; i++ ) {
 							pubID = pubsToUpload[i];
 							DataCommon.GetPublicationForValidation(pubID, out totPoints, out totCredits, out pubState, out name);
 							if (pubState != enPublicationState.Ordered) {
 								pubsToUpload.RemoveAt(i);
-								break;
+								i--;
+								continue;
 							}
 							if (!webService.ValidatePublication(pubID, totPoints, totCredits)) {
 								pubsToUpload.RemoveAt(i);
 								if (OrderValidationFailed != null) { OrderValidationFailed(this, new OrderValidationFailedArgs(name)); }
 								DataCommon.UpdatePublicationState(pubID, enPublicationState.Ordered);
-								break;
+								i--;
+								continue;
 							}
 						}
 						if (pubsToUpload.Count > 0) {
