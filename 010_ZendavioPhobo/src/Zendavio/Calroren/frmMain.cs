@@ -2932,9 +2932,9 @@ namespace Zendavio.Phobo
 		public void ToggleDebugInfo()
 		{
 			ApplicationConfig.gShowDebugInfo = !ApplicationConfig.gShowDebugInfo;
-			// Assumes the album browser exists, because the hotkey registered for this has no
+			// The album browser may not exist, because the hotkey registered for this has no
 			// guard.
-			if (fucoAlbumBrowser.CurrentPublication != null)
+			if (fucoAlbumBrowser != null && fucoAlbumBrowser.CurrentPublication != null)
 			{
 				fucoAlbumBrowser.ucoAlbumPictureList.DebugReadPublicationInfo(fucoAlbumBrowser.CurrentPublication.ID);
 			}
