@@ -57,7 +57,7 @@ namespace Zendavio.Phobo
                 // frmPreview has no borders or titlebar
                 lPreview.FormBorderStyle = FormBorderStyle.None;
 
-                // start at 0,0
+                // start at 0,0 until the screen is known
                 lPreview.Location = new Point(0, 0);
 
                 // get the Screen of frmMain
@@ -71,6 +71,7 @@ namespace Zendavio.Phobo
 
                 // maximize without borders and titlebar
                 lPreview.Size = new Size(lScreen.Bounds.Width, lScreen.Bounds.Height);
+                lPreview.Location = lScreen.Bounds.Location;
 
                 // set the preview editor
                 lPreview.fPublicationEditor = aPublicationEditor;
