@@ -397,8 +397,8 @@ namespace Zendavio.Phobo
       // The publication is set while the editor flag is still true. Both flags are briefly true
       // here, and CurrentAlbumPictureList then returns the browser's list because it checks the
       // browser first.
-      wcoAlbumBrowser.SetPicturesPublication(CurrentPublication);
       fAlbumBrowserVisible = true;
+      wcoAlbumBrowser.SetPicturesPublication(CurrentPublication);
 
       // PublicationEditor
       wcoPublicationEditor.Visibility = Visibility.Hidden;
@@ -661,7 +661,7 @@ namespace Zendavio.Phobo
 
     private void mniLockBackground_Click(object sender, RoutedEventArgs e)
     {
-      if (Program.Utils.CanUnlockBackground())
+      if (Program.Utils.CanLockBackground())
         Program.Utils.ToggleLockBackground();
     }
     #endregion Editor SplitButtonMenuItem event handlery
