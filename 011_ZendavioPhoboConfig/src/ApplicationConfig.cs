@@ -115,6 +115,8 @@ namespace Zendavio.Phobo.Config
         private static IdentityList identities = null;
         private static Identity userIdentity = null;
         private static LocalConfig local = null;
+        private static string storedConnectionString = null;
+        private static string loadedConnectionString = null;
         private static readonly XmlSerializer localSerializer = new XmlSerializer(typeof(LocalConfig));
 
         /// <summary>
@@ -355,9 +357,25 @@ namespace Zendavio.Phobo.Config
             // Local.cfg untouched; the old file is deleted before the move because File.Move does
             // not overwrite. A failure between the two steps leaves only the .tmp file.
             string tempFileName = Path.ChangeExtension(LocalConfigFileName, ".tmp");
-            using (FileStream fs = new FileStream(tempFileName, FileMode.Create, FileAccess.Write, FileShare.None))
+            string connectionString = Local.Database.ConnectionString;
+            bool restoreConnectionString = Local.Database.UseHash && storedConnectionString != null && connectionString == loadedConnectionString;
+            if (restoreConnectionString)
             {
-                localSerializer.Serialize(fs, Local);
+                Local.Database.ConnectionString = storedConnectionString;
+            }
+            try
+            {
+                using (FileStream fs = new FileStream(tempFileName, FileMode.Create, FileAccess.Write, FileShare.None))
+                {
+                    localSerializer.Serialize(fs, Local);
+                }
+            }
+            finally
+            {
+                if (restoreConnectionString)
+                {
+                    Local.Database.ConnectionString = connectionString;
+                }
             }
             File.Delete(LocalConfigFileName);
             File.Move(tempFileName, LocalConfigFileName);
@@ -683,7 +701,9 @@ namespace Zendavio.Phobo.Config
                     // default is decrypted the same way as the user's own.
                     if (local.Database.UseHash)
                     {
+                        storedConnectionString = local.Database.ConnectionString;
                         local.Database.ConnectionString = DBConnectionStringParser.DecryptPassword(local.Database.ConnectionString);
+                        loadedConnectionString = local.Database.ConnectionString;
                     }
 
                     // Upgrade to current version
