@@ -67,7 +67,7 @@ namespace Zendavio.BrimeRel
             {
                 aRightShade.Height = aPageRect.Height;
                 aRightShade.Width = cBookShadeRightWidth * lZoomFactor;
-                Canvas.SetTop(aRightShade, 0);
+                Canvas.SetTop(aRightShade, aPageRect.Top);
                 Canvas.SetLeft(aRightShade, lSpineOffset);
             }
         }
