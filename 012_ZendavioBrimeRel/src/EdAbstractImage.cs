@@ -421,19 +421,15 @@ namespace Zendavio.BrimeRel {
 			Canvas vCanvas = (Canvas)aParent;
 			Rectangle vPageRect = this.Bounds;
 			Rectangle vAlignedRect = this.ImageRect.Bounds;
-			// Both rectangles grow by 150 on every side, so the canvas keeps a 150-unit margin
-			// around the component on all four edges. Children that are placed with the inflated
-			// aligned rect therefore land at ImageRect's position plus the margin. For example, an
-			// ImageRect of (0,0,100,80) becomes (-150,-150,400,380).
-			vPageRect.Inflate(150, 150);
-			vAlignedRect.Inflate(150, 150);
+			// The canvas matches the component bounds, and children that are placed with the
+			// aligned rect land at ImageRect's position inside it.
 			vCanvas.Width = vPageRect.Width;
 			vCanvas.Height = vPageRect.Height;
 			Canvas.SetLeft(vCanvas, vPageRect.Left);
 			Canvas.SetTop(vCanvas, vPageRect.Top);
 			// A rotation transform is also set when FreeRotation is back to 0 but a transform is
 			// already present, so an earlier rotation gets reset. The value is in thousandths of a
-			// degree, so 45000 means 45°. The pivot is the centre of the inflated canvas.
+			// degree, so 45000 means 45°. The pivot is the centre of the canvas.
 			if (this.FreeRotation != 0 || vCanvas.RenderTransform != null) {
 				vCanvas.RenderTransform = new RotateTransform((double)this.FreeRotation / 1000, vPageRect.Width / 2.0, vPageRect.Height / 2.0);
 			}
@@ -592,11 +588,10 @@ namespace Zendavio.BrimeRel {
 					WarnImageType vWarnType = WarnImageType.None;
 					if (this.OimID != null) {
 						var vOimState = vPictureInfo.StateInfoByOimID((int) this.OimID);
-						// Only Changed produces the Changed warning; any other state that reaches
-						// this point produces the Missing warning. When the state is null, Missing
-						// or MissingReplaced, no state warning is set, and the DPI check below
-						// runs instead.
-						if ((vOimState != null) && (vOimState.OimState != enOfflineImageState.Missing) && (vOimState.OimState != enOfflineImageState.MissingReplaced)) {
+						// Changed produces the Changed warning and Missing produces the Missing
+						// warning. For any other state, or when the state is null, no state
+						// warning is set, and the DPI check below runs instead.
+						if ((vOimState != null) && ((vOimState.OimState == enOfflineImageState.Missing) || (vOimState.OimState == enOfflineImageState.Changed))) {
 							if (vOimState.OimState == enOfflineImageState.Changed) {
 								vWarnType = WarnImageType.Changed;
 							} else {
