@@ -37,13 +37,14 @@ namespace Zendavio.BrimeRel
 
         /// <summary>
         /// The image is loaded once for the type; Image.FromStream keeps reading from its stream,
-        /// so the image may depend on a stream that the using block has already disposed.
+        /// so the loaded image is copied into a bitmap that does not depend on the stream.
         /// </summary>
         static EdBarCode()
         {
             using (var lStream = new System.IO.MemoryStream(Zendavio.BrimeRel.Properties.Resources.BarCode))
+            using (var lImage = Image.FromStream(lStream))
             {
-                fBarCodeImage = Image.FromStream(lStream);
+                fBarCodeImage = new Bitmap(lImage);
             }
         }
 
@@ -164,9 +165,9 @@ namespace Zendavio.BrimeRel
             // No offset is applied for WPF, unlike painting, where the convertor offsets the
             // bounds.
             Rectangle lBounds = AdoptFakeBounds(aBounds);
-            // The shared dictionary instance is modified and added as is, so calling this twice
-            // gives a second parent to an element that already has one.
-            FrameworkElement lBarCodeTemplate = DesignerWPFUtils.ResourceDictionary["BarCode"] as FrameworkElement;
+            // A copy of the shared dictionary instance is modified and added, so each call adds
+            // its own element.
+            FrameworkElement lBarCodeTemplate = XamlReader.Parse(XamlWriter.Save(DesignerWPFUtils.ResourceDictionary["BarCode"])) as FrameworkElement;
             lBarCodeTemplate.Name = "BarCodeFake";
             lBarCodeTemplate.HorizontalAlignment = HorizontalAlignment.Left;
             lBarCodeTemplate.VerticalAlignment = VerticalAlignment.Top;
