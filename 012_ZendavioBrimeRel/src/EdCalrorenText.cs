@@ -659,7 +659,7 @@ namespace Zendavio.BrimeRel
         {
           if (aDesignTextStyle.LoremIpsumRows.Count < aDesignTextStyle.LoremIpsumIndexes.Count)
           {
-            aDesignTextStyle.LoremIpsumRows.Add(aIndex);
+            aDesignTextStyle.LoremIpsumRows.Add(aDesignTextStyle.LoremIpsumRows.Count);
           }
           else
           {
