@@ -212,6 +212,7 @@ namespace Zendavio.BrimeRel
                 //handle component visibility
                 if (!aData.fComponent.IsVisible(EdCoordinateConvertor.enDrawingMode.Normal))
                 {
+                    aData.fProcessing = false;
                     return false;
                 }
 
@@ -322,6 +323,7 @@ namespace Zendavio.BrimeRel
             {
                 foreach (AlignStickData lData in fStickAlignCollection)
                 {
+                    lData.fAligned = false;
                     HandleVisibility(lData);
                 }
 
@@ -707,6 +709,7 @@ namespace Zendavio.BrimeRel
                                 if (lComponent.Align.TempLeft == enEdAlign.alAnchor)
                                 {
                                     lBounds.Offset(-lParentSize.Width + lComponent.OriginalParentSize.Width, 0);
+                                    lBounds.Width += lParentSize.Width - lComponent.OriginalParentSize.Width;
                                 }
                                 break;
                             case enAlignSide.Top:
@@ -721,6 +724,7 @@ namespace Zendavio.BrimeRel
                                 if (lComponent.Align.TempTop == enEdAlign.alAnchor)
                                 {
                                     lBounds.Offset(0, -lParentSize.Height + lComponent.OriginalParentSize.Height);
+                                    lBounds.Height += lParentSize.Height - lComponent.OriginalParentSize.Height;
                                 }
                                 break;
                             case enAlignSide.HorizontalCenter:
