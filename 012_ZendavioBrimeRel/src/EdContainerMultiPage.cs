@@ -111,6 +111,7 @@ namespace Zendavio.BrimeRel
             {
                 aWriter.WriteCollectionProperty(Pages, "Pages");
                 aWriter.WriteSimpleProperty("Width", Width.ToString());
+                aWriter.WriteSimpleProperty("ZZone", ZZone.ToString());
 
                 aWriter.WriteComponentCollection(Components);
                 return;
@@ -124,8 +125,8 @@ namespace Zendavio.BrimeRel
                 }
                 aWriter.WriteCollectionProperty(Pages, "Pages", pageIndex);
                 aWriter.WriteSimpleProperty("Width", Pages[pageIndex].Width.ToString());
-                // ZZone is written only in the single-page branch, while ReadPropertyFromXML
-                // accepts it from either form.
+                // ZZone is written in both branches, and ReadPropertyFromXML accepts it from
+                // either form.
                 aWriter.WriteSimpleProperty("ZZone", ZZone.ToString());
 
                 aWriter.WriteComponentCollection(Components);
@@ -946,10 +947,15 @@ namespace Zendavio.BrimeRel
                 // lVariantCode and lVariantSub.
                 if (lImageList[i].ImageDataID.HasValue && (lImageList[i].ImageDataID < 0))
                 {
-                    lVariantCode = lVariantCode | lVariantPom;
                     int lOimID = lImageList[i].OimID.Value;
                     int lPicID = lImageList[i].ImageDataID.Value;
                     var picture = EdPictures.PicturesCache.GetPicture(lPicID);
+                    if (picture == null)
+                    {
+                        lVariantPom = lVariantPom >> 1;
+                        continue;
+                    }
+                    lVariantCode = lVariantCode | lVariantPom;
                     var picSize = picture.GetProperSize(lImageList[i].SourceRotation);
                     // An image taller than it is wide sets its bit in lVariantSub and is collected
                     // into lLandscapePIDs. An image that is wider, or square, goes into
@@ -1172,9 +1178,9 @@ namespace Zendavio.BrimeRel
                     lIsChanged = SetColorVariant(ref lBox.FrameColor, lBox.FrameColor_ColorStyleVariants, aIndex) || lIsChanged;
                 }
             }
-            // The result ignores lIsChanged, so this method always returns false and
-            // SetColorStyleByXID therefore always returns false, even when colours were changed.
-            return false;
+            // The result reports whether any colour or picture was changed, and
+            // SetColorStyleByXID passes it on.
+            return lIsChanged;
         }
 
         #region Functions for Generating thumbnails
