@@ -44,7 +44,7 @@ namespace Zendavio.BrimeRel
                     ImageMetaID = lAttributeValue == "" || lAttributeValue == null ? null : (int?)int.Parse(lAttributeValue);
                     break;
                 case "ImageStyleVariants":
-                    this.ImageStyleVariants = lAttributeValue;
+                    this.ImageStyleVariants = lAttributeValue ?? "";
                     break;
                 default:
                     lResult = base.ReadPropertyFromXML(aXMLRdr, aName);
@@ -107,8 +107,9 @@ namespace Zendavio.BrimeRel
         public override void Scale(double aScaleFactorX, double aScaleFactorY)
         {
             // A barcode keeps its size and its distance from the sheet bottom. Example: sheet
-            // 1000, Top 800, Height 100, factor 2 gives Top 1600, Height 200, scaled margin -800,
-            // restored margin -400, so Top = 1000 + 400 - 100 = 1300.
+            // 1000, Top 800, Height 100, factor 2: the sheet is scaled before its components, so it
+            // is 2000 here; Top 1600, Height 200, scaled margin 200, restored margin 100, so
+            // Top = 2000 - 100 - 100 = 1800.
             if (IsBarCode())
             {
                 EdContainer lSheet = this.Parent;
