@@ -170,6 +170,8 @@ namespace Zendavio.BrimeRel
 			lNode.Attributes["version"].Value = 11.ToString();	
 			
 			// Return updated XML
+			if(lXMLReader.FirstChild is XmlDeclaration)
+				((XmlDeclaration)lXMLReader.FirstChild).Encoding = "utf-8";
 			return Encoding.UTF8.GetBytes(lXMLReader.OuterXml);
 		}  
 	}
