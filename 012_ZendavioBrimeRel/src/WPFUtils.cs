@@ -118,9 +118,9 @@ namespace Zendavio.BrimeRel {
 		public static byte[] GetDeobfuscatedXPSFontBytes(this XpsFont aFont) {
 			using (Stream vInputStream = aFont.GetStream())
 			using (MemoryStream vFontStream = new MemoryStream()) {
-				var vBytes = new byte[vInputStream.Length];
-				// A single Read call is relied on to fill the whole buffer.
-				vInputStream.Read(vBytes, 0, vBytes.Length);
+				// The whole part is copied into the memory stream, however many Read calls it takes.
+				vInputStream.CopyTo(vFontStream);
+				var vBytes = vFontStream.ToArray();
 				if (aFont.IsObfuscated) {
 					// "N" format gives 32 hex digits without dashes, so each pair at i*2 is one
 					// key byte.
