@@ -93,11 +93,31 @@ namespace Zendavio.Phobo.DesignerWpf
             // ContextMenu may be assigned after construction, so the Opened and Closed handlers
             // are attached whenever the property changes, not once here.
             DPDContextMenu.AddValueChanged(this, new EventHandler(this.IsContextMenuChanged));
+            // The descriptor keeps strong references to the hooked elements, so the hooks are
+            // removed while the control is unloaded and attached again when it is loaded.
+            this.Loaded += (s, e) => this.SetValueChangedHooks(true);
+            this.Unloaded += (s, e) => this.SetValueChangedHooks(false);
 
             // Both hover images are loaded once, from the assembly's Themes folder, and reused on
             // every hover.
             fSplitOverBackground2 = new BitmapImage(new Uri("/BrimeRelWpf;component/Themes/splitButton-DropDown_focus.png", UriKind.Relative));
             fToggleOverBackground2 = new BitmapImage(new Uri("/BrimeRelWpf;component/Themes/splitButton-Main_focus.png", UriKind.Relative));
+        }
+
+        private void SetValueChangedHooks(bool attach)
+        {
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(UIElement.IsMouseOverProperty, typeof(ButtonBase));
+            DependencyPropertyDescriptor DPDContextMenu =
+                DependencyPropertyDescriptor.FromProperty(UserControl.ContextMenuProperty, typeof(UserControl));
+            dpd.RemoveValueChanged(this.btnSplit, new EventHandler(this.IsMouseOverChanged));
+            dpd.RemoveValueChanged(this.btnToggle, new EventHandler(this.IsMouseOverChanged));
+            DPDContextMenu.RemoveValueChanged(this, new EventHandler(this.IsContextMenuChanged));
+            if (attach)
+            {
+                dpd.AddValueChanged(this.btnSplit, new EventHandler(this.IsMouseOverChanged));
+                dpd.AddValueChanged(this.btnToggle, new EventHandler(this.IsMouseOverChanged));
+                DPDContextMenu.AddValueChanged(this, new EventHandler(this.IsContextMenuChanged));
+            }
         }
 
         private void IsMouseOverChanged(object sender, EventArgs e)
