@@ -145,25 +145,27 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
                     }
                 }
 
-                HasPreviewRedo = true;
+                HasPreviewRedo = aTextIndent.HasValue || aPadding.HasValue || aBackColor.HasValue;
             }
         }
 
         private void PreviewChanges()
         {
             double? aTextIndent = fLastTextIndent;
-            // A value of 0 becomes null, and Setup applies only values that have one. A zero
-            // indent is therefore never written to the paragraphs.
-            if (edtTextIndent.Value == 0)
+            // A value of 0 becomes null when the paragraphs had no indent at Loaded, and Setup
+            // applies only values that have one. A zero indent is therefore written only when
+            // there is an indent to clear.
+            if (edtTextIndent.Value == 0 && !fOriginalTextIndent.HasValue)
                 aTextIndent = null;
             else
                 aTextIndent = edtTextIndent.Value;
 
             Thickness? aPadding = fLastPadding;
-            // Padding is dropped only when all four sides are 0. If any side is nonzero, all four
-            // are applied.
+            // Padding is dropped only when all four sides are 0 and the paragraphs had no padding
+            // at Loaded. Otherwise, all four are applied.
             if (edtPaddingLeft.Value == 0 && edtPaddingTop.Value == 0 &&
-                edtPaddingRight.Value == 0 && edtPaddingBottom.Value == 0)
+                edtPaddingRight.Value == 0 && edtPaddingBottom.Value == 0 &&
+                !fOriginalPadding.HasValue)
                 aPadding = null;
             else
                 aPadding = new Thickness(edtPaddingLeft.Value, edtPaddingTop.Value,
