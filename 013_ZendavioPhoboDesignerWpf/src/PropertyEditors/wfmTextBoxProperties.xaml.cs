@@ -239,10 +239,8 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
             // current alignment.
             enEdTextBoxVerticalAlign tVerticalAlign = fLastVerticalAlign;
             //
-            if (cbxVerticalAlign.SelectedItem == cbxiAlignTop && cbxiAlignBottom.IsEnabled)
+            if (cbxVerticalAlign.SelectedItem == cbxiAlignTop)
             {
-                // Top is taken only while the Bottom item is enabled; otherwise the last alignment
-                // stays in force.
                 tVerticalAlign = enEdTextBoxVerticalAlign.vaTop;
             }
             else if (cbxVerticalAlign.SelectedItem == cbxiAlignCenter)
@@ -707,12 +705,11 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
         {
             if (sender != null && sender is ContextMenu)
             {
-                // PublicationDefaultValues is dereferenced here although its field is described as
-                // optional.
+                // PublicationDefaultValues is optional, so its colours are only taken when it is set.
                 SwatchMenuItem.FillColors((ContextMenu)sender, //
                     FrameColor, //
                     DesignColorCollection,
-                    PublicationDefaultValues.GetColors());
+                    PublicationDefaultValues != null ? PublicationDefaultValues.GetColors() : null);
             }
         }
 
@@ -837,7 +834,7 @@ namespace Zendavio.Phobo.DesignerWpf.PropertyEditors
                 SwatchMenuItem.FillColors((ContextMenu)sender, //
                     BackgroundColor, //
                     DesignColorCollection,
-                    PublicationDefaultValues.GetColors());
+                    PublicationDefaultValues != null ? PublicationDefaultValues.GetColors() : null);
             }
         }
 
