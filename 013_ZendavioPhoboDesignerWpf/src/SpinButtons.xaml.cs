@@ -22,8 +22,9 @@ namespace Zendavio.Phobo.DesignerWpf {
 
     public SpinButtons() {
       InitializeComponent();
-      DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(RepeatButton)).AddValueChanged(btnUp, IsMouseOverChanged);
-      DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(RepeatButton)).AddValueChanged(btnDown, IsMouseOverChanged);
+      DependencyPropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(IsMouseOverProperty, typeof(RepeatButton));
+      Loaded += (s, args) => { descriptor.AddValueChanged(btnUp, IsMouseOverChanged); descriptor.AddValueChanged(btnDown, IsMouseOverChanged); };
+      Unloaded += (s, args) => { descriptor.RemoveValueChanged(btnUp, IsMouseOverChanged); descriptor.RemoveValueChanged(btnDown, IsMouseOverChanged); };
       fOverBackground2 = new BitmapImage(new Uri(@"/BrimeRelWpf;component/RTFEditor/Toolbar/spineditButton_focused.png", UriKind.Relative));
       fOverBackgroundUp2 = new BitmapImage(new Uri(@"/BrimeRelWpf;component/RTFEditor/Toolbar/spineditButtonUp_focused.png", UriKind.Relative));
     }
