@@ -150,7 +150,7 @@ namespace Zendavio.Phobo.Replication
 									tLocalID = aDBConnection.GetIdentity(aTableName);
 
 									// If negative ID, then use all the negative identities in a FakeTable
-									if (tFakeIdentitySymbol.StartsWith("-"))
+									if (tFakeIdentitySymbol != null && tFakeIdentitySymbol.StartsWith("-"))
 										tLocalID = -tLocalID;
 								}
 								else
@@ -233,6 +233,7 @@ namespace Zendavio.Phobo.Replication
 				{
 					foreach (DataRow tDataRow in aDataTable.Rows)
 					{
+						tDBQuery.Parameters.Clear();
 						tDBQuery.CommandText = "esp_Delete" + aTableName;
 						tDBQuery.CommandType = DBQueryCommandType.StoredProcedure;
 						for (int i = 0; i < aPrimaryKey.Length; i++)
