@@ -129,7 +129,7 @@ namespace Zendavio.Phobo.Wizard
         /// </summary>
         public bool InitForceFromDB(int aInitializeID, bool aInitializePictureForce)
         {
-            base.Clear();
+            Clear();
             initializePictureForce = aInitializePictureForce;
             using (DataTable vTable = new DataTable())
             {
@@ -168,7 +168,7 @@ namespace Zendavio.Phobo.Wizard
 
         public bool InitForceFromDBReader(DBClient aDBClient, int aInitializeID, bool aInitializePictureForce)
         {
-            base.Clear();
+            Clear();
             initializePictureForce = aInitializePictureForce;
 
             // The key, flag reset and AfterListReaded run inside the delegate, so they apply only
