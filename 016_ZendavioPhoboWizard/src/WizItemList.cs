@@ -418,7 +418,8 @@ namespace Zendavio.Phobo.Wizard
                 this.hitPoint.Y - (SystemInformation.DragSize.Height / 2)),
                 SystemInformation.DragSize);
 
-            if (!dragRect.Contains(e.Location))
+            if (!dragRect.Contains(new Point(e.X + ((Control)sender).Location.X,
+                e.Y + ((Control)sender).Location.Y)))
             {
                 Control ctrl = this.GetChildAtPoint(this.hitPoint);
                 if (ctrl != null)
