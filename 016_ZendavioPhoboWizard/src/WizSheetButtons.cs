@@ -357,6 +357,7 @@ namespace Zendavio.Phobo.Wizard
             this.btnFinish.ImageNormal = null;
             this.btnFinish.ImagePressed = null;
             this.btnFinish.Name = "btnFinish";
+            this.btnFinish.Click += new System.EventHandler(this.OnClickFinish);
             // 
             // btnNext
             // 
