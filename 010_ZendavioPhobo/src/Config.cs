@@ -70,6 +70,7 @@ namespace Zendavio.Phobo
       private static Identity userIdentity = null;
 
       private static LocalConfig local = null;
+      private static string storedConnectionString = null;
       private static readonly XmlSerializer localSerializer = new XmlSerializer(typeof(LocalConfig));
       
       private static string rootConfigutationDirectoryName = null;
@@ -217,10 +218,20 @@ namespace Zendavio.Phobo
       public static void LocalUpdate()
       {
         // FileMode.Create truncates the file, so the serialized Local fully replaces the previous
-        // contents.
-        using (FileStream lFileStream = new FileStream(LocalConfigFileName, FileMode.Create, FileAccess.Write, FileShare.None))
+        // contents. With UseHash the connection string is written as it was read, not hashed.
+        string lConnectionString = Config.Local.Database.ConnectionString;
+        if (storedConnectionString != null)
+          Config.Local.Database.ConnectionString = storedConnectionString;
+        try
         {
-          localSerializer.Serialize(lFileStream, Config.Local);
+          using (FileStream lFileStream = new FileStream(LocalConfigFileName, FileMode.Create, FileAccess.Write, FileShare.None))
+          {
+            localSerializer.Serialize(lFileStream, Config.Local);
+          }
+        }
+        finally
+        {
+          Config.Local.Database.ConnectionString = lConnectionString;
         }
       }
 
@@ -350,10 +361,11 @@ namespace Zendavio.Phobo
               local = (LocalConfig) localSerializer.Deserialize(lFileStream);
             }
 
-            // When UseHash is set, the password is decrypted once on load and kept in memory.
-            // LocalUpdate then serializes that decrypted connection string back to disk.
+            // When UseHash is set, the password is decrypted once on load and kept in memory;
+            // LocalUpdate writes the string as it was read.
             if (local.Database.UseHash)
             {
+              storedConnectionString = local.Database.ConnectionString;
               local.Database.ConnectionString = DBConnectionStringParser.DecryptPassword(local.Database.ConnectionString);
             }
           }
