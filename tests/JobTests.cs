@@ -157,6 +157,13 @@ namespace CallaVia.Tests
                 });
                 Assert.DoesNotContain("cancelled@example.com", File.ReadAllText(lLocalCfg));
 
+                // Settings read with UseHash: the save writes the connection string as it was read,
+                // for the next start hashes it.
+                FieldInfo lLocal = typeof(Config).GetField("local", BindingFlags.NonPublic | BindingFlags.Static);
+                string lConnectionString = Config.Local.Database.ConnectionString;
+                File.WriteAllText(lLocalCfg, File.ReadAllText(lLocalCfg).Replace("UseHash=\"false\"", "UseHash=\"true\""));
+                lLocal.SetValue(null, null);
+                Assert.NotEqual(lConnectionString, Config.Local.Database.ConnectionString);
                 WithDialog<frmOptions>(lShow, delegate(frmOptions aDialog)
                 {
                     // The login page's Test button asks the web service about the typed account.
@@ -177,6 +184,9 @@ namespace CallaVia.Tests
                 Assert.Equal("jan@example.org", lDoc.SelectSingleNode("LocalConfig/WebCredentials/@Email").Value);
                 Assert.Equal("64", lDoc.SelectSingleNode("LocalConfig/WebConnection/@TrasferBlockSize").Value);
                 Assert.Equal(64, Config.GetTransferBlockSize());
+                Assert.Equal(lConnectionString, lDoc.SelectSingleNode("LocalConfig/Database/@ConnectionString").Value);
+                File.WriteAllText(lLocalCfg, File.ReadAllText(lLocalCfg).Replace("UseHash=\"true\"", "UseHash=\"false\""));
+                lLocal.SetValue(null, null);
                 lSheet.Close();
             }
         }
@@ -226,7 +236,7 @@ namespace CallaVia.Tests
         public void InsertedPicturesGetCacheCopiesSizesAndThumbnails()
         {
             int lPubID = InsertPublication("Pictures");
-            string[] lFiles = { Path.Combine(fixture.Folder, "red.jpg"), Path.Combine(fixture.Folder, "blue.png"), Path.Combine(fixture.Folder, "note.jpg") };
+            string[] lFiles = { Path.Combine(fixture.Folder, "red.jpg"), Path.Combine(fixture.Folder, "blue.png"), Path.Combine(fixture.Folder, "note.jpg"), Path.Combine(fixture.Folder, "strip.png") };
             using (Bitmap lBitmap = new Bitmap(640, 480))
             {
                 // A red upper-left quarter shows which way the thumbnail is turned.
@@ -234,6 +244,7 @@ namespace CallaVia.Tests
                 lBitmap.Save(lFiles[0], ImageFormat.Jpeg);
             }
             using (Bitmap lBitmap = new Bitmap(200, 300)) { lBitmap.Save(lFiles[1], ImageFormat.Png); }
+            using (Bitmap lBitmap = new Bitmap(1200, 2)) { lBitmap.Save(lFiles[3], ImageFormat.Png); }
             File.WriteAllText(lFiles[2], "not an image");
 
             List<int> lCreated = new List<int>();
@@ -247,7 +258,7 @@ namespace CallaVia.Tests
             try
             {
                 Assert.True(ImageProcessing.GImageProcessing.ProcessNewInsertedImages(lFiles, lPubID));
-                for (int i = 0; i < 300 && lCreated.Count < 3; i++) { Thread.Sleep(100); Application.DoEvents(); }
+                for (int i = 0; i < 300 && lCreated.Count < 4; i++) { Thread.Sleep(100); Application.DoEvents(); }
             }
             finally
             {
@@ -255,7 +266,7 @@ namespace CallaVia.Tests
                 ProcessingThreads.ThumbCreated -= lHandler;
                 ProcessingThreads.StopThreads();
             }
-            Assert.Equal(3, lCreated.Count);
+            Assert.Equal(4, lCreated.Count);
 
             DataPicture.DataPictures lPictures = new DataPicture.DataPictures();
             lPictures.InitFromDB(lPubID);
@@ -267,6 +278,10 @@ namespace CallaVia.Tests
             DataPicture lNote = lPictures.Single(p => p.Name == lFiles[2]);
             Assert.Null(lNote.PicWidth);
             Assert.Equal((int)enOfflineImageState.ProcessingError, Convert.ToInt32(Scalar("SELECT oimState FROM OfflineImages WHERE oimID = @oimID", "oimID", lNote.ID)));
+            // A strip too thin for a thumbnail is still a picture, without a thumbnail.
+            DataPicture lStrip = lPictures.Single(p => p.Name == lFiles[3]);
+            Assert.Equal(1200, lStrip.PicWidth);
+            Assert.Equal((int)enOfflineImageState.Processed, Convert.ToInt32(Scalar("SELECT oimState FROM OfflineImages WHERE oimID = @oimID", "oimID", lStrip.ID)));
 
             // Page4Pictures: a click on the JPEG's thumbnail chooses it alone, Rotate clockwise turns it clockwise.
             DataPublication.GPublication.InitPublication(lPubID);
@@ -429,6 +444,13 @@ namespace CallaVia.Tests
                 {
                     lSheet.Show();
                     lSheet.SwitchToPage(typeof(Page7Shopping).Name);
+                    // A wrong password on the basket button is told, and the page may start uploads again.
+                    WizPage lPage7 = ActivePage(lSheet);
+                    Find<Control>(lPage7, "edtEmail").Text = "jan@example.org";
+                    Find<Control>(lPage7, "edtPassword").Text = "wrong";
+                    Assert.Equal(Zendavio.Phobo.Properties.Resources.Page7Shopping_WrongEMail,
+                        AnswerMessageBox(DialogResult.OK, () => typeof(Page7Shopping).GetMethod("btnBasket_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lPage7, new object[] { null, EventArgs.Empty })));
+                    Assert.True(lPage7.CanStartUploads);
                     WebAccessThread.StartInstance();
                     try
                     {
