@@ -1,6 +1,7 @@
 namespace Zendavio.LorsaVan.PhoboWebService {
 
-    // The operations the numbered proxy files leave out, and the completed-event arguments they name.
+    // The operations the other pieces of the client leave out, and the completed-event arguments
+    // they name.
     public partial class PhoboWebServiceSoapClient {
 
         public int AllocatePublicationID() {
