@@ -96,10 +96,10 @@ namespace Zendavio.Phobo
         /// </summary>
         static DataPicture()
         {
-            using (System.IO.MemoryStream lMemoryStream99 = new System.IO.MemoryStream(Resources.Warning))
-            using (Image lSourceImage99 = Image.FromStream(lMemoryStream99))
+            using (System.IO.MemoryStream lMemoryStream = new System.IO.MemoryStream(Resources.Warning))
+            using (Image lSourceImage = Image.FromStream(lMemoryStream))
             {
-                WarningImage = new Bitmap(lSourceImage99);
+                WarningImage = new Bitmap(lSourceImage);
             }
         }
 

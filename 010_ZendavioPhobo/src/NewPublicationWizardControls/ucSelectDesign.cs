@@ -73,27 +73,27 @@ namespace Zendavio.Phobo.NewPublicationWizardControls
 			sortedThemeList = null;
 			if (fNewPublicationInfo != null || fPublication != null)
 			{
-				Publication vPupulation;
+				Publication vPublication;
 				if (fNewPublicationInfo != null)
 				{
-					vPupulation = fNewPublicationInfo.Publication;
+					vPublication = fNewPublicationInfo.Publication;
 				}
 				else
 				{
-					vPupulation = fPublication;
+					vPublication = fPublication;
 				}
 				livDesigns.MultiSelect = false;
 				// Without a product ID, no themes are read.
-				if (vPupulation.ProID != null)
+				if (vPublication.ProID != null)
 				{
-					Themes = ProductTheme.ReadThemes(vPupulation.ProID.Value);
+					Themes = ProductTheme.ReadThemes(vPublication.ProID.Value);
 					sortedThemeList = new BindableListCollectionView(((System.Collections.IList)(Themes)));
 
 					// Items still hold the previous binding at this point. This selection is
 					// cleared and rebuilt by ID further down.
 					if (livDesigns.Items.Count > 0)
 					{
-						int vIndex = ProductTheme.GetIndex(vPupulation.TheID, Themes);
+						int vIndex = ProductTheme.GetIndex(vPublication.TheID, Themes);
 						livDesigns.SelectedIndices.Clear();
 						if (vIndex >= 0 && vIndex < livDesigns.Items.Count)
 						{
