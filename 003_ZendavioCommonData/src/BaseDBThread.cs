@@ -178,13 +178,12 @@ namespace Zendavio.Common.Data
                 try
                 {
                     DBClient.Connection.Connect();
-                    // success is set before AfterConnect runs. If AfterConnect throws, the error
-                    // goes through the same handling as a connect failure and may cause another
-                    // connect attempt.
-                    success = true;
 
-                    // Do additional setup after successful connect
+                    // Do additional setup after successful connect. If AfterConnect throws, the
+                    // error goes through the same handling as a connect failure and may cause
+                    // another connect attempt.
                     AfterConnect();
+                    success = true;
 
                     DatabaseStatus = string.Format("Connected to database {0}", DBClient.Connection.DatabaseName);
                 }
@@ -192,6 +191,8 @@ namespace Zendavio.Common.Data
                 {
                     if (DBClient.Connection.HandleConnectionException(e))
                     {
+                        // An AfterConnect failure leaves the connection open; it is closed before the next attempt.
+                        Disconnect();
                         RetryConnect(ref retryTime);
                     }
                     else
