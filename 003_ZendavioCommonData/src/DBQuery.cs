@@ -574,6 +574,8 @@ namespace Zendavio.Common.Data
 					finally
 					{
 						dr.Close();
+						// Output parameters are read again once the reader is closed, when SQL Server sets them.
+						ProcessOutputParams();
 					}
 				}
 			}
