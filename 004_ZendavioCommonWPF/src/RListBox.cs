@@ -125,12 +125,8 @@ namespace Zendavio.Common.WPF
 		{
 			try
 			{
-				// The zone is cleared here only when no effects are allowed; otherwise scrolling
-				// goes on until a later DragOver or Drop changes the zone.
-				if (e.AllowedEffects == DragDropEffects.None)
-				{
-					HotZone = DragHotZone.None;
-				}
+				// The zone is cleared when the drag leaves; a later DragOver sets it again.
+				HotZone = DragHotZone.None;
 			}
             catch (Exception _Exception)
             {

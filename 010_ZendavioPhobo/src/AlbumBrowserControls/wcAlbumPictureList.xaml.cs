@@ -668,9 +668,7 @@ namespace Zendavio.Phobo.AlbumBrowserControls
       try
       {
         e.Handled = true;
-        // The helper's DragLeave is called only when the source allows no effect at all.
-        if (e.AllowedEffects == DragDropEffects.None)
-          DropTargetHelper.DragLeave(e.Data);
+        DropTargetHelper.DragLeave(e.Data);
       }
       catch (System.Exception lEx)
       {
