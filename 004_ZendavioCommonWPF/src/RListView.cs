@@ -225,9 +225,9 @@ namespace Zendavio.Common.WPF
         {
             base.OnMouseUp(e);
 
-            if (SelectionMode == System.Windows.Controls.SelectionMode.Extended)
+            if ((SelectionMode == System.Windows.Controls.SelectionMode.Extended) && !fDragItemEnabled)
             {
-                // kdyz pustime tlacitko mysi, tak odselectnout vsechno
+                // kdyz pustime tlacitko mysi mimo Item, tak odselectnout vsechno
                 SelectedItems.Clear();
             }
         }
