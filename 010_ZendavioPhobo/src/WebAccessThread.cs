@@ -369,7 +369,7 @@ namespace Zendavio.Phobo
 							if (!webService.ValidatePublication(pubID, totPoints, totCredits)) {
 								pubsToUpload.RemoveAt(i);
 								if (OrderValidationFailed != null) { OrderValidationFailed(this, new OrderValidationFailedArgs(name)); }
-								DataCommon.UpdatePublicationState(pubID, enPublicationState.Ordered);
+								DataCommon.UpdatePublicationState(pubID, enPublicationState.psInProgress);
 								i--;
 								continue;
 							}
